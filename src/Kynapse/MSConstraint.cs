@@ -1,0 +1,51 @@
+namespace ScriptingSystem
+{
+	public class MKynapseConstraint
+	{
+		internal bool bDelete;
+		internal unsafe CConstraint *m_Constraint=null;
+
+		internal unsafe MKynapseConstraint(CConstraint *constraint)
+		{
+			m_Constraint=constraint;
+			bDelete=false;
+		}
+
+		public unsafe MKynapseSpatialGraph  GetGraph()
+		{
+			CSpatialGraph * graph= m_Constraint->m_graphAndSubgraph;
+			if(graph!=null)
+				return new MKynapseSpatialGraph(graph);
+			return null;
+		}
+
+		~MKynapseConstraint()
+		{
+			Dispose(false);
+		}
+		protected virtual unsafe void Dispose(bool b)
+		{
+			if(!b)
+			{
+				if(bDelete && m_Constraint!=null)
+				   Kyap.DeleteConstraint(m_Constraint);
+			}
+		}
+	}
+	
+	public partial class MKynapseConstraintPointToFleePath : MKynapseConstraint
+	{
+		public unsafe void ResetEntities()
+		{
+			((CConstraintPointToFleePath*)m_Constraint)->m_entitiesCount=0;
+		}
+		public unsafe void AddEntity(MKynapseEntity entity)
+		{
+			Kyap.CConstraintPointToFleePath_AddEntity((CConstraintPointToFleePath*)m_Constraint,(CEntity*)(entity.m_kyEntity));
+		}
+		public unsafe uint GetEntitiesCount()
+		{
+			return (uint)(((CConstraintPointToFleePath*)m_Constraint)->m_entitiesCount);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ScriptingSystem
+{
+	public class MKynapseData
+	{
+		internal unsafe CData *m_Data;
+
+		internal unsafe MKynapseData(CData *data)
+		{
+			m_Data=data;
+		}
+	}
+}

@@ -1,0 +1,97 @@
+using System.Runtime.InteropServices;
+
+namespace ScriptingSystem
+{
+    public class MNxGroupsMask
+    {
+        // internals
+        internal unsafe NxGroupsMask* m_groupsmask;
+
+        public unsafe MNxGroupsMask()
+        {
+            NxGroupsMask* ptr0 = (NxGroupsMask*)NativeHeap.New(16);
+            bool moveon = false;
+            NxGroupsMask* ptr1;
+            try
+            {
+                ptr1= ptr0;
+                moveon = true;
+            }
+            finally
+            {
+                if (!moveon)
+                {
+                    NativeHeap.Delete(ptr0);
+                }
+            }
+            m_groupsmask = ptr1;
+        }
+        private unsafe void Destructor()
+        {
+            NxGroupsMask* ptr0 = m_groupsmask;
+            if (ptr0 != null)
+            {
+                NativeHeap.Delete(ptr0);
+            }
+        }
+
+        // properties
+        public unsafe int Bits0
+        {
+            get
+            {
+                return m_groupsmask->Bits0;
+            }
+            set
+            {
+                m_groupsmask->Bits0 = value;
+            }
+        }
+
+        public unsafe int Bits1
+        {
+            get
+            {
+                return m_groupsmask->Bits1;
+            }
+            set
+            {
+                m_groupsmask->Bits1 = value;
+            }
+        }
+
+        public unsafe int Bits2
+        {
+            get
+            {
+                return m_groupsmask->Bits2;
+            }
+            set
+            {
+                m_groupsmask->Bits2 = value;
+            }
+        }
+
+        public unsafe int Bits3
+        {
+            get
+            {
+                return m_groupsmask->Bits3;
+            }
+            set
+            {
+                m_groupsmask->Bits3 = value;
+            }
+        }
+
+        // BEGIN DISPOSE BLOCK
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
+        {
+            if (!a)
+            {
+                Destructor();
+            }
+        }
+        // END DISPOSE BLOCK
+    }
+}

@@ -1,0 +1,112 @@
+using System.Runtime.InteropServices;
+
+namespace ScriptingSystem
+{
+    /// <summary>
+    /// Used for extreme accuracy -- provides a small up and down button on the side of a number that increments the value by a fixed amount upon clicking on them
+    /// </summary>
+    /// <remarks>
+    /// Note: Click and hold mouse behavior for greater accuracy
+    /// </remarks>
+    public class MGUINumericEdit : MGUIStatic
+    {
+		#region Properties
+        public unsafe MGUIEditBox control_EditBox
+        {
+            get
+            {
+                return new MGUIEditBox(Module1.guf((CRENumericEdit*)m_guiControl));
+            }
+        }
+        public unsafe MGUIButton control_UpButton
+        {
+            get
+            {
+                return new MGUIButton(Module1.gue((CRENumericEdit*)m_guiControl));
+            }
+        }
+        public unsafe MGUIButton control_DownButton
+        {
+            get
+            {
+                return new MGUIButton(Module1.gud((CRENumericEdit*)m_guiControl));
+            }
+        }
+        public unsafe int UnitScale
+        {
+            get
+            {
+                return *(int*)((int)m_guiControl + 2268);
+            }
+            set
+            {
+                *(int*)((int)m_guiControl + 2268) = value;
+            }
+        }
+        public unsafe int Value
+        {
+            get
+            {
+                return *(int*)((int)m_guiControl + 2276);
+            }
+        }
+        public unsafe int ValueMin
+        {
+            get
+            {
+                return *(int*)((int)m_guiControl + 2288);
+            }
+            set
+            {
+                *(int*)((int)m_guiControl + 2288) = value;
+            }
+        }
+        public unsafe int ValueMax
+        {
+            get
+            {
+                return *(int*)((int)m_guiControl + 2284);
+            }
+            set
+            {
+                *(int*)((int)m_guiControl + 2284) = value;
+            }
+        }
+        public unsafe int ButtonWidth
+        {
+            get
+            {
+                return Module1.guc((CRENumericEdit*)m_guiControl);
+            }
+            set
+            {
+                Module1.gub((CRENumericEdit*)m_guiControl, value);
+            }
+        }
+        public unsafe int LabelWidth
+        {
+            get
+            {
+                return Module1.gua((CRENumericEdit*)m_guiControl);
+            }
+            set
+            {
+                Module1.gtz((CRENumericEdit*)m_guiControl, value);
+            }
+        }
+        public unsafe bool bMouseTrackingArrows
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                return *((byte*)m_guiControl + 2300) == 0 ? false : true;
+            }
+            [param: MarshalAs(UnmanagedType.U1)]
+            set
+            {
+                *(bool*)((byte*)m_guiControl + 2300) = value;
+            }
+        }
+		#endregion
+    }
+}

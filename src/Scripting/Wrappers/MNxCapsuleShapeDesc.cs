@@ -1,0 +1,24 @@
+using System;
+
+namespace ScriptingSystem
+{
+    /// <summary>Wraps around native NxCapsuleShapeDesc</summary>
+	public class MNxCapsuleShapeDesc : MNxShapeDesc
+    {
+        public unsafe float Radius
+        {
+	        get { return *((float*)(((byte*)this.m_shapeDesc) + 104)); } 
+            set { *((float*)(((byte*)this.m_shapeDesc) + 104)) = value; }
+        }
+        public unsafe float Height
+        {
+	        get { return *((float*)(((byte*)this.m_shapeDesc) + 108)); } 
+            set { *((float*)(((byte*)this.m_shapeDesc) + 108)) = value; }
+        }
+        public unsafe MNxCapsuleShapeFlag Flags 
+        { 
+            get { return (MNxCapsuleShapeFlag)(*((int*)(((byte*)this.m_shapeDesc) + 112)));} 
+            set { *((int*)(((byte*)this.m_shapeDesc) + 112)) = (int)value;} 
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace ScriptingSystem
+{
+    /// <summary>Wraps around native NxPlaneShapeDesc</summary>
+	public class MNxPlaneShapeDesc : MNxShapeDesc
+	{
+        public unsafe float D 
+        {
+	        get { return *((float*)(((byte*)this.m_shapeDesc) + 116)); } 
+            set { *((float*)(((byte*)this.m_shapeDesc) + 116)) = value;} 
+        }
+        public unsafe MVector Normal
+        {
+            set
+            {
+                float* A = (float*)value.m_vector;
+                NxVec3* C;
+
+                C = (NxVec3*)(((byte*)m_shapeDesc) + 104);
+                *((float*)C) = *(A);
+                *((float*)C + 1) = *(A + 1);
+                *((float*)C + 2) = *(A + 2);
+            }
+        }
+    }
+}

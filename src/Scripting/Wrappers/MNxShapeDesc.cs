@@ -1,0 +1,66 @@
+using System.Runtime.InteropServices;
+
+namespace ScriptingSystem
+{
+    /// <summary>Wraps around native NxShapeDesc</summary>
+	public partial class MNxShapeDesc
+	{
+		internal unsafe NxShapeDesc* m_shapeDesc;
+
+        public unsafe MNxShapeType ShapeType { get { return (MNxShapeType)(*((int*)(((byte*)m_shapeDesc) + 4))); } }
+        /// <summary>Sets the local pose of the shape.</summary>
+        public unsafe MMatrix LocalPose
+        {
+            set
+            {
+                float* A = (float*)value.m_matrix;
+                NxMat34* C;
+
+                C = (NxMat34*)(((byte*)m_shapeDesc) + 8);
+                *((float*)C) = *(A);
+                *((float*)C + 1) = *(A + 4);
+                *((float*)C + 2) = *(A + 8);
+                *((float*)C + 3) = *(A + 1);
+                *((float*)C + 4) = *(A + 5);
+                *((float*)C + 5) = *(A + 9);
+                *((float*)C + 6) = *(A + 2);
+                *((float*)C + 7) = *(A + 6);
+                *((float*)C + 8) = *(A + 10);
+                *((float*)C + 9) = *(A + 12);
+                *((float*)C + 10) = *(A + 13);
+                *((float*)C + 11) = *(A + 14);
+            }
+        }
+        public unsafe ushort ShapeFlags
+        {
+            get { return (ushort)(*((int*)(((byte*)m_shapeDesc) + 56))); }
+            set { *((int*)(((byte*)m_shapeDesc) + 56)) = value; }
+        }
+        public unsafe ushort Group
+        {
+            get { return *((ushort*)(((byte*)m_shapeDesc) + 60)); }
+            set { *((ushort*)(((byte*)m_shapeDesc) + 60)) = value; }
+        }
+        public unsafe MNxGroupsMask GroupsMask
+        {
+            get { return new MNxGroupsMask(*((NxGroupsMask*)(((byte*)m_shapeDesc) + 88))); }
+        }
+        public unsafe ushort MaterialIndex
+        {
+            get { return *((ushort*)(((byte*)m_shapeDesc) + 62)); }
+            set { *((ushort*)(((byte*)m_shapeDesc) + 62)) = value; }
+        }
+        public unsafe int UserData
+        {
+            get { return *((int*)(((byte*)m_shapeDesc) + 80)); }
+            set { *((int*)(((byte*)m_shapeDesc) + 80)) = value; }
+        }
+        protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (!disposing)
+            {
+                InternalDisposeUnmanaged();
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace ScriptingSystem
+{
+    /// <summary>Wraps around native NxSphereShapeDesc</summary>
+	public class MNxSphereShapeDesc : MNxShapeDesc
+	{
+		public unsafe float Radius
+        {
+	        get { return *((float*)(((byte*)this.m_shapeDesc) + 104)); } 
+            set { *((float*)(((byte*)this.m_shapeDesc) + 104)) = value; }
+        }
+    }
+}

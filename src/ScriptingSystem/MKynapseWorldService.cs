@@ -1,0 +1,37 @@
+using System.Collections;
+
+namespace ScriptingSystem
+{
+    public unsafe class MKynapseWorldService
+    {
+        internal unsafe Kaim.CWorldService* m_kyService;
+        internal static int s_servicesKey = 0;
+        internal static Hashtable s_services = new Hashtable();
+
+        internal unsafe Kaim.CWorldService* GetUnmanagedService()
+        {
+            return this.m_kyService;
+        }
+
+        public MKynapseWorldService()
+        {
+        }
+
+        internal unsafe MKynapseWorldService(Kaim.CWorldService* service)
+        {
+            this.m_kyService = service;
+            Module1.frv((KynapseWorldService*)this.m_kyService, s_servicesKey);
+            s_services.Add(s_servicesKey, this);
+            s_servicesKey = s_servicesKey + 1;
+        }
+
+        static MKynapseWorldService()
+        {
+            
+        }
+
+        public virtual void Update()
+        {
+        }
+    }
+}

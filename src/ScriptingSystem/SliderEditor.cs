@@ -1,0 +1,260 @@
+using System;
+using System.Drawing.Design;
+using Microsoft.Win32;
+using System.Runtime.InteropServices;
+using System.Security.Permissions;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+
+namespace ScriptingSystem
+{
+    [
+         PermissionSetAttribute(SecurityAction.InheritanceDemand, Name = "FullTrust"),
+         PermissionSetAttribute(SecurityAction.LinkDemand,        Name = "FullTrust")
+    ]
+    public partial class SliderEditor : UITypeEditor
+    {
+        static public bool Rendering;
+
+        public static System.Windows.Forms.Timer timer= new System.Windows.Forms.Timer();
+
+        public SliderEditor()
+        {
+        }
+
+        public override UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return UITypeEditorEditStyle.DropDown;
+        }
+ 
+        public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+
+
+            if ((value.GetType() != typeof(System.Double)) && (value.GetType() != typeof(System.Single)) && ((value.GetType() != typeof(int))))
+            {
+                return value;
+            }
+
+            Slider uctlSlider;
+            int c;
+            int factor=1;
+            int maxValue = 100;
+            int minValue = 0;
+
+            SliderRange colorValue;
+            if (0 < context.PropertyDescriptor.Attributes.Count)
+            {
+                for (c = 0; c < context.PropertyDescriptor.Attributes.Count; c++)
+                {
+                    if (context.PropertyDescriptor.Attributes[c].GetType() == typeof(SliderRange))
+                    {
+                        colorValue = (SliderRange)context.PropertyDescriptor.Attributes[c];
+                        minValue = colorValue.MinValue;
+                        maxValue = ((SliderRange)context.PropertyDescriptor.Attributes[c]).MaxValue;
+                        factor = (int)((colorValue).Factor);
+                        break;
+                    }
+                }
+            }
+
+
+            if ((Convert.ToInt32(value) > maxValue) || (Convert.ToInt32(value) < minValue))
+            {
+                return value;
+            }
+        
+            IWindowsFormsEditorService svc = provider.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
+
+            if (svc != null)
+            {
+                uctlSlider = new Slider();
+             
+                uctlSlider.trackBar1.Maximum = maxValue;
+                uctlSlider.trackBar1.Minimum = minValue;
+                uctlSlider.trackBar1.Tag = context;
+  
+                uctlSlider.label1.Tag = factor;
+
+                uctlSlider.trackBar1.ValueChanged += new EventHandler(TrackBar_ValueChanged);
+
+                timer.Stop();
+
+
+                Rendering = false;
+
+                timer.Interval = 200;
+                timer.Tick += new EventHandler(Timer_Tick);
+           
+
+                if (value.GetType() == typeof(Single))
+                {
+                    uctlSlider.trackBar1.Value = Convert.ToInt32(((Single)value * (Single)factor));
+                }
+                else if (value.GetType() == typeof(Double))
+                {
+                  uctlSlider.trackBar1.Value = Convert.ToInt32(((Double)value * (Double)factor));
+                }
+                else if (value.GetType() == typeof(int))
+                {
+                    uctlSlider.trackBar1.Value = Convert.ToInt32((int)value * factor);
+                }
+
+
+                timer.Start();
+
+                svc.DropDownControl(uctlSlider);
+
+
+                timer.Stop();
+
+                Rendering = true;
+ 
+            
+                if (value.GetType() == typeof(Double))
+                {
+                    
+                    return ((((double)uctlSlider.trackBar1.Value) / (double)factor));
+                }
+                else if (value.GetType() == typeof(Single))
+                {
+                 
+                    return (float)(((float)uctlSlider.trackBar1.Value) / (float)factor);
+                }
+                else if (value.GetType() == typeof(int))
+                {
+                    return (Convert.ToInt32(uctlSlider.trackBar1.Value / factor));
+                }
+
+            }
+
+            return value;
+
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool GetPaintValueSupported(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return false;
+        }
+
+   
+  
+    }
+
+    public class SaveMethod : Attribute
+    {
+        string methodName;
+
+        public SaveMethod()
+        {
+            methodName="";
+        }
+        public string MethodName
+        {
+            get
+            { return methodName; }
+            set
+            {methodName=value;}
+        }
+    }
+
+    [
+        PermissionSetAttribute(SecurityAction.LinkDemand, Name = "FullTrust"),
+        PermissionSetAttribute(SecurityAction.InheritanceDemand, Name = "FullTrust")
+    ]
+    public class FileSaveEditor : UITypeEditor
+    {
+        string filename;
+
+
+        public FileSaveEditor()
+        {
+            filename = "";
+        }
+
+        public override UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
+        {
+     
+         
+            return UITypeEditorEditStyle.DropDown;
+        }
+    
+
+        public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            Button uctlFile;
+
+            IWindowsFormsEditorService svc = provider.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
+            if (svc != null)
+            {
+                uctlFile = new Button();
+                uctlFile.Tag = context;
+                uctlFile.Text = "Save";
+
+                uctlFile.Click += new EventHandler(Button_Click);
+                svc.DropDownControl(uctlFile);
+
+                return filename;
+
+            }
+        
+            return value;
+        }
+
+        public void Button_Click(object sender, EventArgs e)
+        {
+
+
+ 
+            System.ComponentModel.ITypeDescriptorContext context = (System.ComponentModel.ITypeDescriptorContext)((Button)sender).Tag; 
+            SaveFileDialog fd = new SaveFileDialog();
+            fd.FileName = (string)(context.PropertyDescriptor.GetValue(context.Instance));
+
+            fd.Filter = "Fluid Effect File|*.fef";
+
+            filename = fd.FileName;
+            if (fd.ShowDialog() == DialogResult.OK)
+            {
+           
+                string file1;
+                file1 = fd.FileName;
+
+                filename = file1;
+                context.PropertyDescriptor.SetValue(context.Instance,file1);
+                int c;
+
+                if (0 < context.PropertyDescriptor.Attributes.Count)
+                {
+                    for (c = 0; c < context.PropertyDescriptor.Attributes.Count; c++)
+                    {
+                        if (context.PropertyDescriptor.Attributes[c].GetType() == typeof(SaveMethod))
+                        {
+                            SaveMethod saveMethod;
+                            saveMethod = (SaveMethod)context.PropertyDescriptor.Attributes[c];
+
+                            context.Instance.GetType().InvokeMember(
+                                saveMethod.MethodName,
+                                System.Reflection.BindingFlags.InvokeMethod |
+                                System.Reflection.BindingFlags.Public |
+                                System.Reflection.BindingFlags.NonPublic |
+                                System.Reflection.BindingFlags.Instance |
+                                System.Reflection.BindingFlags.DeclaredOnly,
+                                null,
+                                context.Instance, null);
+                            break;
+                        }
+                    }
+                }
+
+            }
+
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool GetPaintValueSupported(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return false;
+        }
+
+    }
+}

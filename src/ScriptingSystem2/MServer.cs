@@ -1,0 +1,42 @@
+using System.Runtime.InteropServices;
+
+namespace ScriptingSystem
+{
+    public class MServer
+    {
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static unsafe bool IsMapLoaded(string mapFileName)
+        {
+            return *(int*)((byte*)Module1.hht() + 16) != 0;
+        }
+
+        public static unsafe bool IsMultiplayer
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                return *(byte*)((byte*)Module1.hnn() + 89) != 0;
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static unsafe bool ListenForClient([MarshalAs(UnmanagedType.U1)] bool bBlocking)
+        {
+
+            return Module1.hnh(*(int*)((byte*)Module1.hnn() + 188), bBlocking);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static unsafe bool IsBroadcasting()
+        {
+
+            return Module1.hng(*(int*)((byte*)Module1.hnn() + 188));
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static unsafe bool StopServerBroadcasting()
+        {
+            return Module1.hnf(*(int*)((byte*)Module1.hnn() + 188));
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ScriptingSystem
+{
+    public class MOggPlayer
+    {
+
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace ScriptingSystem
+{
+    public partial class MPostProcessEffect : IDisposable
+    {
+        internal string ShaderFile;
+        internal string TechniqueName;
+        internal bool disposed;
+
+        #region static methods
+
+        unsafe public static bool MotionBlurUsed
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                PostProcessManager* postprocessmanager = GetPostProcessManager();
+                return PostProcessManager_MotionBlurUsed(postprocessmanager);
+            }
+        }
+
+        unsafe public static bool EnableMotionBlur
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                PostProcessManager* postprocessmanager = GetPostProcessManager();
+                return *((byte*)postprocessmanager + 1) != 0;
+            }
+            [param: MarshalAs(UnmanagedType.U1)]
+            set
+            {
+                PostProcessManager* postprocessmanager = GetPostProcessManager();
+                *((bool*)postprocessmanager + 1) = value;
+            }
+        }
+
+        unsafe public static void RenderEffects()
+        {
+            PostProcessManager* postprocessmanager = GetPostProcessManager();
+            PostProcessManager_RenderEffects(postprocessmanager);
+        }
+
+        #endregion
+
+        #region Dispose
+        private void Dispose_ImmediateMode()
+        {
+            CleanUp(false);
+            disposed = true;
+        }
+
+        private void Dispose_NonImmediateMode()
+        {
+            CleanUp(true);
+            disposed = true;
+        }
+
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                CleanUp(true);
+                disposed = true;
+            }
+            else
+            {
+                Dispose_ImmediateMode();
+            }
+        }
+
+        public void Dispose()
+        {
+            // Call our helper method.
+            // Specifying "true" signifies that the object user triggered the cleanup.
+            Dispose(true);
+            // Now suppress finalization...
+
+            GC.SuppressFinalize(this);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,35 @@
+using Math = System.Math;
+using Microsoft.VisualC;
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.Versioning;
+
+namespace ScriptingSystem
+{
+    public class MNxActorDesc : MNxActorDescBase
+    {
+        public unsafe void SetToDefault()
+        {
+            byte* desc = (byte*) (NxActorDesc*) m_actorDesc;
+            *((int*)(desc + 0x30)) = 0;
+            *((float*)(desc + 0x34)) = 0f;
+            *((float*) desc) = 1f;
+            *((float*)(desc + 4)) = 0f;
+            *((float*)(desc + 8)) = 0f;
+            *((float*)(desc + 12)) = 0f;
+            *((float*)(desc + 16)) = 1f;
+            *((float*)(desc + 20)) = 0f;
+            *((float*)(desc + 24)) = 0f;
+            *((float*)(desc + 28)) = 0f;
+            *((float*)(desc + 32)) = 1f;
+            *((float*)(desc + 36 + 8)) = 0f;
+            *((float*)(desc + 36 + 4)) = 0f;
+            *((float*)(desc + 36)) = 0f;
+            *((int*)(desc + 0x38)) = 0;
+            *((int*)(desc + 0x40)) = 0;
+            *((int*)(desc + 0x44)) = 0;
+            *((short*) (desc + 60)) = 0;
+            *((int*)(desc + 0x4c + 4)) = *((int*)(desc + 0x4c));
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using Math = System.Math;
+using Microsoft.VisualC;
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.Versioning;
+
+namespace ScriptingSystem
+{
+    public abstract class MNxUserTriggerReport
+    {
+        internal unsafe NxUserTriggerReport* triggerReport;
+        public abstract void OnTrigger(MNxShape triggerShape, MNxShape otherShape, MNxShapeFlag status);
+        public unsafe MNxUserTriggerReport()
+        {
+            NxUserTriggerReportEx* reportExPtr = (NxUserTriggerReportEx *) Module1.@new(8);
+            bool flag1 = false;
+            try
+            {
+                if (reportExPtr != null)
+                {
+                    reportExPtr = Module1.fhi(reportExPtr, this);
+                    flag1 = true;
+                }
+                else
+                {
+                    reportExPtr = null;
+                    flag1 = true;
+                }
+            }
+            finally
+            {
+                if (!flag1)
+                {
+                    Module1.delete((void*) reportExPtr);
+                }
+            }
+            triggerReport = (NxUserTriggerReport*) reportExPtr;
+        }
+        private unsafe void FreeTriggerReport()
+        {
+            Module1.delete((void*) triggerReport);
+        }
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (!disposing)
+            {
+                FreeTriggerReport();
+            }
+        }
+    }
+}
