@@ -162,4 +162,10 @@ namespace ScriptingSystem
 
 	// Delegates
     public delegate void CollisionNotify(int pairIndex,MNxActor other,MVector normalForce);
+
+    // Marks members that the actor serializer skips
+    [AttributeUsage(AttributeTargets.All)]
+    public class UnSerializableAttribute : Attribute
+    {
+    }
 }

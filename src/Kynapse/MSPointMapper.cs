@@ -1,3 +1,4 @@
+using Kaim;
 namespace ScriptingSystem
 {
 	public class MKynapsePointWrapper

@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace ScriptingSystem
-{
     internal partial class Module1 {
 [return: MarshalAs(UnmanagedType.U1)]
 internal static unsafe bool BBoxContainsPoint(BBox* a, Vector* pt)
@@ -617,4 +615,3 @@ internal static unsafe void MatrixSetRotationZ(Matrix* a, float angle)
 	*((float*)a + 1) = c;
 	*((float*)a + 4 + 1) = s;
 }}
-}
