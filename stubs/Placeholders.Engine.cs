@@ -1,248 +1,250 @@
 // Placeholder native types of the Engine area: opaque structs that the code only handles by pointer.
 // A type that gets a layout moves out of here into its stand-in file.
-public struct Actor {
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Explicit, Size = 4096)]
+public partial struct Actor {
 }
-public struct Camera {
+public partial struct Camera {
 }
-public struct CollisionInfo {
+public partial struct CollisionInfo {
 }
-public struct D3DXFLOAT16 {
+public partial struct D3DXFLOAT16 {
 }
-public struct D3DXMATRIX {
+public partial struct D3DXMATRIX {
 }
-public struct D3DXVECTOR3 {
+public partial struct D3DXVECTOR3 {
 }
-public struct GUID_PAIR {
+public partial struct GUID_PAIR {
 }
-public struct HashKey {
+public partial struct HashKey {
 }
-public struct Material {
+public partial struct Material {
 }
-public struct Mesh {
+public partial struct Mesh {
 }
-public struct Model {
+public partial struct Model {
 }
-public struct ModelFrame {
+public partial struct ModelFrame {
 }
-public struct World {
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Explicit, Size = 4096)]
+public partial struct World {
 }
-public struct _iobuf {
+public partial struct _iobuf {
 }
-public struct ic {
+public partial struct ic {
 }
-public struct pb {
+public partial struct pb {
 }
-public struct pl {
+public partial struct pl {
 }
-public struct pm {
+public partial struct pm {
 }
-public struct rf {
-    public struct CFunctionHolder {
+public partial struct rf {
+    public partial struct CFunctionHolder {
     }
 }
-public struct ri {
-    public struct CFunctionHolder {
+public partial struct ri {
+    public partial struct CFunctionHolder {
     }
 }
-public struct rj {
-    public struct CFunctionHolder {
+public partial struct rj {
+    public partial struct CFunctionHolder {
     }
 }
 namespace std {
-    public struct _Container_base {
+    public partial struct _Container_base {
     }
-    public struct _Different_checked_iterator_base_type_tag {
+    public partial struct _Different_checked_iterator_base_type_tag {
     }
-    public struct _Nonscalar_ptr_iterator_tag {
+    public partial struct _Nonscalar_ptr_iterator_tag {
     }
-    public struct _Range_checked_iterator_tag {
+    public partial struct _Range_checked_iterator_tag {
     }
-    public struct _Scalar_ptr_iterator_tag {
+    public partial struct _Scalar_ptr_iterator_tag {
     }
-    public struct _Unchanged_checked_iterator_base_type_tag {
+    public partial struct _Unchanged_checked_iterator_base_type_tag {
     }
-    public struct _Undefined_move_tag {
+    public partial struct _Undefined_move_tag {
     }
-    public struct aby {
-        public struct abz {
+    public partial struct aby {
+        public partial struct abz {
         }
-        public struct aca {
-        }
-    }
-    public struct acf {
-        public struct _Node {
+        public partial struct aca {
         }
     }
-    public struct acg {
-    }
-    public struct afg {
-    }
-    public struct afh {
-    }
-    public struct afi {
-    }
-    public struct afj {
-    }
-    public struct am {
-    }
-    public struct asq {
-    }
-    public struct ass {
-    }
-    public struct atq {
-        public struct const_iterator {
-        }
-        public struct iterator {
+    public partial struct acf {
+        public partial struct _Node {
         }
     }
-    public struct atu {
-        public struct atv {
+    public partial struct acg {
+    }
+    public partial struct afg {
+    }
+    public partial struct afh {
+    }
+    public partial struct afi {
+    }
+    public partial struct afj {
+    }
+    public partial struct am {
+    }
+    public partial struct asq {
+    }
+    public partial struct ass {
+    }
+    public partial struct atq {
+        public partial struct const_iterator {
         }
-        public struct atw {
-        }
-    }
-    public struct atz {
-    }
-    public struct aua {
-        public struct _Node {
-        }
-    }
-    public struct bd {
-    }
-    public struct bg {
-    }
-    public struct bk {
-    }
-    public struct bo {
-    }
-    public struct bq {
-    }
-    public struct cc {
-    }
-    public struct co {
-    }
-    public struct cq {
-    }
-    public struct cs {
-    }
-    public struct cw {
-    }
-    public struct de {
-    }
-    public struct dg {
-    }
-    public struct di {
-    }
-    public struct dm {
-    }
-    public struct ew {
-    }
-    public struct fx {
-    }
-    public struct jx {
-    }
-    public struct mi {
-    }
-    public struct mj {
-        public struct const_iterator {
-        }
-        public struct iterator {
+        public partial struct iterator {
         }
     }
-    public struct mk {
-        public struct ml {
+    public partial struct atu {
+        public partial struct atv {
         }
-        public struct mm {
-        }
-    }
-    public struct mn {
-    }
-    public struct mq {
-    }
-    public struct mr {
-    }
-    public struct ms {
-        public struct _Node {
+        public partial struct atw {
         }
     }
-    public struct mt {
+    public partial struct atz {
     }
-    public struct mu {
-    }
-    public struct mw {
-        public struct _Node {
+    public partial struct aua {
+        public partial struct _Node {
         }
     }
-    public struct mx {
+    public partial struct bd {
     }
-    public struct ne {
+    public partial struct bg {
     }
-    public struct nf {
+    public partial struct bk {
     }
-    public struct ng {
+    public partial struct bo {
     }
-    public struct nh {
+    public partial struct bq {
     }
-    public struct ni {
+    public partial struct cc {
     }
-    public struct nj {
+    public partial struct co {
     }
-    public struct nk {
+    public partial struct cq {
     }
-    public struct nl {
+    public partial struct cs {
     }
-    public struct nm {
+    public partial struct cw {
     }
-    public struct no {
+    public partial struct de {
     }
-    public struct nv {
+    public partial struct dg {
     }
-    public struct ok {
+    public partial struct di {
     }
-    public struct ol {
+    public partial struct dm {
     }
-    public struct om {
+    public partial struct ew {
     }
-    public struct oo {
+    public partial struct fx {
     }
-    public struct op {
+    public partial struct jx {
     }
-    public struct oq {
+    public partial struct mi {
     }
-    public struct os {
+    public partial struct mj {
+        public partial struct const_iterator {
+        }
+        public partial struct iterator {
+        }
     }
-    public struct random_access_iterator_tag {
+    public partial struct mk {
+        public partial struct ml {
+        }
+        public partial struct mm {
+        }
     }
-    public struct yz {
+    public partial struct mn {
     }
-    public struct zc {
+    public partial struct mq {
     }
-    public struct zd {
+    public partial struct mr {
     }
-    public struct ze {
+    public partial struct ms {
+        public partial struct _Node {
+        }
     }
-    public struct zg {
+    public partial struct mt {
     }
-    public struct zh {
+    public partial struct mu {
     }
-    public struct zj {
+    public partial struct mw {
+        public partial struct _Node {
+        }
     }
-    public struct zl {
+    public partial struct mx {
     }
-    public struct zo {
+    public partial struct ne {
     }
-    public struct zp {
+    public partial struct nf {
     }
-    public struct zq {
+    public partial struct ng {
     }
-    public struct zt {
+    public partial struct nh {
     }
-    public struct zu {
+    public partial struct ni {
     }
-    public struct zv {
+    public partial struct nj {
+    }
+    public partial struct nk {
+    }
+    public partial struct nl {
+    }
+    public partial struct nm {
+    }
+    public partial struct no {
+    }
+    public partial struct nv {
+    }
+    public partial struct ok {
+    }
+    public partial struct ol {
+    }
+    public partial struct om {
+    }
+    public partial struct oo {
+    }
+    public partial struct op {
+    }
+    public partial struct oq {
+    }
+    public partial struct os {
+    }
+    public partial struct random_access_iterator_tag {
+    }
+    public partial struct yz {
+    }
+    public partial struct zc {
+    }
+    public partial struct zd {
+    }
+    public partial struct ze {
+    }
+    public partial struct zg {
+    }
+    public partial struct zh {
+    }
+    public partial struct zj {
+    }
+    public partial struct zl {
+    }
+    public partial struct zo {
+    }
+    public partial struct zp {
+    }
+    public partial struct zq {
+    }
+    public partial struct zt {
+    }
+    public partial struct zu {
+    }
+    public partial struct zv {
     }
 }
 namespace stdext {
-    public struct att {
+    public partial struct att {
     }
 }

@@ -1,46 +1,46 @@
 // Placeholder native types of the Gui area: opaque structs that the code only handles by pointer.
 // A type that gets a layout moves out of here into its stand-in file.
-public struct CGUIWindow {
+public partial struct CGUIWindow {
 }
-public struct CPictureLabel {
+public partial struct CPictureLabel {
 }
-public struct CREButton {
+public partial struct CREButton {
 }
-public struct CRECheckBox {
+public partial struct CRECheckBox {
 }
-public struct CREComboBox {
+public partial struct CREComboBox {
 }
-public struct CREContainer {
+public partial struct CREContainer {
 }
-public struct CREControl {
+public partial struct CREControl {
 }
-public struct CREDialog {
+public partial struct CREDialog {
 }
-public struct CREEditBox {
+public partial struct CREEditBox {
 }
-public struct CREIMEEditBox {
+public partial struct CREIMEEditBox {
 }
-public struct CREListBox {
+public partial struct CREListBox {
 }
-public struct CRENumericEdit {
+public partial struct CRENumericEdit {
 }
-public struct CRERadioButton {
+public partial struct CRERadioButton {
 }
-public struct CREScrollBar {
+public partial struct CREScrollBar {
 }
-public struct CRESlider {
+public partial struct CRESlider {
 }
-public struct CREStatic {
+public partial struct CREStatic {
 }
-public struct CRETabPages {
+public partial struct CRETabPages {
 }
-public struct CREab {
+public partial struct CREab {
 }
-public struct DialogEventHandler {
+public partial struct DialogEventHandler {
 }
-public struct GUIConsole {
-    public struct historyLine {
+public partial struct GUIConsole {
+    public partial struct historyLine {
     }
 }
-public struct REPage {
+public partial struct REPage {
 }

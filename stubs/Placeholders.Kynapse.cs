@@ -1,287 +1,287 @@
 // Placeholder native types of the Kynapse area: opaque structs that the code only handles by pointer.
 // A type that gets a layout moves out of here into its stand-in file.
-public struct CActionAcceleration {
+public partial struct CActionAcceleration {
 }
-public struct CAgent {
+public partial struct CAgent {
 }
-public struct CAttachedEntity {
+public partial struct CAttachedEntity {
 }
-public struct CAttackTeam {
+public partial struct CAttackTeam {
 }
-public struct CCellFactorPathFinder {
+public partial struct CCellFactorPathFinder {
 }
-public struct CDijkstra {
+public partial struct CDijkstra {
 }
-public struct CDistanceEntityInfo {
+public partial struct CDistanceEntityInfo {
 }
-public struct CEdge {
+public partial struct CEdge {
 }
-public struct CElevatorPathObject {
+public partial struct CElevatorPathObject {
 }
-public struct CEntity {
+public partial struct CEntity {
 }
-public struct CEntityAttribute {
+public partial struct CEntityAttribute {
 }
-public struct CFBotAction {
+public partial struct CFBotAction {
 }
-public struct CFBotBrain {
+public partial struct CFBotBrain {
 }
-public struct CFBotEntity {
+public partial struct CFBotEntity {
 }
-public struct CGraphData {
+public partial struct CGraphData {
 }
-public struct CHideShootAgent {
+public partial struct CHideShootAgent {
 }
-public struct CHideShootTraversal {
+public partial struct CHideShootTraversal {
 }
-public struct CHostilityEntityInfo {
+public partial struct CHostilityEntityInfo {
 }
-public struct CNearestReachableVertexEntityInfo {
+public partial struct CNearestReachableVertexEntityInfo {
 }
-public struct CPathFinder {
+public partial struct CPathFinder {
 }
-public struct CPathObjectManager {
+public partial struct CPathObjectManager {
 }
-public struct CPointInfo {
+public partial struct CPointInfo {
 }
-public struct CPointLock {
+public partial struct CPointLock {
 }
-public struct CPointLockManager {
+public partial struct CPointLockManager {
 }
-public struct CPropagationGraphTraversal {
+public partial struct CPropagationGraphTraversal {
 }
-public struct CRedBrain {
+public partial struct CRedBrain {
 }
-public struct CShootAgent {
-    public struct ShooterAgentState {
+public partial struct CShootAgent {
+    public partial struct ShooterAgentState {
     }
 }
-public struct CSightEntityInfo {
+public partial struct CSightEntityInfo {
 }
-public struct CSimpleBlockPathObject {
+public partial struct CSimpleBlockPathObject {
 }
-public struct CSpatialGraph {
+public partial struct CSpatialGraph {
 }
-public struct CTeam {
+public partial struct CTeam {
 }
-public struct CVertex {
+public partial struct CVertex {
 }
-public struct CVisibilityEntityInfo {
+public partial struct CVisibilityEntityInfo {
 }
-public struct CWanderAgent {
+public partial struct CWanderAgent {
 }
-public struct CZeroHeuristic {
+public partial struct CZeroHeuristic {
 }
-public struct IConstraint {
+public partial struct IConstraint {
 }
-public struct IDisplacementTeam {
+public partial struct IDisplacementTeam {
 }
-public struct IPathFinder {
+public partial struct IPathFinder {
 }
 namespace Kaim {
-    public struct CAction {
+    public partial struct CAction {
     }
-    public struct CActionAcceleration {
+    public partial struct CActionAcceleration {
     }
-    public struct CActionActivate {
+    public partial struct CActionActivate {
     }
-    public struct CActionAttribute {
+    public partial struct CActionAttribute {
     }
-    public struct CActionCrouch {
+    public partial struct CActionCrouch {
     }
-    public struct CActionHeadRotate {
+    public partial struct CActionHeadRotate {
     }
-    public struct CActionJump {
+    public partial struct CActionJump {
     }
-    public struct CActionRotate {
+    public partial struct CActionRotate {
     }
-    public struct CActionShoot {
+    public partial struct CActionShoot {
     }
-    public struct CActionSpeed {
+    public partial struct CActionSpeed {
     }
-    public struct CActionSteering {
+    public partial struct CActionSteering {
     }
-    public struct CActionTorsoRotate {
+    public partial struct CActionTorsoRotate {
     }
-    public struct CActionVerticalSpeed {
+    public partial struct CActionVerticalSpeed {
     }
-    public struct CAgent {
+    public partial struct CAgent {
     }
-    public struct CAiMesh {
-        public struct CLocalMap {
+    public partial struct CAiMesh {
+        public partial struct CLocalMap {
         }
     }
-    public struct CBaseService {
+    public partial struct CBaseService {
     }
-    public struct CBrain {
+    public partial struct CBrain {
     }
-    public struct CBrainService {
+    public partial struct CBrainService {
     }
-    public struct CConstraint {
+    public partial struct CConstraint {
     }
-    public struct CConstraintPointToFleePath {
+    public partial struct CConstraintPointToFleePath {
     }
-    public struct CData {
+    public partial struct CData {
     }
-    public struct CDataReader {
+    public partial struct CDataReader {
     }
-    public struct CEdge {
+    public partial struct CEdge {
     }
-    public struct CEntity {
+    public partial struct CEntity {
     }
-    public struct CEntityCanFly {
+    public partial struct CEntityCanFly {
     }
-    public struct CEntityDefinition {
+    public partial struct CEntityDefinition {
     }
-    public struct CEntityEyePosition {
+    public partial struct CEntityEyePosition {
     }
-    public struct CEntityGunPosition {
+    public partial struct CEntityGunPosition {
     }
-    public struct CEntityHeadDirection {
+    public partial struct CEntityHeadDirection {
     }
-    public struct CEntityHealth {
+    public partial struct CEntityHealth {
     }
-    public struct CEntityHearingAcuteness {
+    public partial struct CEntityHearingAcuteness {
     }
-    public struct CEntityHeight {
+    public partial struct CEntityHeight {
     }
-    public struct CEntityInfo {
+    public partial struct CEntityInfo {
     }
-    public struct CEntityInfoManager {
+    public partial struct CEntityInfoManager {
     }
-    public struct CEntityKneePosition {
+    public partial struct CEntityKneePosition {
     }
-    public struct CEntityLength {
+    public partial struct CEntityLength {
     }
-    public struct CEntityMaxSpeed {
+    public partial struct CEntityMaxSpeed {
     }
-    public struct CEntityProfile {
+    public partial struct CEntityProfile {
     }
-    public struct CEntityTeamSide {
+    public partial struct CEntityTeamSide {
     }
-    public struct CEntityTorsoOrientation {
+    public partial struct CEntityTorsoOrientation {
     }
-    public struct CEntityVisualAcuteness {
+    public partial struct CEntityVisualAcuteness {
     }
-    public struct CEntityWidth {
+    public partial struct CEntityWidth {
     }
-    public struct CGap {
+    public partial struct CGap {
     }
-    public struct CGapManager {
+    public partial struct CGapManager {
     }
-    public struct CGotoAgent {
+    public partial struct CGotoAgent {
     }
-    public struct CGraphManager {
-        public struct CGraphMap {
+    public partial struct CGraphManager {
+        public partial struct CGraphMap {
         }
     }
-    public struct CHeuristic {
+    public partial struct CHeuristic {
     }
-    public struct CHeuristicEuclidianDistance {
+    public partial struct CHeuristicEuclidianDistance {
     }
-    public struct CMapBuilder {
+    public partial struct CMapBuilder {
     }
-    public struct CMapSegment {
+    public partial struct CMapSegment {
     }
-    public struct CMbSeed {
+    public partial struct CMbSeed {
     }
-    public struct CNearestEnemyEntityInfo {
+    public partial struct CNearestEnemyEntityInfo {
     }
-    public struct CNearestEntityEntityInfo {
+    public partial struct CNearestEntityEntityInfo {
     }
-    public struct CNearestSeenEnemyEntityInfo {
+    public partial struct CNearestSeenEnemyEntityInfo {
     }
-    public struct CNearestSeenEntityEntityInfo {
+    public partial struct CNearestSeenEntityEntityInfo {
     }
-    public struct CNearestVisibleEnemyEntityInfo {
+    public partial struct CNearestVisibleEnemyEntityInfo {
     }
-    public struct CNearestVisibleEntityEntityInfo {
+    public partial struct CNearestVisibleEntityEntityInfo {
     }
-    public struct CPath {
+    public partial struct CPath {
     }
-    public struct CPathObject {
+    public partial struct CPathObject {
     }
-    public struct CPointPair {
+    public partial struct CPointPair {
     }
-    public struct CPointWrapper {
+    public partial struct CPointWrapper {
     }
-    public struct CSmartGraphTraversal {
+    public partial struct CSmartGraphTraversal {
     }
-    public struct CSpatialGraph {
+    public partial struct CSpatialGraph {
     }
-    public struct CTimeManager {
+    public partial struct CTimeManager {
     }
-    public struct CUdgVertex {
+    public partial struct CUdgVertex {
     }
-    public struct CVector {
+    public partial struct CVector {
     }
-    public struct CVertex {
+    public partial struct CVertex {
     }
-    public struct CVolume {
+    public partial struct CVolume {
     }
-    public struct CWorld {
+    public partial struct CWorld {
     }
-    public struct CWorldService {
+    public partial struct CWorldService {
     }
-    public struct oa {
-        public struct CBoolReference {
+    public partial struct oa {
+        public partial struct CBoolReference {
         }
     }
-    public struct ob {
-        public struct CIterator {
+    public partial struct ob {
+        public partial struct CIterator {
         }
     }
-    public struct oc {
+    public partial struct oc {
     }
-    public struct oe {
+    public partial struct oe {
     }
-    public struct og {
+    public partial struct og {
     }
-    public struct oi {
+    public partial struct oi {
     }
-    public struct oj {
+    public partial struct oj {
     }
-    public struct qw {
+    public partial struct qw {
     }
-    public struct qx {
+    public partial struct qx {
     }
-    public struct qy {
+    public partial struct qy {
     }
-    public struct qz {
+    public partial struct qz {
     }
-    public struct ra {
+    public partial struct ra {
     }
-    public struct rb {
+    public partial struct rb {
     }
-    public struct rc {
+    public partial struct rc {
     }
-    public struct rd {
+    public partial struct rd {
     }
 }
-public struct KyEndianness {
+public partial struct KyEndianness {
 }
-public struct KynapseAI {
+public partial struct KynapseAI {
 }
-public struct KynapseAction {
+public partial struct KynapseAction {
 }
-public struct KynapseAgent {
+public partial struct KynapseAgent {
 }
-public struct KynapseBrain {
+public partial struct KynapseBrain {
 }
-public struct KynapseBrainService {
+public partial struct KynapseBrainService {
 }
-public struct KynapseEntity {
+public partial struct KynapseEntity {
 }
-public struct KynapsePathObject {
+public partial struct KynapsePathObject {
 }
-public struct KynapseSkel {
-    public struct CBigFileDataReader {
-        public struct RawDataAcc {
+public partial struct KynapseSkel {
+    public partial struct CBigFileDataReader {
+        public partial struct RawDataAcc {
         }
     }
 }
-public struct KynapseWorldService {
+public partial struct KynapseWorldService {
 }
 namespace Kynapse {
-    public struct CParamBlock {}
+    public partial struct CParamBlock {}
 }

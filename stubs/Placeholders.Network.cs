@@ -1,18 +1,18 @@
 // Placeholder native types of the Network area: opaque structs that the code only handles by pointer.
 // A type that gets a layout moves out of here into its stand-in file.
-public struct ClientConnection {
+public partial struct ClientConnection {
 }
-public struct MessagePacket {
+public partial struct MessagePacket {
 }
-public struct NetworkActor {
+public partial struct NetworkActor {
 }
-public struct NetworkActorPackets {
+public partial struct NetworkActorPackets {
 }
-public struct NetworkClient {
+public partial struct NetworkClient {
 }
-public struct PacketType {
+public partial struct PacketType {
 }
-public struct RakNetStatisticsStruct {
+public partial struct RakNetStatisticsStruct {
 }
-public struct ReadPacketBuffer {
+public partial struct ReadPacketBuffer {
 }

@@ -1,56 +1,56 @@
 // TEMPORARY placeholders for own-code types (enums, etc.) that belong in src/; each area replaces its own.
-public struct MFluidEmitterMode {
+public partial struct MFluidEmitterMode {
 }
-public struct MFluidRenderMode {
+public partial struct MFluidRenderMode {
 }
-public struct MGizmoMode {
+public partial struct MGizmoMode {
 }
-public struct MLightType {
+public partial struct MLightType {
 }
-public struct MNxCapsuleShapeFlag {
+public partial struct MNxCapsuleShapeFlag {
 }
-public struct MNxCombineMode {
+public partial struct MNxCombineMode {
 }
-public struct MNxD6JointMotion {
+public partial struct MNxD6JointMotion {
 }
-public struct MNxEmitterShape {
+public partial struct MNxEmitterShape {
 }
-public struct MNxEmitterType {
+public partial struct MNxEmitterType {
 }
-public struct MNxFluidSimulationMethod {
+public partial struct MNxFluidSimulationMethod {
 }
-public struct MNxHwPipelineSpec {
+public partial struct MNxHwPipelineSpec {
 }
-public struct MNxHwSceneType {
+public partial struct MNxHwSceneType {
 }
-public struct MNxJointProjectionMode {
+public partial struct MNxJointProjectionMode {
 }
-public struct MNxMaterialFlag {
+public partial struct MNxMaterialFlag {
 }
-public struct MNxRaycastBit {
+public partial struct MNxRaycastBit {
 }
-public struct MNxShapeFlag {
+public partial struct MNxShapeFlag {
 }
-public struct MNxShapeType {
+public partial struct MNxShapeType {
 }
-public struct MNxSimulationType {
+public partial struct MNxSimulationType {
 }
-public struct MNxTimeStepMethod {
+public partial struct MNxTimeStepMethod {
 }
-public struct MShooterAgentState {
+public partial struct MShooterAgentState {
 }
-public struct MSoundFlags {
+public partial struct MSoundFlags {
 }
-public struct MTextureType {
+public partial struct MTextureType {
 }
-public struct MValidityStatus {
+public partial struct MValidityStatus {
 }
-public struct MVolumeType {
+public partial struct MVolumeType {
 }
-public struct VerticalAlignment {
+public partial struct VerticalAlignment {
 }
 namespace ScriptingSystem {
     public delegate void SSystem_ControlEvent(MGUIControl c);
     public delegate void SSystem_DialogEvent(int e, int id, MGUIControl c);
-    public struct NxUserTriggerReportEx {}
+    public partial struct NxUserTriggerReportEx {}
 }

@@ -1,102 +1,102 @@
 // Placeholder native types of the Physics area: opaque structs that the code only handles by pointer.
 // A type that gets a layout moves out of here into its stand-in file.
-public struct FluidRenderOptions {
+public partial struct FluidRenderOptions {
 }
-public struct FluidSprite {
+public partial struct FluidSprite {
 }
-public struct FluidSpriteLayer {
+public partial struct FluidSpriteLayer {
 }
-public struct FluidSurface2d {
+public partial struct FluidSurface2d {
 }
-public struct NovodexCloth {
+public partial struct NovodexCloth {
 }
-public struct NovodexContactReport {
+public partial struct NovodexContactReport {
 }
-public struct NovodexFluid {
+public partial struct NovodexFluid {
 }
-public struct NovodexParticles {
+public partial struct NovodexParticles {
 }
-public struct NovodexPhysics {
+public partial struct NovodexPhysics {
 }
-public struct NxActor {
+public partial struct NxActor {
 }
-public struct NxActorData {
+public partial struct NxActorData {
 }
-public struct NxActorDesc {
+public partial struct NxActorDesc {
 }
-public struct NxActorDescBase {
+public partial struct NxActorDescBase {
 }
-public struct NxBitField {
+public partial struct NxBitField {
 }
-public struct NxBodyDesc {
+public partial struct NxBodyDesc {
 }
-public struct NxClothDesc {
+public partial struct NxClothDesc {
 }
-public struct NxFluid {
+public partial struct NxFluid {
 }
-public struct NxFluidDesc {
+public partial struct NxFluidDesc {
 }
-public struct NxFluidEmitter {
+public partial struct NxFluidEmitter {
 }
-public struct NxFluidEmitterDesc {
+public partial struct NxFluidEmitterDesc {
 }
-public struct NxGroupsMask {
+public partial struct NxGroupsMask {
 }
-public struct NxJoint {
+public partial struct NxJoint {
 }
-public struct NxJointDesc {
+public partial struct NxJointDesc {
 }
-public struct NxJointDriveDesc {
+public partial struct NxJointDriveDesc {
 }
-public struct NxJointLimitDesc {
+public partial struct NxJointLimitDesc {
 }
-public struct NxJointLimitPairDesc {
+public partial struct NxJointLimitPairDesc {
 }
-public struct NxJointLimitSoftDesc {
+public partial struct NxJointLimitSoftDesc {
 }
-public struct NxJointLimitSoftPairDesc {
+public partial struct NxJointLimitSoftPairDesc {
 }
-public struct NxMat34 {
+public partial struct NxMat34 {
 }
-public struct NxMaterial {
+public partial struct NxMaterial {
 }
-public struct NxMaterialDesc {
+public partial struct NxMaterialDesc {
 }
-public struct NxMotorDesc {
+public partial struct NxMotorDesc {
 }
-public struct NxParticleData {
+public partial struct NxParticleData {
 }
-public struct NxPlane {
+public partial struct NxPlane {
 }
-public struct NxQuat {
+public partial struct NxQuat {
 }
-public struct NxRaycastHit {
+public partial struct NxRaycastHit {
 }
-public struct NxScene {
+public partial struct NxScene {
 }
-public struct NxSceneDesc {
+public partial struct NxSceneDesc {
 }
-public struct NxSegment {
+public partial struct NxSegment {
 }
-public struct NxShape {
+public partial struct NxShape {
 }
-public struct NxShapeDesc {
+public partial struct NxShapeDesc {
 }
-public struct NxShapeFlag {
+public partial struct NxShapeFlag {
 }
-public struct NxSphere {
+public partial struct NxSphere {
 }
-public struct NxSpringAndDamperEffector {
+public partial struct NxSpringAndDamperEffector {
 }
-public struct NxSpringAndDamperEffectorDesc {
+public partial struct NxSpringAndDamperEffectorDesc {
 }
-public struct NxSpringDesc {
+public partial struct NxSpringDesc {
 }
-public struct NxTriangle {
+public partial struct NxTriangle {
 }
-public struct NxUserTriggerReport {
+public partial struct NxUserTriggerReport {
 }
-public struct NxVec3 {
+public partial struct NxVec3 {
 }
-public struct PHYSICS_FLAGS {
+public partial struct PHYSICS_FLAGS {
 }

@@ -1,30 +1,30 @@
 // Placeholder native types of the Render area: opaque structs that the code only handles by pointer.
 // A type that gets a layout moves out of here into its stand-in file.
-public struct BlendMode {
+public partial struct BlendMode {
 }
-public struct FXSystem {
+public partial struct FXSystem {
 }
-public struct Laser {
+public partial struct Laser {
 }
-public struct Light {
+public partial struct Light {
 }
-public struct LightBeam {
+public partial struct LightBeam {
 }
-public struct LightState {
+public partial struct LightState {
 }
-public struct OcclusionQuery {
+public partial struct OcclusionQuery {
 }
-public struct ParticleSystem {
+public partial struct ParticleSystem {
 }
-public struct ParticleTrail {
+public partial struct ParticleTrail {
 }
-public struct PostProcessManager {
+public partial struct PostProcessManager {
 }
-public struct Shadows {
+public partial struct Shadows {
 }
-public struct StaticModel {
+public partial struct StaticModel {
 }
-public struct SurfaceDecal {
+public partial struct SurfaceDecal {
 }
-public struct Texture {
+public partial struct Texture {
 }

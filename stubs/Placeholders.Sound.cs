@@ -1,10 +1,10 @@
 // Placeholder native types of the Sound area: opaque structs that the code only handles by pointer.
 // A type that gets a layout moves out of here into its stand-in file.
-public struct Sound {
+public partial struct Sound {
 }
-public struct SoundBank {
+public partial struct SoundBank {
 }
-public struct SoundEmitter {
+public partial struct SoundEmitter {
 }
-public struct WaveBank {
+public partial struct WaveBank {
 }
