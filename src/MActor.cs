@@ -35,9 +35,86 @@ namespace ScriptingSystem
             InitFromActor(nativeActor);
         }
 
+        // The native actor and world the engine's spawn is creating a script actor for
+        [ThreadStatic] internal static MWorld s_spawnWorld;
+        [ThreadStatic] internal static IntPtr s_spawnActor;
+
+        // Script classes derive from MActor: the spawn creates them for the actor it is spawning
+        protected MActor() : this(s_spawnWorld, (Actor*)s_spawnActor)
+        {
+        }
+
+        // Wraps the native actor and registers the wrapper under a new key
+        internal void InitFromActor(Actor* nativeActor)
+        {
+            m_actor = nativeActor;
+            s_actorKey = s_actorsKey;
+            s_actorsKey += 1;
+            m_actor->Key = s_actorKey;
+            s_actors.Add(s_actorKey, this);
+
+            m_location = new MVector(&(m_actor->Location));
+            m_rotation = new MMatrix(&(m_actor->Rotation));
+            m_velocity = new MVector(&(m_actor->Velocity));
+            if (m_actor->MyModel != null)
+                m_mymodel = new MModel(m_actor->MyModel);
+        }
+
+        // Called each frame by LogicCore.TickWorld while the actor lives
+        public virtual void Tick()
+        {
+        }
+
+        public string Name
+        {
+            get { return new string(m_actor->Name); }
+            set
+            {
+                string name = value ?? "";
+                int i = 0;
+                for (; i < name.Length && i < 63; i++)
+                    m_actor->Name[i] = (sbyte)name[i];
+                m_actor->Name[i] = 0;
+            }
+        }
+
+        // The public properties that are not [UnSerializable], as name and text value
+        internal ArrayList SerializableValues()
+        {
+            ArrayList values = new ArrayList();
+            foreach (System.Reflection.PropertyInfo property in GetType().GetProperties())
+            {
+                if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0 &&
+                    !property.IsDefined(typeof(UnSerializableAttribute), true))
+                {
+                    object value = property.GetValue(this, null);
+                    values.Add(new DictionaryEntry(property.Name, value == null ? "" : value.ToString()));
+                }
+            }
+            return values;
+        }
+
+        // Writes the actor's serializable properties as attributes of the map's XML node
+        internal void Serialize(void* XMLsystem, void* node)
+        {
+            foreach (DictionaryEntry entry in SerializableValues())
+                Module1.XMLSetAttribute(XMLsystem, node, (string)entry.Key, (string)entry.Value);
+        }
+
+        // Writes the actor's serializable properties to the binary map file, a "name=value" line each
+        internal void Serialize(_iobuf* file)
+        {
+            foreach (DictionaryEntry entry in SerializableValues())
+            {
+                byte[] line = System.Text.Encoding.UTF8.GetBytes(entry.Key + "=" + entry.Value + "\n");
+                fixed (byte* bytes = line)
+                    Module1.fwrite(bytes, 1, (uint)line.Length, file);
+            }
+        }
+
         internal void CleanUp(bool disposing)
         {
-            if (!this.disposed)
+            if (!this.disposed && m_actor != null)
             {
                 if (disposing)
                 {

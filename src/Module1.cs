@@ -118,6 +118,38 @@ internal unsafe partial class Module1
         }
         return false;
     }
+    // The engine spawns an actor of a script class: creates the named class (as SSystemClassIsInsertable
+    // finds it, then among the system's own actor classes) for the native actor in its world
+    internal static unsafe int SSystemActorCreate(sbyte* ClassName, Actor* actor, World* world)
+    {
+        string className = new string(ClassName);
+        try
+        {
+            foreach (Assembly assembly in new Assembly[] { ScriptingSystem.ScriptingEngine.s_assembly, typeof(ScriptingSystem.MActor).Assembly })
+            {
+                foreach (Type type in assembly.GetTypes())
+                {
+                    if (type.Name == className && type.IsSubclassOf(typeof(ScriptingSystem.MActor)))
+                    {
+                        ScriptingSystem.MActor.s_spawnWorld = world == null ? null : (ScriptingSystem.MWorld)ScriptingSystem.MWorld.s_worlds[world->m_Key];
+                        ScriptingSystem.MActor.s_spawnActor = (IntPtr)actor;
+                        Activator.CreateInstance(type, true);
+                        return actor->Key;
+                    }
+                }
+            }
+        }
+        catch (Exception exception)
+        {
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
+        }
+        finally
+        {
+            ScriptingSystem.MActor.s_spawnWorld = null;
+            ScriptingSystem.MActor.s_spawnActor = IntPtr.Zero;
+        }
+        return -1;
+    }
     internal static unsafe std.mi* fcq(std.mi* self)
     {
         *((int*)self + 1) = 0;

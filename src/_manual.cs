@@ -160,6 +160,14 @@ namespace ScriptingSystem
 		MBLEND_BOTHINVSRCALPHA				/**< D3DBLEND_BOTHINVSRCALPHA */
 	}
 
+	// The kinds of volume a map marks out
+	public enum MVolumeType
+	{
+		Indoors = 0,
+		Water = 1,
+		Trigger = 2
+	}
+
 	// Delegates
     public delegate void CollisionNotify(int pairIndex,MNxActor other,MVector normalForce);
 

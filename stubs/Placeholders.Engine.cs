@@ -28,8 +28,6 @@ public partial struct ModelFrame {
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Explicit, Size = 4096)]
 public partial struct World {
 }
-public partial struct _iobuf {
-}
 public partial struct ic {
 }
 public partial struct pb {
@@ -108,8 +106,6 @@ namespace std {
     public partial struct aua {
         public partial struct _Node {
         }
-    }
-    public partial struct bd {
     }
     public partial struct bg {
     }

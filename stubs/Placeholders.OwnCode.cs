@@ -45,8 +45,6 @@ public partial struct MTextureType {
 }
 public partial struct MValidityStatus {
 }
-public partial struct MVolumeType {
-}
 public partial struct VerticalAlignment {
 }
 namespace ScriptingSystem {

@@ -98,5 +98,3 @@ public partial struct NxUserTriggerReport {
 }
 public partial struct NxVec3 {
 }
-public partial struct PHYSICS_FLAGS {
-}

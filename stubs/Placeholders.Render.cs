@@ -20,8 +20,6 @@ public partial struct ParticleTrail {
 }
 public partial struct PostProcessManager {
 }
-public partial struct Shadows {
-}
 public partial struct StaticModel {
 }
 public partial struct SurfaceDecal {

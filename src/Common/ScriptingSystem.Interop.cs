@@ -730,6 +730,83 @@ unsafe internal partial class Module1
         }
     }
 
+    // The engine's start of the scripting system: compiles the game's script files into an assembly in
+    // the temp path (unless the cache shows them and the assembly unchanged), loads it, and creates and
+    // initializes the game's LogicCore
+    [return: MarshalAs(UnmanagedType.U1)]
+    unsafe static internal bool SSystemInitialize(sbyte* scriptPath, sbyte* tempPath)
+    {
+        string scripts = new string(scriptPath);
+        string moduleName = new DirectoryInfo(scripts).Name;
+
+        try
+        {
+            ScriptingEngine.s_tempPath = new string(tempPath);
+            Directory.CreateDirectory(ScriptingEngine.s_tempPath);
+            ScriptingEngine.s_loadedFiles.Clear();
+            ScriptingEngine.s_loadedFiles.AddRange(Directory.GetFiles(scripts, "*.cs", SearchOption.AllDirectories));
+            ScriptingEngine.s_cache.Clear();
+            LoadCache(moduleName);
+
+            ScriptingEngine.s_assemblyFile = null;
+            foreach (string cached in ScriptingEngine.s_cache.Keys)
+            {
+                if (cached.EndsWith(".dll"))
+                    ScriptingEngine.s_assemblyFile = cached;
+            }
+            foreach (string file in ScriptingEngine.s_loadedFiles)
+            {
+                if (!ScriptingEngine.s_cache.ContainsKey(file))
+                    ScriptingEngine.s_assemblyFile = null;
+            }
+
+            if (ScriptingEngine.s_assemblyFile == null)
+            {
+                do
+                {
+                    ScriptingEngine.s_asmIndex += 1;
+                    ScriptingEngine.s_assemblyFile = Path.Combine(ScriptingEngine.s_tempPath, moduleName + ScriptingEngine.s_asmIndex + ".dll");
+                } while (File.Exists(ScriptingEngine.s_assemblyFile));
+
+                System.CodeDom.Compiler.CompilerParameters options = new System.CodeDom.Compiler.CompilerParameters();
+                options.OutputAssembly = ScriptingEngine.s_assemblyFile;
+                options.CompilerOptions = "/unsafe";
+                options.ReferencedAssemblies.Add("System.dll");
+                options.ReferencedAssemblies.Add("System.Core.dll");
+                options.ReferencedAssemblies.Add(typeof(LogicCore).Assembly.Location);
+                System.CodeDom.Compiler.CompilerResults results = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromFile(options, (string[])ScriptingEngine.s_loadedFiles.ToArray(typeof(string)));
+                if (results.Errors.HasErrors)
+                {
+                    foreach (System.CodeDom.Compiler.CompilerError error in results.Errors)
+                        Console.Error.WriteLine("SSystem:: " + error);
+                    return false;
+                }
+
+                System.Text.StringBuilder log = new System.Text.StringBuilder();
+                foreach (string file in ScriptingEngine.s_loadedFiles)
+                    log.Append(file + "|" + File.GetLastWriteTime(file) + "\n");
+                log.Append(ScriptingEngine.s_assemblyFile + "|" + File.GetLastWriteTime(ScriptingEngine.s_assemblyFile) + "\n");
+                File.WriteAllText(ScriptingEngine.s_tempPath + "\\" + moduleName + "" + ".log", log.ToString());
+            }
+
+            ScriptingEngine.s_assembly = System.Reflection.Assembly.LoadFrom(ScriptingEngine.s_assemblyFile);
+            foreach (Type type in ScriptingEngine.s_assembly.GetTypes())
+            {
+                if (type.IsSubclassOf(typeof(LogicCore)) && !type.IsAbstract)
+                    LogicCore.s_logicCore = (LogicCore)Activator.CreateInstance(type);
+            }
+            if (LogicCore.s_logicCore != null)
+                LogicCore.s_logicCore.Initialize();
+            ScriptingEngine.s_initialized = true;
+            return true;
+        }
+        catch (Exception e)
+        {
+            Helpers.PrintError(e, "Exception While Starting the Scripting System");
+            return false;
+        }
+    }
+
     unsafe static internal void SSystemActorClone(int indexSource, int indexDest)
     {
         MActor actorSrc = (MActor)MActor.s_actors[indexSource];

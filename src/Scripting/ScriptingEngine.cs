@@ -67,4 +67,15 @@ namespace ScriptingSystem
             }
         }
 	}
+
+    public static class Helpers
+    {
+        // Reports an exception of the scripts with its title
+        public static void PrintError(Exception e, string title)
+        {
+            string text = "SSystem:: " + title + ": " + e;
+            Debug.WriteLine(text);
+            Console.Error.WriteLine(text);
+        }
+    }
 }

@@ -41,6 +41,8 @@ namespace ScriptingSystem
 
         protected virtual unsafe void CleanUp(bool disposing) {
             if (!disposed) {
+                if (m_world != null)
+                    s_worlds.Remove(m_world->m_Key);
                 if (needToDelete) {
                     World *world = m_world;
                     if (world != null) {
