@@ -100,6 +100,51 @@ internal unsafe partial class Module1
         }
     }
     [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool SSystemProcessLocalConsoleCommand(sbyte* command)
+    {
+        try
+        {
+            if (ScriptingSystem.LogicCore.s_logicCore != null)
+            {
+                return ScriptingSystem.LogicCore.s_logicCore.ProcessLocalConsoleCommand(new string(command));
+            }
+        }
+        catch (Exception exception)
+        {
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
+        }
+        return false;
+    }
+    internal static unsafe void SSystemProcessConsoleCommand(NetworkClient* client, sbyte* command)
+    {
+        try
+        {
+            if (ScriptingSystem.LogicCore.s_logicCore != null)
+            {
+                ScriptingSystem.LogicCore.s_logicCore.ProcessConsoleCommand(new ScriptingSystem.MNetworkClient(client), new string(command));
+            }
+        }
+        catch (Exception exception)
+        {
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
+        }
+    }
+    internal static unsafe void SSystemGUIDialogEvent(DialogEventHandler* handler, uint nEvent, int nControlID, CREControl* control)
+    {
+        try
+        {
+            ScriptingSystem.MGUIDialog dialog = (ScriptingSystem.MGUIDialog)ScriptingSystem.ScriptingEngine.s_dialogs[handler->DialogIndex];
+            if (dialog != null)
+            {
+                dialog.OnEvent(nEvent, nControlID, control);
+            }
+        }
+        catch (Exception exception)
+        {
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
+        }
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool SSystemClassIsInsertable(sbyte* ClassName)
     {
         string className = new string(ClassName);

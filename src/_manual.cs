@@ -141,6 +141,14 @@ namespace ScriptingSystem
 		TF_RIGHT	= 2
 	} 
 
+	// VerticalAlignment (the text format's vertical flags beside HorizontalAlignment's)
+	public enum VerticalAlignment
+	{
+		TF_TOP		= 0,
+		TF_VCENTER	= 4,
+		TF_BOTTOM	= 8
+	} 
+
 	// BlendMode
 	public enum MBlendMode
 	{
@@ -162,6 +170,8 @@ namespace ScriptingSystem
 
 	// Delegates
     public delegate void CollisionNotify(int pairIndex,MNxActor other,MVector normalForce);
+    public delegate void SSystem_ControlEvent(MGUIControl control);
+    public delegate void SSystem_DialogEvent(uint nEvent, int nControlID, MGUIControl control);
 
     // Marks members that the actor serializer skips
     [AttributeUsage(AttributeTargets.All)]

@@ -47,10 +47,6 @@ public partial struct MValidityStatus {
 }
 public partial struct MVolumeType {
 }
-public partial struct VerticalAlignment {
-}
 namespace ScriptingSystem {
-    public delegate void SSystem_ControlEvent(MGUIControl c);
-    public delegate void SSystem_DialogEvent(int e, int id, MGUIControl c);
     public partial struct NxUserTriggerReportEx {}
 }

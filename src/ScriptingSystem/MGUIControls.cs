@@ -106,7 +106,7 @@ namespace ScriptingSystem
 
         public unsafe MTexture MyTexture
         {
-            get { return new MTexture(*(int*)((int)m_guiControl + 124)); }
+            get { return new MTexture((Texture*)*(int*)((int)m_guiControl + 124)); }
             set
             {
                 if (value != null)
@@ -160,7 +160,7 @@ namespace ScriptingSystem
         }
         public unsafe MTexture BackgroundTexture
         {
-            get { return new MTexture(*(int*)((int)m_guiControl + 2264)); }
+            get { return new MTexture((Texture*)*(int*)((int)m_guiControl + 2264)); }
         }
     }
 
@@ -187,8 +187,6 @@ namespace ScriptingSystem
 
     public partial class MGUIRadioButton : MGUICheckBox
     {
-        public event SSystem_ControlEvent OnCheckedChanged;
-        internal void CheckedChanged(MGUIControl sender) { if (OnCheckedChanged != null) OnCheckedChanged(sender); }
         public override unsafe bool Checked
         {
             get { return ((CRECheckBox*)m_guiControl)->GetChecked(); }
@@ -232,6 +230,7 @@ namespace ScriptingSystem
         public event SSystem_ControlEvent OnValueChanged;
         internal void ValueChanged(MGUIControl sender) { if (OnValueChanged != null) OnValueChanged(sender); }
         internal unsafe MGUISlider(CRESlider* guiControl) : base((CREControl*)guiControl) { }
+        public unsafe MGUISlider(int id, int x, int y, int width, int height) : this((CRESlider*)CRuntimeEngine.CreateControl(5, id, x, y, width, height)) { }
 
         public unsafe int Value
         {
@@ -287,9 +286,12 @@ namespace ScriptingSystem
         {
         }
         public object SyncRoot { get { return null; } }
-        public IEnumerator GetEnumerator()
+        public unsafe IEnumerator GetEnumerator()
         {
-            return null;
+            ArrayList texts = new ArrayList();
+            for (uint i = 0; i < CRuntimeEngine.GetNumItems(m_guiComboBox); i++)
+                texts.Add(new string((char*)CRuntimeEngine.GetItem(m_guiComboBox, i)));
+            return texts.GetEnumerator();
         }
     }
 
@@ -367,9 +369,12 @@ namespace ScriptingSystem
         {
         }
         public object SyncRoot { get { return null; } }
-        public IEnumerator GetEnumerator()
+        public unsafe IEnumerator GetEnumerator()
         {
-            return null;
+            ArrayList texts = new ArrayList();
+            for (int i = 0; i < CRuntimeEngine.GetSize(m_guiListBox); i++)
+                texts.Add(new string((char*)CRuntimeEngine.GetItem(m_guiListBox, i)));
+            return texts.GetEnumerator();
         }
     }
 

@@ -21,6 +21,28 @@ namespace ScriptingSystem
         internal bool needToDelete = false;
         internal bool disposed;
         internal int myIndex;
+
+        /// <summary>Makes the native dialog and its window, registers the dialog and hooks the native event handler to OnEvent.</summary>
+        public unsafe MGUIDialog()
+        {
+            CREDialog* dialog = (CREDialog*)Module1.@new(64);
+            if (dialog != null)
+            {
+                dialog = Module1.gvi(dialog);
+            }
+            m_guiDialog = dialog;
+            needToDelete = true;
+            m_controlsList = new MGUIControlsList(dialog);
+            m_Window = new MGUIWindow(Module1.gvh(dialog));
+            myIndex = ScriptingEngine.s_dialogIndex;
+            ScriptingEngine.s_dialogIndex++;
+            ScriptingEngine.s_dialogs.Add(myIndex, this);
+            MGUIDialogs.Add(this);
+            DialogEventHandler* handler = (DialogEventHandler*)Module1.@new(4);
+            handler->DialogIndex = myIndex;
+            m_eventHandler = handler;
+            Module1.gvg(dialog, handler);
+        }
 		#endregion
 
 		#region Callbacks
@@ -33,11 +55,13 @@ namespace ScriptingSystem
             add
             {
                 m_dialogEvent = (SSystem_DialogEvent)Delegate.Combine(m_dialogEvent, value);
+                hasDialogEventHandler = m_dialogEvent != null;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
                 m_dialogEvent = (SSystem_DialogEvent)Delegate.Remove(m_dialogEvent, value);
+                hasDialogEventHandler = m_dialogEvent != null;
             }
         }
 
@@ -114,6 +138,11 @@ namespace ScriptingSystem
         {
             Module1.gvl(m_Window.m_guiWindow, false);
         }
+
+        public unsafe void BringToTop()
+        {
+            Module1.gug(Module1.gvp(), m_Window.m_guiWindow);
+        }
 		#endregion
 
 		#region Properties from MGUIWindow
@@ -170,7 +199,7 @@ namespace ScriptingSystem
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.gvn(m_Window.m_guiWindow, value);
+                Module1.guq(m_guiDialog, value);
             }
         }
 
@@ -293,7 +322,11 @@ namespace ScriptingSystem
         {
             CREControl* nativeControl = Module1.guj(m_guiDialog, ControlID);
             MGUIControl control = null;
-            if (nativeControl != null)
+            if (nativeControl != null && ScriptingEngine.s_controls.Contains(*(int*)((int)nativeControl + 4)))
+            {
+                control = (MGUIControl)ScriptingEngine.s_controls[*(int*)((int)nativeControl + 4)];
+            }
+            else if (nativeControl != null)
             {
                 switch (Module1.gui(nativeControl))
                 {
@@ -366,7 +399,9 @@ namespace ScriptingSystem
             MGUIControl control = null;
             if (hasDialogEventHandler)
             {
-                switch (Module1.gui(pControl))
+                if (ScriptingEngine.s_controls.Contains(*(int*)((int)pControl + 4)))
+                    control = (MGUIControl)ScriptingEngine.s_controls[*(int*)((int)pControl + 4)];
+                else switch (Module1.gui(pControl))
                 {
                     case 0:
                         {

@@ -10,6 +10,12 @@ namespace ScriptingSystem
     /// </remarks>
     public class MGUINumericEdit : MGUIStatic
     {
+        internal unsafe MGUINumericEdit(CRENumericEdit* guiControl) : base((CREStatic*)guiControl) { }
+        public unsafe MGUINumericEdit(int id, string text, int x, int y, int width, int height)
+            : this((CRENumericEdit*)CRuntimeEngine.CreateControl(9, id, x, y, width, height))
+        {
+            CRuntimeEngine.SetText((CREStatic*)m_guiControl, text);
+        }
 		#region Properties
         public unsafe MGUIEditBox control_EditBox
         {

@@ -10,6 +10,13 @@ namespace ScriptingSystem
     /// </remarks>
     public class MGUINumericEditFloat : MGUIStatic
     {
+        internal unsafe MGUINumericEditFloat(CRENumericEdit* guiControl) : base((CREStatic*)guiControl) { }
+        public unsafe MGUINumericEditFloat(int id, string text, int x, int y, int width, int height)
+            : this((CRENumericEdit*)CRuntimeEngine.CreateControl(9, id, x, y, width, height))
+        {
+            *((sbyte*)m_guiControl + 2264) = 1;
+            CRuntimeEngine.SetText((CREStatic*)m_guiControl, text);
+        }
 		#region Properties
         public unsafe MGUIEditBox control_EditBox
         {

@@ -178,6 +178,8 @@ namespace ScriptingSystem
         {
             m_pagesList = new MGUITabPagesList((CRETabPages*)m_guiControl);
         }
+        public unsafe MGUITabPages(int id, int x, int y, int width, int height)
+            : this((CRETabPages*)CRuntimeEngine.CreateControl(8, id, x, y, width, height)) { }
 
         public unsafe MGUITabPage GetTabPage(int index)
         {
@@ -213,6 +215,7 @@ namespace ScriptingSystem
     public class MGUIEditBox : MGUIControl
     {
         internal unsafe MGUIEditBox(CREEditBox* guiControl) : base((CREControl*)guiControl) { }
+        public unsafe MGUIEditBox(int id, int x, int y, int width, int height) : this((CREEditBox*)CRuntimeEngine.CreateControl(6, id, x, y, width, height)) { }
 
         public unsafe int Spacing { get { return ((CREEditBox*)m_guiControl)->GetSpacing(); } set { ((CREEditBox*)m_guiControl)->SetSpacing(value); } }
         public unsafe uint TextFont { get { return ((CREEditBox*)m_guiControl)->GetTextFont(); } set { ((CREEditBox*)m_guiControl)->SetTextFont(value); } }
