@@ -1,0 +1,265 @@
+using System;
+using System.Collections.Generic;
+using ScriptingSystem;
+using Xunit;
+
+// Jobs 20 (GUI) and 21 (console): dialogs and controls made as a script makes them, the events the
+// stand-in engine raises going through Module1.SSystemGUIDialogEvent to MGUIDialog.OnEvent, and console
+// commands going through Module1.SSystemProcess*ConsoleCommand to LogicCore.
+[Collection("LogicCore")]
+public class GuiTests
+{
+    class ConsoleCore : LogicCore
+    {
+        public readonly List<string> Local = new List<string>(), Remote = new List<string>();
+        public override bool ProcessLocalConsoleCommand(string command) { Local.Add(command); return command.StartsWith("god"); }
+        public override void ProcessConsoleCommand(MNetworkClient client, string command) { Remote.Add(command); }
+    }
+
+    static MGUIDialog Shown(params MGUIControl[] controls)
+    {
+        var dialog = new MGUIDialog();
+        foreach (var c in controls) dialog.Controls.Add(c);
+        dialog.MakeVisible();
+        return dialog;
+    }
+
+    [Fact]
+    public void Dialog_ControlsGetTheirEvents()
+    {
+        var button = new MGUIButton(1, "OK", 10, 10, 80, 20);
+        var check = new MGUICheckBox(2, "Sound", 10, 40, 80, 20);
+        var radioA = new MGUIRadioButton(3, "A", 10, 70, 80, 20);
+        var radioB = new MGUIRadioButton(4, "B", 10, 90, 80, 20);
+        var combo = new MGUIComboBox(5, 10, 120, 80, 20);
+        var slider = new MGUISlider(6, 10, 150, 80, 20);
+        var edit = new MGUIEditBox(7, 10, 180, 80, 20);
+        var list = new MGUIListBox(8, 10, 210, 80, 60);
+        var dialog = Shown(button, check, radioA, radioB, combo, slider, edit, list);
+        var seen = new List<string>();
+        button.OnClick += c => seen.Add("click" + c.ControlID);
+        check.OnCheckedChanged += c => seen.Add("check" + ((MGUICheckBox)c).Checked);
+        MGUICheckBox asCheck = radioB;
+        asCheck.OnCheckedChanged += c => seen.Add("radio" + c.ControlID);
+        combo.OnSelectionChanged += c => seen.Add("combo" + ((MGUIComboBox)c).SelectedIndex);
+        slider.OnValueChanged += c => seen.Add("slider" + ((MGUISlider)c).Value);
+        edit.OnTextChanged += c => seen.Add("changed");
+        edit.OnEnteredString += c => seen.Add("entered");
+        list.OnSelectionChanged += c => seen.Add("list" + ((MGUIListBox)c).SelectedIndex);
+        list.OnItemDBClicked += c => seen.Add("dbl");
+        combo.Items.AddRange(new[] { "low", "high" });
+        list.Items.AddRange(new[] { "a", "b", "c" });
+
+        Assert.True(StandInGui.Click(button));
+        Assert.True(StandInGui.Click(check));
+        Assert.True(StandInGui.Click(radioB));
+        Assert.True(StandInGui.Select(combo, 1));
+        Assert.True(StandInGui.Slide(slider, 70));
+        Assert.True(StandInGui.TypeText(edit, "hello", true));
+        Assert.True(StandInGui.Select(list, 2));
+        Assert.True(StandInGui.DoubleClick(list, 0));
+        button.DoClick();
+        Assert.Equal(new[] { "click1", "checkTrue", "radio4", "combo1", "slider70", "changed", "entered", "list2", "list0", "dbl", "click1" }, seen);
+        Assert.Equal(8, dialog.Controls.Count);
+        Assert.Same(slider, dialog.GetControl(6));
+    }
+
+    [Fact]
+    public void Dialog_LevelHandler_TakesEventsUntilRemoved()
+    {
+        var button = new MGUIButton(11, "Go", 0, 0, 50, 20);
+        var dialog = Shown(button);
+        int controlClicks = 0;
+        var events = new List<string>();
+        button.OnClick += c => controlClicks++;
+        SSystem_DialogEvent handler = (e, id, c) => events.Add(e.ToString("x") + ":" + id + ":" + (c == button));
+        dialog.DialogEvent += handler;
+        StandInGui.Click(button);
+        Assert.Equal(new[] { "101:11:True" }, events);
+        Assert.Equal(0, controlClicks);
+        dialog.DialogEvent -= handler;
+        StandInGui.Click(button);
+        Assert.Single(events);
+        Assert.Equal(1, controlClicks);
+    }
+
+    [Fact]
+    public void Input_OnlyReachesVisibleEnabledDialogsAndTheCurrentTabPage()
+    {
+        var button = new MGUIButton(21, "x", 0, 0, 10, 10);
+        var onPage1 = new MGUIButton(22, "y", 0, 0, 10, 10);
+        var tabs = new MGUITabPages(23, 0, 20, 100, 100);
+        var dialog = new MGUIDialog();
+        dialog.Controls.Add(button);
+        dialog.Controls.Add(tabs);
+        tabs.AddControlToTabPage(1, onPage1);
+        int clicks = 0;
+        button.OnClick += c => clicks++;
+        onPage1.OnClick += c => clicks++;
+        Assert.False(StandInGui.Click(button));
+        dialog.MakeVisible();
+        dialog.Enabled = false;
+        Assert.False(StandInGui.Click(button));
+        dialog.Enabled = true;
+        Assert.True(StandInGui.Click(button));
+        Assert.Equal(2, tabs.TabPages.Count);
+        Assert.Equal(1, tabs.GetTabPage(1).Controls.Count);
+        Assert.False(StandInGui.Click(onPage1));
+        Assert.True(StandInGui.SelectTab(tabs, 1));
+        Assert.Equal(1, tabs.CurrentTabPage);
+        Assert.True(tabs.IsSelected(tabs.GetTabPage(1).Tab));
+        Assert.True(StandInGui.Click(onPage1));
+        Assert.Equal(2, clicks);
+        dialog.MakeHidden();
+        Assert.False(dialog.Visible);
+    }
+
+    [Fact]
+    public void RadioButtons_UncheckTheirGroupOnly()
+    {
+        var a = new MGUIRadioButton(31, "a", 0, 0, 10, 10) { ButtonGroup = 1 };
+        var b = new MGUIRadioButton(32, "b", 0, 0, 10, 10) { ButtonGroup = 1 };
+        var other = new MGUIRadioButton(33, "c", 0, 0, 10, 10) { ButtonGroup = 2 };
+        Shown(a, b, other);
+        other.Checked = true;
+        a.Checked = true;
+        StandInGui.Click(b);
+        Assert.False(a.Checked);
+        Assert.True(b.Checked);
+        Assert.True(other.Checked);
+    }
+
+    [Fact]
+    public void Slider_ClampsAndRaisesOnlyOnChange()
+    {
+        var slider = new MGUISlider(41, 0, 0, 100, 10);
+        Shown(slider);
+        slider.Min = 10;
+        slider.Max = 20;
+        slider.Value = 50;
+        Assert.Equal(20, slider.Value);
+        int changes = 0;
+        slider.OnValueChanged += c => changes++;
+        Assert.False(StandInGui.Slide(slider, 99));
+        Assert.True(StandInGui.Slide(slider, 5));
+        Assert.Equal(10, slider.Value);
+        Assert.Equal(1, changes);
+    }
+
+    [Fact]
+    public void ItemLists_AddSelectRemoveAndEnumerate()
+    {
+        var combo = new MGUIComboBox(51, 0, 0, 10, 10);
+        var list = new MGUIListBox(52, 0, 0, 10, 10);
+        Shown(combo, list);
+        Assert.Equal(-1, combo.SelectedIndex);
+        combo.Items.Add("one", 100);
+        combo.Items.Add("two", 200);
+        Assert.Equal(0, combo.SelectedIndex);
+        combo.SetSelectedByData(200);
+        Assert.Equal(200, combo.SelectedItemData);
+        combo.RemoveItem(1);
+        Assert.Equal(0, combo.SelectedIndex);
+        Assert.Equal(new[] { "one" }, new List<object>(Enum(combo.Items.GetEnumerator())));
+        list.Items.AddRange(new[] { "a", "b", "c" });
+        list.Style = 1;
+        list.SelectedIndex = 0;
+        list.SelectedIndex = 2;
+        Assert.Equal(0, list.SelectedItemData);
+        list.RemoveAllItems();
+        Assert.Equal(-1, list.SelectedIndex);
+        Assert.Equal(0, list.Items.Count);
+    }
+
+    static IEnumerable<object> Enum(System.Collections.IEnumerator e) { while (e.MoveNext()) yield return e.Current; }
+
+    [Fact]
+    public void NumericEdit_StepsAndTakesTypedValueWithinRange()
+    {
+        var number = new MGUINumericEdit(61, "Count", 0, 0, 100, 20);
+        var real = new MGUINumericEditFloat(62, "Scale", 0, 30, 100, 20);
+        Shown(number, real);
+        number.UnitScale = 5;
+        number.ValueMin = 0;
+        number.ValueMax = 12;
+        StandInGui.Click(number.control_UpButton);
+        StandInGui.Click(number.control_UpButton);
+        StandInGui.Click(number.control_UpButton);
+        Assert.Equal(12, number.Value);
+        StandInGui.Click(number.control_DownButton);
+        Assert.Equal(7, number.Value);
+        real.UnitScale = 0.5f;
+        real.ValueMin = -1f;
+        real.ValueMax = 1f;
+        StandInGui.Click(real.control_DownButton);
+        Assert.Equal(-0.5f, real.Value);
+        StandInGui.TypeText(real.control_EditBox, "3", true);
+        Assert.Equal(1f, real.Value);
+    }
+
+    [Fact]
+    public void Dialog_Properties()
+    {
+        var dialog = new MGUIDialog();
+        dialog.UserData = 7;
+        dialog.CaptionHeight = 24;
+        dialog.Minimized = true;
+        Assert.False(dialog.Minimized);
+        dialog.EnableMinimize = true;
+        dialog.Minimized = true;
+        Assert.True(dialog.Minimized);
+        Assert.True(dialog.Enabled);
+        Assert.Equal(7, dialog.UserData);
+        Assert.Equal(24, dialog.CaptionHeight);
+        var button = new MGUIButton(71, "b", 0, 0, 1, 1);
+        dialog.Controls.Add(button);
+        Assert.True(dialog.Controls.Contains(button));
+        dialog.Controls.Remove(button);
+        Assert.Equal(0, dialog.Controls.Count);
+        Assert.Null(dialog.GetControl(71));
+    }
+
+    [Fact]
+    public void Console_ShowHideAndCommandsThroughLogicCore()
+    {
+        var saved = LogicCore.s_logicCore;
+        var core = new ConsoleCore();
+        LogicCore.s_logicCore = core;
+        try
+        {
+            MGUIConsole.Hide();
+            Assert.False(StandInGui.TypeConsoleLine("ignored"));
+            MGUIConsole.Show();
+            Assert.True(MGUIConsole.IsConsoleOn());
+            Assert.True(StandInGui.TypeConsoleLine("god 1"));
+            Assert.False(StandInGui.TypeConsoleLine("fly"));
+            StandInGui.ClientConsoleCommand(new IntPtr(0x1000), "kick 2");
+            Assert.Equal(new[] { "god 1", "fly" }, core.Local);
+            Assert.Equal(new[] { "kick 2" }, core.Remote);
+            MGUIConsole.ClearHistory();
+            Assert.Empty(StandInGui.ConsoleHistory);
+            MGUIConsole.AllowConsoleToggling = false;
+            Assert.False(StandInGui.PressConsoleKey());
+            Assert.True(MGUIConsole.IsConsoleOn());
+            MGUIConsole.AllowConsoleToggling = true;
+            Assert.True(StandInGui.PressConsoleKey());
+            Assert.False(MGUIConsole.IsConsoleOn());
+            StandInGui.PressChatKey(true);
+            Assert.True(MGUIConsole.IsChatLineOn() && MGUIConsole.IsTeamChat());
+            StandInGui.ReceiveTeamChat(1, "red: go");
+            StandInGui.ReceiveTeamChat(2, "blue: wait");
+            MGUIConsole.ReAdjustTeamMessages(1);
+            MGUIConsole.ClearWaitingTeamChat();
+            MGUIConsole.ReAdjustTeamMessages(2);
+            Assert.Equal(new[] { "red: go" }, StandInGui.ConsoleHistory);
+            MGUIConsole.RecentLines = 3;
+            Assert.Equal(3, MGUIConsole.RecentLines);
+        }
+        finally
+        {
+            MGUIConsole.Hide();
+            MGUIConsole.ClearHistory();
+            LogicCore.s_logicCore = saved;
+        }
+    }
+}
