@@ -14,11 +14,7 @@ public partial struct CDijkstra {
 }
 public partial struct CDistanceEntityInfo {
 }
-public partial struct CEdge {
-}
 public partial struct CElevatorPathObject {
-}
-public partial struct CEntity {
 }
 public partial struct CEntityAttribute {
 }
@@ -60,11 +56,7 @@ public partial struct CSightEntityInfo {
 }
 public partial struct CSimpleBlockPathObject {
 }
-public partial struct CSpatialGraph {
-}
 public partial struct CTeam {
-}
-public partial struct CVertex {
 }
 public partial struct CVisibilityEntityInfo {
 }

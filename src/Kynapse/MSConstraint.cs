@@ -36,6 +36,10 @@ namespace ScriptingSystem
 	
 	public partial class MKynapseConstraintPointToFleePath : MKynapseConstraint
 	{
+		public unsafe MKynapseConstraintPointToFleePath() : base((CConstraint*)Kyap.NewConstraintPointToFleePath())
+		{
+			bDelete=true;
+		}
 		public unsafe void ResetEntities()
 		{
 			((CConstraintPointToFleePath*)m_Constraint)->m_entitiesCount=0;

@@ -24,6 +24,10 @@ public class MKynapseSpatialGraph
         m_SpatialGraph = m_Graph;
         bDelete = false;
     }
+
+    internal unsafe MKynapseSpatialGraph(int m_Graph) : this((Kaim.CSpatialGraph*)m_Graph)
+    {
+    }
     #endregion
 
     #region Management of items

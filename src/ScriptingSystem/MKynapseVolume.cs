@@ -27,6 +27,11 @@ public class MKynapseVolume
 /// </summary>
 public class MKynapseCylinder : MKynapseVolume
 {
+	public unsafe MKynapseCylinder() : base((Kaim.CVolume*)Module1.@new(32))
+	{
+		bDeletePointer = true;
+	}
+
 	public unsafe MVector V1
 	{
 		set
@@ -74,6 +79,11 @@ public class MKynapseCylinder : MKynapseVolume
 /// </summary>
 public class MKynapseSphere : MKynapseVolume
 {
+	public unsafe MKynapseSphere() : base((Kaim.CVolume*)Module1.@new(20))
+	{
+		bDeletePointer = true;
+	}
+
 	public unsafe MVector Center
 	{
 		set
@@ -108,6 +118,11 @@ public class MKynapseSphere : MKynapseVolume
 /// </summary>
 public class MKynapseBox : MKynapseVolume
 {
+	public unsafe MKynapseBox() : base((Kaim.CVolume*)Module1.@new(100))
+	{
+		bDeletePointer = true;
+	}
+
 	public unsafe MVector X
 	{
 		set
@@ -221,6 +236,11 @@ public class MKynapseBox : MKynapseVolume
 /// </summary>
 public class MKynapseAABox : MKynapseVolume
 {
+	public unsafe MKynapseAABox() : base((Kaim.CVolume*)Module1.@new(28))
+	{
+		bDeletePointer = true;
+	}
+
 	public unsafe MVector Min
 	{
 		set
