@@ -19,6 +19,8 @@ using ScriptingSystem;
 
 namespace Kaim
 {
+    // Pointers are kept in 32-bit slots as the code reads them (*(int*)(p + k)); the arena is below 2 GB.
+    // Arrays of objects are arrays of 32-bit slots.
     [StructLayout(LayoutKind.Explicit, Size = 20)]
     public unsafe partial struct CVertex
     {
@@ -26,7 +28,7 @@ namespace Kaim
         [FieldOffset(4)] public float m_x;   // position (CVector, see Module1.gao)
         [FieldOffset(8)] public float m_y;
         [FieldOffset(12)] public float m_z;
-        [FieldOffset(16)] public CSpatialGraph* m_graph;
+        [FieldOffset(16)] public int m_graph;
     }
 
     // Directed edge start -> end
@@ -34,33 +36,36 @@ namespace Kaim
     public unsafe partial struct CEdge
     {
         [FieldOffset(0)] public int m_id;
-        [FieldOffset(4)] public CSpatialGraph* m_graph;
-        [FieldOffset(8)] public CVertex* m_start;
-        [FieldOffset(12)] public CVertex* m_end;
+        [FieldOffset(4)] public int m_graph;
+        [FieldOffset(8)] public int m_start;
+        [FieldOffset(12)] public int m_end;
     }
 
     // Vertex array at +8, edge array at +36 (each: data +4, capacity +8, count +12). Deleted objects
-    // leave null holes (counted) until RemoveHoles. Vertex and edge ids share one counter.
+    // leave empty slots (counted) until RemoveHoles. Vertex and edge ids share one counter.
     [StructLayout(LayoutKind.Explicit, Size = 96)]
     public unsafe partial struct CSpatialGraph
     {
-        [FieldOffset(12)] public CVertex** m_vertices;
+        [FieldOffset(12)] public int m_vertices;
         [FieldOffset(16)] public int m_vertexCapacity;
         [FieldOffset(20)] public int m_vertexCount;
-        [FieldOffset(40)] public CEdge** m_edges;
+        [FieldOffset(40)] public int m_edges;
         [FieldOffset(44)] public int m_edgeCapacity;
         [FieldOffset(48)] public int m_edgeCount;
-        [FieldOffset(84)] public CConstraint* m_constraint;
-        [FieldOffset(88)] public CHeuristic* m_heuristic;
+        [FieldOffset(84)] public int m_constraint;
+        [FieldOffset(88)] public int m_heuristic;
         [FieldOffset(92)] public int m_nextId;
+
+        public CVertex* Vertex(int i) { return (CVertex*)((int*)m_vertices)[i]; }
+        public CEdge* Edge(int i) { return (CEdge*)((int*)m_edges)[i]; }
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 40)]
     public unsafe partial struct CPath
     {
-        [FieldOffset(4)] public CSpatialGraph* m_graph;
+        [FieldOffset(4)] public int m_graph;
         [FieldOffset(8)] public int m_count;
-        [FieldOffset(12)] public CVertex** m_vertices;
+        [FieldOffset(12)] public int m_vertices;
         [FieldOffset(28)] public int m_size;
         [FieldOffset(32)] public byte m_tooShort;
         [FieldOffset(36)] public float m_additionalDistance;
@@ -71,16 +76,17 @@ namespace Kaim
     public unsafe partial struct CConstraint
     {
         [FieldOffset(0)] public int m_kind;
-        [FieldOffset(4)] public CSpatialGraph* m_graphAndSubgraph;
+        [FieldOffset(4)] public int m_graph;
+        public CSpatialGraph* m_graphAndSubgraph { get { return (CSpatialGraph*)m_graph; } }
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 20)]
     public unsafe partial struct CConstraintPointToFleePath
     {
         [FieldOffset(0)] public int m_kind;
-        [FieldOffset(4)] public CSpatialGraph* m_graphAndSubgraph;
+        [FieldOffset(4)] public int m_graph;
         [FieldOffset(8)] public int m_entitiesCount;
-        [FieldOffset(12)] public CEntity** m_entities;
+        [FieldOffset(12)] public int m_entities;
         [FieldOffset(16)] public int m_entitiesCapacity;
     }
 
@@ -88,7 +94,8 @@ namespace Kaim
     public unsafe partial struct CHeuristic
     {
         [FieldOffset(0)] public int m_kind;
-        [FieldOffset(4)] public CSpatialGraph* m_graphAndBank;
+        [FieldOffset(4)] public int m_graph;
+        public CSpatialGraph* m_graphAndBank { get { return (CSpatialGraph*)m_graph; } }
     }
 
     [StructLayout(LayoutKind.Explicit, Size = 8)]
@@ -107,7 +114,7 @@ namespace Kaim
     [StructLayout(LayoutKind.Explicit, Size = 16)]
     public unsafe partial struct rd
     {
-        [FieldOffset(4)] public CGap* m_data;
+        [FieldOffset(4)] public int m_data;
         [FieldOffset(8)] public int m_capacity;
         [FieldOffset(12)] public int m_count;
     }
@@ -115,7 +122,7 @@ namespace Kaim
     [StructLayout(LayoutKind.Explicit, Size = 24)]
     public unsafe partial struct CGapManager
     {
-        [FieldOffset(4)] public rd* m_gaps;
+        [FieldOffset(4)] public int m_gaps;
         [FieldOffset(8)] public float m_begin;
         [FieldOffset(12)] public float m_end;
         [FieldOffset(16)] public float m_minTTI;
@@ -125,17 +132,19 @@ namespace Kaim
     [StructLayout(LayoutKind.Explicit, Size = 32)]
     public unsafe partial struct CGraphManager
     {
-        [FieldOffset(4)] public CGraphMap** m_maps;
+        [FieldOffset(4)] public int m_maps;
         [FieldOffset(8)] public int m_mapCount;
         [FieldOffset(12)] public int m_mapCapacity;
-        [FieldOffset(16)] public CSmartGraphTraversal** m_traversals;
+        [FieldOffset(16)] public int m_traversals;
         [FieldOffset(20)] public int m_traversalCount;
         [FieldOffset(24)] public int m_traversalCapacity;
+
+        public CSmartGraphTraversal* Traversal(int i) { return (CSmartGraphTraversal*)((int*)m_traversals)[i]; }
 
         [StructLayout(LayoutKind.Explicit, Size = 272)]
         public partial struct CGraphMap
         {
-            [FieldOffset(132)] public CSpatialGraph* m_graph;
+            [FieldOffset(132)] public int m_graph;
             [FieldOffset(136)] public byte m_updateWithPathObjects;
             [FieldOffset(268)] public int m_graphDataCount;
         }
@@ -145,7 +154,7 @@ namespace Kaim
     public unsafe partial struct CSmartGraphTraversal
     {
         [FieldOffset(0)] public int m_configId;
-        [FieldOffset(4)] public CGraphManager* m_manager;
+        [FieldOffset(4)] public int m_manager;
         [FieldOffset(8)] public int m_timeSlicingTask;
         [FieldOffset(12)] public byte m_processOver;
     }
@@ -171,12 +180,16 @@ namespace Kaim
     [StructLayout(LayoutKind.Explicit, Size = 32)]
     public unsafe partial struct CWorld
     {
-        [FieldOffset(0)] public CEntity** m_objects;
+        [FieldOffset(0)] public int m_objects;
         [FieldOffset(4)] public int m_objectCount;
         [FieldOffset(8)] public int m_objectCapacity;
-        [FieldOffset(12)] public CMapBuilder* m_mapBuilder;
-        [FieldOffset(16)] public CGraphManager* m_graphManager;
-        [FieldOffset(20)] public CGapManager* m_gapManager;
+        [FieldOffset(12)] public int m_mapBuilder;
+        [FieldOffset(16)] public int m_graphManager;
+        [FieldOffset(20)] public int m_gapManager;
+
+        public CMapBuilder* MapBuilder { get { return (CMapBuilder*)m_mapBuilder; } }
+        public CGraphManager* GraphManager { get { return (CGraphManager*)m_graphManager; } }
+        public CGapManager* GapManager { get { return (CGapManager*)m_gapManager; } }
     }
 }
 
@@ -209,36 +222,36 @@ internal static unsafe class KyGraph
     internal const int ConstraintShortest = 1, ConstraintPointToFlee = 2;
     internal const int HeuristicEuclidian = 1, HeuristicZero = 2;
 
-    // Growable arrays of 32-bit pointers (data, capacity, count)
-    internal static void Append(int** data, int* capacity, int* count, int item)
+    // Growable arrays of 32-bit slots: *data (array), *capacity, *count
+    internal static void Append(int* data, int* capacity, int* count, int item)
     {
         if (*count == *capacity)
         {
             *capacity = *capacity == 0 ? 8 : *capacity * 2;
-            *data = (int*)NativeHeap.Realloc(*data, (uint)(*capacity * 4));
+            *data = (int)NativeHeap.Realloc((void*)*data, (uint)(*capacity * 4));
         }
-        (*data)[(*count)++] = item;
+        ((int*)*data)[(*count)++] = item;
     }
 
-    internal static void RemoveAt(int* data, int* count, int index)
+    internal static void RemoveAt(int data, int* count, int index)
     {
-        for (int i = index + 1; i < *count; i++) data[i - 1] = data[i];
+        for (int i = index + 1; i < *count; i++) ((int*)data)[i - 1] = ((int*)data)[i];
         (*count)--;
     }
 
-    internal static int Compact(int* data, int count)
+    internal static int Compact(int data, int count)
     {
         int n = 0;
         for (int i = 0; i < count; i++)
-            if (data[i] != 0) data[n++] = data[i];
+            if (((int*)data)[i] != 0) ((int*)data)[n++] = ((int*)data)[i];
         return n;
     }
 
     internal static int IndexOf(CSpatialGraph* graph, CVertex* v)
     {
-        if (v == null || v->m_graph != graph) return -1;
+        if (v == null || v->m_graph != (int)graph) return -1;
         for (int i = 0; i < graph->m_vertexCount; i++)
-            if (graph->m_vertices[i] == v) return i;
+            if (graph->Vertex(i) == v) return i;
         return -1;
     }
 
@@ -247,7 +260,7 @@ internal static unsafe class KyGraph
         // Kynapse graphs come with the shortest-distance constraint and the Euclidian heuristic
         CConstraint* c = (CConstraint*)NativeHeap.New((uint)sizeof(CConstraint));
         c->m_kind = ConstraintShortest;
-        c->m_graphAndSubgraph = graph;
+        c->m_graph = (int)graph;
         CHeuristic* h = (CHeuristic*)NativeHeap.New((uint)sizeof(CHeuristic));
         h->m_kind = HeuristicEuclidian;
         Module1.flw(h, graph);
@@ -261,8 +274,8 @@ internal static unsafe class KyGraph
         CVertex* v = Module1.fbv((CVertex*)NativeHeap.New((uint)sizeof(CVertex)));
         v->m_id = graph->m_nextId++;
         v->m_x = x; v->m_y = y; v->m_z = z;
-        v->m_graph = graph;
-        Append((int**)&graph->m_vertices, &graph->m_vertexCapacity, &graph->m_vertexCount, (int)v);
+        v->m_graph = (int)graph;
+        Append(&graph->m_vertices, &graph->m_vertexCapacity, &graph->m_vertexCount, (int)v);
         return v;
     }
 
@@ -270,15 +283,15 @@ internal static unsafe class KyGraph
     internal static bool EdgeCost(CSpatialGraph* graph, CEdge* edge, Kaim.CEntity* bot, float* cost)
     {
         *cost = Module1.GetEdgeLength(edge);
-        CConstraint* c = graph->m_constraint;
+        CConstraint* c = Module1.gbn(graph);
         if (c != null && c->m_kind == ConstraintPointToFlee)
         {
             // a flee path never moves towards one of the entities it flees (entity position at +48)
             CConstraintPointToFleePath* flee = (CConstraintPointToFleePath*)c;
             for (int i = 0; i < flee->m_entitiesCount; i++)
             {
-                CVector* p = (CVector*)((byte*)flee->m_entities[i] + 48);
-                if (Module1.flt(Module1.gao(edge->m_end), p) < Module1.flt(Module1.gao(edge->m_start), p))
+                CVector* p = (CVector*)(((int*)flee->m_entities)[i] + 48);
+                if (Module1.flt(Module1.gao((CVertex*)edge->m_end), p) < Module1.flt(Module1.gao((CVertex*)edge->m_start), p))
                     return false;
             }
         }
@@ -317,10 +330,10 @@ internal unsafe partial class Module1
         if (edge != null) return edge;
         edge = fbx((Kaim.CEdge*)@new((uint)sizeof(Kaim.CEdge)));
         edge->m_id = graph->m_nextId++;
-        edge->m_graph = graph;
-        edge->m_start = start;
-        edge->m_end = end;
-        KyGraph.Append((int**)&graph->m_edges, &graph->m_edgeCapacity, &graph->m_edgeCount, (int)edge);
+        edge->m_graph = (int)graph;
+        edge->m_start = (int)start;
+        edge->m_end = (int)end;
+        KyGraph.Append(&graph->m_edges, &graph->m_edgeCapacity, &graph->m_edgeCount, (int)edge);
         return edge;
     }
 
@@ -328,38 +341,38 @@ internal unsafe partial class Module1
     {
         for (int i = 0; i < graph->m_edgeCount; i++)
         {
-            Kaim.CEdge* e = graph->m_edges[i];
-            if (e != null && e->m_start == start && e->m_end == end) return e;
+            Kaim.CEdge* e = graph->Edge(i);
+            if (e != null && e->m_start == (int)start && e->m_end == (int)end) return e;
         }
         return null;
     }
 
-    // Deletes the vertex (with its edges) or the edge of that id; its slot stays as a hole
+    // Deletes the vertex (with its edges) or the edge of that id; its slot stays empty (a hole)
     internal static byte DeleteObjectId(Kaim.CSpatialGraph* graph, uint id)
     {
         for (int i = 0; i < graph->m_vertexCount; i++)
         {
-            Kaim.CVertex* v = graph->m_vertices[i];
+            Kaim.CVertex* v = graph->Vertex(i);
             if (v == null || (uint)v->m_id != id) continue;
             for (int e = 0; e < graph->m_edgeCount; e++)
             {
-                Kaim.CEdge* edge = graph->m_edges[e];
-                if (edge != null && (edge->m_start == v || edge->m_end == v))
+                Kaim.CEdge* edge = graph->Edge(e);
+                if (edge != null && (edge->m_start == (int)v || edge->m_end == (int)v))
                 {
-                    graph->m_edges[e] = null;
+                    ((int*)graph->m_edges)[e] = 0;
                     delete(edge);
                 }
             }
-            graph->m_vertices[i] = null;
+            ((int*)graph->m_vertices)[i] = 0;
             delete(v);
             return 1;
         }
         for (int e = 0; e < graph->m_edgeCount; e++)
         {
-            Kaim.CEdge* edge = graph->m_edges[e];
+            Kaim.CEdge* edge = graph->Edge(e);
             if (edge != null && (uint)edge->m_id == id)
             {
-                graph->m_edges[e] = null;
+                ((int*)graph->m_edges)[e] = 0;
                 delete(edge);
                 return 1;
             }
@@ -369,8 +382,8 @@ internal unsafe partial class Module1
 
     internal static void RemoveHoles(Kaim.CSpatialGraph* graph)
     {
-        graph->m_vertexCount = KyGraph.Compact((int*)graph->m_vertices, graph->m_vertexCount);
-        graph->m_edgeCount = KyGraph.Compact((int*)graph->m_edges, graph->m_edgeCount);
+        graph->m_vertexCount = KyGraph.Compact(graph->m_vertices, graph->m_vertexCount);
+        graph->m_edgeCount = KyGraph.Compact(graph->m_edges, graph->m_edgeCount);
     }
 
     internal static uint GetOutEdgeCount(Kaim.CVertex* v)
@@ -402,15 +415,15 @@ internal unsafe partial class Module1
         Kaim.CSpatialGraph* graph = gan(v);
         for (int i = 0; graph != null && i < graph->m_edgeCount; i++)
         {
-            Kaim.CEdge* e = graph->m_edges[i];
-            if (e != null && (outgoing ? e->m_start : e->m_end) == v && n-- == 0) return e;
+            Kaim.CEdge* e = graph->Edge(i);
+            if (e != null && (outgoing ? e->m_start : e->m_end) == (int)v && n-- == 0) return e;
         }
         return null;
     }
 
     internal static float GetEdgeLength(Kaim.CEdge* edge)
     {
-        return gak(gao(edge->m_start), gao(edge->m_end));
+        return gak(gao((Kaim.CVertex*)edge->m_start), gao((Kaim.CVertex*)edge->m_end));
     }
 
     internal static byte InitAstarMemory(uint size)
@@ -433,7 +446,7 @@ internal unsafe partial class Module1
     internal static byte Astar(Kaim.CSpatialGraph* graph, Kaim.CPath* path, Kaim.CVertex* start, Kaim.CVertex* dest, Kaim.CEntity* bot)
     {
         gal(path);
-        path->m_graph = graph;
+        path->m_graph = (int)graph;
         path->m_tooShort = 0;
         int n = graph->m_vertexCount, si = KyGraph.IndexOf(graph, start), di = KyGraph.IndexOf(graph, dest);
         if (si < 0 || di < 0) return 0;
@@ -453,15 +466,15 @@ internal unsafe partial class Module1
             nodes[cur].state = 2;
             for (int e = 0; e < graph->m_edgeCount; e++)
             {
-                Kaim.CEdge* edge = graph->m_edges[e];
-                if (edge == null || edge->m_start != graph->m_vertices[cur]) continue;
-                int j = KyGraph.IndexOf(graph, edge->m_end);
+                Kaim.CEdge* edge = graph->Edge(e);
+                if (edge == null || edge->m_start != (int)graph->Vertex(cur)) continue;
+                int j = KyGraph.IndexOf(graph, (Kaim.CVertex*)edge->m_end);
                 float cost;
                 if (j < 0 || nodes[j].state == 2 || !KyGraph.EdgeCost(graph, edge, bot, &cost)) continue;
                 float g = nodes[cur].g + cost;
                 if (nodes[j].state == 1 && g >= nodes[j].g) continue;
                 nodes[j].g = g;
-                nodes[j].f = g + KyGraph.Heuristic(graph, bot, edge->m_end, dest);
+                nodes[j].f = g + KyGraph.Heuristic(graph, bot, (Kaim.CVertex*)edge->m_end, dest);
                 nodes[j].parent = cur;
                 nodes[j].state = 1;
             }
@@ -472,7 +485,7 @@ internal unsafe partial class Module1
             for (int i = di; i >= 0; i = nodes[i].parent) count++;
             if (path->m_size < count) SetSize(path, (uint)count);
             int k = count;
-            for (int i = di; i >= 0; i = nodes[i].parent) path->m_vertices[--k] = graph->m_vertices[i];
+            for (int i = di; i >= 0; i = nodes[i].parent) ((int*)path->m_vertices)[--k] = (int)graph->Vertex(i);
             path->m_count = count;
             path->m_tooShort = (byte)(si == di ? 1 : 0);
         }
@@ -482,7 +495,7 @@ internal unsafe partial class Module1
 
     internal static void SetSize(Kaim.CPath* path, uint size)
     {
-        path->m_vertices = (Kaim.CVertex**)NativeHeap.Realloc(path->m_vertices, size * 4);
+        path->m_vertices = (int)NativeHeap.Realloc((void*)path->m_vertices, size * 4);
         path->m_size = (int)size;
         if ((uint)path->m_count > size) path->m_count = (int)size;
     }
@@ -491,14 +504,14 @@ internal unsafe partial class Module1
     internal static void DrawPath(Kaim.CPath* path)
     {
         for (int i = 0; i + 1 < path->m_count; i++)
-            CAi.DebugLines.Add(new KeyValuePair<IntPtr, IntPtr>((IntPtr)path->m_vertices[i], (IntPtr)path->m_vertices[i + 1]));
+            CAi.DebugLines.Add(new KeyValuePair<int, int>(((int*)path->m_vertices)[i], ((int*)path->m_vertices)[i + 1]));
     }
 
     // Empties the gap list; gaps may then be added within [a, b]; TTI bounds restart at tti
     internal static void Reset(Kaim.CGapManager* manager, float a, float b, float tti)
     {
-        if (manager->m_gaps == null) manager->m_gaps = (Kaim.rd*)@new((uint)sizeof(Kaim.rd));
-        manager->m_gaps->m_count = 0;
+        if (manager->m_gaps == 0) manager->m_gaps = (int)@new((uint)sizeof(Kaim.rd));
+        fzz(manager)->m_count = 0;
         manager->m_begin = a;
         manager->m_end = b;
         manager->m_minTTI = tti;
@@ -508,18 +521,19 @@ internal unsafe partial class Module1
     // Adds a copy of the gap when it lies within the bounds and overlaps no gap already listed
     internal static byte AddGap(Kaim.CGapManager* manager, Kaim.CGap* gap)
     {
-        Kaim.rd* gaps = manager->m_gaps;
+        Kaim.rd* gaps = fzz(manager);
         if (gaps == null || gap->m_begin >= gap->m_end || gap->m_begin < manager->m_begin || gap->m_end > manager->m_end)
             return 0;
+        Kaim.CGap* data = (Kaim.CGap*)gaps->m_data;
         for (int i = 0; i < gaps->m_count; i++)
-            if (gap->m_begin < gaps->m_data[i].m_end && gaps->m_data[i].m_begin < gap->m_end) return 0;
+            if (gap->m_begin < data[i].m_end && data[i].m_begin < gap->m_end) return 0;
         gap->m_inner = (byte)(gap->m_begin > manager->m_begin && gap->m_end < manager->m_end ? 1 : 0);
         if (gaps->m_count == gaps->m_capacity)
         {
             gaps->m_capacity = gaps->m_capacity == 0 ? 4 : gaps->m_capacity * 2;
-            gaps->m_data = (Kaim.CGap*)NativeHeap.Realloc(gaps->m_data, (uint)(gaps->m_capacity * sizeof(Kaim.CGap)));
+            gaps->m_data = (int)NativeHeap.Realloc((void*)gaps->m_data, (uint)(gaps->m_capacity * sizeof(Kaim.CGap)));
         }
-        gaps->m_data[gaps->m_count++] = *gap;
+        ((Kaim.CGap*)gaps->m_data)[gaps->m_count++] = *gap;
         manager->m_minTTI = Math.Min(manager->m_minTTI, gap->m_tti);
         manager->m_maxTTI = Math.Max(manager->m_maxTTI, gap->m_tti);
         return 1;
@@ -528,7 +542,7 @@ internal unsafe partial class Module1
     internal static byte IsGraphValid(Kaim.CGraphManager* manager, Kaim.CSpatialGraph* graph)
     {
         for (int i = 0; i < manager->m_mapCount; i++)
-            if (manager->m_maps[i]->m_graph == graph) return 1;
+            if (((Kaim.CGraphManager.CGraphMap*)((int*)manager->m_maps)[i])->m_graph == (int)graph) return 1;
         return 0;
     }
 
@@ -536,8 +550,8 @@ internal unsafe partial class Module1
     {
         Kaim.CSmartGraphTraversal* t = (Kaim.CSmartGraphTraversal*)@new((uint)sizeof(Kaim.CSmartGraphTraversal));
         t->m_configId = (int)traversalConfigId;
-        t->m_manager = manager;
-        KyGraph.Append((int**)&manager->m_traversals, &manager->m_traversalCapacity, &manager->m_traversalCount, (int)t);
+        t->m_manager = (int)manager;
+        KyGraph.Append(&manager->m_traversals, &manager->m_traversalCapacity, &manager->m_traversalCount, (int)t);
         return t;
     }
 
@@ -545,8 +559,8 @@ internal unsafe partial class Module1
     {
         for (int i = 0; i < manager->m_traversalCount; i++)
         {
-            if (manager->m_traversals[i] != traversal) continue;
-            KyGraph.RemoveAt((int*)manager->m_traversals, &manager->m_traversalCount, i);
+            if (manager->Traversal(i) != traversal) continue;
+            KyGraph.RemoveAt(manager->m_traversals, &manager->m_traversalCount, i);
             delete(traversal);
             return;
         }
@@ -563,17 +577,17 @@ internal unsafe partial class Module1
     internal static void hsy(int world, Kaim.CEntity* entity)
     {
         Kaim.CWorld* w = (Kaim.CWorld*)world;
-        KyGraph.Append((int**)&w->m_objects, &w->m_objectCapacity, &w->m_objectCount, (int)entity);
+        KyGraph.Append(&w->m_objects, &w->m_objectCapacity, &w->m_objectCount, (int)entity);
     }
 
     internal static void htc(int world, Kaim.CEntity* entity)
     {
         Kaim.CWorld* w = (Kaim.CWorld*)world;
         for (int i = 0; i < w->m_objectCount; i++)
-            if (w->m_objects[i] == entity) { KyGraph.RemoveAt((int*)w->m_objects, &w->m_objectCount, i); return; }
+            if (((int*)w->m_objects)[i] == (int)entity) { KyGraph.RemoveAt(w->m_objects, &w->m_objectCount, i); return; }
     }
 
-    // CWorld::Reset: the objects leave the world, the clock restarts (in CAi.Reset)
+    // CWorld::Reset: the objects leave the world (the clock restarts in CAi.Reset)
     internal static void htd(uint world)
     {
         ((Kaim.CWorld*)world)->m_objectCount = 0;
@@ -583,29 +597,25 @@ internal unsafe partial class Module1
     internal static void htg(uint world)
     {
         Kaim.CWorld* w = (Kaim.CWorld*)world;
-        Kaim.CGraphManager* gm = w->m_graphManager;
-        for (int i = 0; i < gm->m_traversalCount; i++) delete(gm->m_traversals[i]);
-        for (int i = 0; i < gm->m_mapCount; i++) delete(gm->m_maps[i]);
-        delete(gm->m_traversals);
-        delete(gm->m_maps);
+        Kaim.CGraphManager* gm = w->GraphManager;
+        for (int i = 0; i < gm->m_traversalCount; i++) delete(gm->Traversal(i));
+        for (int i = 0; i < gm->m_mapCount; i++) delete((void*)((int*)gm->m_maps)[i]);
+        delete((void*)gm->m_traversals);
+        delete((void*)gm->m_maps);
         delete(gm);
-        if (w->m_gapManager->m_gaps != null) delete(w->m_gapManager->m_gaps->m_data);
-        delete(w->m_gapManager->m_gaps);
-        delete(w->m_gapManager);
-        Kaim.CSpatialGraph* g = &w->m_mapBuilder->m_workingGraph;
-        for (int i = 0; i < g->m_vertexCount; i++) delete(g->m_vertices[i]);
-        for (int i = 0; i < g->m_edgeCount; i++) delete(g->m_edges[i]);
-        delete(g->m_vertices);
-        delete(g->m_edges);
-        delete(w->m_mapBuilder);
-        delete(w->m_objects);
+        if (fzz(w->GapManager) != null) delete((void*)fzz(w->GapManager)->m_data);
+        delete(fzz(w->GapManager));
+        delete(w->GapManager);
+        Kaim.CSpatialGraph* g = gcv((CMapBuilder*)w->MapBuilder);
+        for (int i = 0; i < g->m_vertexCount; i++) delete(g->Vertex(i));
+        for (int i = 0; i < g->m_edgeCount; i++) delete(g->Edge(i));
+        delete((void*)g->m_vertices);
+        delete((void*)g->m_edges);
+        delete(gbn(g));
+        delete(gbo(g));
+        delete(w->MapBuilder);
+        delete((void*)w->m_objects);
         delete(w);
-    }
-
-    // Kynapse SDK termination: the global A* buffer goes
-    internal static void hoq()
-    {
-        FreeAstarMemory();
     }
 }
 
@@ -615,17 +625,17 @@ static unsafe partial class CAi
     // Per-object callback of the AI update (set by the entities stand-in): (CEntity*, deltaTime)
     internal static Action<IntPtr, float> ObjectUpdate;
     // Path segments (vertex, vertex) drawn since the last debug display
-    internal static readonly List<KeyValuePair<IntPtr, IntPtr>> DebugLines = new List<KeyValuePair<IntPtr, IntPtr>>();
+    internal static readonly List<KeyValuePair<int, int>> DebugLines = new List<KeyValuePair<int, int>>();
 
     internal static KynapseAI* Create()
     {
         KynapseAI* ai = (KynapseAI*)NativeHeap.New((uint)sizeof(KynapseAI));
         CWorld* w = (CWorld*)NativeHeap.New((uint)sizeof(CWorld));
-        w->m_mapBuilder = (CMapBuilder*)NativeHeap.New((uint)sizeof(CMapBuilder));
-        KyGraph.Init(&w->m_mapBuilder->m_workingGraph);
-        w->m_graphManager = (CGraphManager*)NativeHeap.New((uint)sizeof(CGraphManager));
-        w->m_gapManager = (CGapManager*)NativeHeap.New((uint)sizeof(CGapManager));
-        Module1.Reset(w->m_gapManager, 0f, 0f, 0f);
+        w->m_mapBuilder = (int)NativeHeap.New((uint)sizeof(CMapBuilder));
+        KyGraph.Init(&w->MapBuilder->m_workingGraph);
+        w->m_graphManager = (int)NativeHeap.New((uint)sizeof(CGraphManager));
+        w->m_gapManager = (int)NativeHeap.New((uint)sizeof(CGapManager));
+        Module1.Reset(w->GapManager, 0f, 0f, 0f);
         ai->m_world = (int)w;
         return ai;
     }
@@ -641,12 +651,9 @@ static unsafe partial class CAi
         CWorld* w = WorldOf(ai);
         if (w == null) return;
         for (int i = 0; i < w->m_objectCount; i++)
-        {
-            CEntity* o = w->m_objects[i];
-            if (ObjectUpdate != null) ObjectUpdate((IntPtr)o, deltaTime);
-        }
+            if (ObjectUpdate != null) ObjectUpdate((IntPtr)((int*)w->m_objects)[i], deltaTime);
         // map builder: the stages asked for complete; the collision world is preprocessed once given
-        CMapBuilder* mb = w->m_mapBuilder;
+        CMapBuilder* mb = w->MapBuilder;
         if (Module1.collisionWorld != null) { mb->m_preProcessCompleted = 1; mb->m_preProcessProgress = 1f; }
         if (mb->m_doExploration != 0) mb->m_explorationCompleted = 1;
         if (mb->m_doAnalysis != 0)
@@ -655,8 +662,8 @@ static unsafe partial class CAi
             mb->m_obstaclesCompleted = 1; mb->m_obstaclesProgress = 1f;
         }
         if (mb->m_doGraphGen != 0) mb->m_graphGenCompleted = 1;
-        CGraphManager* gm = w->m_graphManager;
-        for (int i = 0; i < gm->m_traversalCount; i++) gm->m_traversals[i]->m_processOver = 1;
+        CGraphManager* gm = w->GraphManager;
+        for (int i = 0; i < gm->m_traversalCount; i++) gm->Traversal(i)->m_processOver = 1;
     }
 
     internal static void Reset(KynapseAI* ai)
@@ -677,9 +684,9 @@ static unsafe partial class CAi
         }
     }
 
-    internal static void AddEntity(KynapseAI* ai, CEntity* entity) { Module1.fop(ai, entity); }
+    internal static void AddEntity(KynapseAI* ai, Kaim.CEntity* entity) { Module1.fop(ai, entity); }
 
-    internal static void RemoveEntity(KynapseAI* ai, CEntity* entity, bool destroy) { Module1.foq(ai, entity, destroy); }
+    internal static void RemoveEntity(KynapseAI* ai, Kaim.CEntity* entity, bool destroy) { Module1.foq(ai, entity, destroy); }
 
     // Debug display: counts the displays made while debug info is shown; drawn paths are consumed
     internal static void Display(KynapseAI* ai)
@@ -708,14 +715,14 @@ static unsafe partial class Kyap
         return c;
     }
 
-    internal static void CConstraintPointToFleePath_AddEntity(CConstraintPointToFleePath* c, CEntity* entity)
+    internal static void CConstraintPointToFleePath_AddEntity(CConstraintPointToFleePath* c, Kaim.CEntity* entity)
     {
-        KyGraph.Append((int**)&c->m_entities, &c->m_entitiesCapacity, &c->m_entitiesCount, (int)entity);
+        KyGraph.Append(&c->m_entities, &c->m_entitiesCapacity, &c->m_entitiesCount, (int)entity);
     }
 
     internal static void DeleteConstraint(CConstraint* c)
     {
-        if (c->m_kind == KyGraph.ConstraintPointToFlee) NativeHeap.Delete(((CConstraintPointToFleePath*)c)->m_entities);
+        if (c->m_kind == KyGraph.ConstraintPointToFlee) NativeHeap.Delete((void*)((CConstraintPointToFleePath*)c)->m_entities);
         NativeHeap.Delete(c);
     }
 
@@ -760,10 +767,10 @@ namespace ScriptingSystem
         // Puts the graph in a new graph map of the graph manager
         public static MKynapseGraphMap AddGraphMap(MKynapseSpatialGraph graph)
         {
-            CGraphManager* gm = W->m_graphManager;
+            CGraphManager* gm = W->GraphManager;
             CGraphManager.CGraphMap* map = (CGraphManager.CGraphMap*)NativeHeap.New((uint)sizeof(CGraphManager.CGraphMap));
-            map->m_graph = graph.m_SpatialGraph;
-            KyGraph.Append((int**)&gm->m_maps, &gm->m_mapCapacity, &gm->m_mapCount, (int)map);
+            map->m_graph = (int)graph.m_SpatialGraph;
+            KyGraph.Append(&gm->m_maps, &gm->m_mapCapacity, &gm->m_mapCount, (int)map);
             return new MKynapseGraphMap(map);
         }
 
@@ -783,7 +790,7 @@ namespace ScriptingSystem
         public static MKynapseVertex[] PathVertices(MKynapsePath path)
         {
             MKynapseVertex[] result = new MKynapseVertex[path.GetCount()];
-            for (int i = 0; i < result.Length; i++) result[i] = new MKynapseVertex(path.m_Path->m_vertices[i]);
+            for (int i = 0; i < result.Length; i++) result[i] = new MKynapseVertex((CVertex*)((int*)path.m_Path->m_vertices)[i]);
             return result;
         }
 
