@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using static ScriptingSystem.NativeMethods;
 
 namespace ScriptingSystem
 {
@@ -309,7 +310,7 @@ namespace ScriptingSystem
                     foreach (MTexture tex in Textures)
                     {
                         Texture* texture = tex.m_texture;
-                        ParticleTrail_AddTexture(trail, texture);
+                        NativeMethods.ParticleTrail_AddTexture(trail, texture);
                     }
                 }
             }
@@ -321,7 +322,7 @@ namespace ScriptingSystem
             {
                 ParticleTrail* trail = (ParticleTrail*)FXManager_FindHashedFX(FXManager_GetFXManager(), systemHash.HashIndex, systemHash.systemPointer);
                 if (trail != null)
-                    ParticleTrail_AddTexture(trail, texture.m_texture);
+                    NativeMethods.ParticleTrail_AddTexture(trail, texture.m_texture);
             }
         }
 
@@ -335,7 +336,7 @@ namespace ScriptingSystem
                     foreach (MMaterial mat in Materials)
                     {
                         Material* material = mat.m_material;
-                        ParticleTrail_AddMaterial(trail, material);
+                        NativeMethods.ParticleTrail_AddMaterial(trail, material);
                     }
                 }
             }
@@ -347,7 +348,7 @@ namespace ScriptingSystem
             {
                 ParticleTrail* trail = (ParticleTrail*)FXManager_FindHashedFX(FXManager_GetFXManager(), systemHash.HashIndex, systemHash.systemPointer);
                 if (trail != null)
-                    ParticleTrail_AddMaterial(trail, material.m_material);
+                    NativeMethods.ParticleTrail_AddMaterial(trail, material.m_material);
             }
         }
 
@@ -387,7 +388,7 @@ namespace ScriptingSystem
             {
                 ParticleTrail* trail = (ParticleTrail*)FXManager_FindHashedFX(FXManager_GetFXManager(), systemHash.HashIndex, systemHash.systemPointer);
                 if (trail != null)
-                    ParticleTrail_AddBreak(trail);
+                    NativeMethods.ParticleTrail_AddBreak(trail);
             }
         }
 
@@ -407,7 +408,7 @@ namespace ScriptingSystem
             {
                 ParticleTrail* trail = (ParticleTrail*)FXManager_FindHashedFX(FXManager_GetFXManager(), systemHash.HashIndex, systemHash.systemPointer);
                 if (trail != null)
-                    ParticleTrail_ActivateVariableBillboardPlacement(trail, bVariableBillboardPlacement);
+                    NativeMethods.ParticleTrail_ActivateVariableBillboardPlacement(trail, bVariableBillboardPlacement);
             }
         }
 
@@ -417,7 +418,7 @@ namespace ScriptingSystem
             {
                 ParticleTrail* trail = (ParticleTrail*)FXManager_FindHashedFX(FXManager_GetFXManager(), systemHash.HashIndex, systemHash.systemPointer);
                 if (trail != null)
-                    ParticleTrail_SetVariableBillboardPlacementParams(trail, fVariableBillboardMinDistance, fVariableBillboardMaxDistance);
+                    NativeMethods.ParticleTrail_SetVariableBillboardPlacementParams(trail, fVariableBillboardMinDistance, fVariableBillboardMaxDistance);
             }
         }
 
@@ -427,7 +428,7 @@ namespace ScriptingSystem
             {
                 ParticleTrail* trail = (ParticleTrail*)FXManager_FindHashedFX(FXManager_GetFXManager(), systemHash.HashIndex, systemHash.systemPointer);
                 if (trail != null)
-                    ParticleTrail_ActivateBillboardRotation(trail, bBillboardRotation);
+                    NativeMethods.ParticleTrail_ActivateBillboardRotation(trail, bBillboardRotation);
             }
         }
 
@@ -437,7 +438,7 @@ namespace ScriptingSystem
             {
                 ParticleTrail* trail = (ParticleTrail*)FXManager_FindHashedFX(FXManager_GetFXManager(), systemHash.HashIndex, systemHash.systemPointer);
                 if (trail != null)
-                    ParticleTrail_SetBillboardRotationParams(trail, fBillboardRotationSpeed, fBillboardRotationSpeedVariance);
+                    NativeMethods.ParticleTrail_SetBillboardRotationParams(trail, fBillboardRotationSpeed, fBillboardRotationSpeedVariance);
             }
         }
 
@@ -447,7 +448,7 @@ namespace ScriptingSystem
             {
                 ParticleTrail* trail = (ParticleTrail*)FXManager_FindHashedFX(FXManager_GetFXManager(), systemHash.HashIndex, systemHash.systemPointer);
                 if (trail != null)
-                    ParticleTrail_ActivateAdvancedRenderParticleLinkRendering(trail, bAdvancedRenderParticleLinkRendering);
+                    NativeMethods.ParticleTrail_ActivateAdvancedRenderParticleLinkRendering(trail, bAdvancedRenderParticleLinkRendering);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using static ScriptingSystem.NativeMethods;
 
 namespace ScriptingSystem
 {
@@ -46,6 +47,16 @@ namespace ScriptingSystem
         #endregion
 
         #region Dispose
+        // The effect holds only its shader file and technique names
+        private void CleanUp([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (!disposed && disposing)
+            {
+                ShaderFile = null;
+                TechniqueName = null;
+            }
+        }
+
         private void Dispose_ImmediateMode()
         {
             CleanUp(false);

@@ -1,3 +1,5 @@
+using static ScriptingSystem.NativeMethods;
+
 namespace ScriptingSystem
 {
     public partial class MSkyController

@@ -5,8 +5,6 @@ public partial struct MFluidRenderMode {
 }
 public partial struct MGizmoMode {
 }
-public partial struct MLightType {
-}
 public partial struct MNxCapsuleShapeFlag {
 }
 public partial struct MNxCombineMode {
@@ -38,10 +36,6 @@ public partial struct MNxSimulationType {
 public partial struct MNxTimeStepMethod {
 }
 public partial struct MShooterAgentState {
-}
-public partial struct MSoundFlags {
-}
-public partial struct MTextureType {
 }
 public partial struct MValidityStatus {
 }

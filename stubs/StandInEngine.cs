@@ -81,6 +81,7 @@ public static unsafe class StandInEngine
             Module1.SSystemTickApplication();
             foreach (MWorld w in Worlds())
                 NativeMethods.World_Tick(w.m_world);
+            NativeMethods.CRender_Tick(NativeMethods.CRender_GetRenderer());
             Module1.SSystemFrameRender();
             foreach (MWorld w in Worlds())
             {

@@ -5,6 +5,13 @@ using static ScriptingSystem.NativeMethods;
 
 namespace ScriptingSystem
 {
+    public enum MLightType
+    {
+        LIGHT_OMNI = 0,
+        LIGHT_SPOT = 1,
+        LIGHT_DIR = 2
+    }
+
     public class MLight : MActor
     {
         internal MTexture projectionMap;
@@ -157,6 +164,11 @@ namespace ScriptingSystem
 				if (!keepObject)
 					base.Dispose(true);
 			}
+        }
+
+        // The engine's actor spawn creates an MLight (or a script's light class) for the Light it spawns
+        protected unsafe MLight() : this(s_spawnWorld, (Light*)s_spawnActor)
+        {
         }
 
         public void SetPlaysKeyframes([MarshalAs(UnmanagedType.U1)] bool playsKeyframes)

@@ -25,6 +25,20 @@ namespace ScriptingSystem
 		internal unsafe Sound* m_Sound;
 		internal bool needToDelete;
 		internal bool disposed;
+		// The bank the sound was taken from: it holds the native sound
+		internal MSoundBank m_bank;
+
+		protected virtual unsafe void CleanUp([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (!disposed)
+			{
+				if (needToDelete && m_Sound != null)
+					NativeMethods.delete(m_Sound);
+				m_Sound = null;
+				if (disposing)
+					m_bank = null;
+			}
+		}
 
 		protected  virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

@@ -11,6 +11,29 @@ namespace ScriptingSystem
 			m_SoundBank = soundBank;
 		}
 
+		// Loads a sound bank file
+		public unsafe MSoundBank(string file)
+		{
+			sbyte* name = NativeHeap.NewString(file);
+			m_SoundBank = NativeMethods.SoundBank_Load(name);
+			NativeMethods.delete(name);
+		}
+
+		// The bank's sound of that name, or null once the bank is disposed
+		public unsafe MSound GetSound(string name)
+		{
+			if (m_SoundBank == null)
+				return null;
+			sbyte* native = NativeHeap.NewString(name);
+			Sound* sound = NativeMethods.SoundBank_GetSound(m_SoundBank, native);
+			NativeMethods.delete(native);
+			if (sound == null)
+				return null;
+			MSound managed = new MSound(sound);
+			managed.m_bank = this;
+			return managed;
+		}
+
 		#region IDisposable Members
 
 		public void Dispose()
@@ -25,6 +48,15 @@ namespace ScriptingSystem
 		internal bool disposed;
 
 		internal unsafe SoundBank* m_SoundBank;
+
+		protected virtual unsafe void CleanUp([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (!disposed && m_SoundBank != null)
+			{
+				NativeMethods.SoundBank_Destroy(m_SoundBank);
+				m_SoundBank = null;
+			}
+		}
 
 		protected  virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

@@ -1,5 +1,12 @@
 namespace ScriptingSystem
 {
+    [System.Flags]
+    public enum MSoundFlags
+    {
+        SOUND_NONE = 0,
+        SOUND_LOOP = 1
+    }
+
     public class MSoundPair
     {
 

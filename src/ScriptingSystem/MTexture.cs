@@ -4,6 +4,13 @@ using static ScriptingSystem.NativeMethods;
 
 namespace ScriptingSystem
 {
+	// What a texture holds: an image, or a video that plays (IsAnimated)
+	public enum MTextureType
+	{
+		TT_2D = 0,
+		TT_VIDEO = 1
+	}
+
 	public class MTexture : IDisposable
 	{
 		internal unsafe Texture* m_texture;
@@ -236,6 +243,11 @@ namespace ScriptingSystem
         {
             m_texture = texture;
             needToDelete = false;
+        }
+
+        // A texture pointer kept in a 32-bit slot (GUI controls)
+        internal unsafe MTexture(int texture) : this((Texture*)texture)
+        {
         }
 
         public unsafe MTexture()

@@ -26,6 +26,15 @@ namespace ScriptingSystem
 
 		internal unsafe WaveBank* m_WaveBank;
 
+		protected virtual unsafe void CleanUp([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (!disposed && m_WaveBank != null)
+			{
+				NativeMethods.WaveBank_Destroy(m_WaveBank);
+				m_WaveBank = null;
+			}
+		}
+
 		protected  virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			if (disposing == true)

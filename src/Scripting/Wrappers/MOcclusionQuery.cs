@@ -16,6 +16,16 @@ namespace ScriptingSystem
             needToDelete = false;
         }
 
+        private unsafe void CleanUp([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (!disposed)
+            {
+                if (needToDelete && m_occlusionquery != null)
+                    NativeMethods.delete(m_occlusionquery);
+                m_occlusionquery = null;
+            }
+        }
+
         private unsafe void InternalDisposeManaged()
         {
             CleanUp(true);
