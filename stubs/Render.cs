@@ -140,7 +140,7 @@ public unsafe partial struct FXSystem
     [FieldOffset(20)] public int Ticks;
     [FieldOffset(24)] public int Renders;
     [FieldOffset(112)] public bool IsHidden;
-    [FieldOffset(116)] public World* world;
+    [FieldOffset(116)] public int world;      // World*, in a 32-bit slot
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 512)]
@@ -177,8 +177,8 @@ public unsafe partial struct Laser
     [FieldOffset(152)] public float Length;
     [FieldOffset(156)] public uint Color;
     [FieldOffset(208)] public float Width;
-    [FieldOffset(212)] public Texture* texture;
-    [FieldOffset(216)] public Material* material;
+    [FieldOffset(212)] public int texture;    // Texture*, in a 32-bit slot
+    [FieldOffset(216)] public int material;   // Material*
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 512)]
@@ -207,8 +207,8 @@ public unsafe partial struct ParticleTrail
     [FieldOffset(144)] public fixed int Textures[MaxItems];
     [FieldOffset(176)] public int MaterialCount;
     [FieldOffset(180)] public fixed int Materials[MaxItems];
-    [FieldOffset(212)] public Texture* BillboardTexture;
-    [FieldOffset(216)] public Material* BillboardMaterial;
+    [FieldOffset(212)] public int BillboardTexture;     // Texture*, in a 32-bit slot
+    [FieldOffset(216)] public int BillboardMaterial;    // Material*
     [FieldOffset(220)] public int BillboardBlendMode;
     [FieldOffset(224)] public float BillboardStartSize;
     [FieldOffset(228)] public float BillboardEndSize;
@@ -298,7 +298,7 @@ public static unsafe class RenderStandIn
         fx->Hash = s_nextHash++;
         fx->LifeTime = lifeTime;
         fx->FrustumCulling = true;
-        fx->world = world == null ? null : world.m_world;
+        fx->world = world == null ? 0 : (int)world.m_world;
         if (kind == FXKind.ParticleSystem)
         {
             ((ParticleSystem*)fx)->Color = 0xFFFFFFFF;
@@ -619,7 +619,7 @@ namespace ScriptingSystem
         public static void FXManager_Tick(FXManager* manager, World* world)
         {
             foreach (IntPtr fx in new List<IntPtr>(RenderStandIn.s_effects.Values))
-                if (((FXSystem*)fx)->world == world)
+                if (((FXSystem*)fx)->world == (int)world)
                     RenderStandIn.TickEffect((FXSystem*)fx, EngineCore.FrameSeconds);
         }
 
@@ -705,15 +705,15 @@ namespace ScriptingSystem
 
         public static void ParticleTrail_SetBillBoardTexture(ParticleTrail* trail, Texture* texture, BlendMode blend, float startSize, float endSize, float distance, uint color)
         {
-            trail->BillboardTexture = texture;
-            trail->BillboardMaterial = null;
+            trail->BillboardTexture = (int)texture;
+            trail->BillboardMaterial = 0;
             SetTrailBillboard(trail, blend, startSize, endSize, distance, color);
         }
 
         public static void ParticleTrail_SetBillBoardMaterial(ParticleTrail* trail, Material* material, BlendMode blend, float startSize, float endSize, float distance, uint color)
         {
-            trail->BillboardMaterial = material;
-            trail->BillboardTexture = null;
+            trail->BillboardMaterial = (int)material;
+            trail->BillboardTexture = 0;
             SetTrailBillboard(trail, blend, startSize, endSize, distance, color);
         }
 

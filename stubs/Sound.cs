@@ -5,19 +5,19 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using ScriptingSystem;
 
-[StructLayout(LayoutKind.Explicit, Size = 16)]
+[StructLayout(LayoutKind.Explicit, Size = 24)]
 public unsafe partial struct Sound
 {
     [FieldOffset(0)] public sbyte* Name;
-    [FieldOffset(4)] public SoundBank* Bank;
-    [FieldOffset(8)] public float Volume;
+    [FieldOffset(8)] public SoundBank* Bank;
+    [FieldOffset(16)] public float Volume;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe partial struct SoundBank
 {
     [FieldOffset(0)] public sbyte* File;
-    [FieldOffset(4)] public int SoundCount;
+    [FieldOffset(8)] public int SoundCount;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 16)]
