@@ -1136,6 +1136,10 @@ namespace ScriptingSystem
             {
                 return m_location;
             }
+            set
+            {
+                m_actor->Location = *value.m_vector;
+            }
         }
 
         [UnSerializable,
@@ -1145,6 +1149,10 @@ namespace ScriptingSystem
             get
             {
                 return m_velocity;
+            }
+            set
+            {
+                m_actor->Velocity = *value.m_vector;
             }
         }
 

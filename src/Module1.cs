@@ -70,6 +70,37 @@ internal unsafe partial class Module1
             ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
         }
     }
+    // The engine asks whether a connecting client may join: "" accepts (LogicCore authorizes it), else the reason to refuse
+    internal static unsafe string SSystemNetworkClientAuthorize(NetworkClient* client)
+    {
+        try
+        {
+            if (ScriptingSystem.LogicCore.s_logicCore != null)
+            {
+                return ScriptingSystem.LogicCore.s_logicCore.NetworkClientAuthorize(new ScriptingSystem.MNetworkClient(client));
+            }
+            hno(client, true);
+        }
+        catch (Exception exception2)
+        {
+            ScriptingSystem.Helpers.PrintError(exception2, "Scripting System Exception");
+        }
+        return "";
+    }
+    internal static unsafe void SSystemClientConnectedToServer(sbyte* hostAddress)
+    {
+        try
+        {
+            if (ScriptingSystem.LogicCore.s_logicCore != null)
+            {
+                ScriptingSystem.LogicCore.s_logicCore.Client_ConnectedToServer(new string(hostAddress));
+            }
+        }
+        catch (Exception exception2)
+        {
+            ScriptingSystem.Helpers.PrintError(exception2, "Scripting System Exception");
+        }
+    }
     internal static void SSystemClientLostServer()
     {
         Exception exception = null;

@@ -132,6 +132,11 @@ namespace ScriptingSystem
         {
         }
 
+        // Script classes derive from MNetworkActor: the spawn creates them for the actor it is spawning
+        protected MNetworkActor()
+        {
+        }
+
         public void WriteMessageType(byte val, int packetType, MNetworkClient excludedClient)
         {
             NetworkActor.WriteMessageType((NetworkActor*)m_actor, val,
@@ -313,6 +318,16 @@ namespace ScriptingSystem
             WriteString(val, 0);
         }
 
+        // The characters, then a terminating zero
+        public void WriteString(string val, int packetType)
+        {
+            foreach (char c in val)
+            {
+                WriteChar((byte)c, packetType);
+            }
+            WriteChar(0, packetType);
+        }
+
         public byte ReadMessageType(MReadPacketBuffer readPackets)
         {
             return NetworkActor.ReadMessageType((NetworkActor*)m_actor, readPackets.m_readPacket);
@@ -349,6 +364,20 @@ namespace ScriptingSystem
             return NetworkActor.ReadDWORD((NetworkActor*)m_actor, readPackets.m_readPacket);
         }
 
+        public MVector ReadVector(MReadPacketBuffer readPackets)
+        {
+            float x = ReadFloat(readPackets);
+            float y = ReadFloat(readPackets);
+            float z = ReadFloat(readPackets);
+            return new MVector(x, y, z);
+        }
+
+        // The client's interpolation helper: its interpolation factor is MClient.InterpolationFactor
+        internal static void* GetInterpolationHelper()
+        {
+            return Module1.hnq();
+        }
+
         public float GetInterpolationFactor()
         {
             return (*(float*)((int)MNetworkActor.GetInterpolationHelper() + 52));
@@ -365,6 +394,78 @@ namespace ScriptingSystem
             else
             {
                 Location = ReadVector(packetBuffer);
+            }
+        }
+
+        // Where the actor will be: the received location ahead along its velocity by the prediction factor
+        public virtual MVector Client_GetPredictedLocation(MVector location)
+        {
+            if (!Client_DoesNetworkPrediction)
+                return location;
+            return location + Velocity * Client_NetworkPredictionFactor;
+        }
+
+        // Moves the actor to the location over the time; too far away, it jumps there
+        public virtual void Client_InterpolateLocation(MVector location, float time)
+        {
+            if (time <= 0.0f || (location - Location).Length() > MAX_LOCATION_INTERP_DISTANCE)
+            {
+                InterpolatingLocation = false;
+                Location = location;
+                return;
+            }
+            InterpolatingLocation = true;
+            NetworkActor.Client_InterpolateLocation((NetworkActor*)m_actor, location.m_vector, time);
+        }
+
+        // The messages of the actor's spawn: 1 location, 2 rotation, 3 velocity
+        public virtual void Client_HandleSpawnMessage(byte message, MReadPacketBuffer packetBuffer)
+        {
+            if (message == 1)
+                Client_ReadLocation(packetBuffer, false, 0.0f);
+            else if (message == 2)
+                Rotation.FromNormal(ReadVector(packetBuffer));
+            else if (message == 3)
+                Client_ReadVelocity(packetBuffer);
+        }
+
+        // The messages of the actor's network tick: the location is interpolated over one tick
+        public virtual void Client_HandleTickMessage(byte message, MReadPacketBuffer packetBuffer)
+        {
+            if (message == 1)
+            {
+                float tickRate = NetworkActor.GetNetworkTickRate((NetworkActor*)m_actor);
+                Client_ReadLocation(packetBuffer, true, tickRate > 0.0f ? 1.0f / tickRate : 0.0f);
+            }
+            else if (message == 2)
+                Rotation.FromNormal(ReadVector(packetBuffer));
+            else if (message == 3)
+                Client_ReadVelocity(packetBuffer);
+        }
+
+        // The server's tick messages for one client: location, rotation and velocity, each only when it
+        // moved past its threshold since last sent to that client (or when messages are forced)
+        public virtual void Server_MakeTickMessages(MNetworkActorPackets packets)
+        {
+            bool force = ForceMessageWriting;
+            MVector location = Location;
+            if (force || (location - packets.m_LastSentLocation).Length() > SERVER_REDUNDANT_PHYSICS_SEND_LOCATION_THRESHOLD)
+            {
+                WriteLocation(packets.GetMessagePacket(0));
+                packets.m_LastSentLocation.Set(location.x, location.y, location.z);
+            }
+            MVector dir = Rotation.GetDir();
+            if (force || (dir - packets.m_LastSentRotation).Length() > SERVER_REDUNDANT_PHYSICS_SEND_ROTATION_THRESHOLD)
+            {
+                WriteRotation(packets.GetMessagePacket(1));
+                packets.m_LastSentRotation.Set(dir.x, dir.y, dir.z);
+            }
+            MVector velocity = Velocity;
+            if (force || (velocity - packets.m_LastSentVelocity).Length() > SERVER_REDUNDANT_PHYSICS_SEND_VELOCITY_THRESHOLD)
+            {
+                WriteVelocity(packets.GetMessagePacket(2));
+                packets.m_LastSentVelocity.Set(velocity.x, velocity.y, velocity.z);
+                packets.m_LastSentVelocityTime = packets.m_LastSendTimeNetworkTick;
             }
         }
 

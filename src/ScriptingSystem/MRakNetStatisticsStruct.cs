@@ -129,7 +129,7 @@ namespace ScriptingSystem
 
         public uint packetsContainingOnlyAcknowlegementsAndResends
         {
-            get { return (uint)(*(int*)((int)m_rakNetStats + 76)); }
+            get { return (uint)(*(int*)((int)m_rakNetStats + 80)); }
         }
 
         public uint messageResends
@@ -143,12 +143,12 @@ namespace ScriptingSystem
 
         public uint messagesTotalBitsResent
         {
-            get { return (uint)(*(int*)((int)m_rakNetStats + 88)); }
+            get { return (uint)(*(int*)((int)m_rakNetStats + 92)); }
         }
 
         public uint messagesOnResendQueue
         {
-            get { return (uint)(*(int*)((int)m_rakNetStats + 88)); }
+            get { return (uint)(*(int*)((int)m_rakNetStats + 96)); }
         }
         public uint numberOfUnsplitMessages
         {

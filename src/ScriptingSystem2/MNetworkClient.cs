@@ -34,6 +34,18 @@ namespace ScriptingSystem
             return !(first == second);
         }
 
+        // Each callback wraps the connection anew: wrappers of one connection are equal
+        public override unsafe bool Equals(object obj)
+        {
+            MNetworkClient other = obj as MNetworkClient;
+            return !ReferenceEquals(other, null) && other.m_networkClient == this.m_networkClient;
+        }
+
+        public override unsafe int GetHashCode()
+        {
+            return (int)this.m_networkClient;
+        }
+
         public unsafe void Authorize([MarshalAs(UnmanagedType.U1)] bool authorized)
         {
             Module1.hno(this.m_networkClient, authorized);
@@ -139,9 +151,14 @@ namespace ScriptingSystem
         }
 
 
-        public MRakNetStatisticsStruct GetServerStatistics()
+        public unsafe MRakNetStatisticsStruct GetServerStatistics()
         {
-            return null;
+            RakNetStatisticsStruct* stats = NetworkClient.GetServerStatistics(this.m_networkClient);
+            if (stats == null)
+            {
+                return null;
+            }
+            return new MRakNetStatisticsStruct(stats);
         }
 
         public unsafe MNetworkActorPackets GetOrCreateNetworkActorPackets(MNetworkActor forNetworkActor)
