@@ -193,13 +193,13 @@ public unsafe partial struct NetworkActor
         NetworkLoopback.Interpolate(A(a), *to, time);
     }
 
-    static void Out(NetworkActor* a, byte* b, int n, PacketType t, void* excluded)
+    static void Out(NetworkActor* a, byte* b, int n, PacketType t, void* excluded, bool messageType = false)
     {
-        NetworkLoopback.State(A(a)).Write(t.Value, b, n, (IntPtr)excluded);
+        NetworkLoopback.State(A(a)).Write(t.Value, b, n, (IntPtr)excluded, messageType);
     }
 
-    public static void WriteMessageType(NetworkActor* a, byte v, PacketType t, NetworkClient* x) { Out(a, &v, 1, t, x); }
-    public static void WriteMessageType(NetworkActor* a, byte v, PacketType t, ClientConnection* x) { Out(a, &v, 1, t, x); }
+    public static void WriteMessageType(NetworkActor* a, byte v, PacketType t, NetworkClient* x) { Out(a, &v, 1, t, x, true); }
+    public static void WriteMessageType(NetworkActor* a, byte v, PacketType t, ClientConnection* x) { Out(a, &v, 1, t, x, true); }
     public static void WriteMessageType(NetworkActor* a, MessagePacket* p, byte v) { p->Append(&v, 1); }
     public static void WriteBool(NetworkActor* a, bool v, PacketType t, NetworkClient* x) { byte b = v ? (byte)1 : (byte)0; Out(a, &b, 1, t, x); }
     public static void WriteBool(NetworkActor* a, bool v, PacketType t, ClientConnection* x) { byte b = v ? (byte)1 : (byte)0; Out(a, &b, 1, t, x); }

@@ -16,8 +16,15 @@ public static unsafe class NetworkLoopback
         public readonly List<KeyValuePair<byte[], IntPtr>>[] Out = { new List<KeyValuePair<byte[], IntPtr>>(), new List<KeyValuePair<byte[], IntPtr>>(), new List<KeyValuePair<byte[], IntPtr>>() };
         public readonly Dictionary<IntPtr, IntPtr> Packets = new Dictionary<IntPtr, IntPtr>();
 
-        public void Write(int packetType, byte* bytes, int n, IntPtr excluded)
+        readonly IntPtr[] m_messageExcluded = new IntPtr[3];
+
+        // A message type starts a message; the writes after it go where the message goes
+        public void Write(int packetType, byte* bytes, int n, IntPtr excluded, bool messageType)
         {
+            if (messageType)
+                m_messageExcluded[packetType] = excluded;
+            else if (excluded == IntPtr.Zero)
+                excluded = m_messageExcluded[packetType];
             byte[] copy = new byte[n];
             for (int i = 0; i < n; i++)
                 copy[i] = bytes[i];
@@ -163,9 +170,9 @@ public static unsafe class NetworkLoopback
         string host = new string((sbyte*)((NetworkClient*)*(IntPtr*)(ServerObject + 120))->Address);
         s.Inbox.Enqueue(() => Module1.SSystemClientConnectedToServer(NativeHeap.NewString(host)));
         List<IntPtr> actors = new List<IntPtr>();
-        foreach (KeyValuePair<IntPtr, ActorState> entry in s_actors)
-            if (entry.Value.Registered && !entry.Value.Replica)
-                actors.Add(entry.Key);
+        foreach (IntPtr a in EngineCore.ActorsOf(ServerWorld.m_world))
+            if (IsNetworkActor((Actor*)a) && State((Actor*)a).Registered)
+                actors.Add(a);
         actors.Sort((x, y) => ((Actor*)x)->NetSynchOrder.CompareTo(((Actor*)y)->NetSynchOrder));
         foreach (IntPtr a in actors)
         {
@@ -174,7 +181,7 @@ public static unsafe class NetworkLoopback
             Module1.SSystemActorServer_MakeOnJoinSynchMessages(((Actor*)a)->Key, c, &result);
             if (result != null)
             {
-                SendPackets((NetworkActorPackets*)result, s, false);
+                SendPackets((NetworkActorPackets*)result, s, new List<byte>());
                 NetworkActorPackets.Destruct((NetworkActorPackets*)result);
                 NetworkActorPackets.delete((NetworkActorPackets*)result);
             }
@@ -212,6 +219,11 @@ public static unsafe class NetworkLoopback
     {
         foreach (Session s in Sessions.ToArray())
             Drop(s, s.Client->State == 1);
+        s_actors.Clear();
+        s_interpolations.Clear();
+        foreach (Discovery d in s_discovery.Values)
+            if (d.Server)
+                d.Broadcasting = false;
         ServerObject[89] = 0;
         *(int*)(GameObject + 16) = 0;
         ServerWorld = null;
@@ -350,8 +362,13 @@ public static unsafe class NetworkLoopback
     static void TickFor(Actor* a, ActorState st, Session s)
     {
         NetworkActorPackets* packets = (NetworkActorPackets*)Module1.hnj(s.Client, (NetworkActor*)a);
+        List<byte> outgoing = new List<byte>(st.For(0, s.Connection));
+        outgoing.AddRange(st.For(1, s.Connection));
         if (Time < packets->NextSendTime)
+        {
+            Send(a, s, outgoing);
             return;
+        }
         if (a->NetUseDegradation)
             packets->Degradation = a->NetUseDegradationCallback ? Module1.SSystemActorServer_AdaptiveDegration(a->Key, s.Client) : DistanceDegradation(a, s.Client);
         float interval = st.TickRate > 0 ? 1f / st.TickRate : 0f;
@@ -360,7 +377,7 @@ public static unsafe class NetworkLoopback
         for (int i = 0; i < 3; i++)
             packets->Packet(i)->Length = 0;
         Module1.SSystemActorServer_MakeTickMessages(a->Key, packets);
-        SendPackets(packets, s, true);
+        SendPackets(packets, s, outgoing);
     }
 
     // Without a script callback: full rate near the client's avatar, less beyond 100 units
@@ -373,9 +390,9 @@ public static unsafe class NetworkLoopback
         return d <= 100f ? 1f : 100f / d;
     }
 
-    static void SendPackets(NetworkActorPackets* packets, Session s, bool withOutgoing)
+    // The three message packets, then the actor's own reliable and unreliable messages
+    static void SendPackets(NetworkActorPackets* packets, Session s, List<byte> outgoing)
     {
-        Actor* a = packets->ForActor;
         List<byte> bytes = new List<byte>();
         for (int i = 0; i < 3; i++)
         {
@@ -383,11 +400,12 @@ public static unsafe class NetworkLoopback
             for (int j = 0; j < m->Length; j++)
                 bytes.Add(m->Data[j]);
         }
-        if (withOutgoing)
-        {
-            bytes.AddRange(State(a).For(0, s.Connection));
-            bytes.AddRange(State(a).For(1, s.Connection));
-        }
+        bytes.AddRange(outgoing);
+        Send(packets->ForActor, s, bytes);
+    }
+
+    static void Send(Actor* a, Session s, List<byte> bytes)
+    {
         if (bytes.Count == 0)
             return;
         ushort id = a->NetObjectID;
