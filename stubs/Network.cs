@@ -68,8 +68,9 @@ public unsafe partial struct ReadPacketBuffer
 [StructLayout(LayoutKind.Explicit, Size = 3200)]
 public unsafe partial struct NetworkActorPackets
 {
-    [FieldOffset(0)] public Actor* ForActor;
-    [FieldOffset(4)] public int ForClientSlot;          // the code reads the client at +4 as an int
+    [FieldOffset(0)] public int ForActorSlot;           // the code keeps the actor and the client in int slots
+    [FieldOffset(4)] public int ForClientSlot;
+    public Actor* ForActor { get { return (Actor*)ForActorSlot; } }
     [FieldOffset(8)] public float LastSendTimeNetworkTick;
     [FieldOffset(12)] public ushort ObjectID;
     [FieldOffset(16)] public float Degradation;
@@ -90,7 +91,7 @@ public unsafe partial struct NetworkActorPackets
     public static NetworkActorPackets* New(NetworkClient* client, Actor* actor)
     {
         NetworkActorPackets* p = (NetworkActorPackets*)NativeHeap.New((uint)sizeof(NetworkActorPackets));
-        p->ForActor = actor;
+        p->ForActorSlot = (int)actor;
         p->ForClientSlot = (int)client;
         p->ObjectID = actor->NetObjectID;
         p->Degradation = 1f;

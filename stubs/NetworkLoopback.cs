@@ -93,7 +93,8 @@ public static unsafe class NetworkLoopback
 
     public static bool IsNetworkActor(Actor* a)
     {
-        return a->Key > 0 && MActor.s_actors[a->Key] is MNetworkActor;
+        MNetworkActor m = MActor.s_actors[a->Key] as MNetworkActor;
+        return m != null && m.m_actor == a;
     }
 
     internal static byte* ServerObject { get { if (s_server == null) s_server = (byte*)NativeHeap.New(256); return s_server; } }
@@ -170,7 +171,7 @@ public static unsafe class NetworkLoopback
         string host = new string((sbyte*)((NetworkClient*)*(IntPtr*)(ServerObject + 120))->Address);
         s.Inbox.Enqueue(() => Module1.SSystemClientConnectedToServer(NativeHeap.NewString(host)));
         List<IntPtr> actors = new List<IntPtr>();
-        foreach (IntPtr a in EngineCore.ActorsOf(ServerWorld.m_world))
+        foreach (IntPtr a in ServerWorld == null ? new List<IntPtr>() : EngineCore.ActorsOf(ServerWorld.m_world))
             if (IsNetworkActor((Actor*)a) && State((Actor*)a).Registered)
                 actors.Add(a);
         actors.Sort((x, y) => ((Actor*)x)->NetSynchOrder.CompareTo(((Actor*)y)->NetSynchOrder));
@@ -440,7 +441,7 @@ public static unsafe class NetworkLoopback
         r->Length = bytes.Length;
         for (int i = 0; i < bytes.Length; i++)
             r->Data[i] = bytes[i];
-        while (r->Position < r->Length && a->Key > 0)
+        while (r->Position < r->Length && IsNetworkActor(a))
         {
             byte type = r->Data[r->Position++];
             if (spawn)

@@ -63,12 +63,12 @@ namespace ScriptingSystem
 
         public unsafe MNetworkClient forNetworkClient
         {
-            get { return new MNetworkClient(*(NetworkClient**)((int)m_networkActorPackets + 4)); }
+            get { return new MNetworkClient((NetworkClient*)(*(int*)((int)m_networkActorPackets + 4))); }
         }
 
         public unsafe MNetworkActor forNetworkActor
         {
-            get { return (MNetworkActor)MActor.GetFromActor(*(Actor**)((int)m_networkActorPackets)); }
+            get { return (MNetworkActor)MActor.GetFromActor((Actor*)(*(int*)((int)m_networkActorPackets))); }
         }
 
         private void idd()
