@@ -45,10 +45,6 @@ public partial struct MTextureType {
 }
 public partial struct MValidityStatus {
 }
-public partial struct VerticalAlignment {
-}
 namespace ScriptingSystem {
-    public delegate void SSystem_ControlEvent(MGUIControl c);
-    public delegate void SSystem_DialogEvent(int e, int id, MGUIControl c);
     public partial struct NxUserTriggerReportEx {}
 }
