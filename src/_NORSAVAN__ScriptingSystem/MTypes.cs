@@ -96,6 +96,12 @@ namespace ScriptingSystem
             needToDelete = false;
         }
 
+        internal unsafe MMaterial(uint material) : this((Material*)material) {
+        }
+
+        internal unsafe MMaterial(int material) : this((Material*)material) {
+        }
+
         public unsafe void UpdateStates() {
             Material_UpdateStates(m_material);
         }
@@ -225,6 +231,15 @@ namespace ScriptingSystem
 
         internal string m_Name;
 
+        internal unsafe MModelFrame(uint frame) {
+            m_modelframe = (ModelFrame*)frame;
+            if (m_modelframe != null) {
+                m_TransformationMatrix = new MMatrix(&(m_modelframe->TransformationMatrix));
+                m_CombinedTransformationMatrix = new MMatrix(&(m_modelframe->CombinedTransformationMatrix));
+                m_Name = new string(m_modelframe->Name);
+            }
+        }
+
         public string Name {
             get { return m_Name; }
         }
@@ -328,6 +343,30 @@ namespace ScriptingSystem
 
             m_rootTransform = new MMatrix(&(model->m_RootTransform));
             needToDelete = false;
+        }
+
+        internal unsafe MModel(uint model) : this((Model*)model) {
+        }
+
+        internal unsafe MModel(int model) : this((Model*)model) {
+        }
+
+        public unsafe MModel() {
+            m_model = Model_Create((Model*)OperatorNew((uint)sizeof(Model)));
+            m_rootTransform = new MMatrix(&(m_model->m_RootTransform));
+            needToDelete = true;
+        }
+
+        protected unsafe virtual void CleanUp(bool disposing) {
+            if (!disposed) {
+                if (needToDelete) {
+                    Model *model = m_model;
+                    if (model != null) {
+                        Model_Release(model);
+                        OperatorDelete(model);
+                    }
+                }
+            }
         }
 
         public unsafe bool IsLoaded() {

@@ -250,6 +250,11 @@ namespace ScriptingSystem
 			Module1.esl(this.m_matrix);
 		}
 
+		public unsafe MVector GetDir()
+		{
+			return new MVector(*Module1.epb(this.m_matrix, 2));
+		}
+
 		public unsafe static MMatrix LookAt(MVector FromPoint, MVector ToPoint, MVector UpVec)
 		{
 			MMatrix mMatrix = new MMatrix();

@@ -71,6 +71,14 @@ namespace ScriptingSystem
 			this.needToDelete = true;
 		}
 
+		internal unsafe MVector(Vector vector)
+		{
+			Vector* copy = (Vector*)Module1.@new(12u);
+			*copy = vector;
+			this.m_vector = copy;
+			this.needToDelete = true;
+		}
+
 		internal unsafe MVector(Vector* vector)
 		{
 			this.m_vector = vector;

@@ -82,9 +82,9 @@ namespace ScriptingSystem
 				if (vector2 != null)
 				{
 					float xValue = *(float*)source;
-					float yValue = *(float*)((int)source + 4);
-					float zValue = *(float*)((int)source + 8);
-					float value = *(float*)((int)source + 12);
+					float yValue = *(float*)((byte*)source + 4);
+					float zValue = *(float*)((byte*)source + 8);
+					float value = *(float*)((byte*)source + 12);
 					*(float*)vector2 = xValue;
 					*(float*)((int)vector2 + 4) = yValue;
 					*(float*)((int)vector2 + 8) = zValue;
