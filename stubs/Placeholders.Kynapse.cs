@@ -1,9 +1,5 @@
 // Placeholder native types of the Kynapse area: opaque structs that the code only handles by pointer.
 // A type that gets a layout moves out of here into its stand-in file.
-public partial struct CActionAcceleration {
-}
-public partial struct CAgent {
-}
 public partial struct CAttachedEntity {
 }
 public partial struct CAttackTeam {
@@ -14,11 +10,7 @@ public partial struct CDijkstra {
 }
 public partial struct CDistanceEntityInfo {
 }
-public partial struct CEdge {
-}
 public partial struct CElevatorPathObject {
-}
-public partial struct CEntity {
 }
 public partial struct CEntityAttribute {
 }
@@ -53,18 +45,12 @@ public partial struct CPropagationGraphTraversal {
 public partial struct CRedBrain {
 }
 public partial struct CShootAgent {
-    public partial struct ShooterAgentState {
-    }
 }
 public partial struct CSightEntityInfo {
 }
 public partial struct CSimpleBlockPathObject {
 }
-public partial struct CSpatialGraph {
-}
 public partial struct CTeam {
-}
-public partial struct CVertex {
 }
 public partial struct CVisibilityEntityInfo {
 }

@@ -37,13 +37,9 @@ public partial struct MNxSimulationType {
 }
 public partial struct MNxTimeStepMethod {
 }
-public partial struct MShooterAgentState {
-}
 public partial struct MSoundFlags {
 }
 public partial struct MTextureType {
-}
-public partial struct MValidityStatus {
 }
 public partial struct MVolumeType {
 }

@@ -1,6 +1,13 @@
 using Kaim;
 namespace ScriptingSystem
 {
+	public enum MValidityStatus
+	{
+		Invalid = 0,
+		OutOfDate = 1,
+		Valid = 2
+	}
+
 	public class MKynapseEntityInfo
 	{
 		unsafe protected CEntityInfo* m_EntityInfo;
@@ -16,6 +23,10 @@ namespace ScriptingSystem
 	// NEAREST_SEEN_ENEMY_ENTITY_INFO
 	public partial class MKynapseNearestSeenEnemyEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseNearestSeenEnemyEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity entity)
 		{
 			KynapseEntity *kyEntity=entity.m_kyEntity;
@@ -39,6 +50,10 @@ namespace ScriptingSystem
 	// SIGHT_ENTITY_INFO
 	public partial class MKynapseSightEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseSightEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity workingEntity,MKynapseEntity observedEntity)
 		{
 			CSightEntityInfo *info = (CSightEntityInfo*)m_EntityInfo;
@@ -62,15 +77,27 @@ namespace ScriptingSystem
 				(CEntity*)workingEntity.m_kyEntity,
 				(CEntity*)observedEntity.m_kyEntity);
 		}
-		public bool GetValue(MKynapseEntity workingEntity,MKynapseEntity observedEntity,
+		unsafe public bool GetValue(MKynapseEntity workingEntity,MKynapseEntity observedEntity,
 			ref MValidityStatus status)
 		{
-			return false;
+			if(!IsManaged(workingEntity,observedEntity))
+			{
+				status=MValidityStatus.Invalid;
+				return false;
+			}
+			status=(GetDate(workingEntity,observedEntity)<0f)?MValidityStatus.OutOfDate:MValidityStatus.Valid;
+			return Kyap.CSightEntityInfo_GetValue((CSightEntityInfo*)m_EntityInfo,
+				(CEntity*)workingEntity.m_kyEntity,
+				(CEntity*)observedEntity.m_kyEntity)!=0;
 		}
 	}
 	// VISIBILITY_ENTITY_INFO
 	public partial class MKynapseVisibilityEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseVisibilityEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity workingEntity,MKynapseEntity observedEntity)
 		{
 			CVisibilityEntityInfo *info =(CVisibilityEntityInfo*)m_EntityInfo;
@@ -99,6 +126,10 @@ namespace ScriptingSystem
 	// NEAREST_REACHABLE_VERTEX_ENTITY_INFO
 	public partial class MKynapseNearestReachableVertexEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseNearestReachableVertexEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity entity)
 		{
 			KynapseEntity *kyEntity=entity.m_kyEntity;
@@ -114,6 +145,10 @@ namespace ScriptingSystem
 	// DISTANCE_ENTITY_INFO 
 	public partial class MKynapseDistanceEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseDistanceEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity workingEntity,MKynapseEntity observedEntity)
 		{
 			CDistanceEntityInfo *info=(CDistanceEntityInfo*)m_EntityInfo;
@@ -138,11 +173,19 @@ namespace ScriptingSystem
 				(CEntity*)observedEntity.m_kyEntity);
 		}
 
-		public float GetValue(MKynapseEntity workingEntity,MKynapseEntity observedEntity,
+		unsafe public float GetValue(MKynapseEntity workingEntity,MKynapseEntity observedEntity,
 			ref MValidityStatus status)
 		{
 			float dist = new float();
-			
+			if(!IsManaged(workingEntity,observedEntity))
+			{
+				status=MValidityStatus.Invalid;
+				return dist;
+			}
+			status=(GetDate(workingEntity,observedEntity)<0f)?MValidityStatus.OutOfDate:MValidityStatus.Valid;
+			dist=Kyap.CDistanceEntityInfo_GetValue((CDistanceEntityInfo*)m_EntityInfo,
+				(CEntity*)workingEntity.m_kyEntity,
+				(CEntity*)observedEntity.m_kyEntity);
 			return dist;
 		}
 	}
@@ -150,6 +193,10 @@ namespace ScriptingSystem
 	// HOSTILITY_ENTITY_INFO
 	public partial class MKynapseHostilityEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseHostilityEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity workingEntity,MKynapseEntity observedEntity)
 		{
 			CHostilityEntityInfo *info=(CHostilityEntityInfo*)m_EntityInfo;
@@ -178,6 +225,10 @@ namespace ScriptingSystem
 	// NEAREST_ENTITY_ENTITY_INFO
 	public partial class MKynapseNearestEntityEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseNearestEntityEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity entity)
 		{
 			KynapseEntity *kyEntity=entity.m_kyEntity;
@@ -201,6 +252,10 @@ namespace ScriptingSystem
 	// NEAREST_ENEMY_ENTITY_INFO
 	public partial class MKynapseNearestEnemyEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseNearestEnemyEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity entity)
 		{
 			KynapseEntity *kyEntity=entity.m_kyEntity;
@@ -224,6 +279,10 @@ namespace ScriptingSystem
 	// NEAREST_VISIBLE_ENTITY_ENTITY_INFO 
 	public partial class MKynapseNearestVisibleEntityEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseNearestVisibleEntityEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity entity)
 		{
 			KynapseEntity *kyEntity=entity.m_kyEntity;
@@ -247,6 +306,10 @@ namespace ScriptingSystem
 	// NEAREST_VISIBLE_ENEMY_ENTITY_INFO
 	public partial class MKynapseNearestVisibleEnemyEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseNearestVisibleEnemyEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity entity)
 		{
 			KynapseEntity *kyEntity=entity.m_kyEntity;
@@ -270,6 +333,10 @@ namespace ScriptingSystem
 	// NEAREST_SEEN_ENTITY_ENTITY_INFO
 	public partial class MKynapseNearestSeenEntityEntityInfo : MKynapseEntityInfo
 	{
+		unsafe internal MKynapseNearestSeenEntityEntityInfo(CEntityInfo* info):base(info)
+		{
+		}
+
 		unsafe public float GetDate(MKynapseEntity entity)
 		{
 			KynapseEntity *kyEntity=entity.m_kyEntity;

@@ -8,6 +8,7 @@ namespace ScriptingSystem
 
 		internal unsafe MKynapsePointWrapper(CPointWrapper *pw)
 		{
+			m_PointWrapper=pw;
 			bDelete=false;
 		}
 

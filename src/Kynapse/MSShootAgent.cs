@@ -1,6 +1,13 @@
 using Kaim;
 namespace ScriptingSystem
 {
+	public enum MShooterAgentState
+	{
+		Idle = 0,
+		Aiming = 1,
+		Shooting = 2
+	}
+
 	public class MKynapseShootAgent : MKynapseAgent
 	{
 		internal unsafe MKynapseShootAgent(CAgent* agent,MKynapseBrain brain):base()

@@ -10,6 +10,12 @@ namespace ScriptingSystem
 		{
 		}
 
+		unsafe public MKynapseTeam(string configName,uint maxEntityInTeam,string teamName)
+		{
+			m_Team=Kyap.CreateTeam(NativeHeap.NewString(configName),maxEntityInTeam,NativeHeap.NewString(teamName));
+			bDelete=true;
+		}
+
 		unsafe internal MKynapseTeam(CTeam *team)
 		{
 			m_Team=team;

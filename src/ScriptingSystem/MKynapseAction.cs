@@ -18,6 +18,10 @@ namespace ScriptingSystem
             this.m_action = action;
         }
 
+        internal unsafe MKynapseAction(int action) : this((Kaim.CAction*)action)
+        {
+        }
+
         public MKynapseAction(MKynapseBrain brain)
         {
             KynapseAction* action = *(KynapseAction**)((byte*)brain.GetUnmanagedBrain() + 24);

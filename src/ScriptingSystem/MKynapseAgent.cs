@@ -20,6 +20,11 @@ namespace ScriptingSystem
         {
         }
 
+        // a script agent: the brain gets a native agent that calls it back
+        public unsafe MKynapseAgent(MKynapseBrain brain) : this((Kaim.CAgent*)Kyap.CBrain_AddAgent(brain.GetUnmanagedBrain()), brain)
+        {
+        }
+
         internal unsafe MKynapseAgent(Kaim.CAgent* agent, MKynapseBrain brain)
         {
             this.m_kyAgent = agent;

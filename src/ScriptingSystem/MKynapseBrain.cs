@@ -18,7 +18,7 @@ namespace ScriptingSystem
         public MKynapseBrain(MKynapseEntity entity)
         {
             this.m_entity = entity;
-            this.m_action = null;
+            this.m_action = entity.m_Action;
             this.m_kyBrain = *(Kaim.CBrain**)((byte*)entity.m_kyEntity + 24);
             Kaim.CBrain* brainPtr1 = this.m_kyBrain;
             int num =  s_brainsKey;

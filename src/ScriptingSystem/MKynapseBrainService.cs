@@ -19,6 +19,11 @@ namespace ScriptingSystem
         {
         }
 
+        // a script brain service: the brain gets a native service that calls it back
+        public unsafe MKynapseBrainService(MKynapseBrain brain) : this((Kaim.CBrainService*)Kyap.CBrain_AddService(brain.GetUnmanagedBrain()), brain)
+        {
+        }
+
         internal unsafe MKynapseBrainService(Kaim.CBrainService* service, MKynapseBrain brain)
         {
             this.m_Brain = brain;

@@ -11,6 +11,28 @@ namespace ScriptingSystem
         internal static int s_entitiesKey = 0;
         internal static Hashtable s_entities = new Hashtable();
 
+        // The AI world creates the entity from its definition with the actor as user data, with the
+        // definition's brain and action; the entity keeps its managed index for the SSystemEntity* callbacks.
+        public unsafe MKynapseEntity(MKynapseEntityDefinition entityDef, MActor actor, uint mask)
+        {
+            this.m_host = actor;
+            this.m_kyEntity = (KynapseEntity*)Module1.fot(null, null, entityDef.m_entitydef, (int)mask, (actor != null) ? actor.m_actor : null);
+            Module1.fqs(this.m_kyEntity, s_entitiesKey);
+            s_entities.Add(s_entitiesKey, this);
+            s_entitiesKey = s_entitiesKey + 1;
+            this.m_Action = new MKynapseAction(*(Kaim.CAction**)(*(byte**)((byte*)this.m_kyEntity + 24) + 24));
+        }
+
+        public MKynapseEntityMaxSpeed MaxSpeed { get { return new MKynapseEntityMaxSpeed(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 0)); } }
+        public MKynapseEntityTeamSide TeamSide { get { return new MKynapseEntityTeamSide(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 1)); } }
+        public MKynapseEntityVisualAcuteness VisualAcuteness { get { return new MKynapseEntityVisualAcuteness(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 2)); } }
+        public MKynapseEntityWidth Width { get { return new MKynapseEntityWidth(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 3)); } }
+        public MKynapseEntityCanFly CanFly { get { return new MKynapseEntityCanFly(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 4)); } }
+        public MKynapseEntityHealth Health { get { return new MKynapseEntityHealth(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 5)); } }
+        public MKynapseEntityHearingAcuteness HearingAcuteness { get { return new MKynapseEntityHearingAcuteness(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 6)); } }
+        public MKynapseEntityHeight Height { get { return new MKynapseEntityHeight(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 7)); } }
+        public MKynapseEntityLength Length { get { return new MKynapseEntityLength(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 8)); } }
+
         public KynapseEntity* GetUnmanagedEntity()
         {
             return this.m_kyEntity;

@@ -19,5 +19,11 @@ namespace ScriptingSystem
                 this.idu();
             }
         }
+
+        // the definition belongs to the AI world: the wrapper only lets go of it
+        private unsafe void idu()
+        {
+            this.m_entitydef = null;
+        }
     }
 }

@@ -15,6 +15,16 @@ namespace ScriptingSystem
         {
         }
 
+        // A path object is an entity of the AI world; it keeps its managed index for the SSystemPathObject* callbacks.
+        public unsafe MKynapsePathObject(MKynapseEntityDefinition entityDef, MActor actor, uint mask)
+        {
+            this.m_host = actor;
+            this.m_PathObject = (KynapsePathObject*)Module1.fot(null, null, entityDef.m_entitydef, (int)mask, (actor != null) ? actor.m_actor : null);
+            Module1.fre(this.m_PathObject, s_pathObjectsKey);
+            s_pathObjects.Add(s_pathObjectsKey, this);
+            s_pathObjectsKey = s_pathObjectsKey + 1;
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool GetInput()
         {
@@ -52,6 +62,16 @@ namespace ScriptingSystem
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool UpdateEdgeInGraph(MKynapseSpatialGraph graph)
         {
+            return true;
+        }
+    }
+
+    internal static class MKynapseConstraintCost
+    {
+        // the default constraint: an edge costs its length
+        internal static bool GetEdgeCost(this MKynapseConstraint constraint, MKynapseEntity bot, MKynapseEdge edge, ref float cost)
+        {
+            cost = edge.GetLength();
             return true;
         }
     }

@@ -17,6 +17,11 @@ namespace ScriptingSystem
         {
         }
 
+        // a script world service, registered in the AI world under its name
+        public unsafe MKynapseWorldService(string name) : this((Kaim.CWorldService*)Kyap.CWorld_AddService(NativeHeap.NewString(name)))
+        {
+        }
+
         internal unsafe MKynapseWorldService(Kaim.CWorldService* service)
         {
             this.m_kyService = service;
