@@ -630,7 +630,7 @@ public static unsafe partial class Kyap
     public static void CShootAgent_SetSpeed(CShootAgent* agent, float speed) { agent->m_speed = speed; }
     public static void CHideShootAgent_SetTeam(CHideShootAgent* agent, CTeam* team) { agent->m_team = team; }
     public static CTeam* CHideShootAgent_GetTeam(CHideShootAgent* agent) { return agent->m_team; }
-    public static void CHideShootAgent_SetState(CHideShootAgent* agent, int state) { agent->m_state = state; }
+    public static void CHideShootAgent_SetState(CHideShootAgent* agent, int state) { Module1.glh(agent, state); }
 
     public static void CPointLockManager_Unlock(CPointLockManager* manager, CEntity* lockingEntity)
     {
@@ -716,4 +716,18 @@ internal unsafe partial class Module1
     internal static void hsy(int world, CEntity* entity) { KynapseEntities.Add(world, entity); }
     internal static void htc(int world, CEntity* entity) { KynapseEntities.Remove(entity); }
     internal static void hsz(CEntity* entity) { KynapseEntities.Destroy(entity); }
+    // the glue objects' destructors: the managed side hears of it through the remove callbacks
+    internal static void fqr(KynapseEntity* entity) { KynapseEntities.Destroy((CEntity*)entity); }
+    internal static void frd(KynapsePathObject* pathObject) { KynapseEntities.Destroy((CEntity*)pathObject); }
+    internal static void fpx(KynapseBrain* brain) { if (brain->m_managed != 0) SSystemBrainRemove(brain); brain->m_managed = 0; }
+    internal static void fnd(KynapseAction* action) { if (action->m_managed != 0) SSystemActionRemove(action); action->m_managed = 0; }
+    // KynapseEntity::GetInput: a registered entity asks its managed side
+    internal static byte fqv(KynapseEntity* entity) { return entity->m_managed != 0 ? SSystemEntityGetInput(entity) : (byte)1; }
+    // Initialize(configData) of CEntity, CBrain, CAgent and the services: they need their config block
+    internal static byte htr(CEntity* entity, CData* configData) { return (byte)(configData != null ? 1 : 0); }
+    internal static byte hsl(CBrain* brain, CData* configData) { return (byte)(configData != null ? 1 : 0); }
+    internal static byte hsv(CAgent* agent, CData* configData) { return (byte)(configData != null ? 1 : 0); }
+    internal static byte htn(CBaseService* service, CData* configData) { return (byte)(configData != null ? 1 : 0); }
+    // CHideShootAgent states (glh): hide, shoot, reload
+    internal static int dpx = 0, dpy = 1, dqa = 2;
 }
