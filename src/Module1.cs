@@ -100,6 +100,51 @@ internal unsafe partial class Module1
         }
     }
     [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool SSystemProcessLocalConsoleCommand(sbyte* command)
+    {
+        try
+        {
+            if (ScriptingSystem.LogicCore.s_logicCore != null)
+            {
+                return ScriptingSystem.LogicCore.s_logicCore.ProcessLocalConsoleCommand(new string(command));
+            }
+        }
+        catch (Exception exception)
+        {
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
+        }
+        return false;
+    }
+    internal static unsafe void SSystemProcessConsoleCommand(NetworkClient* client, sbyte* command)
+    {
+        try
+        {
+            if (ScriptingSystem.LogicCore.s_logicCore != null)
+            {
+                ScriptingSystem.LogicCore.s_logicCore.ProcessConsoleCommand(new ScriptingSystem.MNetworkClient(client), new string(command));
+            }
+        }
+        catch (Exception exception)
+        {
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
+        }
+    }
+    internal static unsafe void SSystemGUIDialogEvent(DialogEventHandler* handler, uint nEvent, int nControlID, CREControl* control)
+    {
+        try
+        {
+            ScriptingSystem.MGUIDialog dialog = (ScriptingSystem.MGUIDialog)ScriptingSystem.ScriptingEngine.s_dialogs[handler->DialogIndex];
+            if (dialog != null)
+            {
+                dialog.OnEvent(nEvent, nControlID, control);
+            }
+        }
+        catch (Exception exception)
+        {
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
+        }
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool SSystemClassIsInsertable(sbyte* ClassName)
     {
         string className = new string(ClassName);
@@ -117,6 +162,38 @@ internal unsafe partial class Module1
             }
         }
         return false;
+    }
+    // The engine spawns an actor of a script class: creates the named class (as SSystemClassIsInsertable
+    // finds it, then among the system's own actor classes) for the native actor in its world
+    internal static unsafe int SSystemActorCreate(sbyte* ClassName, Actor* actor, World* world)
+    {
+        string className = new string(ClassName);
+        try
+        {
+            foreach (Assembly assembly in new Assembly[] { ScriptingSystem.ScriptingEngine.s_assembly, typeof(ScriptingSystem.MActor).Assembly })
+            {
+                foreach (Type type in assembly.GetTypes())
+                {
+                    if (type.Name == className && type.IsSubclassOf(typeof(ScriptingSystem.MActor)))
+                    {
+                        ScriptingSystem.MActor.s_spawnWorld = world == null ? null : (ScriptingSystem.MWorld)ScriptingSystem.MWorld.s_worlds[world->m_Key];
+                        ScriptingSystem.MActor.s_spawnActor = (IntPtr)actor;
+                        Activator.CreateInstance(type, true);
+                        return actor->Key;
+                    }
+                }
+            }
+        }
+        catch (Exception exception)
+        {
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
+        }
+        finally
+        {
+            ScriptingSystem.MActor.s_spawnWorld = null;
+            ScriptingSystem.MActor.s_spawnActor = IntPtr.Zero;
+        }
+        return -1;
     }
     internal static unsafe std.mi* fcq(std.mi* self)
     {

@@ -141,6 +141,14 @@ namespace ScriptingSystem
 		TF_RIGHT	= 2
 	} 
 
+	// VerticalAlignment (the text format's vertical flags beside HorizontalAlignment's)
+	public enum VerticalAlignment
+	{
+		TF_TOP		= 0,
+		TF_VCENTER	= 4,
+		TF_BOTTOM	= 8
+	} 
+
 	// BlendMode
 	public enum MBlendMode
 	{
@@ -160,8 +168,18 @@ namespace ScriptingSystem
 		MBLEND_BOTHINVSRCALPHA				/**< D3DBLEND_BOTHINVSRCALPHA */
 	}
 
+	// The kinds of volume a map marks out
+	public enum MVolumeType
+	{
+		Indoors = 0,
+		Water = 1,
+		Trigger = 2
+	}
+
 	// Delegates
     public delegate void CollisionNotify(int pairIndex,MNxActor other,MVector normalForce);
+    public delegate void SSystem_ControlEvent(MGUIControl control);
+    public delegate void SSystem_DialogEvent(uint nEvent, int nControlID, MGUIControl control);
 
     // Marks members that the actor serializer skips
     [AttributeUsage(AttributeTargets.All)]

@@ -41,12 +41,6 @@ public partial struct MSoundFlags {
 }
 public partial struct MTextureType {
 }
-public partial struct MVolumeType {
-}
-public partial struct VerticalAlignment {
-}
 namespace ScriptingSystem {
-    public delegate void SSystem_ControlEvent(MGUIControl c);
-    public delegate void SSystem_DialogEvent(int e, int id, MGUIControl c);
     public partial struct NxUserTriggerReportEx {}
 }
