@@ -3,7 +3,7 @@
 // CAttackTeam, CPointLockManager, the entity infos and CEntityInfoManager, IPathFinder, CPathObject) and for
 // the glue objects KynapseEntity, KynapseBrain, KynapseAction, KynapseAgent, KynapseBrainService,
 // KynapseWorldService, KynapsePathObject that keep their managed index and call the SSystem* callbacks.
-// KynapseEntities.Update is the middleware's per-frame entity pass (MKynapseAI.Update calls it).
+// The AI update (CAi.Update, Kynapse.World.cs) calls KynapseEntities.UpdateObject for each object of the world.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -17,7 +17,6 @@ public unsafe partial struct KynapseEntity
 {
     [FieldOffset(0)] public CEntityDefinition* m_definition;
     [FieldOffset(4)] public uint m_mask;
-    [FieldOffset(8)] public int m_world;
     [FieldOffset(24)] public KynapseBrain* m_brain;
     [FieldOffset(32)] public int m_userData;
     [FieldOffset(48)] public Vector m_position;
@@ -144,8 +143,8 @@ public unsafe partial struct IPathFinder
     [FieldOffset(128)] public CConstraint m_constraint;
     [FieldOffset(512)] public CPath m_path;
 }
-[StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe partial struct KynapseWorldService { [FieldOffset(0)] public int m_kind; [FieldOffset(4)] public int m_managedIndex; [FieldOffset(8)] public byte m_managed; [FieldOffset(12)] public sbyte* m_name; }
+[StructLayout(LayoutKind.Explicit, Size = 20)]
+public unsafe partial struct KynapseWorldService { [FieldOffset(0)] public int m_kind; [FieldOffset(4)] public int m_managedIndex; [FieldOffset(8)] public byte m_managed; [FieldOffset(12)] public sbyte* m_name; [FieldOffset(16)] public CWorld* m_world; }
 // entity infos: +0 kind, +4 manager, +8 used list (row width of the 2d cells), +12 profile, +16 max loop count
 namespace Kaim { [StructLayout(LayoutKind.Explicit, Size = 32)]
 public unsafe partial struct CEntityInfo { [FieldOffset(0)] public int m_kind; [FieldOffset(4)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; [FieldOffset(16)] public int m_maxLoopCount; } }
@@ -171,7 +170,6 @@ public static unsafe class KynapseEntities
     // hearing acuteness, height, length (each 16 bytes: +4 value, +8 second value)
     public const int AttributeKinds = 9;
     static readonly Dictionary<string, IntPtr> s_definitions = new Dictionary<string, IntPtr>();
-    internal static readonly List<IntPtr> s_world = new List<IntPtr>();
     internal static readonly List<IntPtr> s_agents = new List<IntPtr>();
     internal static readonly List<IntPtr> s_brainServices = new List<IntPtr>();
     internal static readonly List<IntPtr> s_worldServices = new List<IntPtr>();
@@ -180,7 +178,21 @@ public static unsafe class KynapseEntities
     internal static int s_teams, s_entityCursor, s_lockCursor;
     static CPointLockManager* s_lockManager;
     static CEntityInfoManager* s_infoManager;
-    public static float Time;
+    static KynapseEntities()
+    {
+        CAi.ObjectUpdate = UpdateObject;
+    }
+
+    public static float Time { get { return MKynapseAI.gptheKynapseAI != null ? MKynapseAI.gptheKynapseAI->m_time : 0f; } }
+
+    // the objects of the AI world (entities and path objects), in the order added
+    internal static List<IntPtr> World()
+    {
+        List<IntPtr> list = new List<IntPtr>();
+        CWorld* w = MKynapseAI.gptheKynapseAI != null ? CAi.WorldOf(MKynapseAI.gptheKynapseAI) : null;
+        for (int i = 0; w != null && i < w->m_objectCount; i++) list.Add((IntPtr)((int*)w->m_objects)[i]);
+        return list;
+    }
 
     // ---- the stand-in engine surface (what the config files and the engine give the scripts) ----
     public static MKynapseEntityDefinition Definition(string name, int profile)
@@ -316,6 +328,7 @@ public static unsafe class KynapseEntities
     {
         KynapseWorldService* s = (KynapseWorldService*)NativeHeap.New((uint)sizeof(KynapseWorldService));
         s->m_kind = kind;
+        s->m_world = CAi.WorldOf(MKynapseAI.IA());
         s_worldServices.Add((IntPtr)s);
         return s;
     }
@@ -353,23 +366,12 @@ public static unsafe class KynapseEntities
         return (float*)(e->m_attributes[kind] + 4);
     }
 
-    internal static void Add(int world, CEntity* entity)
-    {
-        if (!s_world.Contains((IntPtr)entity)) s_world.Add((IntPtr)entity);
-        ((KynapseEntity*)entity)->m_world = world;
-    }
-
-    internal static void Remove(CEntity* entity)
-    {
-        s_world.Remove((IntPtr)entity);
-        ((KynapseEntity*)entity)->m_world = 0;
-    }
-
     // destroying an entity removes its agents, brain services, brain and action: each remove callback runs
     internal static void Destroy(CEntity* entity)
     {
         KynapseEntity* e = (KynapseEntity*)entity;
-        Remove(entity);
+        if (MKynapseAI.gptheKynapseAI != null && CAi.WorldOf(MKynapseAI.gptheKynapseAI) != null)
+            Module1.htc((int)CAi.WorldOf(MKynapseAI.gptheKynapseAI), entity);
         KynapseBrain* b = e->m_brain;
         for (int i = s_agents.Count - 1; i >= 0; i--)
         {
@@ -425,53 +427,52 @@ public static unsafe class KynapseEntities
             + ((KynapseEntity*)observed)->m_entityWorldIndex % info->m_usedList);
     }
 
-    // ---- the per-frame pass: entity input, entity infos, world services, brain think, brain services,
-    // ---- agents (managed: input/think/update; built-in: their work), then the action applied to the entity
-    public static void Update(KynapseAI* ai, float dt)
+    // ---- the AI update, object by object: a new frame (its first object) first updates the entity infos, the point locks and the
+    // ---- script world services; then each entity gets its input, its brain thinks, its brain services and
+    // ---- agents (script ones: input/think/update; built-in ones: their work) run, and its action is applied
+    internal static void UpdateObject(IntPtr obj, float dt)
     {
-        Time += dt;
-        IntPtr[] world = s_world.ToArray();
-        foreach (IntPtr p in world)
+        List<IntPtr> world = World();
+        if (world.Count > 0 && world[0] == obj)
         {
-            KynapseEntity* e = (KynapseEntity*)p;
-            if (e->m_managed != 0) Module1.SSystemEntityGetInput(e);
-            else if (*(byte*)((byte*)e + 136) != 0) Module1.SSystemPathObjectGetInput((KynapsePathObject*)e);
+            UpdateInfos(world.FindAll(o => *((byte*)o + 136) == 0).ToArray());
+            for (int i = 0; i < s_locks.Count; i++)
+                if (((CPointLock*)s_locks[i])->m_expirationDate <= Time) s_locks.RemoveAt(i--);
+            CWorld* w = CAi.WorldOf(MKynapseAI.gptheKynapseAI);
+            foreach (IntPtr s in s_worldServices.ToArray())
+            {
+                KynapseWorldService* ws = (KynapseWorldService*)s;
+                if (ws->m_kind == 0 && ws->m_managed != 0 && ws->m_world == w) Module1.SSystemWorldServiceUpdate(ws);
+            }
         }
-        UpdateInfos(world);
-        for (int i = 0; i < s_locks.Count; i++)
-            if (((CPointLock*)s_locks[i])->m_expirationDate <= Time) s_locks.RemoveAt(i--);
-        foreach (IntPtr s in s_worldServices.ToArray())
-            if (((KynapseWorldService*)s)->m_kind == 0 && ((KynapseWorldService*)s)->m_managed != 0) Module1.SSystemWorldServiceUpdate((KynapseWorldService*)s);
-        foreach (IntPtr p in world)
+        KynapseEntity* e = (KynapseEntity*)obj;
+        if (e->m_destroyed != 0) return;
+        if (*((byte*)e + 136) != 0) { Module1.SSystemPathObjectGetInput((KynapsePathObject*)e); return; }
+        if (e->m_managed != 0) Module1.SSystemEntityGetInput(e);
+        KynapseBrain* b = e->m_brain;
+        if (b->m_managed != 0) Module1.SSystemBrainThink(b);
+        foreach (IntPtr s in s_brainServices.ToArray())
         {
-            KynapseEntity* e = (KynapseEntity*)p;
-            KynapseBrain* b = e->m_brain;
-            if (b == null || e->m_destroyed != 0 || *(byte*)((byte*)e + 136) != 0) continue;
-            if (b->m_managed != 0) Module1.SSystemBrainThink(b);
-            foreach (IntPtr s in s_brainServices.ToArray())
-            {
-                KynapseBrainService* bs = (KynapseBrainService*)s;
-                if (bs->m_brain != b) continue;
-                if (*(int*)bs == 1) Steer(e, ((IPathFinder*)bs)->m_destination, ((IPathFinder*)bs)->m_targetSpeed, ((IPathFinder*)bs)->m_maxDistanceToTarget, dt);
-                else if (bs->m_managed != 0) Module1.SSystemBrainServiceUpdate(bs);
-            }
-            foreach (IntPtr s in s_agents.ToArray())
-            {
-                KynapseAgent* a = (KynapseAgent*)s;
-                if (a->m_brain != b) continue;
-                if (a->m_kind == 0)
-                {
-                    if (a->m_managed == 0) continue;
-                    Module1.SSystemAgentGetInput(a);
-                    Module1.SSystemAgentThink(a);
-                    Module1.SSystemAgentUpdate(a);
-                }
-                else AgentWork(e, a, dt);
-            }
-            Apply(e, b->m_action, dt);
-            if (b->m_action->m_managed != 0 && e->m_userData != 0) Module1.SSystemActionApplyEntityAction(b->m_action, (CEntity*)e);
-            Module1.hos((CAction*)b->m_action);
+            KynapseBrainService* bs = (KynapseBrainService*)s;
+            if (bs->m_brain != b) continue;
+            if (*(int*)bs == 1) Steer(e, ((IPathFinder*)bs)->m_destination, ((IPathFinder*)bs)->m_targetSpeed, ((IPathFinder*)bs)->m_maxDistanceToTarget, dt);
+            else if (bs->m_managed != 0) Module1.SSystemBrainServiceUpdate(bs);
         }
+        foreach (IntPtr s in s_agents.ToArray())
+        {
+            KynapseAgent* a = (KynapseAgent*)s;
+            if (a->m_brain != b) continue;
+            if (a->m_kind != 0) AgentWork(e, a, dt);
+            else if (a->m_managed != 0)
+            {
+                Module1.SSystemAgentGetInput(a);
+                Module1.SSystemAgentThink(a);
+                Module1.SSystemAgentUpdate(a);
+            }
+        }
+        Apply(e, b->m_action, dt);
+        if (b->m_action->m_managed != 0 && e->m_userData != 0) Module1.SSystemActionApplyEntityAction(b->m_action, (CEntity*)e);
+        Module1.hos((CAction*)b->m_action);
     }
 
     static void UpdateInfos(IntPtr[] world)
@@ -613,7 +614,7 @@ public static unsafe class KynapseEntities
 }
 
 // Kaim entity-side calls the wrappers make through Kyap
-public static unsafe partial class Kyap
+static unsafe partial class Kyap
 {
     public static void CAttackTeam_SetTarget(CAttackTeam* team, CEntity* entity) { team->m_target = (KynapseEntity*)entity; }
     public static uint CTeam_GetIndex(CTeam* team) { return team->m_index; }
@@ -637,7 +638,7 @@ public static unsafe partial class Kyap
         KynapseEntities.s_locks.RemoveAll(l => ((CPointLock*)l)->m_lockingEntity == (KynapseEntity*)lockingEntity);
     }
     public static void CPointLockManager_Unlock(CPointLockManager* manager, CPointLock* pointLock) { KynapseEntities.s_locks.Remove((IntPtr)pointLock); }
-    public static void CPointLockManager_UnlockAll(CPointLockManager* manager) { KynapseEntities.s_locks.Clear(); }
+    public static void CPointLockManager_UnlockAll(CPointLockManager* manager) { KynapseEntities.s_locks.Clear(); KynapseEntities.s_lockCursor = 0; }
     // walks the locks; null once at the end, then starts again
     public static CPointLock* CPointLockManager_GetNextLock(CPointLockManager* manager)
     {
@@ -646,8 +647,9 @@ public static unsafe partial class Kyap
     }
     public static CEntity* CEntityInfoManager_GetNextEntity(CEntityInfoManager* manager)
     {
-        if (KynapseEntities.s_entityCursor >= KynapseEntities.s_world.Count) { KynapseEntities.s_entityCursor = 0; return null; }
-        return (CEntity*)KynapseEntities.s_world[KynapseEntities.s_entityCursor++];
+        List<IntPtr> world = KynapseEntities.World();
+        if (KynapseEntities.s_entityCursor >= world.Count) { KynapseEntities.s_entityCursor = 0; return null; }
+        return (CEntity*)world[KynapseEntities.s_entityCursor++];
     }
     public static float CEntityInfoManager_GetDate(CEntityInfoManager* manager, uint cell) { return KynapseEntities.Date(cell); }
     public static uint CWorldEntityInfo_Get2dCellIndexFromIndex(int usedList, uint index) { return index; }
@@ -713,8 +715,6 @@ internal unsafe partial class Module1
     }
     internal static CEntityDefinition* hte(int world, sbyte* name) { return KynapseEntities.FindDefinition(name); }
     internal static CEntity* hta(sbyte* name, CEntityDefinition* definition, uint mask, void* userData) { return KynapseEntities.CreateEntity(definition, mask, userData); }
-    internal static void hsy(int world, CEntity* entity) { KynapseEntities.Add(world, entity); }
-    internal static void htc(int world, CEntity* entity) { KynapseEntities.Remove(entity); }
     internal static void hsz(CEntity* entity) { KynapseEntities.Destroy(entity); }
     // the glue objects' destructors: the managed side hears of it through the remove callbacks
     internal static void fqr(KynapseEntity* entity) { KynapseEntities.Destroy((CEntity*)entity); }
