@@ -43,11 +43,15 @@ public unsafe class AIEntitiesTests
     }
     class Block : MKynapseMyGraphPathObject
     {
-        public Block(MKynapseEntityDefinition d) : base(d, null, 0) { }
+        public Block(MKynapseEntityDefinition d, MActor a) : base(d, a, 0) { }
         public override bool GetInput() { Calls.Add("block input"); return true; }
     }
 
     MKynapseEntityDefinition m_def = KynapseEntities.Definition("soldier", 1);
+    MWorld m_world = Engine.World();
+
+    // the entity's actor (its user data in the AI world)
+    MActor Actor() { return StandInEngine.Spawn(m_world, "Mover", "bot"); }
 
     public AIEntitiesTests()
     {
@@ -57,9 +61,9 @@ public unsafe class AIEntitiesTests
         KynapseEntities.PointLockManager.UnlockAll();
     }
 
-    MKynapseEntity Entity(float x, float z, int team, MActor actor = null)
+    MKynapseEntity Entity(float x, float z, int team)
     {
-        MKynapseEntity e = new MKynapseEntity(m_def, actor, 0);
+        MKynapseEntity e = new MKynapseEntity(m_def, Actor(), 0);
         e.Position = new MVector(x, 0, z);
         e.TeamSide.TeamSide = team;
         MKynapseAI.AddEntity(e);
@@ -79,7 +83,7 @@ public unsafe class AIEntitiesTests
     [Fact]
     public void ScriptEntityBrainAndActionOverridesRunEachAIUpdate()
     {
-        MActor actor = StandInEngine.Spawn(Engine.World(), "Mover", "bot");
+        MActor actor = Actor();
         Bot bot = new Bot(m_def, actor);
         bot.MaxSpeed.MaxSpeed = 5f;
         bot.Health.MaxHealth = 100; bot.Health.Health = 80;
@@ -218,7 +222,7 @@ public unsafe class AIEntitiesTests
         Assert.Equal(1f, nearestEnemy.GetDate(a));
         nearestEnemy.SetMaxLoopCount(7);
         Assert.Equal(7u, nearestEnemy.GetMaxLoopCount());
-        MKynapseEntity other = new MKynapseEntity(KynapseEntities.Definition("civilian", 2), null, 0);
+        MKynapseEntity other = new MKynapseEntity(KynapseEntities.Definition("civilian", 2), Actor(), 0);
         Assert.False(nearestEnemy.IsManaged(other));
         dist.GetValue(other, a, ref status);
         Assert.Equal(MValidityStatus.Invalid, status);
@@ -239,7 +243,7 @@ public unsafe class AIEntitiesTests
         Service service = new Service(brain);
         WorldService ws = new WorldService();
         Frames(1);
-        Assert.Equal(new[] { "world service", "think", "brain service", "agent think", "agent update" }, Calls);
+        Assert.Equal(new[] { "world service", "think", "brain service", "agent think", "agent update", "apply" }, Calls);
         int agents = MKynapseAgent.s_agents.Count, services = MKynapseBrainService.s_services.Count;
         Assert.True(MKynapseEntity.s_entities.ContainsValue(e));
         MKynapseAI.RemoveEntity(e, true);
@@ -277,7 +281,7 @@ public unsafe class AIEntitiesTests
     {
         MKynapseSpatialGraph g = StandInKynapse.MapBuilder.GetWorkingGraph();
         MKynapseEdge edge = g.AddEdge(StandInKynapse.AddVertex(g, 0, 0, 0), StandInKynapse.AddVertex(g, 3, 4, 0));
-        Block block = new Block(m_def);
+        Block block = new Block(m_def, Actor());
         MKynapseAI.AddPathObject(block);
         Frames(1);
         Assert.Equal(new[] { "block input" }, Calls);
