@@ -1,9 +1,5 @@
 // Placeholder native types of the Kynapse area: opaque structs that the code only handles by pointer.
 // A type that gets a layout moves out of here into its stand-in file.
-public partial struct CActionAcceleration {
-}
-public partial struct CAgent {
-}
 public partial struct CAttachedEntity {
 }
 public partial struct CAttackTeam {
@@ -49,8 +45,6 @@ public partial struct CPropagationGraphTraversal {
 public partial struct CRedBrain {
 }
 public partial struct CShootAgent {
-    public partial struct ShooterAgentState {
-    }
 }
 public partial struct CSightEntityInfo {
 }
