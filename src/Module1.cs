@@ -935,6 +935,25 @@ internal unsafe partial class Module1
         float z = *((float*)v + 2);
         return -(float)System.Math.Asin(z) * 57.2957763671875;
     }
+    // NxUserTriggerReportEx::NxUserTriggerReportEx(MNxUserTriggerReport^): the gcroot at +4 holds the report
+    internal static unsafe ScriptingSystem.NxUserTriggerReportEx* fhi(ScriptingSystem.NxUserTriggerReportEx* self, MNxUserTriggerReport report)
+    {
+        fib((ic*)((byte*)self + 4));
+        fid((ic*)((byte*)self + 4), report);
+        return self;
+    }
+    // NovodexContactReport::onContactNotify reaches the script's MNxActor by the index CreateNxActor kept in userData
+    internal static unsafe void SSystemNxActorContactNotify(int pairIndex, NxActor* actor, NxActor* other, Vector* normalForce)
+    {
+        NxActorData* data = (NxActorData*)actor->userData;
+        MNxActor actorManaged = data != null ? (MNxActor)MNxActor.s_nxActors[data->Index] : null;
+        if (actorManaged != null)
+        {
+            NxActorData* otherData = other != null ? (NxActorData*)other->userData : null;
+            MNxActor otherManaged = otherData != null ? (MNxActor)MNxActor.s_nxActors[otherData->Index] : null;
+            actorManaged.OnContactNotify(pairIndex, otherManaged, new MVector(normalForce->x, normalForce->y, normalForce->z));
+        }
+    }
     internal static unsafe void fhj(ScriptingSystem.NxUserTriggerReportEx* self, NxShape* triggerShape, NxShape* otherShape, NxShapeFlag status)
     {
         System.IntPtr handlePtr = new IntPtr(*((int*)self + 1));

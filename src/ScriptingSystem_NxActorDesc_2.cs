@@ -8,6 +8,12 @@ namespace ScriptingSystem
 {
     public class MNxActorDesc : MNxActorDescBase
     {
+        // NxActorDesc: the base's 76 bytes, then the shape descriptions array (begin +0x4c, end +0x50, capacity +0x54)
+        public unsafe MNxActorDesc()
+        {
+            m_actorDesc = (NxActorDescBase*) Module1.realloc((void*) m_actorDesc, 0x58);
+            *((int*)((byte*) m_actorDesc + 0x48)) = (int) MActorDescType.NX_ADT_DEFAULT;
+        }
         public unsafe void SetToDefault()
         {
             byte* desc = (byte*) (NxActorDesc*) m_actorDesc;

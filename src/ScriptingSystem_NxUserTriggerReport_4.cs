@@ -7,6 +7,14 @@ using System.Runtime.Versioning;
 
 namespace ScriptingSystem
 {
+    // The native glue class NxUserTriggerReportEx : NxUserTriggerReport (vtable at +0), holding a
+    // gcroot<MNxUserTriggerReport> at +4; built by Module1.fhi, its onTrigger is Module1.fhj.
+    [StructLayout(LayoutKind.Explicit, Size = 8)]
+    public struct NxUserTriggerReportEx
+    {
+        [FieldOffset(0)] internal NxUserTriggerReport report;
+        [FieldOffset(4)] internal int m_report;
+    }
     public abstract class MNxUserTriggerReport
     {
         internal unsafe NxUserTriggerReport* triggerReport;

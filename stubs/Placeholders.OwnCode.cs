@@ -7,36 +7,6 @@ public partial struct MGizmoMode {
 }
 public partial struct MLightType {
 }
-public partial struct MNxCapsuleShapeFlag {
-}
-public partial struct MNxCombineMode {
-}
-public partial struct MNxD6JointMotion {
-}
-public partial struct MNxEmitterShape {
-}
-public partial struct MNxEmitterType {
-}
-public partial struct MNxFluidSimulationMethod {
-}
-public partial struct MNxHwPipelineSpec {
-}
-public partial struct MNxHwSceneType {
-}
-public partial struct MNxJointProjectionMode {
-}
-public partial struct MNxMaterialFlag {
-}
-public partial struct MNxRaycastBit {
-}
-public partial struct MNxShapeFlag {
-}
-public partial struct MNxShapeType {
-}
-public partial struct MNxSimulationType {
-}
-public partial struct MNxTimeStepMethod {
-}
 public partial struct MShooterAgentState {
 }
 public partial struct MSoundFlags {
@@ -52,5 +22,4 @@ public partial struct VerticalAlignment {
 namespace ScriptingSystem {
     public delegate void SSystem_ControlEvent(MGUIControl c);
     public delegate void SSystem_DialogEvent(int e, int id, MGUIControl c);
-    public partial struct NxUserTriggerReportEx {}
 }

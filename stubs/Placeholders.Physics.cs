@@ -82,8 +82,6 @@ public partial struct NxShape {
 }
 public partial struct NxShapeDesc {
 }
-public partial struct NxShapeFlag {
-}
 public partial struct NxSphere {
 }
 public partial struct NxSpringAndDamperEffector {

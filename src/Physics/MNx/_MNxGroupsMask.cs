@@ -6,6 +6,7 @@ namespace ScriptingSystem
     {
         // internals
         internal unsafe NxGroupsMask* m_groupsmask;
+        internal bool needToDelete;
 
         public unsafe MNxGroupsMask()
         {
@@ -25,11 +26,18 @@ namespace ScriptingSystem
                 }
             }
             m_groupsmask = ptr1;
+            needToDelete = true;
+        }
+        // wraps a mask inside its owner's memory (a shape description): not freed here
+        internal unsafe MNxGroupsMask(NxGroupsMask* groupsmask)
+        {
+            m_groupsmask = groupsmask;
+            needToDelete = false;
         }
         private unsafe void Destructor()
         {
             NxGroupsMask* ptr0 = m_groupsmask;
-            if (ptr0 != null)
+            if (ptr0 != null && needToDelete)
             {
                 NativeHeap.Delete(ptr0);
             }

@@ -188,6 +188,7 @@ namespace ScriptingSystem
                 nxActor.UserObject = null;
                 nxActor.Parent = null;
                 Instance->DestroyNxActor(nxActor.m_actor);
+                nxActor.m_actor = null;
             }
         }
 

@@ -48,7 +48,7 @@ namespace ScriptingSystem
         {
             get
             {
-                return new MVector(m_raycasthit->WorldImpact);
+                return new MVector(m_raycasthit->WorldImpact.x, m_raycasthit->WorldImpact.y, m_raycasthit->WorldImpact.z);
             }
         }
 
@@ -56,7 +56,7 @@ namespace ScriptingSystem
         {
             get
             {
-                return new MVector(m_raycasthit->WorldNormal);
+                return new MVector(m_raycasthit->WorldNormal.x, m_raycasthit->WorldNormal.y, m_raycasthit->WorldNormal.z);
             }
         }
 

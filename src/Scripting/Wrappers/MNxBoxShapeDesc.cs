@@ -3,6 +3,9 @@ namespace ScriptingSystem
     /// <summary>Wraps around native NxBoxShapeDesc</summary>
 	public class MNxBoxShapeDesc : MNxShapeDesc
     {
+        public MNxBoxShapeDesc() : base(MNxShapeType.NX_SHAPE_BOX, 116)
+        {
+        }
         public unsafe MVector Dimensions
         {
             set

@@ -5,6 +5,11 @@ namespace ScriptingSystem
     /// <summary>Wraps around native NxCapsuleShapeDesc</summary>
 	public class MNxCapsuleShapeDesc : MNxShapeDesc
     {
+        public unsafe MNxCapsuleShapeDesc() : base(MNxShapeType.NX_SHAPE_CAPSULE, 116)
+        {
+            *((float*)(((byte*)this.m_shapeDesc) + 104)) = 1f;
+            *((float*)(((byte*)this.m_shapeDesc) + 108)) = 1f;
+        }
         public unsafe float Radius
         {
 	        get { return *((float*)(((byte*)this.m_shapeDesc) + 104)); } 

@@ -3,6 +3,10 @@ namespace ScriptingSystem
     /// <summary>Wraps around native NxPlaneShapeDesc</summary>
 	public class MNxPlaneShapeDesc : MNxShapeDesc
 	{
+        public unsafe MNxPlaneShapeDesc() : base(MNxShapeType.NX_SHAPE_PLANE, 120)
+        {
+            *((float*)(((byte*)this.m_shapeDesc) + 108)) = 1f;
+        }
         public unsafe float D 
         {
 	        get { return *((float*)(((byte*)this.m_shapeDesc) + 116)); } 

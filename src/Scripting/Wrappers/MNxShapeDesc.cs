@@ -7,6 +7,29 @@ namespace ScriptingSystem
 	{
 		internal unsafe NxShapeDesc* m_shapeDesc;
 
+        /// <summary>Allocates the native description of a shape kind (size bytes) and sets the NxShapeDesc defaults.</summary>
+        internal unsafe MNxShapeDesc(MNxShapeType type, uint size)
+        {
+            byte* d = (byte*)Module1.@new(size);
+            *((int*)(d + 4)) = (int)type;
+            *((float*)(d + 8)) = 1f;
+            *((float*)(d + 8 + 16)) = 1f;
+            *((float*)(d + 8 + 32)) = 1f;
+            *((int*)(d + 56)) = (int)MNxShapeFlag.NX_SF_VISUALIZATION;
+            *((float*)(d + 68)) = 1f;
+            *((float*)(d + 72)) = -1f;
+            *((float*)(d + 76)) = -1f;
+            m_shapeDesc = (NxShapeDesc*)d;
+        }
+        private unsafe void InternalDisposeUnmanaged()
+        {
+            if (m_shapeDesc != null)
+            {
+                Module1.delete((void*)m_shapeDesc);
+                m_shapeDesc = null;
+            }
+        }
+
         public unsafe MNxShapeType ShapeType { get { return (MNxShapeType)(*((int*)(((byte*)m_shapeDesc) + 4))); } }
         /// <summary>Sets the local pose of the shape.</summary>
         public unsafe MMatrix LocalPose
@@ -43,7 +66,7 @@ namespace ScriptingSystem
         }
         public unsafe MNxGroupsMask GroupsMask
         {
-            get { return new MNxGroupsMask(*((NxGroupsMask*)(((byte*)m_shapeDesc) + 88))); }
+            get { return new MNxGroupsMask((NxGroupsMask*)(((byte*)m_shapeDesc) + 88)); }
         }
         public unsafe ushort MaterialIndex
         {
