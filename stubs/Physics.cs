@@ -608,3 +608,82 @@ public unsafe partial struct NovodexPhysics
         while (s_joints.Count > 0) DestroyNxJoint((NxJoint*)s_joints[s_joints.Count - 1]);
     }
 }
+
+[StructLayout(LayoutKind.Explicit, Size = 12)]
+public partial struct NxSpringDesc
+{
+    [FieldOffset(0)] public float spring;
+    [FieldOffset(4)] public float damper;
+    [FieldOffset(8)] public float targetValue;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 12)]
+public partial struct NxMotorDesc
+{
+    [FieldOffset(0)] public float velTarget;
+    [FieldOffset(4)] public float maxForce;
+    [FieldOffset(8)] public uint freeSpin;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 12)]
+public partial struct NxJointLimitDesc
+{
+    [FieldOffset(0)] public float value;
+    [FieldOffset(4)] public float restitution;
+    [FieldOffset(8)] public float hardness;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 16)]
+public partial struct NxJointLimitSoftDesc
+{
+    [FieldOffset(0)] public float value;
+    [FieldOffset(4)] public float restitution;
+    [FieldOffset(8)] public float spring;
+    [FieldOffset(12)] public float damping;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 24)]
+public partial struct NxJointLimitPairDesc { }
+
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public partial struct NxJointLimitSoftPairDesc { }
+
+[StructLayout(LayoutKind.Explicit, Size = 68)]
+public partial struct NxSpringAndDamperEffectorDesc
+{
+    [FieldOffset(0)] public uint body1;
+    [FieldOffset(4)] public uint body2;
+    [FieldOffset(8)] public NxVec3 pos1;
+    [FieldOffset(20)] public NxVec3 pos2;
+    [FieldOffset(32)] public float springDistCompressSaturate;
+    [FieldOffset(36)] public float springDistRelaxed;
+    [FieldOffset(40)] public float springDistStretchSaturate;
+    [FieldOffset(44)] public float springMaxCompressForce;
+    [FieldOffset(48)] public float springMaxStretchForce;
+    [FieldOffset(52)] public float damperVelCompressSaturate;
+    [FieldOffset(56)] public float damperVelStretchSaturate;
+    [FieldOffset(60)] public float damperMaxCompressForce;
+    [FieldOffset(64)] public float damperMaxStretchForce;
+}
+
+// NxSpringAndDamperEffector: the description it was made from
+[StructLayout(LayoutKind.Explicit, Size = 72)]
+public unsafe partial struct NxSpringAndDamperEffector
+{
+    [FieldOffset(0)] public NxSpringAndDamperEffectorDesc Desc;
+}
+
+public unsafe partial struct NovodexPhysics
+{
+    internal static readonly List<IntPtr> s_effectors = new List<IntPtr>();
+
+    // NxScene::createSpringAndDamperEffector: needs a first body
+    public NxSpringAndDamperEffector* CreateSpringAndDamperEffector(NxSpringAndDamperEffectorDesc* desc)
+    {
+        if (Scene == null || desc == null || desc->body1 == 0) return null;
+        NxSpringAndDamperEffector* e = (NxSpringAndDamperEffector*)NativeHeap.New((uint)sizeof(NxSpringAndDamperEffector));
+        e->Desc = *desc;
+        s_effectors.Add((IntPtr)e);
+        return e;
+    }
+}

@@ -7,6 +7,12 @@ namespace ScriptingSystem
     /// </summary>
     public class MNxD6JointDesc : MNxJointDesc
     {
+        // NX_JOINT_D6: all six degrees of freedom free by default
+        public MNxD6JointDesc() : base(9, 212)
+        {
+            xMotion = yMotion = zMotion = MNxD6JointMotion.NX_D6JOINT_MOTION_FREE;
+            twistMotion = swing1Motion = swing2Motion = MNxD6JointMotion.NX_D6JOINT_MOTION_FREE;
+        }
         public unsafe MNxD6JointMotion xMotion
         {
             get { return (MNxD6JointMotion)(*((int*)((byte*)m_jointDesc + 0x6c))); }

@@ -25,6 +25,10 @@ namespace ScriptingSystem
     /// </summary>
     public class MNxDistanceJointDesc : MNxJointDesc
     {
+        // NX_JOINT_DISTANCE
+        public MNxDistanceJointDesc() : base(6, 132)
+        {
+        }
         public unsafe float MaxDistance
         {
             get { return *((float*)((byte*)m_jointDesc + 0x6c)); }

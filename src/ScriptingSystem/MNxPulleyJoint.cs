@@ -9,6 +9,12 @@ namespace ScriptingSystem
     /// </summary>
     public class MNxPulleyJointDesc : MNxJointDesc
     {
+        // NX_JOINT_PULLEY
+        public MNxPulleyJointDesc() : base(7, 148)
+        {
+            Stiffness = 1f;
+            Ratio = 1f;
+        }
         public unsafe MVector Pulley1
         {
             set

@@ -172,6 +172,12 @@ namespace ScriptingSystem
             Instance->DestroyNxJointFx(nxJoint.m_joint);
         }
 
+        public static unsafe MNxSpringAndDamperEffector CreateSpringAndDamperEffector(MNxSpringAndDamperEffectorDesc desc)
+        {
+            NxSpringAndDamperEffector* ptr0 = Instance->CreateSpringAndDamperEffector(desc.m_sadeDesc);
+            return ptr0 != null ? new MNxSpringAndDamperEffector(ptr0) : null;
+        }
+
         public static unsafe void DestroyNxActor(MNxActor nxActor)
         {
             NxActor* ptr0 = nxActor.m_actor;

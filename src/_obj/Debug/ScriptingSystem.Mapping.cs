@@ -226,7 +226,7 @@ namespace ScriptingSystem
                 s = m_sadeDesc;
                 b = s->body1;
                 if (b != 0)
-                    return new MNxActor(b);
+                    return new MNxActor((NxActor*)b);
                 else
                     return (MNxActor)null;
 			}
@@ -236,7 +236,7 @@ namespace ScriptingSystem
 				if (value == null)
                     m_sadeDesc->body1 = 0U;
                 else
-                    m_sadeDesc->body1 = value.m_actor;
+                    m_sadeDesc->body1 = (uint)value.m_actor;
 			}
 
 		}
@@ -248,7 +248,7 @@ namespace ScriptingSystem
 				uint actor;
 				actor = m_sadeDesc->body2;
 				if (actor != 0)
-					return new MNxActor(actor);
+					return new MNxActor((NxActor*)actor);
 				else
 					return (MNxActor)null;
 			}
@@ -258,7 +258,7 @@ namespace ScriptingSystem
 				if (value == null)
                     m_sadeDesc->body2 = 0U;
                 else
-                    m_sadeDesc->body2 = value.m_actor;
+                    m_sadeDesc->body2 = (uint)value.m_actor;
 			}
 
 		}
@@ -316,6 +316,22 @@ namespace ScriptingSystem
 		unsafe internal MNxJointDesc()
 		{
 		}
+		// NxJointDesc defaults; the kind's own fields follow at +108 (zeroed memory)
+		unsafe internal MNxJointDesc(int type, uint size)
+		{
+			NxJointDesc* d = (NxJointDesc*)Module1.@new(size);
+			d->type = type;
+			d->localNormal1.x = d->localNormal2.x = 1f;
+			d->localAxis1.z = d->localAxis2.z = 1f;
+			d->maxForce = d->maxTorque = float.MaxValue;
+			d->jointFlags = 2U; // NX_JF_VISUALIZATION
+			m_jointDesc = d;
+		}
+		private unsafe void ibg()
+		{
+			Module1.delete((void*)m_jointDesc);
+			m_jointDesc = null;
+		}
 
 
 		public unsafe MNxActor Actor1
@@ -326,7 +342,7 @@ namespace ScriptingSystem
 				uint actor;
 				actor = m_jointDesc->actor1;
 				if (actor != 0)
-					return new MNxActor(actor);
+					return new MNxActor((NxActor*)actor);
 				else
 					return (MNxActor)null;
 			}
@@ -336,7 +352,7 @@ namespace ScriptingSystem
 				if (value == null)
 					m_jointDesc->actor1 = 0U;
 				else
-					m_jointDesc->actor1 = value.m_actor;
+					m_jointDesc->actor1 = (uint)value.m_actor;
 			}
 
 		}
@@ -348,7 +364,7 @@ namespace ScriptingSystem
 				uint actor;
 				actor = m_jointDesc->actor2;
 				if (actor != 0)
-					return new MNxActor(actor);
+					return new MNxActor((NxActor*)actor);
 				else
 					return (MNxActor)null;
 			}
@@ -358,7 +374,7 @@ namespace ScriptingSystem
 				if (value == null)
 					m_jointDesc->actor2 = 0U;
 				else
-					m_jointDesc->actor2 = value.m_actor;
+					m_jointDesc->actor2 = (uint)value.m_actor;
 			}
 
 		}
@@ -508,6 +524,13 @@ namespace ScriptingSystem
 	public partial class MNxSpringDesc
 	{
 		internal unsafe NxSpringDesc* m_springDesc;
+		internal bool needToDelete = true;
+		// wraps a description inside its owner's memory (a joint description): not freed here
+		internal unsafe MNxSpringDesc(NxSpringDesc* desc)
+		{
+			m_springDesc = desc;
+			needToDelete = false;
+		}
 		public unsafe MNxSpringDesc(float spring, float damper, float targetValue)
 		{
             NxSpringDesc* v = (NxSpringDesc*)Module1.@new(12u);
@@ -643,6 +666,8 @@ namespace ScriptingSystem
 		}
 		private unsafe void FreeDescriptor ()
 		{
+			if (!needToDelete)
+				return;
             NxSpringDesc *v  = m_springDesc;
 			Module1.delete((void*)v);
 		}
@@ -658,6 +683,13 @@ namespace ScriptingSystem
 	public partial class MNxMotorDesc
 	{
 		internal unsafe NxMotorDesc* m_motorDesc;
+		internal bool needToDelete = true;
+		// wraps a description inside its owner's memory (a joint description): not freed here
+		internal unsafe MNxMotorDesc(NxMotorDesc* desc)
+		{
+			m_motorDesc = desc;
+			needToDelete = false;
+		}
 		public unsafe MNxMotorDesc(float velTarget, float maxForce, [MarshalAs(UnmanagedType.U1)]bool freeSpin)
 		{
 
@@ -801,6 +833,8 @@ namespace ScriptingSystem
 
 		private unsafe void FreeDescriptor ()
 		{
+			if (!needToDelete)
+				return;
             NxMotorDesc *v = m_motorDesc;
 			Module1.delete((void*)v);
 		}
@@ -820,6 +854,13 @@ namespace ScriptingSystem
 	public partial class MNxJointLimitDesc
 	{
 		internal unsafe NxJointLimitDesc* m_limitDesc;
+		internal bool needToDelete = true;
+		// wraps a description inside its owner's memory (a joint description): not freed here
+		internal unsafe MNxJointLimitDesc(NxJointLimitDesc* desc)
+		{
+			m_limitDesc = desc;
+			needToDelete = false;
+		}
 		public unsafe MNxJointLimitDesc()
 		{
             NxJointLimitDesc *v = (NxJointLimitDesc*)Module1.@new(12u);
@@ -931,6 +972,8 @@ namespace ScriptingSystem
 
 		private unsafe void FreeDescriptor ()
 		{
+			if (!needToDelete)
+				return;
 			
 				Module1.delete((void*)m_limitDesc);
 		}
@@ -951,6 +994,13 @@ namespace ScriptingSystem
 	public partial class MNxJointLimitSoftDesc
 	{
 		internal unsafe NxJointLimitSoftDesc* m_limitDesc;
+		internal bool needToDelete = true;
+		// wraps a description inside its owner's memory (a joint description): not freed here
+		internal unsafe MNxJointLimitSoftDesc(NxJointLimitSoftDesc* desc)
+		{
+			m_limitDesc = desc;
+			needToDelete = false;
+		}
 		public unsafe MNxJointLimitSoftDesc()
 		{
             NxJointLimitSoftDesc *v = (NxJointLimitSoftDesc*)Module1.@new(16u);
@@ -1080,6 +1130,8 @@ namespace ScriptingSystem
 		}
 		private unsafe void FreeDescriptor ()
 		{
+			if (!needToDelete)
+				return;
 			Module1.delete((void*)m_limitDesc);
 		}
 		~MNxJointLimitSoftDesc()
@@ -1098,6 +1150,13 @@ namespace ScriptingSystem
 	public class MNxJointLimitSoftPairDesc
 	{
 		internal unsafe NxJointLimitSoftPairDesc* m_limitPairDesc;
+		internal bool needToDelete = true;
+		// wraps a description inside its owner's memory (a joint description): not freed here
+		internal unsafe MNxJointLimitSoftPairDesc(NxJointLimitSoftPairDesc* desc)
+		{
+			m_limitPairDesc = desc;
+			needToDelete = false;
+		}
 		public unsafe MNxJointLimitSoftPairDesc()
 		{
             NxJointLimitSoftPairDesc *v = (NxJointLimitSoftPairDesc*)Module1.@new(32u);
@@ -1177,9 +1236,13 @@ namespace ScriptingSystem
 		}
 		public void SetToDefault()
 		{
+			this.Low.SetToDefault();
+			this.High.SetToDefault();
 		}
 		private unsafe void FreeDescriptor ()
 		{
+			if (!needToDelete)
+				return;
 			Module1.delete((void*)m_limitPairDesc);
 		}
 		~MNxJointLimitSoftPairDesc()
@@ -1198,6 +1261,13 @@ namespace ScriptingSystem
 	public partial class MNxJointLimitPairDesc
 	{
 		internal unsafe NxJointLimitPairDesc* m_limitPairDesc;
+		internal bool needToDelete = true;
+		// wraps a description inside its owner's memory (a joint description): not freed here
+		internal unsafe MNxJointLimitPairDesc(NxJointLimitPairDesc* desc)
+		{
+			m_limitPairDesc = desc;
+			needToDelete = false;
+		}
 		public unsafe MNxJointLimitPairDesc()
 		{
             NxJointLimitPairDesc *v = (NxJointLimitPairDesc*)Module1.@new(24u);
@@ -1280,11 +1350,14 @@ namespace ScriptingSystem
 		}
 		public void SetToDefault()
 		{
-
+			this.Low.SetToDefault();
+			this.High.SetToDefault();
 		}
 
 		private unsafe void FreeDescriptor ()
-		{			
+		{
+			if (!needToDelete)
+				return;			
 			Module1.delete((void*)m_limitPairDesc);
 		}
 		~MNxJointLimitPairDesc()
@@ -1303,6 +1376,14 @@ namespace ScriptingSystem
 
 	public class MNxRevoluteJointDesc : MNxJointDesc
 	{
+		// NX_JOINT_REVOLUTE
+		public unsafe MNxRevoluteJointDesc() : base(1, 172)
+		{
+			this.Limit.SetToDefault();
+			this.Motor.SetToDefault();
+			this.ProjectionDistance = 1f;
+			this.ProjectionAngle = 0.0872f;
+		}
 
 		public unsafe MNxJointLimitPairDesc Limit
 		{
@@ -1386,7 +1467,7 @@ namespace ScriptingSystem
 
 			get
 			{
-				return (MNxJointProjectionMode) *(uint*)((byte*)this.m_jointDesc + 168);
+				return (MNxJointProjectionMode)(*(uint*)((byte*)this.m_jointDesc + 168));
 			}
 
 			set
@@ -1399,6 +1480,14 @@ namespace ScriptingSystem
 
 	public class MNxSphericalJointDesc : MNxJointDesc
 	{
+		// NX_JOINT_SPHERICAL
+		public unsafe MNxSphericalJointDesc() : base(3, 204)
+		{
+			*(float*)((byte*)m_jointDesc + 116) = 1f;
+			this.ProjectionDistance = 1f;
+			this.TwistLimit.SetToDefault();
+			this.SwingLimit.SetToDefault();
+		}
 		public unsafe MVector SwingAxis
 		{
 
