@@ -237,4 +237,68 @@ public class PhysicsTests : IDisposable
         Assert.Equal(0f, PhysicsStandIn.ForceOn(still).y);
         Assert.Equal(0f, PhysicsStandIn.ForceOn(kinematic).y);
     }
+
+    [Fact]
+    public void Each_joint_kind_between_two_actors_with_limits_springs_motors()
+    {
+        MNxActor a = Dynamic(), b = Dynamic();
+        MNxRevoluteJointDesc rev = new MNxRevoluteJointDesc();
+        rev.Actor1 = a; rev.Actor2 = b;
+        rev.Limit.High.Value = 1.5f;
+        rev.Motor.MaxForce = 20f;
+        rev.Spring.Spring = 3f;
+        rev.ProjectionMode = MNxJointProjectionMode.NX_JPM_POINT_MINDIST;
+        Assert.Equal(1.5f, rev.Limit.High.Value);
+        Assert.Equal(1f, rev.Limit.Low.Hardness);
+        Assert.Equal(20f, rev.Motor.MaxForce);
+        Assert.Equal(float.MaxValue, rev.Motor.VelTarget);
+        Assert.Equal(3f, rev.Spring.Spring);
+        Assert.Equal(MNxJointProjectionMode.NX_JPM_POINT_MINDIST, rev.ProjectionMode);
+        Assert.True(rev.Limit.Valid);
+        rev.Limit.Low.Value = 2f; // low above high
+        Assert.False(rev.Limit.Valid);
+        GC.Collect(); GC.WaitForPendingFinalizers(); // sub-description wrappers do not free their parent's memory
+        Assert.Equal(20f, rev.Motor.MaxForce);
+
+        MNxSphericalJointDesc sph = new MNxSphericalJointDesc();
+        sph.Actor1 = a; sph.Actor2 = b;
+        sph.TwistSpring.Damper = 0.5f;
+        sph.SwingLimit.Restitution = 2f;
+        Assert.False(sph.SwingLimit.Valid);
+        MNxD6JointDesc d6 = new MNxD6JointDesc();
+        d6.Actor1 = a; d6.Actor2 = b;
+        Assert.Equal(MNxD6JointMotion.NX_D6JOINT_MOTION_FREE, d6.twistMotion);
+        d6.xMotion = MNxD6JointMotion.NX_D6JOINT_MOTION_LIMITED;
+        d6.LinearLimit.Spring = 4f;
+        d6.TwistLimit.High.Damping = 0.25f;
+        Assert.Equal(4f, d6.LinearLimit.Spring);
+        Assert.Equal(0.25f, d6.TwistLimit.High.Damping);
+        MNxDistanceJointDesc dist = new MNxDistanceJointDesc();
+        dist.Actor1 = a; dist.Actor2 = b;
+        dist.MaxDistance = 3f;
+        dist.Spring.TargetValue = 1f;
+        MNxPulleyJointDesc pulley = new MNxPulleyJointDesc();
+        pulley.Actor1 = a; pulley.Actor2 = b;
+        Assert.Equal(1f, pulley.Ratio);
+
+        foreach (MNxJointDesc desc in new MNxJointDesc[] { rev, sph, d6, dist, pulley })
+        {
+            MNxJoint joint = MNxPhysics.CreateNxJoint(desc);
+            Assert.NotNull(joint);
+            MNxPhysics.DestroyNxJoint(joint);
+        }
+    }
+
+    [Fact]
+    public void Spring_and_damper_effector()
+    {
+        MNxActor a = Dynamic(), b = Dynamic();
+        MNxSpringAndDamperEffectorDesc desc = new MNxSpringAndDamperEffectorDesc();
+        Assert.Null(MNxPhysics.CreateSpringAndDamperEffector(desc)); // needs a body
+        desc.Body1 = a; desc.Body2 = b;
+        desc.springDistRelaxed = 2f;
+        Assert.Equal(2f, desc.springDistRelaxed);
+        Assert.NotNull(desc.Body2);
+        Assert.NotNull(MNxPhysics.CreateSpringAndDamperEffector(desc));
+    }
 }
