@@ -676,6 +676,13 @@ public unsafe partial struct NxSpringAndDamperEffector
 public unsafe partial struct NovodexPhysics
 {
     internal static readonly List<IntPtr> s_effectors = new List<IntPtr>();
+    internal static float s_fluidTime;
+
+    // The engine steps its fluids' particle rendering with the camera and the frame time
+    public void UpdateFluids(Camera* camera, float deltaTime)
+    {
+        if (Enabled != 0 && camera != null) s_fluidTime += deltaTime;
+    }
 
     // NxScene::createSpringAndDamperEffector: needs a first body
     public NxSpringAndDamperEffector* CreateSpringAndDamperEffector(NxSpringAndDamperEffectorDesc* desc)
@@ -686,4 +693,13 @@ public unsafe partial struct NovodexPhysics
         s_effectors.Add((IntPtr)e);
         return e;
     }
+}
+
+// The engine's particle buffer behind MNxParticles: positions +4, pool size +8, count the SDK writes +12
+[StructLayout(LayoutKind.Explicit, Size = 16)]
+public unsafe partial struct NovodexParticles
+{
+    [FieldOffset(4)] public float* particleBuffer;
+    [FieldOffset(8)] public uint maxParticles;
+    [FieldOffset(12)] public uint numParticles;
 }

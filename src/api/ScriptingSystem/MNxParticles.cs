@@ -11,6 +11,24 @@ namespace ScriptingSystem
     {
         internal unsafe NovodexParticles* m_particles;
         internal MVector ParticlePos;
+
+        /// <summary>A particle buffer of maxParticles positions, for a fluid's initial or write data.</summary>
+        public unsafe MNxParticles(uint maxParticles)
+        {
+            m_particles = (NovodexParticles*)Module1.@new(16);
+            *((int*)((byte*)m_particles + 4)) = (int)Module1.@new(maxParticles * 12);
+            *((uint*)((byte*)m_particles + 8)) = maxParticles;
+            ParticlePos = new MVector((Vector*)*((int*)((byte*)m_particles + 4)));
+        }
+        private unsafe void ibr()
+        {
+            if (m_particles != null)
+            {
+                Module1.delete((void*)*((int*)((byte*)m_particles + 4)));
+                Module1.delete((void*)m_particles);
+                m_particles = null;
+            }
+        }
         public unsafe uint MaxParticles
         {
             get { return *((uint*)((byte*)m_particles + 8)); }
@@ -21,7 +39,7 @@ namespace ScriptingSystem
         }
         public unsafe MVector GetParticlePos(int i)
         {
-            ParticlePos.m_vector = i * 12 + *((int*)((byte*)m_particles + 4));
+            ParticlePos.m_vector = (Vector*)(i * 12 + *((int*)((byte*)m_particles + 4)));
             return ParticlePos;
         }
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
