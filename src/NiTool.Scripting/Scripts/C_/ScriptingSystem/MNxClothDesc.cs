@@ -110,9 +110,9 @@ namespace ScriptingSystem
             {
                 NxVec3 newVector = new NxVec3();
                 float* floats = (float*)value.m_vector;
-                newVector.X = floats[0];
-                newVector.Y = floats[1];
-                newVector.Z = floats[2];
+                newVector.x = floats[0];
+                newVector.y = floats[1];
+                newVector.z = floats[2];
 
                 m_clothDesc->externalAcceleration = newVector;
             }
