@@ -175,7 +175,7 @@ public unsafe partial struct World
 }
 
 // What the engine core keeps beside its native objects
-public static unsafe class EngineCore
+public static unsafe partial class EngineCore
 {
     static readonly Dictionary<IntPtr, List<IntPtr>> s_worldActors = new Dictionary<IntPtr, List<IntPtr>>();
     static readonly Dictionary<IntPtr, List<KeyValuePair<int, BBox>>> s_volumes = new Dictionary<IntPtr, List<KeyValuePair<int, BBox>>>();

@@ -449,16 +449,20 @@ public unsafe partial struct NovodexContactReport
     }
 }
 
+// The engine core's simulation switch (EngineCore::GetInstance()->SimulationStopped)
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe partial struct EngineCore
+public partial struct EngineCoreState
 {
     [FieldOffset(0)] public bool SimulationStopped;
+}
 
-    static EngineCore* s_instance;
-    public static EngineCore* GetInstance()
+public static unsafe partial class EngineCore
+{
+    static EngineCoreState* s_state;
+    public static EngineCoreState* GetInstance()
     {
-        if (s_instance == null) s_instance = (EngineCore*)NativeHeap.New((uint)sizeof(EngineCore));
-        return s_instance;
+        if (s_state == null) s_state = (EngineCoreState*)NativeHeap.New((uint)sizeof(EngineCoreState));
+        return s_state;
     }
 }
 
