@@ -12,16 +12,10 @@ public static unsafe class StandInEngine
 {
     public static string TempPath = Path.Combine(Path.GetTempPath(), "ScriptingSystem");
     public static int Frame;
-    static MCamera s_camera;
-
+    // The camera the frames render with: the camera handler's current camera
     public static MCamera Camera
     {
-        get
-        {
-            if (s_camera == null)
-                s_camera = new MCamera();
-            return s_camera;
-        }
+        get { return MCameraHandler.GetCamera(); }
     }
 
     // Starts the scripting system on the game's script folder
@@ -162,6 +156,8 @@ public static unsafe class StandInEngine
 
     public static void ChangeResolution(int width, int height)
     {
+        NativeMethods.MC_Get()->screenWidth = width;
+        NativeMethods.MC_Get()->screenHeight = height;
         Module1.SSystemResolutionChanged(width, height);
     }
 
@@ -185,9 +181,9 @@ public static unsafe class StandInEngine
         Module1.RunAtExit();
     }
 
-    // hoq: the engine drops what it held for the scripting domain
+    // hoq: the engine drops what it counted for the scripting domain (the scripts ticked)
     internal static void DomainUnloaded()
     {
-        s_camera = null;
+        *(int*)((byte*)Module1.hdm() + 48) = 0;
     }
 }
