@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using static ScriptingSystem.NativeMethods;
 
@@ -45,6 +46,26 @@ namespace ScriptingSystem
         public static void SortActors(List<MActor> actors, MVector position, [MarshalAs(UnmanagedType.U1)] bool bAscendingOrder)
         {
             SortActorsEx(actors, actors, position, bAscendingOrder);
+        }
+
+        // Puts the actors into sorted by their distance to the position (sorted may be actors itself)
+        private static void SortActorsEx(List<MActor> actors, List<MActor> sorted, MVector position, bool bAscendingOrder)
+        {
+            unsafe
+            {
+                Vector* p = position.m_vector;
+                List<KeyValuePair<float, MActor>> byDistance = new List<KeyValuePair<float, MActor>>();
+                foreach (MActor actor in actors)
+                {
+                    Vector* l = &actor.m_actor->Location;
+                    float dx = l->x - p->x, dy = l->y - p->y, dz = l->z - p->z;
+                    byDistance.Add(new KeyValuePair<float, MActor>(dx * dx + dy * dy + dz * dz, actor));
+                }
+                IEnumerable<KeyValuePair<float, MActor>> byOrder = bAscendingOrder ? byDistance.OrderBy(d => d.Key) : byDistance.OrderByDescending(d => d.Key);
+                MActor[] order = byOrder.Select(d => d.Value).ToArray();
+                sorted.Clear();
+                sorted.AddRange(order);
+            }
         }
 
 		public static MMatrix IdentityMatrix = new MMatrix();
@@ -137,7 +158,7 @@ namespace ScriptingSystem
 		private static extern void Sleep(uint dwMilliseconds);
 		public static void sleep(int Milliseconds)
 		{
-			Sleep((uint)Milliseconds);
+			System.Threading.Thread.Sleep(Milliseconds);
 		}
 
 		public static void UpdateEngine( MCamera camera )
@@ -148,6 +169,11 @@ namespace ScriptingSystem
             }
         }
         
+        public static float DeltaTime
+        {
+            get { unsafe { return MT_Get()->deltaTime; } }
+        }
+
         public static float UnscaledDeltaTime
         {
             get { unsafe { return MT_Get()->nonSlomoDeltaTime; } }
