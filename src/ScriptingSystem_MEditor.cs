@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
+using static ScriptingSystem.NativeMethods;
 
 namespace ScriptingSystem
 {

@@ -3,8 +3,6 @@ public partial struct MFluidEmitterMode {
 }
 public partial struct MFluidRenderMode {
 }
-public partial struct MGizmoMode {
-}
 public partial struct MLightType {
 }
 public partial struct MNxCapsuleShapeFlag {

@@ -138,8 +138,35 @@ namespace ScriptingSystem
             return false;
         }
 
-   
-  
+        // The slider's last value, not yet given to the property
+        static System.ComponentModel.ITypeDescriptorContext pendingContext;
+        static object pendingValue;
+
+        private void TrackBar_ValueChanged(object sender, EventArgs e)
+        {
+            TrackBar trackBar = (TrackBar)sender;
+            System.ComponentModel.ITypeDescriptorContext context = (System.ComponentModel.ITypeDescriptorContext)trackBar.Tag;
+            int factor = Convert.ToInt32(((Slider)trackBar.Parent).label1.Tag);
+            Type type = context.PropertyDescriptor.PropertyType;
+
+            if (type == typeof(Double))
+                pendingValue = ((double)trackBar.Value) / (double)factor;
+            else if (type == typeof(Single))
+                pendingValue = ((float)trackBar.Value) / (float)factor;
+            else
+                pendingValue = trackBar.Value / factor;
+            pendingContext = context;
+        }
+
+        // While the slider is down, its value reaches the edited object a few times a second
+        private void Timer_Tick(object sender, EventArgs e)
+        {
+            if (pendingContext == null)
+                return;
+            System.ComponentModel.ITypeDescriptorContext context = pendingContext;
+            pendingContext = null;
+            context.PropertyDescriptor.SetValue(context.Instance, pendingValue);
+        }
     }
 
     public class SaveMethod : Attribute

@@ -2,6 +2,13 @@ using System.Runtime.InteropServices;
 
 namespace ScriptingSystem
 {
+    public enum MGizmoMode
+    {
+        Translate = 0,
+        Rotate = 1,
+        Scale = 2
+    }
+
     public class MGizmo
 	{		
 		internal unsafe Gizmo* m_gizmo;

@@ -16,6 +16,14 @@ namespace ScriptingSystem
         public static Hashtable s_prefabs = new Hashtable();
 
 		internal unsafe Prefab* m_prefab;
+
+		// Wraps the engine's prefab and registers the wrapper under the prefab's key
+		internal unsafe MPrefab(Prefab* prefab)
+		{
+			m_prefab = prefab;
+			s_prefabsKey += 1;
+			s_prefabs[InternalUtilityMethods.GetPrefabKey((Actor*)m_prefab)] = this;
+		}
 		internal unsafe void CleanUp([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{			
 			if (!disposed)
@@ -97,14 +105,14 @@ namespace ScriptingSystem
         /* Getter and Setters*/
         public unsafe MModel MyModel
         {
-            get { return new MModel(*((int*)(((byte*)m_prefab) + 812))); }
+            get { return new MModel((Model*)(*((int*)(((byte*)m_prefab) + 812)))); }
         }
         public unsafe float LifeTime 
         { 
             get { return *((float*)(((byte*)m_prefab) + 892)); } 
             set { *((float*)(((byte*)m_prefab) + 892)) = value; } 
         }
-        public unsafe MVector Location { get { return new MVector(*((Vector*)(((byte*)m_prefab) + 928))); } }
+        public unsafe MVector Location { get { return new MVector(((Vector*)(((byte*)m_prefab) + 928))); } }
 
         protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
