@@ -70,6 +70,37 @@ internal unsafe partial class Module1
             ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
         }
     }
+    // The engine asks whether a connecting client may join: "" accepts (LogicCore authorizes it), else the reason to refuse
+    internal static unsafe string SSystemNetworkClientAuthorize(NetworkClient* client)
+    {
+        try
+        {
+            if (ScriptingSystem.LogicCore.s_logicCore != null)
+            {
+                return ScriptingSystem.LogicCore.s_logicCore.NetworkClientAuthorize(new ScriptingSystem.MNetworkClient(client));
+            }
+            hno(client, true);
+        }
+        catch (Exception exception2)
+        {
+            ScriptingSystem.Helpers.PrintError(exception2, "Scripting System Exception");
+        }
+        return "";
+    }
+    internal static unsafe void SSystemClientConnectedToServer(sbyte* hostAddress)
+    {
+        try
+        {
+            if (ScriptingSystem.LogicCore.s_logicCore != null)
+            {
+                ScriptingSystem.LogicCore.s_logicCore.Client_ConnectedToServer(new string(hostAddress));
+            }
+        }
+        catch (Exception exception2)
+        {
+            ScriptingSystem.Helpers.PrintError(exception2, "Scripting System Exception");
+        }
+    }
     internal static void SSystemClientLostServer()
     {
         Exception exception = null;
@@ -1011,6 +1042,25 @@ internal unsafe partial class Module1
     {
         float z = *((float*)v + 2);
         return -(float)System.Math.Asin(z) * 57.2957763671875;
+    }
+    // NxUserTriggerReportEx::NxUserTriggerReportEx(MNxUserTriggerReport^): the gcroot at +4 holds the report
+    internal static unsafe ScriptingSystem.NxUserTriggerReportEx* fhi(ScriptingSystem.NxUserTriggerReportEx* self, MNxUserTriggerReport report)
+    {
+        fib((ic*)((byte*)self + 4));
+        fid((ic*)((byte*)self + 4), report);
+        return self;
+    }
+    // NovodexContactReport::onContactNotify reaches the script's MNxActor by the index CreateNxActor kept in userData
+    internal static unsafe void SSystemNxActorContactNotify(int pairIndex, NxActor* actor, NxActor* other, Vector* normalForce)
+    {
+        NxActorData* data = (NxActorData*)actor->userData;
+        MNxActor actorManaged = data != null ? (MNxActor)MNxActor.s_nxActors[data->Index] : null;
+        if (actorManaged != null)
+        {
+            NxActorData* otherData = other != null ? (NxActorData*)other->userData : null;
+            MNxActor otherManaged = otherData != null ? (MNxActor)MNxActor.s_nxActors[otherData->Index] : null;
+            actorManaged.OnContactNotify(pairIndex, otherManaged, new MVector(normalForce->x, normalForce->y, normalForce->z));
+        }
     }
     internal static unsafe void fhj(ScriptingSystem.NxUserTriggerReportEx* self, NxShape* triggerShape, NxShape* otherShape, NxShapeFlag status)
     {
