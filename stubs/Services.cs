@@ -1,5 +1,5 @@
 // Stand-in for the Reality engine's services: the engine object (Engine_*), the main thread's frame
-// state (MT_*: delta time, slow motion SLOMO_*, stats, loading flag), the canvas and cursor (MC_*), the
+// state (MT_*: delta time, slow motion SLOMO_*, stats, loading flag), the cursor (MC_*; the canvas MC_Get is in Camera.cs), the
 // text console and chat line (CON_*, ConsoleTEXT_*), demo capture (CAPTURE_*), the global clock
 // (GetGSeconds), the precacher (PRECACHE_*), config files, the input object (REInput), the profiler and
 // the mini timer, and Win32's SendMessageA. EngineClock.Advance is the engine's per-frame step; EngineInput
@@ -37,12 +37,6 @@ public struct MainThread
     public float deltaTime, nonSlomoDeltaTime, speedScale;
     public byte bIsLoadingMap, showStats, gameApp, cursorVisible, cursorDrawn, shutdown;
     public int statsPrinted;
-}
-
-[StructLayout(LayoutKind.Sequential)]
-public struct Canvas
-{
-    public int screenWidth, screenHeight;
 }
 
 public struct CaptureState
@@ -210,7 +204,6 @@ namespace ScriptingSystem
     {
         static RealityEngine* s_engine;
         static MainThread* s_mainThread;
-        static Canvas* s_canvas;
         static Capture* s_capture;
         internal static readonly Dictionary<IntPtr, Dictionary<string, string>> s_configs = new Dictionary<IntPtr, Dictionary<string, string>>();
         internal static World* s_loadingWorld;
@@ -268,17 +261,6 @@ namespace ScriptingSystem
 
         public static float SLOMO_GetSpeedScale(MainThread* mt) { return mt->speedScale; }
         public static void SLOMO_SetSpeedScale(MainThread* mt, float scale) { mt->speedScale = scale < 0 ? 0 : scale; }
-
-        public static Canvas* MC_Get()
-        {
-            if (s_canvas == null)
-            {
-                s_canvas = (Canvas*)NativeHeap.New((uint)sizeof(Canvas));
-                s_canvas->screenWidth = 800;
-                s_canvas->screenHeight = 600;
-            }
-            return s_canvas;
-        }
 
         public static void MC_SetCursorVisible(MainThread* mt, bool visible) { mt->cursorVisible = (byte)(visible ? 1 : 0); }
         public static void MC_SetCursorDrawn(MainThread* mt, bool drawn) { mt->cursorDrawn = (byte)(drawn ? 1 : 0); }
