@@ -67,15 +67,8 @@ namespace ScriptingSystem
 
         public string Name
         {
-            get { return new string(m_actor->Name); }
-            set
-            {
-                string name = value ?? "";
-                int i = 0;
-                for (; i < name.Length && i < 63; i++)
-                    m_actor->Name[i] = (sbyte)name[i];
-                m_actor->Name[i] = 0;
-            }
+            get { return new string(Module1.gry(&(m_actor->m_name))); }
+            set { Module1.StdStringAssign(&(m_actor->m_name), value ?? ""); }
         }
 
         // The public properties that are not [UnSerializable], as name and text value

@@ -122,9 +122,11 @@ public unsafe partial struct Actor
     [FieldOffset(282)] public bool IsInside;
     [FieldOffset(283)] public bool IsOutside;
     [FieldOffset(284)] public bool AcceptsDecals;
-    [FieldOffset(288)] public fixed sbyte Name[64];
-    [FieldOffset(352)] public HandleList ExclusionList;
-    [FieldOffset(612)] public HandleList DropShadowPartners;
+    // the actor's name, a std::string (the AI reads it at +516)
+    [FieldOffset(516)] public std.bd m_name;
+    // +800..+1008 the prefab's fields, +1052..+2106 the network actor's
+    [FieldOffset(2200)] public HandleList ExclusionList;
+    [FieldOffset(2460)] public HandleList DropShadowPartners;
 
     public Actor* GetParent() { return m_parent; }
     public void SetParent(Actor* parent) { m_parent = parent; }
@@ -213,9 +215,7 @@ public static unsafe partial class EngineCore
         Module1.MatrixIdentity(&a->Rotation);
         a->CollisionBox.min = new Vector(-0.5f, -0.5f, -0.5f);
         a->CollisionBox.max = new Vector(0.5f, 0.5f, 0.5f);
-        name = name ?? "";
-        for (int i = 0; i < name.Length && i < 63; i++)
-            a->Name[i] = (sbyte)name[i];
+        Module1.StdStringAssign(&a->m_name, name ?? "");
         SetWorld(a, world);
         return a;
     }

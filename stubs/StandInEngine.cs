@@ -72,6 +72,7 @@ public static unsafe class StandInEngine
     {
         for (int i = 0; i < count; i++)
         {
+            EngineClock.Advance(EngineCore.FrameSeconds);
             Module1.SSystemTickApplication();
             foreach (MWorld w in Worlds())
                 NativeMethods.World_Tick(w.m_world);
@@ -128,6 +129,7 @@ public static unsafe class StandInEngine
         dst->Key = key;
         dst->RefHandle = handle;
         dst->UniqueID = guid;
+        dst->m_name = default(std.bd);
         copy.Name = name;
         Module1.SSystemActorClone(source.s_actorKey, copy.s_actorKey);
         return copy;
