@@ -334,7 +334,7 @@ public static unsafe class NetworkLoopback
         byte[] bytes = st.For(2, s.Connection);
         st.Out[2].Clear();
         ushort id = a->NetObjectID;
-        string cls = MActor.s_actors[a->Key].GetType().Name, name = new string(a->Name);
+        string cls = MActor.s_actors[a->Key].GetType().Name, name = new string(Module1.gry(&a->m_name));
         bool byName = a->NetSpawnByName;
         Count(s.Client, 0, bytes.Length);
         s.Inbox.Enqueue(() => ClientSpawn(s, id, cls, name, byName, bytes));
@@ -345,7 +345,7 @@ public static unsafe class NetworkLoopback
         MNetworkActor replica = s.Replica(id);
         if (replica == null && byName)
             foreach (IntPtr p in EngineCore.ActorsOf(s.World.m_world))
-                if (new string(((Actor*)p)->Name) == name && IsNetworkActor((Actor*)p))
+                if (new string(Module1.gry(&((Actor*)p)->m_name)) == name && IsNetworkActor((Actor*)p))
                     replica = (MNetworkActor)MActor.s_actors[((Actor*)p)->Key];
         if (replica == null)
             replica = StandInEngine.Spawn(s.World, cls, name) as MNetworkActor;
