@@ -124,9 +124,9 @@ public unsafe partial struct Actor
     [FieldOffset(284)] public bool AcceptsDecals;
     // the actor's name, a std::string (the AI reads it at +516)
     [FieldOffset(516)] public std.bd m_name;
-    // +800..+1008 the prefab's fields, +1052..+2106 the network actor's
-    [FieldOffset(2200)] public HandleList ExclusionList;
-    [FieldOffset(2460)] public HandleList DropShadowPartners;
+    // +800..+1008 the prefab's fields, +1052..+2106 the network actor's, +2048..+2300 a light's
+    [FieldOffset(2400)] public HandleList ExclusionList;
+    [FieldOffset(2660)] public HandleList DropShadowPartners;
 
     public Actor* GetParent() { return m_parent; }
     public void SetParent(Actor* parent) { m_parent = parent; }
