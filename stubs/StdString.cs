@@ -1,5 +1,7 @@
 // Stand-in for MSVC's std::string and the vector helpers (std.bd in the decompiled code): +4 the characters (inline up to 15,
-// else a heap pointer), +20 the length, +24 the capacity; and the members the code calls.
+// else a heap pointer), +20 the length, +24 the capacity; and the members the code calls. Also the list, map and
+// hash_map helpers: a list keeps +4 its head node, +8 its size (node: +0 next, +4 prev, +8 value); a map's head
+// node is +4 (tree node: +0 left, +4 parent, +8 right, +21 is-nil); an iterator is +0 container, +4 node.
 using System.Runtime.InteropServices;
 using ScriptingSystem;
 
@@ -131,5 +133,111 @@ internal unsafe partial class Module1
     {
         NativeHeap.Delete(EngineCore.s_stats);
         EngineCore.s_stats = null;
+    }
+
+    // vector<NxActor*> / vector<CollisionInfo>::_Xlen: the requested length is too long
+    internal static void fjh()
+    {
+        fdo();
+    }
+
+    internal static void fjm()
+    {
+        fdo();
+    }
+
+    // allocator<NxActor*>::allocate / allocator<CollisionInfo>::allocate (56 bytes each)
+    internal static NxActor** fjj(std.zj* al, uint count)
+    {
+        return (NxActor**)NativeHeap.New(count * 4);
+    }
+
+    internal static CollisionInfo* fjo(std.zl* al, uint count)
+    {
+        return (CollisionInfo*)NativeHeap.New(count * 56);
+    }
+
+    // list::_Buynode() for the head: a node linked to itself
+    static int ListHead()
+    {
+        int* head = (int*)NativeHeap.New(12);
+        head[0] = (int)head;
+        head[1] = (int)head;
+        return (int)head;
+    }
+
+    // list::_Tidy(): the nodes and the head are freed
+    static void ListTidy(void* list)
+    {
+        int head = *(int*)((byte*)list + 4);
+        if (head == 0) return;
+        for (int node = *(int*)head; node != head; )
+        {
+            int next = *(int*)node;
+            NativeHeap.Delete((void*)node);
+            node = next;
+        }
+        NativeHeap.Delete((void*)head);
+        *(int*)((byte*)list + 4) = 0;
+        *(int*)((byte*)list + 8) = 0;
+    }
+
+    // list<int> and list<float>: head node, destructor
+    internal static std.ms._Node* euo(std.mk* list) { return (std.ms._Node*)ListHead(); }
+    internal static void eup(std.mk* list) { ListTidy(list); }
+    internal static int fty(std.aby* list) { return ListHead(); }
+    internal static void ftz(std.aby* list) { ListTidy(list); }
+
+    // map<float, int>::const_iterator ++: the next node in key order (end stays end)
+    internal static void ewz(std.mj.const_iterator* it)
+    {
+        std.mw._Node* node = *(std.mw._Node**)((byte*)it + 4);
+        if (*TreeNodeIsNil(node) != 0) return;
+        if (*TreeNodeIsNil(*TreeNodeRight(node)) == 0)
+        {
+            node = *TreeNodeRight(node);
+            while (*TreeNodeIsNil(*TreeNodeLeft(node)) == 0) node = *TreeNodeLeft(node);
+        }
+        else
+        {
+            std.mw._Node* parent;
+            while (*TreeNodeIsNil(parent = *TreeNodeParent(node)) == 0 && node == *TreeNodeRight(parent)) node = parent;
+            node = parent;
+        }
+        *(int*)((byte*)it + 4) = (int)node;
+    }
+
+    // map<float, int>::const_iterator --: the previous node (end goes to the last one)
+    internal static void exi(std.mj.const_iterator* it)
+    {
+        std.mw._Node* node = *(std.mw._Node**)((byte*)it + 4);
+        if (*TreeNodeIsNil(node) != 0) node = *TreeNodeRight(node);
+        else if (*TreeNodeIsNil(*TreeNodeLeft(node)) == 0)
+        {
+            node = *TreeNodeLeft(node);
+            while (*TreeNodeIsNil(*TreeNodeRight(node)) == 0) node = *TreeNodeRight(node);
+        }
+        else
+        {
+            std.mw._Node* parent;
+            while (*TreeNodeIsNil(parent = *TreeNodeParent(node)) == 0 && node == *TreeNodeLeft(parent)) node = parent;
+            if (*TreeNodeIsNil(node) == 0) node = parent;
+        }
+        *(int*)((byte*)it + 4) = (int)node;
+    }
+
+    // hash_map<int, ...>::find: the list (+4) node whose key is the one asked, else end()
+    internal static std.atu.atw* gne(stdext.att* map, std.atu.atw* result, int* key)
+    {
+        std.atu* list = (std.atu*)((byte*)map + 4);
+        int head = *(int*)((byte*)list + 4);
+        for (int node = *(int*)head; node != head; node = *(int*)node)
+        {
+            if (*(int*)(node + 8) != *key) continue;
+            *(int*)result = (int)list;
+            *((int*)result + 1) = node;
+            return result;
+        }
+        return gng(list, result);
     }
 }

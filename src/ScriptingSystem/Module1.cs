@@ -9,7 +9,7 @@ internal partial class Module1
         _Left_size = (uint)(*(int*)((int)a + 4));
         if (_Left_size != 0)
         {
-            delete(_Left_size);
+            delete((void*)_Left_size);
         }
         *(int*)((int)a + 4) = 0;
         *(int*)((int)a + 8) = 0;
@@ -117,7 +117,7 @@ internal partial class Module1
         _Left_size = (uint)(*(int*)((int)a + 4));
         if (_Left_size != 0)
         {
-            delete(_Left_size);
+            delete((void*)_Left_size);
         }
         *(int*)((int)a + 4) = 0;
         *(int*)((int)a + 8) = 0;
@@ -233,7 +233,7 @@ internal partial class Module1
         _Left_size = (uint)(*(int*)((int)a + 4));
         if (_Left_size != 0)
         {
-            delete(_Left_size);
+            delete((void*)_Left_size);
         }
         *(int*)((int)a + 4) = 0;
         *(int*)((int)a + 8) = 0;
@@ -310,7 +310,7 @@ internal partial class Module1
         _Left_size = (uint)(*(int*)((int)a + 4));
         if (_Left_size != 0)
         {
-            delete(_Left_size);
+            delete((void*)_Left_size);
         }
         *(int*)((int)a + 4) = 0;
         *(int*)((int)a + 8) = 0;
@@ -771,7 +771,7 @@ internal partial class Module1
     {
         if (paramData != null && hsk(paramData) != null)
         {
-            return (*hsk(paramData) == 95 ? 1 : (byte)0);
+            return (byte)(*hsk(paramData) == 95 ? 1 : (byte)0);
         }
         return 0;
     }
@@ -834,7 +834,7 @@ internal partial class Module1
     {
         if (paramData != null && hsk(paramData) != null)
         {
-            return (*hsk(paramData) == 95 ? 1 : (byte)0);
+            return (byte)(*hsk(paramData) == 95 ? 1 : (byte)0);
         }
         return 0;
     }
@@ -863,7 +863,7 @@ internal partial class Module1
     {
         if (paramData != null && hsk(paramData) != null)
         {
-            return (*hsk(paramData) == 95 ? 1 : (byte)0);
+            return (byte)(*hsk(paramData) == 95 ? 1 : (byte)0);
         }
         return 0;
     }
@@ -1048,14 +1048,14 @@ internal partial class Module1
 
     internal unsafe static byte fpy(KynapseBrain* a, Kaim.CData* configdata)
     {
-        return ((hsl((Kaim.CBrain*)a, configdata) != 0 ? 1 : (byte)0));
+        return (byte)((hsl((Kaim.CBrain*)a, configdata) != 0 ? 1 : (byte)0));
     }
 
     internal unsafe static byte fqb(Kaim.CBaseService* a, Kaim.CData* paramData)
     {
         if (paramData != null && hsk(paramData) != null)
         {
-            return (*hsk(paramData) == 95 ? 1 : (byte)0);
+            return (byte)(*hsk(paramData) == 95 ? 1 : (byte)0);
         }
         return 0;
     }
