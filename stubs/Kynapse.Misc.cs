@@ -220,8 +220,8 @@ internal unsafe partial class Module1
     // ---- teams: the target a member of the team is given: the attack team's target, else the one it has
     internal static CEntity* gfh(CTeam* team, int member, int currentTarget)
     {
-        if (team != null && ((CAttackTeam*)team)->m_target != null) return (CEntity*)((CAttackTeam*)team)->m_target;
-        return (CEntity*)currentTarget;
+        int target = team != null ? *(int*)((byte*)team + 88) : 0;     // the 32-bit slot gfb writes
+        return (CEntity*)(target != 0 ? target : currentTarget);
     }
 
     // ---- entity-info value tables: an id goes through the index table (none: the id is the slot) to the float value
@@ -250,7 +250,8 @@ internal unsafe partial class Module1
     {
         KynapseEntity* e = (KynapseEntity*)entity;
         e->m_speed = 0f;
-        if (e->m_brain != null && e->m_brain->m_action != null) hos((CAction*)e->m_brain->m_action);
+        int brain = *(int*)((byte*)e + 24), action = brain != 0 ? *(int*)(brain + 24) : 0;   // 32-bit slots
+        if (action != 0) hos((CAction*)action);
     }
 
     // CPathObject: an edge concerns the path object when it is an edge of the graph asked about
