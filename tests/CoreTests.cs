@@ -36,7 +36,7 @@ public static class Engine
 public class CoreTests
 {
     [Fact]
-    public void StartCompilesLoadsAndInitializesTheGame()
+    public unsafe void StartCompilesLoadsAndInitializesTheGame()
     {
         Engine.Start();
         Assert.NotNull(LogicCore.s_logicCore);

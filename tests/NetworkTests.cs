@@ -63,7 +63,10 @@ public unsafe class NetworkTests : IDisposable
         LogicCore.s_logicCore = m_saved;
     }
 
-    static List<string> Calls(MActor a) { return ((NetBall)a).Calls; }
+    // NetBall is compiled at run time from tests/scripts: its own fields are reached by name
+    static List<string> Calls(MActor a) { return (List<string>)Field(a, "Calls"); }
+    static object Field(MActor a, string name) { return a.GetType().GetField(name).GetValue(a); }
+    static void SetField(MActor a, string name, object value) { a.GetType().GetField(name).SetValue(a, value); }
 
     MNetworkActor SpawnBall(float x, float y, float z)
     {
@@ -213,16 +216,16 @@ public unsafe class NetworkTests : IDisposable
     public void AdaptiveDegradationIsAskedAndSlowsTheTicks()
     {
         NetworkLoopback.Session s = NetworkLoopback.Connect(m_client, "player");
-        NetBall full = (NetBall)SpawnBall(0, 0, 0), slow = (NetBall)SpawnBall(10, 0, 0);
-        foreach (NetBall b in new[] { full, slow })
+        MNetworkActor full = SpawnBall(0, 0, 0), slow = SpawnBall(10, 0, 0);
+        foreach (MNetworkActor b in new[] { full, slow })
         {
             b.ForceMessageWriting = true;
             b.Server_UseAdaptiveDegradation = true;
             b.Server_UseAdaptiveDegradationCallback = true;
         }
-        slow.Degradation = 0.25f;
+        SetField(slow, "Degradation", 0.25f);
         NetworkLoopback.RunFrames(61);
-        Assert.Contains("Degradation " + s.Client->NetworkID, slow.Calls);
+        Assert.Contains("Degradation " + s.Client->NetworkID, Calls(slow));
         int fullTicks = Calls(s.Replica(full.objectID)).Count(c => c == "Tick 1");
         int slowTicks = Calls(s.Replica(slow.objectID)).Count(c => c == "Tick 1");
         Assert.InRange(fullTicks, 15, 21);
@@ -252,13 +255,13 @@ public unsafe class NetworkTests : IDisposable
     {
         NetworkLoopback.Session a = NetworkLoopback.Connect(m_client, "a");
         NetworkLoopback.Session b = NetworkLoopback.Connect(StandInEngine.NewWorld(), "b");
-        NetBall ball = (NetBall)SpawnBall(0, 0, 0);
+        MNetworkActor ball = SpawnBall(0, 0, 0);
         NetworkLoopback.RunFrames(1);
-        ball.SayNotTo = m_game.Clients.First(c => c.NetworkID == (uint)b.Client->NetworkID);
-        ball.Say = "hello";
+        SetField(ball, "SayNotTo", m_game.Clients.First(c => c.NetworkID == (uint)b.Client->NetworkID));
+        SetField(ball, "Say", "hello");
         NetworkLoopback.RunFrames(1);
-        Assert.Equal("hello", ((NetBall)a.Replica(ball.objectID)).Heard);
-        Assert.Null(((NetBall)b.Replica(ball.objectID)).Heard);
+        Assert.Equal("hello", Field(a.Replica(ball.objectID), "Heard"));
+        Assert.Null(Field(b.Replica(ball.objectID), "Heard"));
     }
 
     [Fact]
