@@ -227,6 +227,7 @@ public unsafe partial struct NovodexPhysics
     {
         while (s_actors.Count > 0) DestroyNxActor((NxActor*)s_actors[s_actors.Count - 1]);
         DestroyAllJoints();
+        ReleaseFluidsAndCloths();
     }
 
     public void CreatePushBackScene(NxSceneDesc* desc)
@@ -680,13 +681,6 @@ public unsafe partial struct NxSpringAndDamperEffector
 public unsafe partial struct NovodexPhysics
 {
     internal static readonly List<IntPtr> s_effectors = new List<IntPtr>();
-    internal static float s_fluidTime;
-
-    // The engine steps its fluids' particle rendering with the camera and the frame time
-    public void UpdateFluids(Camera* camera, float deltaTime)
-    {
-        if (Enabled != 0 && camera != null) s_fluidTime += deltaTime;
-    }
 
     // NxScene::createSpringAndDamperEffector: needs a first body
     public NxSpringAndDamperEffector* CreateSpringAndDamperEffector(NxSpringAndDamperEffectorDesc* desc)

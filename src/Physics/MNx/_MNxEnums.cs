@@ -139,4 +139,17 @@ namespace ScriptingSystem
         NX_F_NO_PARTICLE_INTERACTION = 1 << 1,
         NX_F_MIXED_MODE = 1 << 2
     }
+    // How the engine draws a fluid's particles: a 2D surface (MFluidRenderOptions.Surface2d) or the layered
+    // sprites (MFluidRenderOptions.Sprite)
+    public enum MFluidRenderMode
+    {
+        Surface2d = 0,
+        Sprite = 1
+    }
+    // Where the rendered fluid's emitters sit: fixed, or moving along a path (EmitterPathSpeed, EmitterPathOffset)
+    public enum MFluidEmitterMode
+    {
+        Fixed = 0,
+        Path = 1
+    }
 }

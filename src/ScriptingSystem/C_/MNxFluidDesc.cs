@@ -11,6 +11,23 @@ namespace ScriptingSystem
   {
     internal unsafe NxFluidDesc* m_fluiddesc;
 
+    public unsafe MNxFluidDesc()
+    {
+      m_fluiddesc = (NxFluidDesc*)Marshal.AllocHGlobal(sizeof(NxFluidDesc));
+      *m_fluiddesc = default(NxFluidDesc);
+
+      SetToDefault();
+    }
+
+    /// <summary>
+    /// Adds a copy of the emitter description to the fluid's emitters: the fluid made from this
+    /// description gets one emitter for each (MNovodexFluid.Emitters).
+    /// </summary>
+    public unsafe void AddEmitter(MNxFluidEmitterDesc emitter)
+    {
+      m_fluiddesc->emitters.pushBack(emitter.m_fluidemitterdesc);
+    }
+
     private unsafe void FluidDescLDestructor()
     {
       if (m_fluiddesc != null)
@@ -341,7 +358,7 @@ namespace ScriptingSystem
     /// </summary>
     public unsafe void SetParticlesWriteData(MNxParticles particles)
     {
-      m_fluiddesc->maxParticles = particles.m_particles->maxParticles;
+      m_fluiddesc->maxParticles = (int)particles.m_particles->maxParticles;
       m_fluiddesc->particlesWriteData.bufferPos = particles.m_particles->particleBuffer;
       m_fluiddesc->particlesWriteData.bufferPosByteStride = 3 * sizeof(float);
       m_fluiddesc->particlesWriteData.bufferVel = null;

@@ -42,6 +42,13 @@ namespace ScriptingSystem
             m_fluid->Unload();
         }
 
+        // Creates the fluid in the physics scene from a valid description, with an emitter for each of
+        // the description's emitters and its initial particles
+        public unsafe bool Load(MNxFluidDesc fluidDesc)
+        {
+            return fluidDesc.IsValid && m_fluid->Load(fluidDesc.m_fluiddesc);
+        }
+
         public unsafe MFluidRenderOptions RenderingOptions
         {
             get { return new MFluidRenderOptions(&m_fluid->renderingOptions); }
@@ -109,6 +116,7 @@ namespace ScriptingSystem
                     NovodexFluid* fluid = m_fluid;
                     if (fluid != null)
                     {
+                        fluid->Unload();
                         Marshal.FreeHGlobal((IntPtr)fluid);
                         m_fluid = null;
                     }
