@@ -93,7 +93,6 @@ public unsafe partial struct NxFluidDesc
 public unsafe partial struct NxFluid
 {
     public NxScene* Scene;
-    public NovodexFluid* Owner;
     public NxFluidDesc Desc;
     public int NumParticles;
 }
@@ -205,7 +204,6 @@ public unsafe partial struct NovodexFluid
         {
             mFluid = (NxFluid*)NativeHeap.New((uint)sizeof(NxFluid));
             mFluid->Scene = scene;
-            mFluid->Owner = self;
             mFluid->Desc = *desc;
             mFluid->Desc.emitters = default(NxFluidEmitterDescArray);
             for (NxFluidEmitterDesc* e = desc->emitters.first; e < desc->emitters.last; e++)
@@ -301,10 +299,11 @@ public unsafe partial struct NovodexFluid
             NxFluidEmitter* e = mFluidEmitters[i];
             if ((e->Desc.flags & (uint)NxFluidEmitterFlag.NX_FEF_ENABLED) == 0) continue;
             e->Due += Rate(e, desc) * dt;
-            int n = Math.Min((int)e->Due, desc->maxParticles - particles.Count);
+            int n = (int)e->Due; // whole particles due now; those with no room are not emitted
+            e->Due -= n;
+            n = Math.Min(n, desc->maxParticles - particles.Count);
             if (e->Desc.maxParticles > 0) n = Math.Min(n, e->Desc.maxParticles - e->Emitted);
             if (n <= 0) continue;
-            e->Due -= n;
             e->Emitted += n;
             float* m = e->Desc.relPose.M; // emits along the pose's z axis
             float v = e->Desc.fluidVelocityMagnitude;

@@ -33,18 +33,19 @@ public partial struct NxGroupsMask
     [FieldOffset(12)] public int Bits3;
 }
 
-[StructLayout(LayoutKind.Explicit, Size = 56)]
+// (pointers take 8 bytes in the stand-in: the fields after one follow it)
+[StructLayout(LayoutKind.Explicit, Size = 60)]
 public unsafe partial struct NxRaycastHit
 {
     [FieldOffset(0)] public NxShape* Shape;
-    [FieldOffset(4)] public NxVec3 WorldImpact;
-    [FieldOffset(16)] public NxVec3 WorldNormal;
-    [FieldOffset(28)] public uint FaceID;
-    [FieldOffset(36)] public float Distance;
-    [FieldOffset(40)] public float U;
-    [FieldOffset(44)] public float V;
-    [FieldOffset(48)] public ushort MaterialIndex;
-    [FieldOffset(52)] public uint Flags;
+    [FieldOffset(8)] public NxVec3 WorldImpact;
+    [FieldOffset(20)] public NxVec3 WorldNormal;
+    [FieldOffset(32)] public uint FaceID;
+    [FieldOffset(40)] public float Distance;
+    [FieldOffset(44)] public float U;
+    [FieldOffset(48)] public float V;
+    [FieldOffset(52)] public ushort MaterialIndex;
+    [FieldOffset(56)] public uint Flags;
 }
 
 // The engine's per-actor record behind NxActor::userData: the key of MNxActor.s_nxActors
@@ -55,29 +56,29 @@ public partial struct NxActorData
 }
 
 // NxShape: vtable +0, userData +4 (MNxShape.UserData); the rest is the stand-in's
-[StructLayout(LayoutKind.Explicit, Size = 16)]
+[StructLayout(LayoutKind.Explicit, Size = 24)]
 public unsafe partial struct NxShape
 {
     [FieldOffset(4)] public int userData;
     [FieldOffset(8)] public NxActor* Actor;
-    [FieldOffset(12)] public int Flags;
+    [FieldOffset(16)] public int Flags;
 }
 
 // NxActor: vtable +0, userData +4; then what the stand-in keeps from the description
-[StructLayout(LayoutKind.Explicit, Size = 112)]
+[StructLayout(LayoutKind.Explicit, Size = 128)]
 public unsafe partial struct NxActor
 {
     [FieldOffset(4)] public NxActorData* userData;
-    [FieldOffset(8)] public NxScene* Scene;
-    [FieldOffset(12)] public NxShape* Shape;
-    [FieldOffset(16)] public fixed float GlobalPose[12];
-    [FieldOffset(64)] public int Dynamic;
-    [FieldOffset(68)] public float Mass;
-    [FieldOffset(72)] public Vector LinearVelocity;
-    [FieldOffset(84)] public float Density;
-    [FieldOffset(88)] public uint BodyFlags;
-    [FieldOffset(92)] public ushort Group;
-    [FieldOffset(96)] public Vector Force;
+    [FieldOffset(16)] public NxScene* Scene;
+    [FieldOffset(24)] public NxShape* Shape;
+    [FieldOffset(32)] public fixed float GlobalPose[12];
+    [FieldOffset(80)] public int Dynamic;
+    [FieldOffset(84)] public float Mass;
+    [FieldOffset(88)] public Vector LinearVelocity;
+    [FieldOffset(100)] public float Density;
+    [FieldOffset(104)] public uint BodyFlags;
+    [FieldOffset(108)] public ushort Group;
+    [FieldOffset(112)] public Vector Force;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 60)]
@@ -160,16 +161,16 @@ public unsafe partial struct NxUserTriggerReport
     }
 }
 
-[StructLayout(LayoutKind.Explicit, Size = 32)]
+[StructLayout(LayoutKind.Explicit, Size = 40)]
 public unsafe partial struct NovodexPhysics
 {
     [FieldOffset(0)] public int NovodexInstalled;
     [FieldOffset(4)] public int Enabled;
     [FieldOffset(8)] public NxScene* Scene;
-    [FieldOffset(12)] public NxScene* FxScene;
-    [FieldOffset(16)] public int HwInstalled;
-    [FieldOffset(20)] public int UpdatingScene;
-    [FieldOffset(24)] public int UpdatingFxScene;
+    [FieldOffset(16)] public NxScene* FxScene;
+    [FieldOffset(24)] public int HwInstalled;
+    [FieldOffset(28)] public int UpdatingScene;
+    [FieldOffset(32)] public int UpdatingFxScene;
 
     static NovodexPhysics* s_instance;
     internal static readonly List<IntPtr> s_scenes = new List<IntPtr>();
@@ -572,11 +573,11 @@ public unsafe partial struct NxJointDesc
 }
 
 // NxJoint: the scene it lives in and a copy of the description it was created from
-[StructLayout(LayoutKind.Explicit, Size = 8)]
+[StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe partial struct NxJoint
 {
     [FieldOffset(0)] public NxScene* Scene;
-    [FieldOffset(4)] public NxJointDesc* Desc;
+    [FieldOffset(8)] public NxJointDesc* Desc;
 }
 
 public unsafe partial struct NovodexPhysics
@@ -693,11 +694,13 @@ public unsafe partial struct NovodexPhysics
     }
 }
 
-// The engine's particle buffer behind MNxParticles: positions +4, pool size +8, count the SDK writes +12
+// The engine's particle buffer behind MNxParticles: positions +4 (a 32-bit slot, as MNxParticles writes it),
+// pool size +8, count the SDK writes +12
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe partial struct NovodexParticles
 {
-    [FieldOffset(4)] public float* particleBuffer;
+    [FieldOffset(4)] public int particleBufferSlot;
+    public float* particleBuffer { get { return (float*)particleBufferSlot; } }
     [FieldOffset(8)] public uint maxParticles;
     [FieldOffset(12)] public uint numParticles;
 }
