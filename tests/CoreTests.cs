@@ -172,7 +172,7 @@ public class CoreTests
     }
 
     [Fact]
-    public void ExclusionListsParentAndLookups()
+    public unsafe void ExclusionListsParentAndLookups()
     {
         MWorld world = Engine.World();
         MActor a = StandInEngine.Spawn(world, "Mover", "a");
