@@ -162,7 +162,8 @@ public class CoreTests
 
         string xml = StandInEngine.SerializeXml(a);
         Assert.Contains("Speed=\"7\"", xml);
-        Assert.Contains("UserInt=\"42\"", xml);
+        Assert.Contains("LODRatio=\"1\"", xml);
+        Assert.DoesNotContain("UserInt", xml);
         Assert.DoesNotContain("Secret", xml);
         string file = Path.GetTempFileName();
         StandInEngine.SerializeBin(a, file);

@@ -74,8 +74,8 @@ public unsafe class ServicesTests
         }
         MHelpers.SortActors(actors, new MVector(0, 0, 0), true);
         Assert.Equal(new[] { "s-1", "s3", "s5" }, actors.Select(a => a.Name));
-        MHelpers.SortActors(actors, new MVector(4, 0, 0), false);
-        Assert.Equal(new[] { "s-1", "s5", "s3" }, actors.Select(a => a.Name));
+        MHelpers.SortActors(actors, new MVector(-2, 0, 0), false);
+        Assert.Equal(new[] { "s5", "s3", "s-1" }, actors.Select(a => a.Name));
     }
 
     [Fact]
