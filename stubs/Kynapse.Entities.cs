@@ -12,11 +12,13 @@ using Kaim;
 
 // ---- glue objects (entity +108/+112, brain +28/+32, action +12/+16, agent +12/+16, brain service +8/+12,
 // ---- world service +4/+8, path object +132/+136). An entity and a path object are one 256-byte CEntity.
+// ---- Pointers take 8 bytes; where the code reads or writes a pointer as 32 bits (*(int*)(p + k)) it is kept
+// ---- in a 32-bit slot (the arena is below 2 GB) with a typed accessor.
 [StructLayout(LayoutKind.Explicit, Size = 256)]
 public unsafe partial struct KynapseEntity
 {
     [FieldOffset(0)] public CEntityDefinition* m_definition;
-    [FieldOffset(4)] public uint m_mask;
+    [FieldOffset(8)] public uint m_mask;
     [FieldOffset(24)] public KynapseBrain* m_brain;
     [FieldOffset(32)] public int m_userData;
     [FieldOffset(48)] public Vector m_position;
@@ -46,9 +48,10 @@ public unsafe partial struct CSimpleBlockPathObject
 public unsafe partial struct KynapseBrain
 {
     [FieldOffset(4)] public KynapseEntity* m_entity;
-    [FieldOffset(24)] public KynapseAction* m_action;
+    [FieldOffset(24)] public int m_actionSlot;
     [FieldOffset(28)] public int m_managedIndex;
     [FieldOffset(32)] public byte m_managed;
+    public KynapseAction* m_action { get { return (KynapseAction*)m_actionSlot; } set { m_actionSlot = (int)value; } }
 }
 // action attributes: +4 up to date, +8 value (+12 torso/head yaw, +32 shooting)
 [StructLayout(LayoutKind.Explicit, Size = 64)]
@@ -57,20 +60,20 @@ public unsafe partial struct KynapseAction
     [FieldOffset(4)] public KynapseEntity* m_entity;
     [FieldOffset(12)] public int m_managedIndex;
     [FieldOffset(16)] public byte m_managed;
-    [FieldOffset(20)] public CActionAttribute* m_speed;
-    [FieldOffset(24)] public CActionAttribute* m_rotate;
-    [FieldOffset(28)] public CActionAttribute* m_shoot;
-    [FieldOffset(32)] public CActionAttribute* m_verticalSpeed;
+    [FieldOffset(24)] public CActionAttribute* m_speed;
+    [FieldOffset(32)] public CActionAttribute* m_rotate;
+    [FieldOffset(40)] public CActionAttribute* m_shoot;
+    [FieldOffset(48)] public CActionAttribute* m_verticalSpeed;
 }
 namespace Kaim { [StructLayout(LayoutKind.Explicit, Size = 36)]
 public unsafe partial struct CActionAttribute { [FieldOffset(4)] public byte m_upToDate; [FieldOffset(8)] public float m_value; [FieldOffset(32)] public byte m_on; } }
-// agents: +0 kind (0 = managed KynapseAgent), +4 action, +8 brain
+// agents: +0 kind (0 = managed KynapseAgent), +4 action (read as a pointer), +144 brain
 [StructLayout(LayoutKind.Explicit, Size = 160)]
 public unsafe partial struct KynapseAgent
 {
     [FieldOffset(0)] public int m_kind;
     [FieldOffset(4)] public KynapseAction* m_action;
-    [FieldOffset(8)] public KynapseBrain* m_brain;
+    [FieldOffset(144)] public KynapseBrain* m_brain;
     [FieldOffset(12)] public int m_managedIndex;
     [FieldOffset(16)] public byte m_managed;
 }
@@ -80,7 +83,8 @@ public unsafe partial struct CShootAgent
     public enum ShooterAgentState { Idle = 0, Aiming = 1, Shooting = 2 }
     [FieldOffset(12)] public int m_state;
     [FieldOffset(20)] public float m_speed;
-    [FieldOffset(32)] public KynapseEntity* m_targetEntity;
+    [FieldOffset(32)] public int m_targetSlot;
+    public KynapseEntity* m_targetEntity { get { return (KynapseEntity*)m_targetSlot; } set { m_targetSlot = (int)value; } }
 }
 [StructLayout(LayoutKind.Explicit, Size = 160)]
 public unsafe partial struct CWanderAgent
@@ -96,16 +100,18 @@ public unsafe partial struct CWanderAgent
 public unsafe partial struct CHideShootAgent
 {
     [FieldOffset(16)] public int m_state;          // 0 hide, 1 shoot, 2 reload (SetState)
-    [FieldOffset(32)] public KynapseEntity* m_targetEntity;
+    [FieldOffset(32)] public int m_targetSlot;
     [FieldOffset(84)] public float m_accuracy;
-    [FieldOffset(92)] public CTeam* m_team;
+    [FieldOffset(92)] public int m_teamSlot;
+    public KynapseEntity* m_targetEntity { get { return (KynapseEntity*)m_targetSlot; } set { m_targetSlot = (int)value; } }
+    public CTeam* m_team { get { return (CTeam*)m_teamSlot; } set { m_teamSlot = (int)value; } }
 }
 namespace Kaim
 {
     [StructLayout(LayoutKind.Explicit, Size = 256)]
     public unsafe partial struct CEntity { [FieldOffset(108)] public int m_entityWorldIndex; }
     [StructLayout(LayoutKind.Explicit, Size = 64)]
-    public unsafe partial struct CEntityDefinition { [FieldOffset(0)] public sbyte* m_name; [FieldOffset(4)] public int m_profile; }
+    public unsafe partial struct CEntityDefinition { [FieldOffset(0)] public sbyte* m_name; [FieldOffset(8)] public int m_profile; }
     [StructLayout(LayoutKind.Explicit, Size = 160)]
     public unsafe partial struct CGotoAgent
     {
@@ -117,41 +123,51 @@ namespace Kaim
 [StructLayout(LayoutKind.Explicit, Size = 128)]
 public unsafe partial struct CTeam { [FieldOffset(0)] public uint m_index; [FieldOffset(4)] public uint m_maxEntities; [FieldOffset(20)] public byte m_active; }
 [StructLayout(LayoutKind.Explicit, Size = 128)]
-public unsafe partial struct CAttackTeam { [FieldOffset(88)] public KynapseEntity* m_target; }
+public unsafe partial struct CAttackTeam
+{
+    [FieldOffset(88)] public int m_targetSlot;
+    public KynapseEntity* m_target { get { return (KynapseEntity*)m_targetSlot; } set { m_targetSlot = (int)value; } }
+}
 [StructLayout(LayoutKind.Explicit, Size = 20)]
 public unsafe partial struct CPointLock
 {
-    [FieldOffset(0)] public KynapseEntity* m_lockingEntity;
+    [FieldOffset(0)] public int m_lockingSlot;
     [FieldOffset(4)] public Vector m_position;
     [FieldOffset(16)] public float m_expirationDate;
+    public KynapseEntity* m_lockingEntity { get { return (KynapseEntity*)m_lockingSlot; } set { m_lockingSlot = (int)value; } }
 }
-// brain service +8/+12; path finder +16 target speed, +20/+24 distances to target, +28 destination
+// brain service +8/+12; path finder +12 constraint, +16 target speed, +20/+24 distances to target, +28 destination
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public unsafe partial struct KynapseBrainService { [FieldOffset(4)] public KynapseBrain* m_brain; [FieldOffset(8)] public int m_managedIndex; [FieldOffset(12)] public byte m_managed; }
+public unsafe partial struct KynapseBrainService
+{
+    [FieldOffset(4)] public int m_brainSlot; [FieldOffset(8)] public int m_managedIndex; [FieldOffset(12)] public byte m_managed;
+    public KynapseBrain* m_brain { get { return (KynapseBrain*)m_brainSlot; } set { m_brainSlot = (int)value; } }
+}
 [StructLayout(LayoutKind.Explicit, Size = 1024)]
 public unsafe partial struct IPathFinder
 {
     [FieldOffset(0)] public int m_kind;
-    [FieldOffset(4)] public KynapseBrain* m_brain;
+    [FieldOffset(4)] public int m_brainSlot;
     [FieldOffset(16)] public float m_targetSpeed;
     [FieldOffset(20)] public float m_minDistanceToTarget;
     [FieldOffset(24)] public float m_maxDistanceToTarget;
     [FieldOffset(28)] public Vector m_destination;
     [FieldOffset(40)] public KynapseAction* m_action;
-    [FieldOffset(44)] public CSpatialGraph* m_graphAndBank;
-    [FieldOffset(48)] public byte m_hasPath;
+    [FieldOffset(48)] public CSpatialGraph* m_graphAndBank;
+    [FieldOffset(56)] public byte m_hasPath;
     [FieldOffset(128)] public CConstraint m_constraint;
     [FieldOffset(512)] public CPath m_path;
+    public KynapseBrain* m_brain { get { return (KynapseBrain*)m_brainSlot; } set { m_brainSlot = (int)value; } }
 }
-[StructLayout(LayoutKind.Explicit, Size = 20)]
-public unsafe partial struct KynapseWorldService { [FieldOffset(0)] public int m_kind; [FieldOffset(4)] public int m_managedIndex; [FieldOffset(8)] public byte m_managed; [FieldOffset(12)] public sbyte* m_name; [FieldOffset(16)] public CWorld* m_world; }
-// entity infos: +0 kind, +4 manager, +8 used list (row width of the 2d cells), +12 profile, +16 max loop count
+[StructLayout(LayoutKind.Explicit, Size = 32)]
+public unsafe partial struct KynapseWorldService { [FieldOffset(0)] public int m_kind; [FieldOffset(4)] public int m_managedIndex; [FieldOffset(8)] public byte m_managed; [FieldOffset(16)] public sbyte* m_name; [FieldOffset(24)] public CWorld* m_world; }
+// entity infos: +0 kind, +8 used list (row width of the 2d cells), +12 profile, +16 max loop count, +24 manager
 namespace Kaim { [StructLayout(LayoutKind.Explicit, Size = 32)]
-public unsafe partial struct CEntityInfo { [FieldOffset(0)] public int m_kind; [FieldOffset(4)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; [FieldOffset(16)] public int m_maxLoopCount; } }
-[StructLayout(LayoutKind.Explicit, Size = 32)] public unsafe partial struct CSightEntityInfo { [FieldOffset(4)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; }
-[StructLayout(LayoutKind.Explicit, Size = 32)] public unsafe partial struct CVisibilityEntityInfo { [FieldOffset(4)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; }
-[StructLayout(LayoutKind.Explicit, Size = 32)] public unsafe partial struct CDistanceEntityInfo { [FieldOffset(4)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; }
-[StructLayout(LayoutKind.Explicit, Size = 32)] public unsafe partial struct CHostilityEntityInfo { [FieldOffset(4)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; }
+public unsafe partial struct CEntityInfo { [FieldOffset(0)] public int m_kind; [FieldOffset(24)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; [FieldOffset(16)] public int m_maxLoopCount; } }
+[StructLayout(LayoutKind.Explicit, Size = 32)] public unsafe partial struct CSightEntityInfo { [FieldOffset(24)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; }
+[StructLayout(LayoutKind.Explicit, Size = 32)] public unsafe partial struct CVisibilityEntityInfo { [FieldOffset(24)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; }
+[StructLayout(LayoutKind.Explicit, Size = 32)] public unsafe partial struct CDistanceEntityInfo { [FieldOffset(24)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; }
+[StructLayout(LayoutKind.Explicit, Size = 32)] public unsafe partial struct CHostilityEntityInfo { [FieldOffset(24)] public CEntityInfoManager* m_owner; [FieldOffset(8)] public int m_usedList; [FieldOffset(12)] public int m_eventReactionId; }
 [StructLayout(LayoutKind.Explicit, Size = 32)] public unsafe partial struct CNearestReachableVertexEntityInfo { [FieldOffset(12)] public int m_eventReactionId; [FieldOffset(16)] public int m_maxLoopCount; }
 namespace Kaim
 {

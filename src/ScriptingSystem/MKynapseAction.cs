@@ -24,7 +24,7 @@ namespace ScriptingSystem
 
         public MKynapseAction(MKynapseBrain brain)
         {
-            KynapseAction* action = *(KynapseAction**)((byte*)brain.GetUnmanagedBrain() + 24);
+            KynapseAction* action = (KynapseAction*)*(int*)((byte*)brain.GetUnmanagedBrain() + 24);
             this.m_action = (Kaim.CAction*) action;
             int num = s_actionsKey;
             *(int*)((byte*)action + 12) = num;

@@ -20,7 +20,7 @@ namespace ScriptingSystem
             Module1.fqs(this.m_kyEntity, s_entitiesKey);
             s_entities.Add(s_entitiesKey, this);
             s_entitiesKey = s_entitiesKey + 1;
-            this.m_Action = new MKynapseAction(*(Kaim.CAction**)(*(byte**)((byte*)this.m_kyEntity + 24) + 24));
+            this.m_Action = new MKynapseAction((Kaim.CAction*)*(int*)(*(byte**)((byte*)this.m_kyEntity + 24) + 24));
         }
 
         public MKynapseEntityMaxSpeed MaxSpeed { get { return new MKynapseEntityMaxSpeed(Kyap.CEntity_GetAttribute((Kaim.CEntity*)this.m_kyEntity, 0)); } }
