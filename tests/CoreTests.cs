@@ -45,6 +45,7 @@ public class CoreTests
         Assert.True(ScriptingEngine.s_initialized);
         Assert.True(Module1.SSystemClassIsInsertable(NativeHeap.NewString("Mover")));
         Assert.False(Module1.SSystemClassIsInsertable(NativeHeap.NewString("NoSuchClass")));
+        Assert.False(Module1.SSystemClassIsInsertable(NativeHeap.NewString("Hidden")));
     }
 
     [Fact]

@@ -45,3 +45,9 @@ public class Mover : MActor
     public override void DeserializationComplete() { Calls.Add("DeserializationComplete"); }
     protected override void SetWorld(MWorld world) { Calls.Add("SetWorld"); base.SetWorld(world); }
 }
+
+// An actor class the editor may not insert
+[System.ComponentModel.Localizable(true)]
+public class Hidden : MActor
+{
+}
