@@ -282,8 +282,13 @@ internal static unsafe class KyGraph
     // Cost of an edge for the bot under the graph's constraint; false when the edge may not be taken
     internal static bool EdgeCost(CSpatialGraph* graph, CEdge* edge, Kaim.CEntity* bot, float* cost)
     {
+        return ConstraintCost(Module1.gbn(graph), edge, bot, cost);
+    }
+
+    // Cost of an edge for the bot under a constraint (none or the shortest path: its length)
+    internal static bool ConstraintCost(CConstraint* c, CEdge* edge, Kaim.CEntity* bot, float* cost)
+    {
         *cost = Module1.GetEdgeLength(edge);
-        CConstraint* c = Module1.gbn(graph);
         if (c != null && c->m_kind == ConstraintPointToFlee)
         {
             // a flee path never moves towards one of the entities it flees (entity position at +48)
@@ -718,6 +723,12 @@ static unsafe partial class Kyap
     internal static void CConstraintPointToFleePath_AddEntity(CConstraintPointToFleePath* c, Kaim.CEntity* entity)
     {
         KyGraph.Append(&c->m_entities, &c->m_entitiesCapacity, &c->m_entitiesCount, (int)entity);
+    }
+
+    // CConstraint::GetCost
+    internal static bool CConstraint_GetCost(CConstraint* c, Kaim.CEntity* bot, CEdge* edge, float* cost)
+    {
+        return KyGraph.ConstraintCost(c, edge, bot, cost);
     }
 
     internal static void DeleteConstraint(CConstraint* c)

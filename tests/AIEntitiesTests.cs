@@ -289,6 +289,9 @@ public unsafe class AIEntitiesTests
         float cost = 0;
         Assert.True(block.GetCost(Entity(0, 0, 0), edge, new MKynapseConstraint(null), ref cost));
         Assert.Equal(5f, cost, 4);
+        MKynapseConstraintPointToFleePath flee = new MKynapseConstraintPointToFleePath();
+        flee.AddEntity(Entity(6, 8, 2));            // the edge heads towards it
+        Assert.False(block.GetCost(Entity(0, 0, 0), edge, flee, ref cost));
         block.FeedbackChanges();
         MKynapseAI.RemovePathObject(block, true);
         Assert.False(MKynapsePathObject.s_pathObjects.ContainsValue(block));

@@ -20,6 +20,15 @@ namespace ScriptingSystem
 			return null;
 		}
 
+		// the edge's cost for the bot under this constraint; false when the edge may not be taken
+		unsafe internal bool GetEdgeCost(MKynapseEntity bot,MKynapseEdge edge,ref float cost)
+		{
+			float c=0f;
+			bool ok=Kyap.CConstraint_GetCost(m_Constraint,(CEntity*)bot.m_kyEntity,edge.m_Edge,&c);
+			cost=c;
+			return ok;
+		}
+
 		~MKynapseConstraint()
 		{
 			Dispose(false);

@@ -65,14 +65,4 @@ namespace ScriptingSystem
             return true;
         }
     }
-
-    internal static class MKynapseConstraintCost
-    {
-        // the default constraint: an edge costs its length
-        internal static bool GetEdgeCost(this MKynapseConstraint constraint, MKynapseEntity bot, MKynapseEdge edge, ref float cost)
-        {
-            cost = edge.GetLength();
-            return true;
-        }
-    }
 }
