@@ -132,7 +132,7 @@ public unsafe class ServicesTests
         Assert.Equal(frames + 2, MProfiler.GetNumFrames());
         MProfiler.PhysicsMS = 2;
         MProfiler.FXMS = 3;
-        Assert.Equal(5 + MProfiler.GameMS, MProfiler.GetTotalMS(), 3);
+        Assert.Equal(5 + MProfiler.GameMS, MProfiler.GetTotalMS(), 0.001);
         MProfiler.startMiniTimer();
         MHelpers.sleep(20);
         Assert.InRange(MProfiler.stopMiniTimer(), 15f, 5000f);
