@@ -138,6 +138,19 @@ public unsafe class ServicesTests
         Assert.InRange(MProfiler.stopMiniTimer(), 15f, 5000f);
     }
 
+    [Fact]
+    public void PrecacherPurgesAndTakesTheLoadingWorld()
+    {
+        MWorld world = Engine.World();
+        int purges = NativeMethods.s_cachePurges;
+        MPrecacher.PurgeTotalCache();
+        Assert.Equal(purges + 1, NativeMethods.s_cachePurges);
+        MPrecacher.SetLoadingWorld(world);
+        Assert.True(NativeMethods.s_loadingWorld == world.m_world);
+        MPrecacher.SetLoadingWorld(null);
+        Assert.True(NativeMethods.s_loadingWorld == null);
+    }
+
     static void PressGizmoKey(MWorld world)
     {
         EngineInput.Press(StandInEditor.GizmoModeControl);
