@@ -98,6 +98,9 @@ public unsafe class MathTests
 
         MVector4 c = new MVector4(new Vector4 { x = 1, y = 2, z = 3, w = 4 }) * new MVector4(2, 2, 2, 0.5f);
         Assert.Equal(new[] { 2f, 4f, 6f, 2f }, new[] { c.x, c.y, c.z, c.w });
+        Vector4 stack = new Vector4 { x = 1, y = 2, z = 3, w = 4 };
+        MQuaterion q = new MQuaterion(&stack);
+        Assert.Equal(new[] { 1f, 2f, 3f, 4f }, new[] { q.x, q.y, q.z, q.w });
     }
 
     [Fact]

@@ -83,9 +83,9 @@ namespace ScriptingSystem
 				if (vector2 != null)
 				{
 					float xValue = *(float*)vector;
-					float yValue = *(float*)((int)vector + 4);
-					float zValue = *(float*)((int)vector + 8);
-					float value = *(float*)((int)vector + 12);
+					float yValue = *(float*)((byte*)vector + 4);
+					float zValue = *(float*)((byte*)vector + 8);
+					float value = *(float*)((byte*)vector + 12);
 					*(float*)vector2 = xValue;
 					*(float*)((int)vector2 + 4) = yValue;
 					*(float*)((int)vector2 + 8) = zValue;
