@@ -396,13 +396,9 @@ namespace ScriptingSystem
             ModelFrame* best = null;
             float bestDistance = float.MaxValue;
             UpdateDynBBoxDynamicModel(model);
-            Stack<IntPtr> open = new Stack<IntPtr>();
-            open.Push((IntPtr)(ModelFrame*)((Model*)model)->m_Attributes.m_frame);
-            while (open.Count > 0)
+            foreach (IntPtr p in FramesOf(model))
             {
-                ModelFrame* f = (ModelFrame*)open.Pop();
-                if (f == null)
-                    continue;
+                ModelFrame* f = (ModelFrame*)p;
                 Vector d;
                 Module1.VectorSubtract(Module1.epb(&f->CombinedTransformationMatrix, 3), &d, point);
                 if (Module1.VectorLength(&d) < bestDistance)
@@ -410,15 +406,14 @@ namespace ScriptingSystem
                     bestDistance = Module1.VectorLength(&d);
                     best = f;
                 }
-                open.Push((IntPtr)f->frameSibling);
-                open.Push((IntPtr)f->frameFirstChild);
             }
             return best;
         }
 
-        public static void DrawHierarchyDynamicModel(StaticModel* model)
+        // Every frame of the model's tree, each frame before its children
+        static List<IntPtr> FramesOf(StaticModel* model)
         {
-            ((Model*)model)->m_HierarchyDraws++;
+            List<IntPtr> frames = new List<IntPtr>();
             Stack<IntPtr> open = new Stack<IntPtr>();
             open.Push((IntPtr)(ModelFrame*)((Model*)model)->m_Attributes.m_frame);
             while (open.Count > 0)
@@ -426,10 +421,18 @@ namespace ScriptingSystem
                 ModelFrame* f = (ModelFrame*)open.Pop();
                 if (f == null)
                     continue;
-                ModelFrame_Draw(f);
+                frames.Add((IntPtr)f);
                 open.Push((IntPtr)f->frameSibling);
                 open.Push((IntPtr)f->frameFirstChild);
             }
+            return frames;
+        }
+
+        public static void DrawHierarchyDynamicModel(StaticModel* model)
+        {
+            ((Model*)model)->m_HierarchyDraws++;
+            foreach (IntPtr f in FramesOf(model))
+                ModelFrame_Draw((ModelFrame*)f);
         }
 
         // An extra transform on the frame, blended in by weight, then the frame matrices again

@@ -90,10 +90,10 @@ public static unsafe class StandInEngine
     // A collision of the actor with another (null for the world geometry)
     public static void Touch(MActor actor, MActor other, MVector normal, MVector point, double distance)
     {
-        byte* info = (byte*)NativeHeap.New(64);
-        *(double*)(info + 8) = distance;
-        *(Vector*)(info + 16) = *normal.m_vector;
-        *(Vector*)(info + 28) = *point.m_vector;
+        CollisionInfo* info = (CollisionInfo*)NativeHeap.New((uint)sizeof(CollisionInfo));
+        info->actualDistance = distance;
+        info->normal = *normal.m_vector;
+        info->point = *point.m_vector;
         Module1.SSystemActorTouched(actor.m_actor, other == null ? null : other.m_actor, info);
         NativeHeap.Delete(info);
     }

@@ -154,7 +154,7 @@ internal unsafe partial class Module1
 
     internal static CollisionInfo* fjo(std.zl* al, uint count)
     {
-        return (CollisionInfo*)NativeHeap.New(count * 56);
+        return (CollisionInfo*)NativeHeap.New(count * (uint)sizeof(CollisionInfo));
     }
 
     // list::_Buynode() for the head: a node linked to itself
