@@ -497,7 +497,7 @@ public static unsafe class NetworkLoopback
             return;
         NetworkClient* c = s.Client;
         float* m = (float*)&avatar->Rotation;
-        float yaw = (float)Math.Atan2(m[8], m[10]), pitch = (float)Math.Asin(Math.Max(-1f, Math.Min(1f, m[9])));
+        float yaw = (float)Math.Atan2(-m[8], m[10]), pitch = (float)Math.Asin(Math.Max(-1f, Math.Min(1f, m[9])));
         ToServer(c, 64, () =>
         {
             if (c->Avatar != null)

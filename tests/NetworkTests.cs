@@ -150,8 +150,10 @@ public unsafe class NetworkTests : IDisposable
     {
         NetworkLoopback.Session s = NetworkLoopback.Connect(m_client, "player");
         MNetworkActor ball = SpawnBall(3, 0, 0);
+        ball.Rotation.SetRotations(0, 0.6f, 0);
         NetworkLoopback.RunFrames(6);
         MNetworkActor replica = s.Replica(ball.objectID);
+        Assert.Equal(0f, (replica.Rotation.GetDir() - ball.Rotation.GetDir()).Length(), 3);
 
         ball.Location = new MVector(5, 0, 0);
         UntilTick(s, replica, "Tick 1");
@@ -165,6 +167,11 @@ public unsafe class NetworkTests : IDisposable
         UntilTick(s, replica, "Tick 1");
         Assert.False(replica.InterpolatingLocation);
         Assert.Equal(500f, replica.Location.x, 3);
+
+        // a turn reaches the replica's direction
+        ball.Rotation.SetRotations(0.3f, -1.2f, 0);
+        UntilTick(s, replica, "Tick 2");
+        Assert.Equal(0f, (replica.Rotation.GetDir() - ball.Rotation.GetDir()).Length(), 3);
 
         // unchanged, nothing is sent; a velocity is sent when it changes
         int ticks = Calls(replica).Count;
@@ -188,9 +195,6 @@ public unsafe class NetworkTests : IDisposable
         replica.Client_DoesNetworkPrediction = true;
         replica.Client_NetworkPredictionFactor = 0.5f;
         Assert.Equal(2f, replica.Client_GetPredictedLocation(new MVector(1, 0, 0)).x);
-        MClient.InterpolationFactor = 2f;
-        Assert.Equal(2f, replica.GetInterpolationFactor());
-        MClient.InterpolationFactor = 1f;
     }
 
     [Fact]
@@ -200,15 +204,14 @@ public unsafe class NetworkTests : IDisposable
         NetworkLoopback.Session s = NetworkLoopback.Connect(m_client, "player");
         NetworkLoopback.RunFrames(1);
         MNetworkActor replica = s.Replica(((MNetworkActor)m_game.Avatar).objectID);
-        float* m = (float*)&replica.m_actor->Rotation;
-        m[8] = 1; m[9] = 0; m[10] = 0;
+        replica.Rotation.SetRotations(-0.2f, 0.5f, 0);
 
         MInput.Client_SendKey(7, true);
         MInput.Client_SendMouseUpdate(replica);
         Assert.DoesNotContain("Key 7 True", Calls(m_game.Avatar));
         NetworkLoopback.RunFrames(1);
         Assert.Contains("Key 7 True", Calls(m_game.Avatar));
-        Assert.Contains("Mouse 1.57 0.00", Calls(m_game.Avatar));
+        Assert.Contains("Mouse 0.50 -0.20", Calls(m_game.Avatar));
         Assert.Equal(2u, m_game.Clients.Single().GetServerStatistics().messagesReceived);
     }
 

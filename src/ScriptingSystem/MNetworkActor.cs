@@ -424,7 +424,7 @@ namespace ScriptingSystem
             if (message == 1)
                 Client_ReadLocation(packetBuffer, false, 0.0f);
             else if (message == 2)
-                Rotation.FromNormal(ReadVector(packetBuffer));
+                Client_ReadRotation(packetBuffer);
             else if (message == 3)
                 Client_ReadVelocity(packetBuffer);
         }
@@ -438,7 +438,7 @@ namespace ScriptingSystem
                 Client_ReadLocation(packetBuffer, true, tickRate > 0.0f ? 1.0f / tickRate : 0.0f);
             }
             else if (message == 2)
-                Rotation.FromNormal(ReadVector(packetBuffer));
+                Client_ReadRotation(packetBuffer);
             else if (message == 3)
                 Client_ReadVelocity(packetBuffer);
         }
@@ -467,6 +467,13 @@ namespace ScriptingSystem
                 packets.m_LastSentVelocity.Set(velocity.x, velocity.y, velocity.z);
                 packets.m_LastSentVelocityTime = packets.m_LastSendTimeNetworkTick;
             }
+        }
+
+        // The sent direction (GetDir, row 2) faced again: its yaw and pitch, no roll
+        internal void Client_ReadRotation(MReadPacketBuffer packetBuffer)
+        {
+            MVector dir = ReadVector(packetBuffer);
+            Rotation.SetRotations((float)System.Math.Atan2(dir.y, System.Math.Sqrt(dir.x * dir.x + dir.z * dir.z)), (float)System.Math.Atan2(-dir.x, dir.z), 0.0f);
         }
 
         public virtual void Client_ReadVelocity(MReadPacketBuffer packetBuffer)
