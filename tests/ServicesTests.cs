@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -295,6 +296,36 @@ public unsafe class ServicesTests
             Assert.Equal(500f, seen);
             Assert.Equal(500f, (float)result);
             Assert.Equal(2000f, new SliderEditor().EditValue((ITypeDescriptorContext)rate, service, 2000f));
+            grid.SelectedObject = new Effect();
+            GridItem scaled = Find(grid.SelectedGridItem.Parent, "Scale");
+            Assert.Equal(7f, new SliderEditor().EditValue((ITypeDescriptorContext)scaled, service, 7f));
+        }
+    }
+
+    public class Effect
+    {
+        [Editor(typeof(SliderEditor), typeof(UITypeEditor)), SliderRange(MinValue = 0, MaxValue = 50, Factor = 10)]
+        public float Scale { get; set; }
+        [Editor(typeof(FileSaveEditor), typeof(UITypeEditor))]
+        public string File { get; set; }
+    }
+
+    [Fact]
+    public void FileSaveEditorClosedWithoutSavingKeepsTheFile()
+    {
+        using (Form form = new Form())
+        {
+            PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = new Effect { File = "other.fef" } };
+            form.Controls.Add(grid);
+            form.Show();
+            Application.DoEvents();
+            GridItem file = Find(grid.SelectedGridItem.Parent, "File");
+            DropDown service = new DropDown { Owner = form };
+            Timer user = new Timer { Interval = 300 };
+            user.Tick += (s, e) => { user.Stop(); service.CloseDropDown(); };
+            user.Start();
+            UITypeEditor editor = (UITypeEditor)file.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+            Assert.Equal("other.fef", editor.EditValue((ITypeDescriptorContext)file, service, "other.fef"));
         }
     }
 }

@@ -59,7 +59,7 @@ namespace ScriptingSystem
             }
 
 
-            if ((Convert.ToInt32(value) > maxValue) || (Convert.ToInt32(value) < minValue))
+            if ((Convert.ToInt32(Convert.ToDouble(value) * factor) > maxValue) || (Convert.ToInt32(Convert.ToDouble(value) * factor) < minValue))
             {
                 return value;
             }
@@ -220,6 +220,7 @@ namespace ScriptingSystem
                 uctlFile.Text = "Save";
 
                 uctlFile.Click += new EventHandler(Button_Click);
+                filename = (string)value;
                 svc.DropDownControl(uctlFile);
 
                 return filename;
