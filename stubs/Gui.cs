@@ -105,15 +105,21 @@ public unsafe partial struct CRERadioButton
         fixed (CRERadioButton* self = &this)
         {
             if (value && clearGroup && Dialog(self) != 0)
-                foreach (IntPtr p in CRuntimeEngine.List((void*)Dialog(self)))
-                {
-                    CRERadioButton* other = (CRERadioButton*)p;
-                    if (((CREControl*)other)->Type == 3 && other->ButtonGroup == ButtonGroup) other->Checked = false;
-                }
+                Uncheck((void*)Dialog(self), ButtonGroup);
         }
         Checked = value;
     }
     static int Dialog(CRERadioButton* self) { return ((CREControl*)self)->Dialog; }
+    // The dialog's controls, and those on its tab controls' pages
+    static void Uncheck(void* owner, uint group)
+    {
+        foreach (IntPtr p in CRuntimeEngine.List(owner))
+        {
+            CRERadioButton* other = (CRERadioButton*)p;
+            if (((CREControl*)other)->Type == 3 && other->ButtonGroup == group) other->Checked = false;
+            if (((CREControl*)other)->Type == 8) foreach (IntPtr page in CRuntimeEngine.List(other)) Uncheck((void*)page, group);
+        }
+    }
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 2288)]
@@ -213,6 +219,7 @@ public unsafe partial struct REPage
     [FieldOffset(0)] public int TabPtr;
     public CREab* Tab { get { return (CREab*)TabPtr; } }
     public int PageSize { get { fixed (REPage* self = &this) return CRuntimeEngine.List(self).Count; } }
+    public CREControl* GetControl(int index) { fixed (REPage* self = &this) return (CREControl*)CRuntimeEngine.List(self)[index]; }
     public void Constructor()
     {
         CREab* tab = (CREab*)NativeHeap.New(16);

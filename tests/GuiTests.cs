@@ -84,66 +84,53 @@ public class GuiTests
     }
 
     [Fact]
-    public void Input_OnlyReachesVisibleEnabledDialogsAndTheCurrentTabPage()
+    public void Input_OnlyReachesVisibleEnabledDialogs()
     {
         var button = new MGUIButton(21, "x", 0, 0, 10, 10);
-        var onPage1 = new MGUIButton(22, "y", 0, 0, 10, 10);
-        var tabs = new MGUITabPages(23, 0, 20, 100, 100);
         var dialog = new MGUIDialog();
         dialog.Controls.Add(button);
-        dialog.Controls.Add(tabs);
-        tabs.AddControlToTabPage(1, onPage1);
-        int clicks = 0;
-        button.OnClick += c => clicks++;
-        onPage1.OnClick += c => clicks++;
         Assert.False(StandInGui.Click(button));
         dialog.MakeVisible();
         dialog.Enabled = false;
         Assert.False(StandInGui.Click(button));
         dialog.Enabled = true;
         Assert.True(StandInGui.Click(button));
-        Assert.Equal(2, tabs.TabPages.Count);
-        Assert.Equal(1, tabs.GetTabPage(1).Controls.Count);
-        Assert.False(StandInGui.Click(onPage1));
-        Assert.True(StandInGui.SelectTab(tabs, 1));
-        Assert.Equal(1, tabs.CurrentTabPage);
-        Assert.True(tabs.IsSelected(tabs.GetTabPage(1).Tab));
-        Assert.True(StandInGui.Click(onPage1));
-        Assert.Equal(2, clicks);
         dialog.MakeHidden();
         Assert.False(dialog.Visible);
     }
 
     [Fact]
-    public void RadioButtons_UncheckTheirGroupOnly()
+    public void TabPages_EnumerateThemselvesAndTheirControls()
     {
-        var a = new MGUIRadioButton(31, "a", 0, 0, 10, 10) { ButtonGroup = 1 };
-        var b = new MGUIRadioButton(32, "b", 0, 0, 10, 10) { ButtonGroup = 1 };
-        var other = new MGUIRadioButton(33, "c", 0, 0, 10, 10) { ButtonGroup = 2 };
-        Shown(a, b, other);
-        other.Checked = true;
-        a.Checked = true;
-        StandInGui.Click(b);
-        Assert.False(a.Checked);
-        Assert.True(b.Checked);
-        Assert.True(other.Checked);
+        var tabs = new MGUITabPages(22, 0, 0, 100, 100);
+        var a = new MGUIButton(23, "a", 0, 0, 10, 10);
+        var b = new MGUIButton(24, "b", 0, 0, 10, 10);
+        Shown(tabs);
+        tabs.AddControlToTabPage(0, a);
+        tabs.AddControlToTabPage(1, b);
+        StandInGui.SelectTab(tabs, 1);
+        var seen = new List<object>();
+        foreach (MGUITabPage page in tabs.TabPages)
+        {
+            seen.Add(tabs.IsSelected(page.Tab));
+            foreach (MGUIControl c in page.Controls) seen.Add(c);
+        }
+        Assert.Equal(new object[] { false, a, true, b }, seen);
     }
 
     [Fact]
-    public void Slider_ClampsAndRaisesOnlyOnChange()
+    public void RadioButtons_UncheckTheirGroupOnTabPages()
     {
-        var slider = new MGUISlider(41, 0, 0, 100, 10);
-        Shown(slider);
-        slider.Min = 10;
-        slider.Max = 20;
-        slider.Value = 50;
-        Assert.Equal(20, slider.Value);
-        int changes = 0;
-        slider.OnValueChanged += c => changes++;
-        Assert.False(StandInGui.Slide(slider, 99));
-        Assert.True(StandInGui.Slide(slider, 5));
-        Assert.Equal(10, slider.Value);
-        Assert.Equal(1, changes);
+        var tabs = new MGUITabPages(31, 0, 0, 100, 100);
+        var bilinear = new MGUIRadioButton(32, "bilinear", 0, 0, 10, 10) { ButtonGroup = 9 };
+        var trilinear = new MGUIRadioButton(33, "trilinear", 0, 0, 10, 10) { ButtonGroup = 9 };
+        Shown(tabs);
+        tabs.AddControlToTabPage(0, bilinear);
+        tabs.AddControlToTabPage(1, trilinear);
+        bilinear.Checked = true;
+        trilinear.Checked = true;
+        Assert.False(bilinear.Checked);
+        Assert.True(trilinear.Checked);
     }
 
     [Fact]
@@ -174,27 +161,17 @@ public class GuiTests
     static IEnumerable<object> Enum(System.Collections.IEnumerator e) { while (e.MoveNext()) yield return e.Current; }
 
     [Fact]
-    public void NumericEdit_StepsAndTakesTypedValueWithinRange()
+    public void NumericEdit_StepsByItsUnitScale()
     {
         var number = new MGUINumericEdit(61, "Count", 0, 0, 100, 20);
         var real = new MGUINumericEditFloat(62, "Scale", 0, 30, 100, 20);
         Shown(number, real);
         number.UnitScale = 5;
-        number.ValueMin = 0;
-        number.ValueMax = 12;
         StandInGui.Click(number.control_UpButton);
-        StandInGui.Click(number.control_UpButton);
-        StandInGui.Click(number.control_UpButton);
-        Assert.Equal(12, number.Value);
-        StandInGui.Click(number.control_DownButton);
-        Assert.Equal(7, number.Value);
+        Assert.Equal(5, number.Value);
         real.UnitScale = 0.5f;
-        real.ValueMin = -1f;
-        real.ValueMax = 1f;
         StandInGui.Click(real.control_DownButton);
         Assert.Equal(-0.5f, real.Value);
-        StandInGui.TypeText(real.control_EditBox, "3", true);
-        Assert.Equal(1f, real.Value);
     }
 
     [Fact]

@@ -79,9 +79,12 @@ namespace ScriptingSystem
 
         public object SyncRoot { get { return null; } }
 
-        public IEnumerator GetEnumerator()
+        public unsafe IEnumerator GetEnumerator()
         {
-            return null;
+            ArrayList controls = new ArrayList();
+            for (int i = 0; i < m_guiTabPage->PageSize; i++)
+                controls.Add(ScriptingEngine.s_controls[m_guiTabPage->GetControl(i)->UserInt]);
+            return controls.GetEnumerator();
         }
     }
 
@@ -165,9 +168,12 @@ namespace ScriptingSystem
 
         public object SyncRoot { get { return null; } }
 
-        public IEnumerator GetEnumerator()
+        public unsafe IEnumerator GetEnumerator()
         {
-            return null;
+            ArrayList pages = new ArrayList();
+            for (int i = 0; i < m_guiTabPages->TabCount; i++)
+                pages.Add(new MGUITabPage(m_guiTabPages->GetCurrentTabPage(i)));
+            return pages.GetEnumerator();
         }
     }
 
