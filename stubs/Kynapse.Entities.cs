@@ -53,17 +53,18 @@ public unsafe partial struct KynapseBrain
     [FieldOffset(32)] public byte m_managed;
     public KynapseAction* m_action { get { return (KynapseAction*)m_actionSlot; } set { m_actionSlot = (int)value; } }
 }
-// action attributes: +4 up to date, +8 value (+12 torso/head yaw, +32 shooting)
-[StructLayout(LayoutKind.Explicit, Size = 64)]
+// action attributes from +24, one per kind in the order of MActionAttribute (rotate, speed, shoot, ..., vertical speed):
+// +4 up to date, +8 value (+12 torso/head yaw, +32 shooting)
+[StructLayout(LayoutKind.Explicit, Size = 112)]
 public unsafe partial struct KynapseAction
 {
     [FieldOffset(4)] public KynapseEntity* m_entity;
     [FieldOffset(12)] public int m_managedIndex;
     [FieldOffset(16)] public byte m_managed;
-    [FieldOffset(24)] public CActionAttribute* m_speed;
-    [FieldOffset(32)] public CActionAttribute* m_rotate;
+    [FieldOffset(24)] public CActionAttribute* m_rotate;
+    [FieldOffset(32)] public CActionAttribute* m_speed;
     [FieldOffset(40)] public CActionAttribute* m_shoot;
-    [FieldOffset(48)] public CActionAttribute* m_verticalSpeed;
+    [FieldOffset(104)] public CActionAttribute* m_verticalSpeed;
 }
 namespace Kaim { [StructLayout(LayoutKind.Explicit, Size = 36)]
 public unsafe partial struct CActionAttribute { [FieldOffset(4)] public byte m_upToDate; [FieldOffset(8)] public float m_value; [FieldOffset(32)] public byte m_on; } }
@@ -136,7 +137,8 @@ public unsafe partial struct CPointLock
     [FieldOffset(16)] public float m_expirationDate;
     public KynapseEntity* m_lockingEntity { get { return (KynapseEntity*)m_lockingSlot; } set { m_lockingSlot = (int)value; } }
 }
-// brain service +8/+12; path finder +12 constraint, +16 target speed, +20/+24 distances to target, +28 destination
+// brain service +8/+12; path finder +12 constraint, +16 target speed, +20/+24 distances to target, +28 destination;
+// a path finder is also the CPathFinder of Kynapse.Misc.cs (radius, way points, sub goal, position, sub goal index)
 [StructLayout(LayoutKind.Explicit, Size = 16)]
 public unsafe partial struct KynapseBrainService
 {
@@ -153,9 +155,9 @@ public unsafe partial struct IPathFinder
     [FieldOffset(24)] public float m_maxDistanceToTarget;
     [FieldOffset(28)] public Vector m_destination;
     [FieldOffset(40)] public KynapseAction* m_action;
-    [FieldOffset(48)] public CSpatialGraph* m_graphAndBank;
+    [FieldOffset(64)] public CSpatialGraph* m_graphAndBank;
     [FieldOffset(56)] public byte m_hasPath;
-    [FieldOffset(128)] public CConstraint m_constraint;
+    [FieldOffset(136)] public CConstraint m_constraint;
     [FieldOffset(512)] public CPath m_path;
     public KynapseBrain* m_brain { get { return (KynapseBrain*)m_brainSlot; } set { m_brainSlot = (int)value; } }
 }
@@ -184,7 +186,7 @@ public static unsafe class KynapseEntities
 {
     // entity attributes, in this order: max speed, team side, visual acuteness, width, can fly, health,
     // hearing acuteness, height, length (each 16 bytes: +4 value, +8 second value)
-    public const int AttributeKinds = 9;
+    public const int AttributeKinds = 9, ActionAttributeKinds = 11;
     static readonly Dictionary<string, IntPtr> s_definitions = new Dictionary<string, IntPtr>();
     internal static readonly List<IntPtr> s_agents = new List<IntPtr>();
     internal static readonly List<IntPtr> s_brainServices = new List<IntPtr>();
@@ -263,6 +265,13 @@ public static unsafe class KynapseEntities
         p->m_maxDistanceToTarget = arriveDistance;
         p->m_destination = *(Vector*)((byte*)goal.m_Vertex + 4);
         p->m_hasPath = Module1.Astar(graph.m_SpatialGraph, &p->m_path, start.m_Vertex, goal.m_Vertex, (CEntity*)p->m_brain->m_entity);
+        // its way points are the path's vertices; one is reached within the arrive distance (as Steer arrives)
+        CPathFinder* f = (CPathFinder*)p;
+        f->m_radius = arriveDistance + 1e-4f;
+        f->m_wayPointCount = p->m_path.m_count;
+        f->m_wayPoints = (int)NativeHeap.New((uint)(f->m_wayPointCount * sizeof(Vector)));
+        for (int i = 0; i < f->m_wayPointCount; i++) ((Vector*)f->m_wayPoints)[i] = *(Vector*)(((int*)p->m_path.m_vertices)[i] + 4);
+        f->m_subGoal = *(Vector*)f->m_wayPoints;
         return new MKynapsePathFinder((CBrainService*)p);
     }
 
@@ -369,10 +378,8 @@ public static unsafe class KynapseEntities
         e->m_brain->m_entity = e;
         KynapseAction* action = (KynapseAction*)NativeHeap.New((uint)sizeof(KynapseAction));
         action->m_entity = e;
-        action->m_speed = (CActionAttribute*)NativeHeap.New((uint)sizeof(CActionAttribute));
-        action->m_rotate = (CActionAttribute*)NativeHeap.New((uint)sizeof(CActionAttribute));
-        action->m_shoot = (CActionAttribute*)NativeHeap.New((uint)sizeof(CActionAttribute));
-        action->m_verticalSpeed = (CActionAttribute*)NativeHeap.New((uint)sizeof(CActionAttribute));
+        for (int k = 0; k < ActionAttributeKinds; k++)
+            (&action->m_rotate)[k] = (CActionAttribute*)NativeHeap.New((uint)sizeof(CActionAttribute));
         e->m_brain->m_action = action;
         return (CEntity*)e;
     }
@@ -471,7 +478,7 @@ public static unsafe class KynapseEntities
         {
             KynapseBrainService* bs = (KynapseBrainService*)s;
             if (bs->m_brain != b) continue;
-            if (*(int*)bs == 1) Steer(e, ((IPathFinder*)bs)->m_destination, ((IPathFinder*)bs)->m_targetSpeed, ((IPathFinder*)bs)->m_maxDistanceToTarget, dt);
+            if (*(int*)bs == 1) FollowPath(e, (IPathFinder*)bs, dt);
             else if (bs->m_managed != 0) Module1.SSystemBrainServiceUpdate(bs);
         }
         foreach (IntPtr s in s_agents.ToArray())
@@ -546,6 +553,17 @@ public static unsafe class KynapseEntities
         act->m_speed->m_value = (float)Math.Sqrt(dx * dx + dz * dz) * k / dt; act->m_speed->m_upToDate = 1;
         act->m_verticalSpeed->m_value = dy * k / dt; act->m_verticalSpeed->m_upToDate = 1;
         return false;
+    }
+
+    // a path finder without a path does not move its entity; with one, the sub goal goes on through the project's
+    // 2D step as way points are reached, and the entity steers to it (stopping at the distance to target of the last)
+    static void FollowPath(KynapseEntity* e, IPathFinder* p, float dt)
+    {
+        CPathFinder* f = (CPathFinder*)p;
+        if (p->m_hasPath == 0) return;
+        f->m_position = e->m_position;
+        Module1.ComplexCheckForNewSubGoalWith2DTest(f);
+        Steer(e, f->m_subGoal, p->m_targetSpeed, f->m_subGoalIndex + 1 < f->m_wayPointCount ? 0f : p->m_maxDistanceToTarget, dt);
     }
 
     static void Face(KynapseEntity* e, KynapseEntity* target, float spread)
@@ -663,7 +681,7 @@ static unsafe partial class Kyap
     }
     public static CEntity* CEntityInfoManager_GetNextEntity(CEntityInfoManager* manager)
     {
-        List<IntPtr> world = KynapseEntities.World();
+        List<IntPtr> world = KynapseEntities.World().FindAll(o => *((byte*)o + 136) == 0);
         if (KynapseEntities.s_entityCursor >= world.Count) { KynapseEntities.s_entityCursor = 0; return null; }
         return (CEntity*)world[KynapseEntities.s_entityCursor++];
     }
@@ -713,6 +731,7 @@ static unsafe partial class Kyap
         return s;
     }
     public static CEntityAttribute* CEntity_GetAttribute(CEntity* entity, int kind) { return (CEntityAttribute*)((KynapseEntity*)entity)->m_attributes[kind]; }
+    public static CActionAttribute* CAction_GetAttribute(CAction* action, int kind) { return (&((KynapseAction*)action)->m_rotate)[kind]; }
 }
 
 internal unsafe partial class Module1

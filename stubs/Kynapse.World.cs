@@ -3,7 +3,7 @@
 // constraints and heuristics; the grid CDijkstra) and for the engine's KynapseAI glue (KynapseAI, CAi,
 // IA(), gptheKynapseAI, ms_charDefaultMask). Nothing of Kynapse is rebuilt: graphs hold the vertices and
 // edges the map builder and the scripts give them, and Astar is a real A* over the edges held, using the
-// constraint (edge cost / traversability) and heuristic set on the graph.
+// constraint (edge cost / traversability) and heuristic set on the graph, and the world's path objects.
 //
 // Registry of the AI world's objects (kept simple):
 //   KynapseAI +0 -> Kaim.CWorld; CWorld.m_objects lists the CEntity* given to CAi.AddEntity (entities and
@@ -279,10 +279,18 @@ internal static unsafe class KyGraph
         return v;
     }
 
-    // Cost of an edge for the bot under the graph's constraint; false when the edge may not be taken
+    // Cost of an edge for the bot: each path object of the world that the edge concerns gives it (through
+    // SSystemPathObjectGetCost, with the graph's constraint), else the graph's constraint; false when the edge may not be taken
     internal static bool EdgeCost(CSpatialGraph* graph, CEdge* edge, Kaim.CEntity* bot, float* cost)
     {
-        return ConstraintCost(Module1.gbn(graph), edge, bot, cost);
+        bool asked = false;
+        foreach (IntPtr o in KynapseEntities.World())
+        {
+            if (*((byte*)o + 136) == 0 || Module1.frm((KynapsePathObject*)o, graph, edge) == 0) continue;
+            if (Module1.SSystemPathObjectGetCost((KynapsePathObject*)o, bot, edge, Module1.gbn(graph), cost) == 0) return false;
+            asked = true;
+        }
+        return asked || ConstraintCost(Module1.gbn(graph), edge, bot, cost);
     }
 
     // Cost of an edge for the bot under a constraint (none or the shortest path: its length)

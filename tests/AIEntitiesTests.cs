@@ -22,8 +22,14 @@ public unsafe class AIEntitiesTests
     class Act : MKynapseAction
     {
         public MActor Actor;
+        public float Applied;
         public Act(MKynapseBrain b) : base(b) { }
-        public override void ApplyEntityAction(MActor actor) { Actor = actor; Calls.Add("apply"); }
+        public override void ApplyEntityAction(MActor actor) { Actor = actor; Applied = Speed.Speed; Calls.Add("apply"); }
+    }
+    class Runner : MKynapseBrain
+    {
+        public Runner(MKynapseEntity e) : base(e) { }
+        public override bool Think() { m_action.Rotate.Yaw = (float)(Math.PI / 2); m_action.Speed.Speed = 3f; return true; }
     }
     class Agent : MKynapseAgent
     {
@@ -43,8 +49,14 @@ public unsafe class AIEntitiesTests
     }
     class Block : MKynapseMyGraphPathObject
     {
+        public uint Refused = uint.MaxValue;
         public Block(MKynapseEntityDefinition d, MActor a) : base(d, a, 0) { }
         public override bool GetInput() { Calls.Add("block input"); return true; }
+        public override bool GetCost(MKynapseEntity bot, MKynapseEdge edge, MKynapseConstraint constraint, ref float cost)
+        {
+            Calls.Add("cost");
+            return edge.GetId() != Refused && base.GetCost(bot, edge, constraint, ref cost);
+        }
     }
 
     MKynapseEntityDefinition m_def = KynapseEntities.Definition("soldier", 1);
@@ -101,6 +113,17 @@ public unsafe class AIEntitiesTests
         Assert.Equal(5f, bot.MaxSpeed.MaxSpeed);
         Assert.Equal(0f, bot.VisualAcuteness.VisibilityDistance);       // never negative
         Assert.Equal((float)(2 * Math.PI), bot.VisualAcuteness.VisibilityAngle, 4); // at most a turn
+    }
+
+    [Fact]
+    public void BrainSetsItsActionInThinkAndTheEntityMovesAtThatSpeed()
+    {
+        MKynapseEntity e = Entity(0, 0, 1);
+        Act act = new Act(new Runner(e));
+        Frames(2);
+        Near(6, 0, 0, e.Position);
+        Assert.Equal(3f, e.Speed);
+        Assert.Equal(3f, act.Applied);
     }
 
     [Fact]
@@ -226,6 +249,7 @@ public unsafe class AIEntitiesTests
         Assert.False(nearestEnemy.IsManaged(other));
         dist.GetValue(other, a, ref status);
         Assert.Equal(MValidityStatus.Invalid, status);
+        MKynapseAI.AddPathObject(new Block(m_def, Actor()));   // not an entity
         MKynapseEntityInfoManager infos = KynapseEntities.EntityInfoManager;
         Assert.Same(a, infos.GetNextEntity());
         Assert.Same(friend, infos.GetNextEntity());
@@ -262,36 +286,45 @@ public unsafe class AIEntitiesTests
     {
         MKynapseSpatialGraph g = StandInKynapse.MapBuilder.GetWorkingGraph();
         MKynapseVertex a = StandInKynapse.AddVertex(g, 0, 0, 0), b = StandInKynapse.AddVertex(g, 0, 0, 4), c = StandInKynapse.AddVertex(g, 6, 0, 4);
-        g.AddEdge(a, b); g.AddEdge(b, c); g.AddEdge(a, c);
-        MKynapseEntity e = Entity(0, 0, 1);
+        g.AddEdge(a, b); g.AddEdge(b, c);
+        MKynapseEntity e = Entity(0, 0, 1), stuck = Entity(6, 4, 1);
         MKynapsePathFinder pf = KynapseEntities.AddPathFinder(new MKynapseBrain(e), g, a, c, 4f, 0.5f);
-        Assert.Equal(new[] { a.GetId(), c.GetId() }, Array.ConvertAll(StandInKynapse.PathVertices(pf.GetPath()), v => v.GetId()));
+        Assert.Equal(new[] { a.GetId(), b.GetId(), c.GetId() }, Array.ConvertAll(StandInKynapse.PathVertices(pf.GetPath()), v => v.GetId()));
+        Assert.Equal(0u, KynapseEntities.AddPathFinder(new MKynapseBrain(stuck), g, c, a, 4f, 0.5f).GetPath().GetCount()); // edges are one way
         Assert.Equal(g.GetVertexCount(), pf.GetGraph().GetVertexCount());
         float min = -1, max = -1;
         pf.GetDistanceToTarget(ref min, ref max);
         Assert.Equal(0.5f, max);
         Assert.Equal(4f, pf.GetTargetSpeed());
-        Frames(3);
+        Frames(1);
+        Near(0, 0, 4, e.Position);                  // on the way point b, not straight for c
+        Frames(2);
         Vector p = *e.Position.m_vector;
         Assert.Equal(0.5f, (float)Math.Sqrt((6 - p.x) * (6 - p.x) + (4 - p.z) * (4 - p.z)), 3);
+        Near(6, 0, 4, stuck.Position);              // no path, no move
     }
 
     [Fact]
     public void PathObjectGetsItsInputAndCostsEdgesByLength()
     {
+        // A -> B -> C -> G along x (3), A -> Y -> G round (5); A* asks the path object for each edge
         MKynapseSpatialGraph g = StandInKynapse.MapBuilder.GetWorkingGraph();
-        MKynapseEdge edge = g.AddEdge(StandInKynapse.AddVertex(g, 0, 0, 0), StandInKynapse.AddVertex(g, 3, 4, 0));
+        MKynapseVertex a = StandInKynapse.AddVertex(g, 0, 0, 0), b = StandInKynapse.AddVertex(g, 1, 0, 0), c = StandInKynapse.AddVertex(g, 2, 0, 0);
+        MKynapseVertex goal = StandInKynapse.AddVertex(g, 3, 0, 0), y = StandInKynapse.AddVertex(g, 1.5f, 0, 2);
+        g.AddEdge(a, b); MKynapseEdge bc = g.AddEdge(b, c); g.AddEdge(c, goal); g.AddEdge(a, y); g.AddEdge(y, goal);
         Block block = new Block(m_def, Actor());
         MKynapseAI.AddPathObject(block);
         Frames(1);
         Assert.Equal(new[] { "block input" }, Calls);
         Assert.True(block.CanGetInput());
-        float cost = 0;
-        Assert.True(block.GetCost(Entity(0, 0, 0), edge, new MKynapseConstraint(null), ref cost));
-        Assert.Equal(5f, cost, 4);
-        MKynapseConstraintPointToFleePath flee = new MKynapseConstraintPointToFleePath();
-        flee.AddEntity(Entity(6, 8, 2));            // the edge heads towards it
-        Assert.False(block.GetCost(Entity(0, 0, 0), edge, flee, ref cost));
+        MKynapsePath path = StandInKynapse.NewPath();
+        MKynapseEntity bot = Entity(0, 0, 0);
+        Assert.True(g.Astar(path, a, goal, bot));
+        Assert.Equal(new[] { a.GetId(), b.GetId(), c.GetId(), goal.GetId() }, Array.ConvertAll(StandInKynapse.PathVertices(path), v => v.GetId()));
+        Assert.Contains("cost", Calls);
+        block.Refused = bc.GetId();                 // the object refuses B -> C
+        Assert.True(g.Astar(path, a, goal, bot));
+        Assert.Equal(new[] { a.GetId(), y.GetId(), goal.GetId() }, Array.ConvertAll(StandInKynapse.PathVertices(path), v => v.GetId()));
         block.FeedbackChanges();
         MKynapseAI.RemovePathObject(block, true);
         Assert.False(MKynapsePathObject.s_pathObjects.ContainsValue(block));

@@ -38,6 +38,19 @@ namespace ScriptingSystem
             this.m_action = *(Kaim.CAction**)((byte*)agent.m_kyAgent + 4);
         }
 
+        // the attributes the native action holds, by MActionAttribute kind
+        public MKynapseActionRotate Rotate { get { return new MKynapseActionRotate(Kyap.CAction_GetAttribute(this.m_action, 0)); } }
+        public MKynapseActionSpeed Speed { get { return new MKynapseActionSpeed(Kyap.CAction_GetAttribute(this.m_action, 1)); } }
+        public MKynapseActionShoot Shoot { get { return new MKynapseActionShoot(Kyap.CAction_GetAttribute(this.m_action, 2)); } }
+        public MKynapseActionTorsoRotate TorsoRotate { get { return new MKynapseActionTorsoRotate(Kyap.CAction_GetAttribute(this.m_action, 3)); } }
+        public MKynapseActionAcceleration Acceleration { get { return new MKynapseActionAcceleration(Kyap.CAction_GetAttribute(this.m_action, 4)); } }
+        public MKynapseActionActive Active { get { return new MKynapseActionActive(Kyap.CAction_GetAttribute(this.m_action, 5)); } }
+        public MKynapseActionCrouch Crouch { get { return new MKynapseActionCrouch(Kyap.CAction_GetAttribute(this.m_action, 6)); } }
+        public MKynapseActionHeadRotate HeadRotate { get { return new MKynapseActionHeadRotate(Kyap.CAction_GetAttribute(this.m_action, 7)); } }
+        public MKynapseActionJump Jump { get { return new MKynapseActionJump(Kyap.CAction_GetAttribute(this.m_action, 8)); } }
+        public MKynapseActionSteering Steering { get { return new MKynapseActionSteering(Kyap.CAction_GetAttribute(this.m_action, 9)); } }
+        public MKynapseActionVerticalSpeed VerticalSpeed { get { return new MKynapseActionVerticalSpeed(Kyap.CAction_GetAttribute(this.m_action, 10)); } }
+
         public virtual void ApplyEntityAction(MActor actor)
         {
         }
