@@ -367,6 +367,8 @@ namespace ScriptingSystem
         public static void World_PostRender(World* world, Camera* camera)
         {
             Module1.SSystemActorsPostRender(world, camera);
+            if (world->AutomaticallyPostRenderFXManager)
+                FXManager_PostRender(FXManager_GetFXManager(), camera, true);
         }
     }
 }

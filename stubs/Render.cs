@@ -406,6 +406,8 @@ namespace ScriptingSystem
                 t->height = h;
                 t->depth = 1;
             }
+            else if (t->type != (int)MTextureType.TT_VIDEO)
+                return;
             t->bLoaded = 1;
             if (t->type == (int)MTextureType.TT_VIDEO)
                 RenderStandIn.s_videoTextures.Add((IntPtr)t);

@@ -26,14 +26,20 @@ public static unsafe class StandInEngine
         return Module1.SSystemInitialize(NativeHeap.NewString(Path.GetFullPath(scriptFolder)), NativeHeap.NewString(TempPath));
     }
 
-    // The engine loads a map: the game's LogicCore makes its world, the engine fills it and registers it
+    // The engine loads a map: the game's LogicCore makes its world, the engine fills it and registers it;
+    // the world and the engine are loading until then
     public static MWorld LoadMap(string mapFile, bool isServer)
     {
+        NativeMethods.MT_Get()->bIsLoadingMap = 1;
         World* world = Module1.SSystemLoadMap(NativeHeap.NewString(mapFile), isServer);
+        NativeMethods.MT_Get()->bIsLoadingMap = (byte)(world == null ? 0 : 1);
         if (world == null)
             return null;
         world->m_IsServer = isServer;
+        world->m_IsLoading = true;
         Module1.SSystemRegisterWorld(world);
+        world->m_IsLoading = false;
+        NativeMethods.MT_Get()->bIsLoadingMap = 0;
         return (MWorld)MWorld.s_worlds[world->m_Key];
     }
 
@@ -87,13 +93,14 @@ public static unsafe class StandInEngine
         }
     }
 
-    // A collision of the actor with another (null for the world geometry)
-    public static void Touch(MActor actor, MActor other, MVector normal, MVector point, double distance)
+    // A collision of the actor with another (null for the world geometry), with the material it hit
+    public static void Touch(MActor actor, MActor other, MVector normal, MVector point, double distance, MMaterial material = null)
     {
         CollisionInfo* info = (CollisionInfo*)NativeHeap.New((uint)sizeof(CollisionInfo));
         info->actualDistance = distance;
         info->normal = *normal.m_vector;
         info->point = *point.m_vector;
+        info->mat = material == null ? 0 : (int)material.m_material;
         Module1.SSystemActorTouched(actor.m_actor, other == null ? null : other.m_actor, info);
         NativeHeap.Delete(info);
     }

@@ -53,8 +53,9 @@ public class CoreTests
     {
         string folder = Path.Combine(Path.GetTempPath(), "ssys-cache-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
-        string script = Path.Combine(folder, "G.cs");
+        string script = Path.Combine(folder, "G.cs"), extra = Path.Combine(folder, "Extra.cs");
         File.WriteAllText(script, "public class G : ScriptingSystem.LogicCore { }");
+        File.WriteAllText(extra, "public class Extra { }");
         string temp = StandInEngine.TempPath;
         StandInEngine.TempPath = folder + "-tmp";
         try
@@ -64,11 +65,23 @@ public class CoreTests
             Assert.True(StandInEngine.Start(folder));
             Assert.Equal(first, ScriptingEngine.s_assemblyFile);
 
+            // Without the cache file the start compiles afresh
+            File.Delete(StandInEngine.TempPath + "\\" + Path.GetFileName(folder) + ".log");
+            Assert.True(StandInEngine.Start(folder));
+            Assert.NotEqual(first, ScriptingEngine.s_assemblyFile);
+
             File.WriteAllText(script, "public class G : ScriptingSystem.LogicCore { public int X; }");
             File.SetLastWriteTime(script, DateTime.Now.AddMinutes(1));
             Assert.True(StandInEngine.Start(folder));
-            Assert.NotEqual(first, ScriptingEngine.s_assemblyFile);
             Assert.NotNull(LogicCore.s_logicCore.GetType().GetField("X"));
+
+            // A removed script is gone after the next start; a script that does not compile fails the start
+            File.Delete(extra);
+            Assert.True(StandInEngine.Start(folder));
+            Assert.Null(ScriptingEngine.s_assembly.GetType("Extra"));
+            File.WriteAllText(script, "public class G : ScriptingSystem.LogicCore { int }");
+            File.SetLastWriteTime(script, DateTime.Now.AddMinutes(2));
+            Assert.False(StandInEngine.Start(folder));
         }
         finally
         {
@@ -78,21 +91,13 @@ public class CoreTests
     }
 
     [Fact]
-    public void MissingCacheFileMeansNothingIsCached()
-    {
-        ScriptingEngine.s_tempPath = Path.Combine(Path.GetTempPath(), "ssys-none-" + Guid.NewGuid().ToString("N"));
-        ScriptingEngine.s_cache.Clear();
-        Module1.LoadCache("Nothing");
-        Assert.Empty(ScriptingEngine.s_cache);
-    }
-
-    [Fact]
     public void MapLoadRegistersTheWorldAndFramesTickAndRenderIt()
     {
         MWorld world = Engine.World();
         Assert.Same(world, (MWorld)ScriptingEngine.s_assembly.GetType("Game").GetField("World").GetValue(null));
         Assert.Contains("LoadMap test.map", Engine.Log);
-        Assert.Contains("WorldLoaded", Engine.Log);
+        Assert.Contains("WorldLoaded loading True True", Engine.Log);
+        Assert.False(world.IsLoading || MHelpers.IsLoadingMap);
 
         MActor mover = StandInEngine.Spawn(world, "Mover", "m1");
         mover.GetType().GetProperty("Speed").SetValue(mover, 2f);
@@ -116,7 +121,9 @@ public class CoreTests
         MWorld world = Engine.World();
         world.ClipPlaneDistance = 250;
         Assert.Equal(250f, world.ClipPlaneDistance);
-        Assert.Equal(1000f, world.FogDistance);
+        world.FogColor = new MFloatColor(0.5f, 0.25f, 0f, 1f);
+        Assert.Equal(0.5f, world.m_world->m_FogColor.r);
+        Assert.Equal(2, world.m_world->m_FogMode);
         EngineCore.AddVolume(world.m_world, (int)MVolumeType.Indoors, new Vector(0, 0, 0), new Vector(10, 10, 10));
         EngineCore.AddVolume(world.m_world, (int)MVolumeType.Water, new Vector(20, 0, 0), new Vector(30, 10, 10));
         Assert.True(world.IsIndoors(new MVector(5, 5, 5)));
@@ -126,17 +133,17 @@ public class CoreTests
     }
 
     [Fact]
-    public void ActorEventsReachTheScript()
+    public unsafe void ActorEventsReachTheScript()
     {
         MWorld world = Engine.World();
         MActor a = StandInEngine.Spawn(world, "Mover", "a");
         MActor b = StandInEngine.Spawn(world, "Mover", "b");
-        StandInEngine.Touch(a, b, new MVector(0, 0, 1), new MVector(1, 2, 3), 0.5);
+        StandInEngine.Touch(a, b, new MVector(0, 0, 1), new MVector(1, 2, 3), 0.5, new MMaterial(StandInModels.NewMaterial(0.7f, 0f)));
         StandInEngine.Touch(a, null, new MVector(0, 0, -1), new MVector(1, 2, 3), 0.5);
         StandInEngine.UnTouch(a, b);
         StandInEngine.Land(a, new MVector(0, 0, -9));
         StandInEngine.Impulse(a, new MVector(4, 0, 0));
-        Assert.Equal(new[] { "Touched b 1", "Touched world -1", "UnTouched b", "Landed -9", "Impulse 4" }, Engine.Calls(a));
+        Assert.Equal(new[] { "Touched b 1 0.7", "Touched world -1", "UnTouched b", "Landed -9", "Impulse 4" }, Engine.Calls(a));
         Assert.Null(StandInEngine.Spawn(world, "NoSuchClass", "x"));
     }
 

@@ -39,11 +39,12 @@ public unsafe class MediaTests
         Assert.False(texture.IsLoaded());
         texture.Dispose();
 
-        // A new texture names no file: preloading it loads nothing
-        MTexture empty = new MTexture();
+        // A new texture names no file, another a missing one: preloading them loads nothing
+        MTexture empty = new MTexture(), missing = RenderStandIn.LoadTexture("no-such-file.png", 0f);
         Assert.Equal(1f, empty.uTile);
         empty.PreLoad();
-        Assert.False(empty.IsLoaded());
+        missing.PreLoad();
+        Assert.False(empty.IsLoaded() || missing.IsLoaded());
         empty.PlayVideo();
         Assert.False(empty.IsPlaying());
         empty.Dispose();
@@ -257,7 +258,10 @@ public unsafe class MediaTests
         FXSystemHash decal = RenderStandIn.SpawnEffect(FXKind.SurfaceDecal, world, 0.1f);
         MFXManager.SetSurfaceDecalRotation(decal, 180f);
         Assert.InRange(((SurfaceDecal*)decal.systemPointer)->Rotation, 3.14f, 3.15f);
+        // The world post-renders the FX manager after its actors: the queue is drawn and emptied each frame
+        MFXManager.QueueBillBoard(StandInEngine.Camera, new MVector(1, 2, 3), 1f, 0xFFFFFFFF, new MTexture(), MBlendMode.MBLEND_SRCALPHA, MBlendMode.MBLEND_INVSRCALPHA);
         StandInEngine.RunFrames(4);
+        Assert.Empty(RenderStandIn.QueuedBillBoards);
         Assert.True(NativeMethods.FXManager_FindHashedFX(NativeMethods.FXManager_GetFXManager(), decal.HashIndex, decal.systemPointer) == null);
         MFXManager.SetSurfaceDecalSize(decal, 9f);
         MFXManager.SetSurfaceDecalColor(null, 1);

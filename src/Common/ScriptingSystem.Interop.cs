@@ -759,6 +759,9 @@ unsafe internal partial class Module1
                 if (!ScriptingEngine.s_cache.ContainsKey(file))
                     ScriptingEngine.s_assemblyFile = null;
             }
+            // a script the cache file names but the folder no longer holds: compile again without it
+            if (ScriptingEngine.s_assemblyFile != null && File.ReadAllLines(ScriptingEngine.s_tempPath + "\\" + moduleName + "" + ".log").Length != ScriptingEngine.s_loadedFiles.Count + 1)
+                ScriptingEngine.s_assemblyFile = null;
 
             if (ScriptingEngine.s_assemblyFile == null)
             {

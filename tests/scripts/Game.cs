@@ -16,7 +16,7 @@ public class Game : LogicCore
         return World;
     }
 
-    public override void WorldLoaded(MWorld loadWorld) { Log.Add("WorldLoaded"); }
+    public override void WorldLoaded(MWorld loadWorld) { Log.Add("WorldLoaded loading " + loadWorld.IsLoading + " " + MHelpers.IsLoadingMap); }
     public override bool TickApplication() { Log.Add("TickApplication"); return true; }
     public override bool FrameRender() { Log.Add("FrameRender"); return true; }
     public override void ResolutionChanged(int newWidth, int newHeight) { Log.Add("Resolution " + newWidth + "x" + newHeight); }
@@ -37,7 +37,7 @@ public class Mover : MActor
     public override void PostRender(MCamera camera) { Calls.Add("PostRender"); }
     public override void HDRRender(MCamera camera) { Calls.Add("HDRRender"); }
     public override void MotionBlurRender(MCamera camera) { Calls.Add("MotionBlurRender"); }
-    public override void Touched(MActor other, MCollisionInfo info) { Calls.Add("Touched " + (other == null ? "world" : other.Name) + " " + info.normal.z); }
+    public override void Touched(MActor other, MCollisionInfo info) { Calls.Add("Touched " + (other == null ? "world" : other.Name) + " " + info.normal.z + (info.mat == null ? "" : " " + info.mat.Friction)); }
     public override void UnTouched(MActor other) { Calls.Add("UnTouched " + other.Name); }
     public override void Landed(MVector hitVelocity) { Calls.Add("Landed " + hitVelocity.z); }
     public override void AddImpulse(MVector impulse) { Calls.Add("Impulse " + impulse.x); }
