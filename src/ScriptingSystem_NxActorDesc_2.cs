@@ -14,6 +14,16 @@ namespace ScriptingSystem
             m_actorDesc = (NxActorDescBase*) Module1.realloc((void*) m_actorDesc, 0x58);
             *((int*)((byte*) m_actorDesc + 0x48)) = (int) MActorDescType.NX_ADT_DEFAULT;
         }
+        // Takes the shape description into the shapes array: the actor made from this description gets one shape for each
+        public unsafe void AddShape(MNxShapeDesc shape)
+        {
+            byte* desc = (byte*) m_actorDesc;
+            int count = (*((int*)(desc + 0x50)) - *((int*)(desc + 0x4c))) / 4;
+            int* shapes = (int*) Module1.realloc((void*) *((int*)(desc + 0x4c)), (uint) (count + 1) * 4);
+            shapes[count] = (int) shape.m_shapeDesc;
+            *((int*)(desc + 0x4c)) = (int) shapes;
+            *((int*)(desc + 0x50)) = *((int*)(desc + 0x54)) = (int) (shapes + count + 1);
+        }
         public unsafe void SetToDefault()
         {
             byte* desc = (byte*) (NxActorDesc*) m_actorDesc;

@@ -55,13 +55,19 @@ public partial struct NxActorData
     [FieldOffset(0)] public int Index;
 }
 
-// NxShape: vtable +0, userData +4 (MNxShape.UserData); the rest is the stand-in's
-[StructLayout(LayoutKind.Explicit, Size = 24)]
+// NxShape: vtable +0, userData +4 (MNxShape.UserData); the rest is the stand-in's: what the shape description
+// held, and the actor's next shape
+[StructLayout(LayoutKind.Explicit, Size = 88)]
 public unsafe partial struct NxShape
 {
     [FieldOffset(4)] public int userData;
     [FieldOffset(8)] public NxActor* Actor;
     [FieldOffset(16)] public int Flags;
+    [FieldOffset(20)] public int Type;
+    [FieldOffset(24)] public ushort Group;
+    [FieldOffset(26)] public ushort MaterialIndex;
+    [FieldOffset(32)] public NxShape* Next;
+    [FieldOffset(40)] public fixed float LocalPose[12];
 }
 
 // NxActor: vtable +0, userData +4; then what the stand-in keeps from the description
@@ -260,8 +266,25 @@ public unsafe partial struct NovodexPhysics
         actor->userData = (NxActorData*)NativeHeap.New((uint)sizeof(NxActorData));
         actor->userData->Index = index;
         actor->Scene = scene;
-        actor->Shape = (NxShape*)NativeHeap.New((uint)sizeof(NxShape));
-        actor->Shape->Actor = actor;
+        // one shape per description of an NxActorDesc's shapes array (begin +0x4c, end +0x50), else one blank shape;
+        // each takes the NxShapeDesc's type +4, local pose +8, flags +56, group +60, material +62, user data +80
+        int* shape = null, end = null;
+        if (*(int*)(d + 0x48) != 0) { shape = (int*)*(int*)(d + 0x4c); end = (int*)*(int*)(d + 0x50); }
+        NxShape** next = &actor->Shape;
+        do
+        {
+            NxShape* s = *next = (NxShape*)NativeHeap.New((uint)sizeof(NxShape));
+            s->Actor = actor;
+            next = &s->Next;
+            if (shape == end) continue;
+            byte* sd = (byte*)*shape++;
+            s->Type = *(int*)(sd + 4);
+            for (int i = 0; i < 12; i++) s->LocalPose[i] = ((float*)(sd + 8))[i];
+            s->Flags = *(int*)(sd + 56);
+            s->Group = *(ushort*)(sd + 60);
+            s->MaterialIndex = *(ushort*)(sd + 62);
+            s->userData = *(int*)(sd + 80);
+        } while (shape < end);
         for (int i = 0; i < 12; i++) actor->GlobalPose[i] = ((float*)d)[i];
         actor->Density = *(float*)(d + 0x34);
         actor->Group = *(ushort*)(d + 60);
@@ -281,9 +304,13 @@ public unsafe partial struct NovodexPhysics
     public void DestroyNxActor(NxActor* actor)
     {
         if (actor == null || !s_actors.Remove((IntPtr)actor)) return;
-        NovodexContactReport.GetInstance()->Forget(actor->Shape);
         actor->Scene->ActorCount--;
-        NativeHeap.Delete(actor->Shape);
+        for (NxShape* s = actor->Shape, next; s != null; s = next)
+        {
+            next = s->Next;
+            NovodexContactReport.GetInstance()->Forget(s);
+            NativeHeap.Delete(s);
+        }
         NativeHeap.Delete(actor->userData);
         NativeHeap.Delete(actor);
     }

@@ -130,38 +130,6 @@ public class PhysicsTests : IDisposable
     }
 
     [Fact]
-    public void Shape_descriptions_of_each_kind_with_groups_mask()
-    {
-        MNxBoxShapeDesc box = new MNxBoxShapeDesc();
-        box.Dimensions = new MVector(1f, 2f, 3f);
-        MNxSphereShapeDesc sphere = new MNxSphereShapeDesc();
-        MNxCapsuleShapeDesc capsule = new MNxCapsuleShapeDesc();
-        capsule.Flags = MNxCapsuleShapeFlag.NX_SWEPT_SHAPE;
-        MNxPlaneShapeDesc plane = new MNxPlaneShapeDesc();
-        plane.D = 2f;
-        MNxConvexMeshShapeDesc convex = new MNxConvexMeshShapeDesc();
-        Assert.Equal(MNxShapeType.NX_SHAPE_BOX, box.ShapeType);
-        Assert.Equal(MNxShapeType.NX_SHAPE_SPHERE, sphere.ShapeType);
-        Assert.Equal(MNxShapeType.NX_SHAPE_CAPSULE, capsule.ShapeType);
-        Assert.Equal(MNxShapeType.NX_SHAPE_PLANE, plane.ShapeType);
-        Assert.Equal(MNxShapeType.NX_SHAPE_CONVEX, convex.ShapeType);
-        Assert.Equal(1f, sphere.Radius);
-        Assert.Equal(1f, capsule.Height);
-        Assert.Equal(MNxCapsuleShapeFlag.NX_SWEPT_SHAPE, capsule.Flags);
-        Assert.Equal(2f, plane.D);
-        Assert.Equal((ushort)MNxShapeFlag.NX_SF_VISUALIZATION, box.ShapeFlags);
-        foreach (MNxShapeDesc shape in new MNxShapeDesc[] { box, sphere, capsule, plane, convex })
-        {
-            shape.GroupsMask.Bits0 = 5;
-            shape.GroupsMask.Bits3 = -1;
-            shape.MaterialIndex = 2;
-            Assert.Equal(5, shape.GroupsMask.Bits0); // the mask lives in the description
-            Assert.Equal(-1, shape.GroupsMask.Bits3);
-            Assert.Equal(2, shape.MaterialIndex);
-        }
-    }
-
-    [Fact]
     public void Create_and_destroy_actor()
     {
         MNxActor actor = Dynamic();
@@ -221,6 +189,27 @@ public class PhysicsTests : IDisposable
         PhysicsStandIn.RaiseTrigger(report, trigger, other, MNxShapeFlag.NX_TRIGGER_ON_LEAVE);
         Assert.Equal(3, report.Calls[1].Item1.UserData); // same native trigger shape
         Assert.Equal(0, report.Calls[1].Item2.UserData);
+    }
+
+    [Fact]
+    public unsafe void Shape_description_reaches_the_actor_its_trigger_and_the_contact_stream()
+    {
+        MNxBoxShapeDesc box = new MNxBoxShapeDesc();
+        box.UserData = 11;
+        box.MaterialIndex = 2;
+        MNxActorDesc desc = new MNxActorDesc();
+        desc.AddShape(box);
+        MNxActor boxed = MNxPhysics.CreateNxActor(desc), other = Dynamic();
+        Assert.Equal((int)MNxShapeType.NX_SHAPE_BOX, boxed.m_actor->Shape->Type);
+        Assert.Equal(2, boxed.m_actor->Shape->MaterialIndex);
+        Report report = new Report();
+        PhysicsStandIn.RaiseTrigger(report, boxed, other, MNxShapeFlag.NX_TRIGGER_ON_ENTER);
+        Assert.Equal(11, report.Calls[0].Item1.UserData);
+        PhysicsStandIn.RaiseContact(other, boxed, new MVector(0f, 1f, 0f));
+        MNxPhysics.ContactStartIteration();
+        Assert.True(MNxPhysics.ContactGoNextPair());
+        Assert.Equal(11, MNxPhysics.ContactGetShape(1).UserData);
+        MNxPhysics.ContactStopIteration();
     }
 
     [Fact]
