@@ -97,6 +97,21 @@ public unsafe class FluidTests : IDisposable
     }
 
     [Fact]
+    public void Fluid_seeded_with_the_scripts_own_particles_holds_them()
+    {
+        MNxParticles seed = new MNxParticles(3), write = new MNxParticles(3);
+        seed.GetParticlePos(2).y = 5f;
+        MNxFluidDesc desc = new MNxFluidDesc();
+        desc.SetParticlesInitialData(seed);
+        desc.SetParticlesWriteData(write);
+        MNovodexFluid fluid = new MNovodexFluid(Spawn(10f));
+        Assert.True(fluid.Load(desc));
+        Assert.Equal(3u, fluid.GetParticlesCount());
+        MNxPhysics.UpdateFluids(new MCamera(), 0.25f);
+        Assert.Equal(5f, write.GetParticlePos(2).y); // the seeded positions, no gravity
+    }
+
+    [Fact]
     public void Invalid_descriptions_are_refused()
     {
         MNovodexFluid fluid = new MNovodexFluid(Spawn(10f));

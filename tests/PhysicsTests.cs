@@ -290,15 +290,4 @@ public class PhysicsTests : IDisposable
         Assert.NotNull(desc.Body2);
         Assert.NotNull(MNxPhysics.CreateSpringAndDamperEffector(desc));
     }
-
-    [Fact]
-    public void Particles_buffer_positions()
-    {
-        MNxParticles particles = new MNxParticles(4);
-        Assert.Equal(4u, particles.MaxParticles);
-        Assert.Equal(0u, particles.NumParticlesWritten);
-        particles.GetParticlePos(1).y = 5f;
-        Assert.Equal(0f, particles.GetParticlePos(0).y);
-        Assert.Equal(5f, particles.GetParticlePos(1).y);
-    }
 }

@@ -18,6 +18,7 @@ namespace ScriptingSystem
             m_particles = (NovodexParticles*)Module1.@new(16);
             *((int*)((byte*)m_particles + 4)) = (int)Module1.@new(maxParticles * 12);
             *((uint*)((byte*)m_particles + 8)) = maxParticles;
+            *((uint*)((byte*)m_particles + 12)) = maxParticles; // as initial data, the buffer seeds all its positions
             ParticlePos = new MVector((Vector*)*((int*)((byte*)m_particles + 4)));
         }
         private unsafe void ibr()
