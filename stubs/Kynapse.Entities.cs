@@ -204,6 +204,9 @@ public static unsafe class KynapseEntities
     public static float Time { get { return MKynapseAI.gptheKynapseAI != null ? MKynapseAI.gptheKynapseAI->m_time : 0f; } }
 
     // the objects of the AI world (entities and path objects), in the order added
+    // a path object is the CEntity whose flag at +136 the project sets (ScriptingSystem.cs); an entity's is 0
+    internal static bool IsPathObject(IntPtr o) { return *((byte*)o + 136) != 0; }
+
     internal static List<IntPtr> World()
     {
         List<IntPtr> list = new List<IntPtr>();
@@ -414,7 +417,7 @@ public static unsafe class KynapseEntities
             if (((CPointLock*)s_locks[i])->m_lockingEntity == e) s_locks.RemoveAt(i);
         if (b->m_action->m_managed != 0) Module1.SSystemActionRemove(b->m_action);
         if (b->m_managed != 0) Module1.SSystemBrainRemove(b);
-        if (*(byte*)((byte*)e + 136) != 0 && e->m_managed == 0) Module1.SSystemPathObjectRemove((KynapsePathObject*)e);
+        if (IsPathObject((IntPtr)e) && e->m_managed == 0) Module1.SSystemPathObjectRemove((KynapsePathObject*)e);
         else if (e->m_managed != 0) Module1.SSystemEntityRemove(e);
         e->m_managed = 0;
         e->m_destroyed = 1;
@@ -458,7 +461,7 @@ public static unsafe class KynapseEntities
         List<IntPtr> world = World();
         if (world.Count > 0 && world[0] == obj)
         {
-            UpdateInfos(world.FindAll(o => *((byte*)o + 136) == 0).ToArray());
+            UpdateInfos(world.FindAll(o => !IsPathObject(o)).ToArray());
             for (int i = 0; i < s_locks.Count; i++)
                 if (((CPointLock*)s_locks[i])->m_expirationDate <= Time) s_locks.RemoveAt(i--);
             CWorld* w = CAi.WorldOf(MKynapseAI.gptheKynapseAI);
@@ -470,7 +473,7 @@ public static unsafe class KynapseEntities
         }
         KynapseEntity* e = (KynapseEntity*)obj;
         if (e->m_destroyed != 0) return;
-        if (*((byte*)e + 136) != 0) { Module1.SSystemPathObjectGetInput((KynapsePathObject*)e); return; }
+        if (IsPathObject((IntPtr)e)) { Module1.SSystemPathObjectGetInput((KynapsePathObject*)e); return; }
         if (e->m_managed != 0) Module1.SSystemEntityGetInput(e);
         KynapseBrain* b = e->m_brain;
         if (b->m_managed != 0) Module1.SSystemBrainThink(b);
@@ -681,7 +684,7 @@ static unsafe partial class Kyap
     }
     public static CEntity* CEntityInfoManager_GetNextEntity(CEntityInfoManager* manager)
     {
-        List<IntPtr> world = KynapseEntities.World().FindAll(o => *((byte*)o + 136) == 0);
+        List<IntPtr> world = KynapseEntities.World().FindAll(o => !KynapseEntities.IsPathObject(o));
         if (KynapseEntities.s_entityCursor >= world.Count) { KynapseEntities.s_entityCursor = 0; return null; }
         return (CEntity*)world[KynapseEntities.s_entityCursor++];
     }

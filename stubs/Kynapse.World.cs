@@ -286,7 +286,7 @@ internal static unsafe class KyGraph
         bool asked = false;
         foreach (IntPtr o in KynapseEntities.World())
         {
-            if (*((byte*)o + 136) == 0 || Module1.frm((KynapsePathObject*)o, graph, edge) == 0) continue;
+            if (!KynapseEntities.IsPathObject(o) || Module1.frm((KynapsePathObject*)o, graph, edge) == 0) continue;
             if (Module1.SSystemPathObjectGetCost((KynapsePathObject*)o, bot, edge, Module1.gbn(graph), cost) == 0) return false;
             asked = true;
         }
