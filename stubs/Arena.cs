@@ -1,5 +1,5 @@
 // Stand-in for the native heap (MSVC operator new/delete, the C runtime's malloc/free/realloc,
-// memmove_s). Every native allocation comes from one arena mapped below 2 GB, so the first commit's
+// memmove_s, memset). Every native allocation comes from one arena mapped below 2 GB, so the first commit's
 // 32-bit pointer arithmetic (pointers kept in int slots) works unchanged.
 using System;
 using System.Collections.Generic;
@@ -116,6 +116,11 @@ internal unsafe partial class Module1
         if (count > destSize) return 34; // ERANGE
         System.Buffer.MemoryCopy(src, dest, destSize, count);
         return 0;
+    }
+    internal static void* memset(void* dest, int value, uint count)
+    {
+        for (uint i = 0; i < count; i++) ((byte*)dest)[i] = (byte)value;
+        return dest;
     }
     // The checked STL's invalid-parameter report
     internal static void _invalid_parameter_noinfo()
