@@ -84,6 +84,8 @@ internal unsafe partial class Module1
         catch (Exception exception2)
         {
             ScriptingSystem.Helpers.PrintError(exception2, "Scripting System Exception");
+            hno(client, false);
+            return exception2.Message;
         }
         return "";
     }

@@ -27,7 +27,7 @@ public static unsafe class StandInEngine
     }
 
     // The engine loads a map: the game's LogicCore makes its world, the engine fills it and registers it;
-    // the world and the engine are loading until then
+    // the world and the engine are loading until then. The game object keeps the map's world (+16) and file name (+20)
     public static MWorld LoadMap(string mapFile, bool isServer)
     {
         NativeMethods.MT_Get()->bIsLoadingMap = 1;
@@ -40,6 +40,8 @@ public static unsafe class StandInEngine
         Module1.SSystemRegisterWorld(world);
         world->m_IsLoading = false;
         NativeMethods.MT_Get()->bIsLoadingMap = 0;
+        *(World**)(NetworkLoopback.GameObject + 16) = world;
+        *(sbyte**)(NetworkLoopback.GameObject + 20) = NativeHeap.NewString(mapFile);
         return (MWorld)MWorld.s_worlds[world->m_Key];
     }
 

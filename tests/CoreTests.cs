@@ -98,6 +98,8 @@ public class CoreTests
         Assert.Contains("LoadMap test.map", Engine.Log);
         Assert.Contains("WorldLoaded loading True True", Engine.Log);
         Assert.False(world.IsLoading || MHelpers.IsLoadingMap);
+        Assert.True(MServer.IsMapLoaded("test.map"));
+        Assert.False(MServer.IsMapLoaded("other.map"));
 
         MActor mover = StandInEngine.Spawn(world, "Mover", "m1");
         mover.GetType().GetProperty("Speed").SetValue(mover, 2f);

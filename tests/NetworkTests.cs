@@ -10,12 +10,14 @@ public class NetGame : LogicCore
     public List<string> Log = new List<string>();
     public List<MNetworkClient> Clients = new List<MNetworkClient>();
     public string Refuse;
-    public bool Defer;
+    public bool Defer, Fail;
     public MActor Avatar;
 
     public override string NetworkClientAuthorize(MNetworkClient client)
     {
         Log.Add("Authorize " + client.NetworkID);
+        if (Fail)
+            throw new InvalidOperationException("no ticket");
         if (Refuse != null || Defer)
             return Refuse ?? "";
         return base.NetworkClientAuthorize(client);
@@ -99,7 +101,7 @@ public unsafe class NetworkTests : IDisposable
         Assert.Same(m_game.Avatar, client.ActorAvatar);
         Assert.True(MNetworkClient.ServerNetworkClient.IsServer);
         Assert.True(MServer.IsMultiplayer);
-        Assert.True(MServer.IsMapLoaded("any.map"));
+        Assert.False(MServer.IsMapLoaded("any.map"));
     }
 
     [Fact]
@@ -109,6 +111,12 @@ public unsafe class NetworkTests : IDisposable
         NetworkLoopback.Session refused = NetworkLoopback.Connect(m_client, "a");
         Assert.False(refused.Connected);
         Assert.Equal("server full", refused.RefusedReason);
+        m_game.Refuse = null;
+        m_game.Fail = true;
+        NetworkLoopback.Session failed = NetworkLoopback.Connect(m_client, "c");
+        Assert.False(failed.Connected);
+        Assert.Equal("no ticket", failed.RefusedReason);
+        m_game.Fail = false;
 
         m_game.Refuse = null;
         m_game.Defer = true;
@@ -251,6 +259,11 @@ public unsafe class NetworkTests : IDisposable
         Assert.Equal((uint)(13 * 8 + ticks * 39 * 8), stats.messageDataBitsSent0 + stats.messageDataBitsSent1);
         Assert.Equal(0u, stats.messagesReceived);
         Assert.Null(new MNetworkClient(null).GetServerStatistics());
+        // statistics kept outside the arena are read at their own address
+        RakNetStatisticsStruct* own = (RakNetStatisticsStruct*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(RakNetStatisticsStruct));
+        own->packetsSent = 7;
+        Assert.Equal(7u, new MRakNetStatisticsStruct(own).packetsSent);
+        System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)own);
     }
 
     [Fact]

@@ -7,7 +7,7 @@ namespace ScriptingSystem
         [return: MarshalAs(UnmanagedType.U1)]
         public static unsafe bool IsMapLoaded(string mapFileName)
         {
-            return *(int*)((byte*)Module1.hht() + 16) != 0;
+            return *(int*)((byte*)Module1.hht() + 16) != 0 && string.Equals(new string((sbyte*)*(int*)((byte*)Module1.hht() + 20)), mapFileName, System.StringComparison.OrdinalIgnoreCase);
         }
 
         public static unsafe bool IsMultiplayer
