@@ -822,7 +822,7 @@ internal unsafe partial class Module1
             do
             {
                 hov(source, position, gtj(find), replace);
-                position = grz(source, find, 0);
+                position = grz(source, find, position + gtj(replace));
             } while (!((int)position == *(int*)dtx));
         }
     }

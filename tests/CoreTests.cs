@@ -223,6 +223,18 @@ public class CoreTests
     }
 
     [Fact]
+    public unsafe void FindAndReplaceReplacesEachMatchOnce()
+    {
+        std.bd* s = (std.bd*)NativeHeap.New(28), find = (std.bd*)NativeHeap.New(28), with = (std.bd*)NativeHeap.New(28);
+        Module1.StdStringAssign(s, "a.b.c");
+        Module1.StdStringAssign(find, ".");
+        Module1.StdStringAssign(with, "..");
+        IntPtr p = (IntPtr)s, f = (IntPtr)find, w = (IntPtr)with;
+        Assert.True(System.Threading.Tasks.Task.Run(() => Module1.findandreplace((std.bd*)p, (std.bd*)f, (std.bd*)w)).Wait(5000));
+        Assert.Equal("a..b..c", new string(Module1.gry(s)));
+    }
+
+    [Fact]
     public void DestroyDomainShutsTheGameDown()
     {
         MWorld world = Engine.World();
@@ -231,6 +243,7 @@ public class CoreTests
         StandInEngine.Shutdown();
         Assert.Contains("ShutDown", log);
         Assert.Null(LogicCore.s_logicCore);
+        StandInEngine.ReloadPreferences();
         Assert.Empty(MActor.s_actors);
         Assert.Empty(MWorld.s_worlds);
         a.Dispose();

@@ -286,10 +286,13 @@ public unsafe class MediaTests
         pair.Set2DSound(step2D);
         Assert.Same(step2D, pair.GetCurrentSound());
 
-        // A disposed current sound holds nothing: the pair does not switch from it
+        // A new pair takes a sound; a disposed sound holds nothing and is not taken
+        MSoundPair fresh = new MSoundPair();
+        fresh.Set3DSound(step3D);
+        Assert.Same(step3D, fresh.GetCurrentSound());
         step2D.Dispose();
-        pair.Set3DSound(step3D);
-        Assert.Same(step2D, pair.GetCurrentSound());
+        fresh.Set2DSound(step2D);
+        Assert.Same(step3D, fresh.GetCurrentSound());
 
         bank.Dispose();
         Assert.Null(bank.GetSound("step"));

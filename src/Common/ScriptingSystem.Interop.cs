@@ -615,7 +615,10 @@ unsafe internal partial class Module1
 
     internal static void SSystemReloadPreferences()
     {
-        LogicCore.s_logicCore.ReloadPreferences();
+        if (LogicCore.s_logicCore != null)
+        {
+            LogicCore.s_logicCore.ReloadPreferences();
+        }
     }
 
     unsafe internal static void SSystemDestroyDomain()

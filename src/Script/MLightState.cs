@@ -124,6 +124,11 @@ namespace ScriptingSystem
             }
         }
 
+        ~MLightState()
+        {
+            Dispose(false);
+        }
+
         private void Dispose_NotDisposing()
         {
             if (needToDelete)

@@ -41,7 +41,7 @@ namespace ScriptingSystem
         {
             unsafe
             {
-                if (this.m_CurrentSound.m_Sound != null)
+                if (Sound3D.m_Sound != null)
                 {
                     this.m_Sound3D = Sound3D;
                     this.m_CurrentSound = Sound3D;
@@ -56,7 +56,7 @@ namespace ScriptingSystem
         {
             unsafe
             {
-                if (this.m_CurrentSound.m_Sound != null)
+                if (Sound2D.m_Sound != null)
                 {
                     this.m_Sound2D = Sound2D;
                     this.m_CurrentSound = Sound2D;
