@@ -28,6 +28,7 @@ namespace ScriptingSystem
                 if (ptr1 != null)
                 {
                     byte* raw = (byte*) ptr1;
+                    Module1.memset(raw + 0x30, 0, 76 - 0x30);
                     byte* ptr2 = raw + 0x24;
                     *(((float*)(ptr2 + 8))) = (float) 0;
                     *(((float*)(ptr2 + 4))) = (float) 0;
@@ -92,7 +93,7 @@ namespace ScriptingSystem
             }
             set
             {
-                *((int*)((byte*) m_actorDesc + 0x30)) = (int) value.m_bodyDesc;
+                *((int*)((byte*) m_actorDesc + 0x30)) = value != null ? (int) value.m_bodyDesc : 0;
             }
         }
         public unsafe float Density

@@ -12,6 +12,7 @@ namespace ScriptingSystem
         public unsafe MNxActorDesc()
         {
             m_actorDesc = (NxActorDescBase*) Module1.realloc((void*) m_actorDesc, 0x58);
+            Module1.memset((byte*) m_actorDesc + 0x4c, 0, 12);
             *((int*)((byte*) m_actorDesc + 0x48)) = (int) MActorDescType.NX_ADT_DEFAULT;
         }
         // Takes the shape description into the shapes array: the actor made from this description gets one shape for each

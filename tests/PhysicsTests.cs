@@ -121,6 +121,9 @@ public class PhysicsTests : IDisposable
         actor.Body = body;
         body.LinearDamping = -0.5f;
         Assert.False(actor.Valid);
+        actor.Body = null; // clears the body, as the getter reports it
+        Assert.True(actor.Valid);
+        actor.Body = body;
         body.LinearDamping = 0f;
         actor.Density = -1f;
         Assert.False(actor.Valid);

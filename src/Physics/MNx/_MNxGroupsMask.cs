@@ -1,8 +1,9 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace ScriptingSystem
 {
-    public class MNxGroupsMask
+    public class MNxGroupsMask : IDisposable
     {
         // internals
         internal unsafe NxGroupsMask* m_groupsmask;
@@ -95,10 +96,16 @@ namespace ScriptingSystem
         // BEGIN DISPOSE BLOCK
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
         {
-            if (!a)
+            if (a)
             {
                 Destructor();
             }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
         // END DISPOSE BLOCK
     }

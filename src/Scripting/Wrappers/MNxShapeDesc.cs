@@ -11,6 +11,7 @@ namespace ScriptingSystem
         internal unsafe MNxShapeDesc(MNxShapeType type, uint size)
         {
             byte* d = (byte*)Module1.@new(size);
+            Module1.memset(d, 0, size);
             *((int*)(d + 4)) = (int)type;
             *((float*)(d + 8)) = 1f;
             *((float*)(d + 8 + 16)) = 1f;

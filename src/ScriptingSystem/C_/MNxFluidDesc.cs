@@ -70,6 +70,8 @@ namespace ScriptingSystem
       desc->simulationMethod = 1;
       desc->collisionMethod = 3;
 
+      desc->initialParticleData = default(NxParticleData);
+
       NxParticleData* writeData = &desc->particlesWriteData;
       writeData->maxParticles = 0;
       writeData->numParticlesPtr = null;

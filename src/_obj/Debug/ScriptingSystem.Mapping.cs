@@ -320,6 +320,7 @@ namespace ScriptingSystem
 		unsafe internal MNxJointDesc(int type, uint size)
 		{
 			NxJointDesc* d = (NxJointDesc*)Module1.@new(size);
+			Module1.memset(d, 0, size);
 			d->type = type;
 			d->localNormal1.x = d->localNormal2.x = 1f;
 			d->localAxis1.z = d->localAxis2.z = 1f;

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace ScriptingSystem
 {
-    public class MNxClothDesc
+    public class MNxClothDesc : IDisposable
     {
         internal unsafe NxClothDesc* m_clothDesc;
 
@@ -131,10 +131,15 @@ namespace ScriptingSystem
 
         protected virtual unsafe void Dispose(bool disposing)
         {
-            if (!disposing)
+            if (disposing)
             {
                 FreeClothDesc();
             }
+        }
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
         }
     }
 }
