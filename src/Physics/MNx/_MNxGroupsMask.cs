@@ -1,9 +1,8 @@
-using System;
 using System.Runtime.InteropServices;
 
 namespace ScriptingSystem
 {
-    public class MNxGroupsMask : IDisposable
+    public class MNxGroupsMask
     {
         // internals
         internal unsafe NxGroupsMask* m_groupsmask;
@@ -94,18 +93,17 @@ namespace ScriptingSystem
         }
 
         // BEGIN DISPOSE BLOCK
+        ~MNxGroupsMask()
+        {
+            Dispose(false);
+        }
+
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
         {
-            if (a)
+            if (!a)
             {
                 Destructor();
             }
-        }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
         }
         // END DISPOSE BLOCK
     }

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace ScriptingSystem
 {
-    public class MNxClothDesc : IDisposable
+    public class MNxClothDesc
     {
         internal unsafe NxClothDesc* m_clothDesc;
 
@@ -129,17 +129,17 @@ namespace ScriptingSystem
             m_clothDesc->setToDefault();
         }
 
+        ~MNxClothDesc()
+        {
+            Dispose(false);
+        }
+
         protected virtual unsafe void Dispose(bool disposing)
         {
-            if (disposing)
+            if (!disposing)
             {
                 FreeClothDesc();
             }
-        }
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
         }
     }
 }
