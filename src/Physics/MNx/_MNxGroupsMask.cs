@@ -93,6 +93,11 @@ namespace ScriptingSystem
         }
 
         // BEGIN DISPOSE BLOCK
+        ~MNxGroupsMask()
+        {
+            Dispose(false);
+        }
+
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
         {
             if (!a)

@@ -129,6 +129,11 @@ namespace ScriptingSystem
             m_clothDesc->setToDefault();
         }
 
+        ~MNxClothDesc()
+        {
+            Dispose(false);
+        }
+
         protected virtual unsafe void Dispose(bool disposing)
         {
             if (!disposing)
