@@ -97,6 +97,10 @@ public class GuiTests
         Assert.True(StandInGui.Click(button));
         dialog.MakeHidden();
         Assert.False(dialog.Visible);
+        dialog.MakeVisible();
+        dialog.Dispose();
+        Assert.False(MGUIDialog.MGUIDialogs.Contains(dialog));
+        Assert.False(StandInGui.Click(button));
     }
 
     [Fact]
@@ -191,6 +195,12 @@ public class GuiTests
         var button = new MGUIButton(71, "b", 0, 0, 1, 1);
         dialog.Controls.Add(button);
         Assert.True(dialog.Controls.Contains(button));
+        var other = new MGUIButton(72, "o", 0, 0, 1, 1);
+        dialog.Controls[0] = other;
+        Assert.Equal(1, dialog.Controls.Count);
+        Assert.Same(other, dialog.Controls[0]);
+        Assert.False(dialog.Controls.Contains(button));
+        dialog.Controls[0] = button;
         dialog.Controls.Remove(button);
         Assert.Equal(0, dialog.Controls.Count);
         Assert.Null(dialog.GetControl(71));

@@ -43,7 +43,7 @@ namespace ScriptingSystem
         public virtual object this[int index]
         {
             get { return m_Controls[index]; }
-            set { Insert(index, value); }
+            set { RemoveAt(index); Insert(index, value); }
         }
         public virtual unsafe void RemoveAt(int index)
         {
@@ -90,8 +90,8 @@ namespace ScriptingSystem
         public virtual void CopyTo(Array array, int index)
         {
             int count = m_Controls.Count;
-            for (int i = index; i < count; i++)
-                array.SetValue(m_Controls[i], i);
+            for (int i = 0; i < count; i++)
+                array.SetValue(m_Controls[i], index + i);
         }
         public virtual object SyncRoot { get { return null; } }
         public virtual IEnumerator GetEnumerator()

@@ -107,8 +107,11 @@ namespace ScriptingSystem
 
 
                 timer.Stop();
+                timer.Tick -= new EventHandler(Timer_Tick);
 
                 Rendering = true;
+                // the track bar keeps its value once disposed
+                uctlSlider.Dispose();
  
             
                 if (value.GetType() == typeof(Double))
@@ -276,6 +279,7 @@ namespace ScriptingSystem
                 }
 
             }
+            fd.Dispose();
 
         }
         [return: MarshalAs(UnmanagedType.U1)]

@@ -618,6 +618,7 @@ namespace ScriptingSystem
         {
             if (disposing)
             {
+                this.ReleaseNativeDialog();
                 base.Dispose(true);
                 return;
             }
