@@ -1,6 +1,6 @@
 // Stand-in for the Kynapse AI middleware's world and graph side (namespace Kaim: CWorld, CSpatialGraph,
 // CVertex, CEdge, CPath, CMapBuilder, CGraphManager/CGraphMap, CGapManager/CGap, CSmartGraphTraversal,
-// constraints and heuristics; the grid CDijkstra) and for the engine's KynapseAI glue (KynapseAI, CAi,
+// constraints, heuristics and volumes; the grid CDijkstra) and for the engine's KynapseAI glue (KynapseAI, CAi,
 // IA(), gptheKynapseAI, ms_charDefaultMask). Nothing of Kynapse is rebuilt: graphs hold the vertices and
 // edges the map builder and the scripts give them, and Astar is a real A* over the edges held, using the
 // constraint (edge cost / traversability) and heuristic set on the graph, and the world's path objects.
@@ -718,9 +718,15 @@ static unsafe partial class CAi
     internal static void HideGraph(KynapseAI* ai) { Module1.fow(ai); }
 }
 
-// Kynapse object construction/destruction the wrappers call (constraints, heuristics)
+// Kynapse object construction/destruction the wrappers call (constraints, heuristics, volumes)
 static unsafe partial class Kyap
 {
+    // the volumes' constructors on the wrapper's block: the header at +0 (the vtable) holds the kind
+    internal static CVolume* CCylinder_Constructor(CVolume* v) { *(int*)v = 1; return v; }
+    internal static CVolume* CSphere_Constructor(CVolume* v) { *(int*)v = 2; return v; }
+    internal static CVolume* CBox_Constructor(CVolume* v) { *(int*)v = 3; return v; }
+    internal static CVolume* CAABox_Constructor(CVolume* v) { *(int*)v = 4; return v; }
+
     internal static CConstraintPointToFleePath* NewConstraintPointToFleePath()
     {
         CConstraintPointToFleePath* c = (CConstraintPointToFleePath*)NativeHeap.New((uint)sizeof(CConstraintPointToFleePath));

@@ -34,7 +34,10 @@ public class MKynapseGraphMap
     {
         get
         {
-            return new MKynapseSpatialGraph((Kaim.CSpatialGraph*)(*(int*)((IntPtr)m_GraphMap + 132)));
+            Kaim.CSpatialGraph* graph = (Kaim.CSpatialGraph*)(*(int*)((IntPtr)m_GraphMap + 132));
+            if (graph != null)
+                return new MKynapseSpatialGraph(graph);
+            return null;
         }
         set
         {

@@ -27,7 +27,7 @@ public class MKynapseVolume
 /// </summary>
 public class MKynapseCylinder : MKynapseVolume
 {
-	public unsafe MKynapseCylinder() : base((Kaim.CVolume*)Module1.@new(32))
+	public unsafe MKynapseCylinder() : base(Kyap.CCylinder_Constructor((Kaim.CVolume*)Module1.@new(32)))
 	{
 		bDeletePointer = true;
 	}
@@ -79,7 +79,7 @@ public class MKynapseCylinder : MKynapseVolume
 /// </summary>
 public class MKynapseSphere : MKynapseVolume
 {
-	public unsafe MKynapseSphere() : base((Kaim.CVolume*)Module1.@new(20))
+	public unsafe MKynapseSphere() : base(Kyap.CSphere_Constructor((Kaim.CVolume*)Module1.@new(20)))
 	{
 		bDeletePointer = true;
 	}
@@ -118,7 +118,7 @@ public class MKynapseSphere : MKynapseVolume
 /// </summary>
 public class MKynapseBox : MKynapseVolume
 {
-	public unsafe MKynapseBox() : base((Kaim.CVolume*)Module1.@new(100))
+	public unsafe MKynapseBox() : base(Kyap.CBox_Constructor((Kaim.CVolume*)Module1.@new(100)))
 	{
 		bDeletePointer = true;
 	}
@@ -236,7 +236,7 @@ public class MKynapseBox : MKynapseVolume
 /// </summary>
 public class MKynapseAABox : MKynapseVolume
 {
-	public unsafe MKynapseAABox() : base((Kaim.CVolume*)Module1.@new(28))
+	public unsafe MKynapseAABox() : base(Kyap.CAABox_Constructor((Kaim.CVolume*)Module1.@new(28)))
 	{
 		bDeletePointer = true;
 	}

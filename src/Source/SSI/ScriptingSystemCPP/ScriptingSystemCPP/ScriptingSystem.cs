@@ -280,7 +280,7 @@ internal partial class Module1
             uint index = ((uint)(*((int*)(((byte*)(a)) + 1028))));
             if ((index == 128))
             {
-                result = ((KynapseSkel.CBigFileDataReader.RawDataAcc*)(0));
+                return ((void*)(0));
             }
             else
             {
