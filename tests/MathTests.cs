@@ -91,6 +91,10 @@ public unsafe class MathTests
         a.Sub(b); a.Mul(b); Near(4, 10, 18, a);
         a.Zero(); Assert.True(a.IsZero());
         Near(1, 2, 3, MVector.FromString(new MVector(1, 2, 3).ToString()));
+        System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { Near(1.5f, -2.25f, 3, MVector.FromString(new MVector(1.5f, -2.25f, 3).ToString())); }
+        finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         Near(90f, new MVector(0, 0, 0).CalcAngle(new MVector(1, 0, 0), new MVector(0, 5, 0)));
         Near(90f, (float)new MVector(0, 1, 0).Yaw());
         Near(0f, new MVector(1, 0, 0).CosAngle(new MVector(0, 0, 1)));
@@ -152,7 +156,17 @@ public unsafe class MathTests
         Near(1f, skew.m0.x);
         copy.p3 = 2;
         Assert.Equal(2f, copy.p3);
+
+        GC.Collect(); GC.WaitForPendingFinalizers(); // earlier garbage first: the blocks freed next are taken again below
+        MVector at = LocationOfDroppedCamera(), row = RowOfDroppedMatrix(), root = RootOfDroppedModel();
+        GC.Collect(); GC.WaitForPendingFinalizers();
+        new MMatrix(); new MModel(); new MCamera(); // would take the freed blocks
+        Near(4, 5, 6, row); Near(7, 8, 9, root); Near(1, 2, 3, at);
     }
+
+    static MVector RowOfDroppedMatrix() { MMatrix m = new MMatrix(); m.m1.Set(4, 5, 6); return m.m1; }
+    static MVector RootOfDroppedModel() { MModel m = new MModel(); m.RootTransform.m3.Set(7, 8, 9); return m.RootTransform.m3; }
+    static MVector LocationOfDroppedCamera() { MCamera c = new MCamera(); c.Location.Set(1, 2, 3); return c.Location; }
 
     [Fact]
     public void ColorsBoxesAndCollisionInfo()
@@ -215,6 +229,9 @@ public unsafe class MathTests
         Assert.False(cam.IsInFrustum(new MBBox(box)));
         box->min = new Vector(-1, -1, 200); box->max = new Vector(1, 1, 210);
         Assert.False(cam.IsInFrustum(new MBBox(box)));
+        cam.Dispose();
+        Assert.Throws<NullReferenceException>(() => cam.Fov);
+        Assert.Throws<NullReferenceException>(() => cam.Location.x);
     }
 
     [Fact]
@@ -302,6 +319,7 @@ public unsafe class MathTests
         new MMaterial(mat).CloneTo(new MMaterial(stone));
         Near(0.7f, stone->Friction);
         new MMaterial(stone).Release();
+        head.SetMaterial(0, new MMaterial(stone)); // the slot holds the only reference
         Assert.Equal(1, stone->m_RefCount);
         Assert.Equal(types, MMaterialManager.NumMaterialTypes);
         new MMaterial(StandInModels.NewMaterial(0, 0)).Release();

@@ -15,9 +15,9 @@ namespace ScriptingSystem
         public unsafe MCamera() {
             needToDelete = true;
             m_camera = Camera_Create((Camera*)OperatorNew((uint)sizeof(Camera)));
-            m_location = new MVector(&(m_camera->m_CameraNode));
-            m_direction = new MVector(&(m_camera->Direction));
-            m_velocity = new MVector(&(m_camera->m_velocity));
+            m_location = new MVector(&(m_camera->m_CameraNode), this);
+            m_direction = new MVector(&(m_camera->Direction), this);
+            m_velocity = new MVector(&(m_camera->m_velocity), this);
         }
 
         internal unsafe MCamera(Camera *camera) {
@@ -34,6 +34,10 @@ namespace ScriptingSystem
                     if (camera != null) {
                         Camera_Release(camera);
                         OperatorDelete(camera);
+                        m_camera = null;
+                        m_location.m_vector = null;
+                        m_direction.m_vector = null;
+                        m_velocity.m_vector = null;
                     }
                 }
             }

@@ -288,9 +288,9 @@ namespace ScriptingSystem
 
         public unsafe void SetMaterial(int MatIndex, MMaterial material) {
             if (ModelFrame_GetMesh(m_modelframe, 0) != null) {
+                Material_AddRef(material.m_material);
                 Material_Release(*ModelFrame_GetMesh(m_modelframe, 0)->GetMaterial(MatIndex));
                 *ModelFrame_GetMesh(m_modelframe, 0)->GetMaterial(MatIndex) = material.m_material;
-                Material_AddRef(material.m_material);
             }
         }
 
@@ -354,6 +354,7 @@ namespace ScriptingSystem
         public unsafe MModel() {
             m_model = Model_Create((Model*)OperatorNew((uint)sizeof(Model)));
             m_rootTransform = new MMatrix(&(m_model->m_RootTransform));
+            m_rootTransform.m_owner = this;
             needToDelete = true;
         }
 

@@ -6,6 +6,8 @@ namespace ScriptingSystem
 	{
 		internal unsafe Matrix* m_matrix;
 		internal bool needToDelete;
+		// the wrapper whose native block this matrix points into, kept alive while the matrix lives
+		internal object m_owner;
 
 		internal MVector m_m0;
 		internal MVector m_m1;
@@ -38,10 +40,10 @@ namespace ScriptingSystem
 				}
 			}
 			this.m_matrix = matrix3;
-			m_m0 = new MVector((Vector*)matrix3);
-			m_m1 = new MVector((Vector*)((int)this.m_matrix + 16));
-			m_m2 = new MVector((Vector*)((int)this.m_matrix + 32));
-			m_m3 = new MVector((Vector*)((int)this.m_matrix + 48));
+			m_m0 = new MVector((Vector*)matrix3, this);
+			m_m1 = new MVector((Vector*)((int)this.m_matrix + 16), this);
+			m_m2 = new MVector((Vector*)((int)this.m_matrix + 32), this);
+			m_m3 = new MVector((Vector*)((int)this.m_matrix + 48), this);
 			this.needToDelete = true;
 		}
 
@@ -71,10 +73,10 @@ namespace ScriptingSystem
 				}
 			}
 			this.m_matrix = matrix2;
-			m_m0 = new MVector((Vector*)matrix2);
-			m_m1 = new MVector((Vector*)((int)this.m_matrix + 16));
-			m_m2 = new MVector((Vector*)((int)this.m_matrix + 32));
-			m_m3 = new MVector((Vector*)((int)this.m_matrix + 48));
+			m_m0 = new MVector((Vector*)matrix2, this);
+			m_m1 = new MVector((Vector*)((int)this.m_matrix + 16), this);
+			m_m2 = new MVector((Vector*)((int)this.m_matrix + 32), this);
+			m_m3 = new MVector((Vector*)((int)this.m_matrix + 48), this);
 			this.needToDelete = true;
 		}
 
@@ -104,10 +106,10 @@ namespace ScriptingSystem
 				}
 			}
 			this.m_matrix = matrix3;
-			m_m0 = new MVector((Vector*)matrix3);
-			m_m1 = new MVector((Vector*)((int)this.m_matrix + 16));
-			m_m2 = new MVector((Vector*)((int)this.m_matrix + 32));
-			m_m3 = new MVector((Vector*)((int)this.m_matrix + 48));
+			m_m0 = new MVector((Vector*)matrix3, this);
+			m_m1 = new MVector((Vector*)((int)this.m_matrix + 16), this);
+			m_m2 = new MVector((Vector*)((int)this.m_matrix + 32), this);
+			m_m3 = new MVector((Vector*)((int)this.m_matrix + 48), this);
 			this.needToDelete = true;
 		}
 
@@ -116,10 +118,10 @@ namespace ScriptingSystem
 			this.m_matrix = matrix;
 			if (matrix != null)
 			{
-				m_m0 = new MVector((Vector*)matrix);
-				m_m1 = new MVector((Vector*)((int)this.m_matrix + 16));
-				m_m2 = new MVector((Vector*)((int)this.m_matrix + 32));
-				m_m3 = new MVector((Vector*)((int)this.m_matrix + 48));
+				m_m0 = new MVector((Vector*)matrix, this);
+				m_m1 = new MVector((Vector*)((int)this.m_matrix + 16), this);
+				m_m2 = new MVector((Vector*)((int)this.m_matrix + 32), this);
+				m_m3 = new MVector((Vector*)((int)this.m_matrix + 48), this);
 			}
 			this.needToDelete = false;
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace ScriptingSystem
 {
@@ -6,6 +7,8 @@ namespace ScriptingSystem
 	{
 		public unsafe Vector* m_vector;
 		internal bool needToDelete;
+		// the wrapper whose native block this vector points into, kept alive while the vector lives
+		internal object m_owner;
 
 		public unsafe MVector(float X, float Y, float Z)
 		{
@@ -83,6 +86,11 @@ namespace ScriptingSystem
 		{
 			this.m_vector = vector;
 			this.needToDelete = false;
+		}
+
+		internal unsafe MVector(Vector* vector, object owner) : this(vector)
+		{
+			this.m_owner = owner;
 		}
 
 		~MVector()
@@ -398,7 +406,7 @@ namespace ScriptingSystem
 
 		public override unsafe bool Equals(object obj)
 		{
-			if (obj == null)
+			if (!(obj is MVector))
 			{
 				return false;
 			}
@@ -422,12 +430,12 @@ namespace ScriptingSystem
 			{
 				string.Concat(new object[]
 				{
-					xValue,
+					xValue.ToString(CultureInfo.InvariantCulture),
 					", ",
-					yValue
+					yValue.ToString(CultureInfo.InvariantCulture)
 				}),
 				", ",
-				zValue
+				zValue.ToString(CultureInfo.InvariantCulture)
 			});
 		}
 
@@ -443,9 +451,9 @@ namespace ScriptingSystem
 				return mVector;
 			}
 			Vector* vector = mVector.m_vector;
-			*(float*)vector = (float)Convert.ToDouble(array[0]);
-			*(float*)((int)vector + 4) = (float)Convert.ToDouble(array[1]);
-			*(float*)((int)vector + 8) = (float)Convert.ToDouble(array[2]);
+			*(float*)vector = (float)Convert.ToDouble(array[0], CultureInfo.InvariantCulture);
+			*(float*)((int)vector + 4) = (float)Convert.ToDouble(array[1], CultureInfo.InvariantCulture);
+			*(float*)((int)vector + 8) = (float)Convert.ToDouble(array[2], CultureInfo.InvariantCulture);
 			return mVector;
 		}
 
