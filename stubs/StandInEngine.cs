@@ -41,6 +41,7 @@ public static unsafe class StandInEngine
         world->m_IsLoading = false;
         NativeMethods.MT_Get()->bIsLoadingMap = 0;
         *(World**)(NetworkLoopback.GameObject + 16) = world;
+        NativeHeap.Delete(*(sbyte**)(NetworkLoopback.GameObject + 20));
         *(sbyte**)(NetworkLoopback.GameObject + 20) = NativeHeap.NewString(mapFile);
         return (MWorld)MWorld.s_worlds[world->m_Key];
     }
