@@ -204,7 +204,7 @@ public static unsafe class KynapseEntities
     public static float Time { get { return MKynapseAI.gptheKynapseAI != null ? MKynapseAI.gptheKynapseAI->m_time : 0f; } }
 
     // the objects of the AI world (entities and path objects), in the order added
-    // a path object is the CEntity whose flag at +136 the project sets (ScriptingSystem.cs); an entity's is 0
+    // a path object is the CEntity whose flag at +136 the project sets (Module1.KynapseCallbacks.cs); an entity's is 0
     internal static bool IsPathObject(IntPtr o) { return *((byte*)o + 136) != 0; }
 
     internal static List<IntPtr> World()

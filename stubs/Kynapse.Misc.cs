@@ -84,7 +84,7 @@ internal unsafe partial class Module1
     // guards of the function holders' static instances (rf, ri, rj): set while one holds a function
     internal static int dlx, dlr, dka;
 
-    // ---- entry points of the callbacks fvn puts in the CParamBlock, in the order ScriptingSystem.cs declares them.
+    // ---- entry points of the callbacks fvn puts in the CParamBlock, in the order Module1.KynapseCallbacks.cs declares them.
     // A function address does not fit the block's 32-bit slots: an entry point is an arena cell holding it.
     static int* EntryPoint(void* function)
     {
