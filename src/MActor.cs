@@ -135,8 +135,7 @@ namespace ScriptingSystem
             }
 
             object o = s_actors[actor->Key];
-            MActor pActor = (MActor)o;
-            return pActor;
+            return (MActor)o;
         }
 
         private void DisposeManaged()

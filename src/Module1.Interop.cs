@@ -533,7 +533,7 @@ unsafe internal partial class Module1
         {
             MNetworkActorPackets test = actor.Server_MakeOnJoinSynchMessages(new MNetworkClient((NetworkClient*)client));
 
-            (*result) = (void*)test.m_networkActorPackets;
+            (*result) = test.m_networkActorPackets;
         }
     }
 
@@ -576,7 +576,7 @@ unsafe internal partial class Module1
 
         if (actor != null)
         {
-            actor.AddImpulse(new MVector((Vector)(*((Vector*)impulse))));
+            actor.AddImpulse(new MVector(*((Vector*)impulse)));
         }
     }
 
@@ -896,7 +896,7 @@ unsafe internal partial class Module1
 
         if (actorManaged != null)
         {
-            actorManaged.Landed(new MVector((Vector)(*hitVelocity)));
+            actorManaged.Landed(new MVector(*hitVelocity));
         }
     }
 
@@ -919,8 +919,8 @@ unsafe internal partial class Module1
                 {
                     CollisionInfo* tmp = (CollisionInfo *)info;
                     infoManaged.actualDistance = *(double*)((byte*)info + 8);
-                    infoManaged.normal = new MVector((Vector)(*(Vector*)((byte*)info + 16)));
-                    infoManaged.point = new MVector((Vector)(*(Vector*)((byte*)info + 28)));
+                    infoManaged.normal = new MVector(*(Vector*)((byte*)info + 16));
+                    infoManaged.point = new MVector(*(Vector*)((byte*)info + 28));
                     if (*(int*)((byte*)info + 48) != 0)
                     {
                         infoManaged.mat = new MMaterial ( *(int*)((byte*)info + 48) );
@@ -936,7 +936,7 @@ unsafe internal partial class Module1
 
                 if (other != null)
                 {
-                    otherActorManaged = (MActor)MActor.GetFromActor((Actor*)other);
+                    otherActorManaged = MActor.GetFromActor((Actor*)other);
                     infoManaged.touched = otherActorManaged;
                 }
 

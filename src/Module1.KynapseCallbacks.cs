@@ -203,10 +203,10 @@ internal partial class Module1
             else if ((mode == KyEndianness.KY_LITTLE_ENDIAN))
             {
                 uint tmp = ((uint)(*((int*)(@in))));
-                *((int*)(@out)) = ((int)((((int)((((((tmp & 16711680) 
-                                        | (tmp >> 16))) >> 8)) 
-                                        | ((((tmp << 16) 
-                                            | (tmp & 65280))) << 8))))));
+                *((int*)(@out)) = (((int)((((((tmp & 16711680)
+                                        | (tmp >> 16))) >> 8))
+                                        | ((((tmp << 16)
+                                            | (tmp & 65280))) << 8))));
             }
             else
             {
@@ -290,7 +290,7 @@ internal partial class Module1
             }
             *((int*)((result))) = 1;
             *((int*)(((byte*)(result)) + 4)) = ((Int32)(data));
-            return ((void*)(result));
+            return result;
         }
 
         /// Return Type: Kaim::CVector*
@@ -304,8 +304,7 @@ internal partial class Module1
                     = x_p;
             *((float*)(((byte*)(a)) + 4)) = y_p;
             *((float*)(((byte*)(a)) + 8)) = z_p;
-            Kaim.CVector* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: float&
@@ -346,8 +345,7 @@ internal partial class Module1
                 = ((*((float*)(((byte*)(v1)) + 8)))
                     + (*((float*)(((byte*)(v2)) + 8))))
                     ;
-            Kaim.CVector* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: Kaim::CVector*
@@ -368,8 +366,7 @@ internal partial class Module1
                 = ((*((float*)(((byte*)(v1)) + 8)))
                     - (*((float*)(((byte*)(v2)) + 8))))
                     ;
-            Kaim.CVector* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: Kaim::CVector*
@@ -387,8 +384,7 @@ internal partial class Module1
             *((float*)(((byte*)(a)) + 8))
                 = ((*((float*)(((byte*)(v)) + 8)))
                     * s);
-            Kaim.CVector* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: Kaim::CVector*
@@ -406,8 +402,7 @@ internal partial class Module1
             *((float*)(((byte*)(a)) + 8))
                 = ((*((float*)(((byte*)(v)) + 8)))
                     / s);
-            Kaim.CVector* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: Kaim::CVector*
@@ -431,8 +426,7 @@ internal partial class Module1
                             * (*((float*)((((byte*)(v1))))))) 
                 - (((*((float*)((((byte*)(v2))))))
                             * (*((float*)(((byte*)(v1)) + 4))))));
-            Kaim.CVector* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: float
@@ -485,8 +479,7 @@ internal partial class Module1
         ///a: Kaim::CPointWrapper*
         internal unsafe static Kaim.CVector* ftl(Kaim.CPointWrapper* a)
         {
-            Kaim.CVector* result = ((Kaim.CVector*)(((byte*)(a)) + 4));
-            return result;
+            return (Kaim.CVector*)(((byte*)(a)) + 4);
         }
 
         /// Return Type: void
@@ -502,8 +495,7 @@ internal partial class Module1
         {
             *((int*)(((byte*)(a)) + 4)) = fty(a);
             *((int*)(((byte*)(a)) + 8)) = 0;
-            std.aby* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: void
@@ -517,8 +509,7 @@ internal partial class Module1
         ///a: kysystem::stl::allocator<int>*
         internal unsafe static std.jx* ftw(std.jx* a)
         {
-            std.jx* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: kysystem::stl::allocator<int>&
@@ -526,8 +517,7 @@ internal partial class Module1
         ///b: kysystem::stl::allocator<int>*
         internal unsafe static std.jx* ftw(std.jx* a, std.jx* b)
         {
-            std.jx* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>&
@@ -552,7 +542,7 @@ internal partial class Module1
         ///__unnamed001: unsigned int
         internal unsafe static void fue(std.afi* a, std.acf._Node* _Ptr, uint __unnamed001)
         {
-            delete(((void*)(_Ptr)));
+            delete(_Ptr);
         }
 
         /// Return Type: void
@@ -590,8 +580,8 @@ internal partial class Module1
         {
             if ((_Ptr != null))
             {
-                *((float*)_Ptr)
-                        = *((float*)_Val);
+                *_Ptr
+                        = *_Val;
             }
         }
 
@@ -599,7 +589,7 @@ internal partial class Module1
         ///a: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>*
         internal unsafe static uint fuk(std.aby* a)
         {
-            return ((uint)(1073741823));
+            return 1073741823;
         }
 
         /// Return Type: allocator<kysystem::stl::__node>&
@@ -621,7 +611,7 @@ internal partial class Module1
         ///a: kysystem::stl::allocator<int>*
         internal unsafe static uint fun(std.jx* a)
         {
-            return ((uint)(1073741823));
+            return 1073741823;
         }
 
         /// Return Type: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>&
@@ -657,8 +647,8 @@ internal partial class Module1
         {
             if ((_Ptr != null))
             {
-                *((float*)_Ptr)
-                        = *((float*)_Val);
+                *_Ptr
+                        = *_Val;
             }
         }
 
@@ -729,7 +719,7 @@ internal partial class Module1
 
         internal unsafe static void* fvd(sbyte* fileName, sbyte* mode)
         {
-            return ((void*)(fopen(fileName, mode)));
+            return fopen(fileName, mode);
         }
 
         internal unsafe static int fve(void* @file)
@@ -919,8 +909,7 @@ internal partial class Module1
         /// Return Type: cl_uint
         internal unsafe static uint fvv()
         {
-            uint __ret = 0u;
-            return __ret;
+            return 0u;
         }
 
         /// Return Type: void
@@ -940,8 +929,7 @@ internal partial class Module1
             *((float*)(((byte*)(a)) + 4 + 4)) = 0f;
             *((float*)(((byte*)(a)) + 4 + 8)) = 0f;
             *((int*)(((byte*)(a)) + 16)) = 0;
-            Kaim.CVertex* __ret = a;
-            return __ret;
+            return a;
         }
 
 
@@ -951,8 +939,7 @@ internal partial class Module1
         {
             *((int*)((((byte*)(a))))) = -1;
             *((int*)(((byte*)(a)) + 4)) = 0;
-            Kaim.CEdge* __ret = a;
-            return __ret;
+            return a;
         }
 
 
@@ -989,7 +976,7 @@ internal partial class Module1
         ///a: Kaim::CGap*
         internal unsafe static byte fwu(Kaim.CGap* a)
         {
-            return *((byte*)(((byte*)(a)) + 20));
+            return *(((byte*)(a)) + 20);
         }
 
         /// Return Type: bool
@@ -997,7 +984,7 @@ internal partial class Module1
         [return: MarshalAs(UnmanagedType.U1)]
         internal unsafe static bool fwv(KynapseAI* a)
         {
-            return *((byte*)(((byte*)(a)) + 4)) != 0;
+            return *(((byte*)(a)) + 4) != 0;
         }
         /// Return Type: void
         ///a: KynapseAI*
@@ -1079,7 +1066,7 @@ internal partial class Module1
         ///a: Kaim::CConstraint*
         internal unsafe static Kaim.CSpatialGraph* fxh(Kaim.CConstraint* a)
         {
-            return ((Kaim.CSpatialGraph*)(((Int32)((*((int*)(((byte*)(a)) + 4)))))));
+            return (Kaim.CSpatialGraph*)(*((int*)(((byte*)(a)) + 4)));
         }
 
         /// Return Type: void
@@ -1125,10 +1112,9 @@ internal partial class Module1
         {
             *((int*)((((byte*)(a)))))
                 = ((int)(@byte));
-            *((byte*)(((byte*)(a)) + 4))
+            *(((byte*)(a)) + 4)
                 = offset;
-            Kaim.oa.CBoolReference* __ret = a;
-            return __ret;
+            return a;
         }
 
         /// Return Type: oa::CBoolReference
@@ -1137,12 +1123,11 @@ internal partial class Module1
         ///i: cl_uint
         internal unsafe static Kaim.oa.CBoolReference* fxq(Kaim.oa* a, Kaim.oa.CBoolReference* b, uint i)
         {
-            *((int*)(((byte*)(b)))) = ((int)((((Int32)((i >> 3)))
-                            + (*((int*)(((byte*)(a)) + 4))))));
+            *((int*)(((byte*)(b)))) = (((Int32)((i >> 3)))
+                            + (*((int*)(((byte*)(a)) + 4))));
             *((sbyte*)(((byte*)(b)) + 4))
                         = ((sbyte)((((byte)((i & 7))))));
-            Kaim.oa.CBoolReference* __ret = b;
-            return __ret;
+            return b;
         }
 
         /// Return Type: Kaim::CEntityProfile*
@@ -1162,7 +1147,7 @@ internal partial class Module1
         ///a: Kaim::CTimeManager*
         internal unsafe static byte fxu(Kaim.CTimeManager* a)
         {
-            return *((byte*)(((byte*)(a)) + 80));
+            return *(((byte*)(a)) + 80);
         }
 
         /// Return Type: float
@@ -1522,7 +1507,7 @@ internal partial class Module1
         ///a: Kaim::CVertex*
         internal unsafe static Kaim.CSpatialGraph* gan(Kaim.CVertex* a)
         {
-            return ((Kaim.CSpatialGraph*)(((Int32)((*((int*)(((byte*)(a)) + 16)))))));
+            return (Kaim.CSpatialGraph*)(*((int*)(((byte*)(a)) + 16)));
         }
 
         /// Return Type: Kaim::CVector*
@@ -1558,6 +1543,6 @@ internal partial class Module1
         ///a: Kaim::CEdge*
         internal unsafe static Kaim.CSpatialGraph* gay(Kaim.CEdge* a)
         {
-            return ((Kaim.CSpatialGraph*)(((Int32)((*((int*)(((byte*)(a)) + 4)))))));
+            return (Kaim.CSpatialGraph*)(*((int*)(((byte*)(a)) + 4)));
         }
 }

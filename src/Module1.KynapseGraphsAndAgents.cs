@@ -45,7 +45,7 @@ internal partial class Module1
 
     internal unsafe static byte gbt(CZeroHeuristic* self, CEntity* entity, CVertex* fromVertex, CVertex* toVertex, float* cost)
     {
-        *((float*)cost) = 0.0F;
+        *cost = 0.0F;
         return 1;
     }
 
@@ -232,7 +232,7 @@ internal partial class Module1
         *((float*)result) = *(float*)((byte*)self + 2088);
         *((float*)result + 1) = *(float*)((byte*)self + 2088 + 4);
         *((float*)result + 2) = *(float*)((byte*)self + 2088 + 8);
-        return ((CVector*)result);
+        return result;
     }
 
     internal unsafe static float gdk(IPathFinder* self)
@@ -242,21 +242,21 @@ internal partial class Module1
 
     internal unsafe static void gdl(IPathFinder* self, float* distMin, float* distMax)
     {
-        *((float*)distMin) = *((float*)self + 5);
-        *((float*)distMax) = *((float*)self + 6);
+        *distMin = *((float*)self + 5);
+        *distMax = *((float*)self + 6);
     }
 
     internal unsafe static byte SSystemPathObjectGetInput(KynapsePathObject* pathObject)
     {
-        int pathObjectNativeId = (int)((*((int*)pathObject + 33)));
+        int pathObjectNativeId = *((int*)pathObject + 33);
         ScriptingSystem.MKynapsePathObject managedPathObject = (ScriptingSystem.MKynapsePathObject)((ScriptingSystem.MKynapsePathObject.s_pathObjects[pathObjectNativeId]));
         return (byte)((managedPathObject.GetInput() ? 1 : 0));
     }
 
     internal unsafe static void SSystemPathObjectRemove(KynapsePathObject* pathObject)
     {
-        int pathObjectNativeId = (int)((*((int*)pathObject + 33)));
-        ScriptingSystem.MKynapsePathObject.s_pathObjects.Remove((object)pathObjectNativeId);
+        int pathObjectNativeId = *((int*)pathObject + 33);
+        ScriptingSystem.MKynapsePathObject.s_pathObjects.Remove(pathObjectNativeId);
     }
 
     internal unsafe static byte SSystemPathObjectGetCost(KynapsePathObject* pathObject, CEntity* bot, CEdge* edge, CConstraint* constraint, float* cost)
@@ -264,22 +264,22 @@ internal partial class Module1
         bool result;
         float localCost = default(float);
 
-        int nativeId = (int)((*((int*)pathObject + 33)));
+        int nativeId = *((int*)pathObject + 33);
         var managedPathObject = (ScriptingSystem.MKynapsePathObject)(ScriptingSystem.MKynapsePathObject.s_pathObjects[nativeId]);
-        int nativeId2 = (int)((*((int*)bot + 27)));
+        int nativeId2 = *((int*)bot + 27);
         ScriptingSystem.MKynapseEntity managedBot = (ScriptingSystem.MKynapseEntity)(ScriptingSystem.MKynapseEntity.s_entities)[nativeId2];
 
         result = managedPathObject.GetCost(managedBot, new ScriptingSystem.MKynapseEdge(edge), new ScriptingSystem.MKynapseConstraint(constraint), ref localCost);
-        *((float*)cost) = localCost;
+        *cost = localCost;
 
         return (result ? (byte)1 : (byte)0);
     }
 
     internal unsafe static byte SSystemPathObjectCanLeave(KynapsePathObject* pathObject, CEntity* entity)
     {
-        int nativeId = (int)((*((int*)pathObject + 33)));
+        int nativeId = *((int*)pathObject + 33);
         var managedPathObject = (ScriptingSystem.MKynapsePathObject)(ScriptingSystem.MKynapsePathObject.s_pathObjects[nativeId]);
-        int nativeId2 = (int)((*((int*)entity + 27)));
+        int nativeId2 = *((int*)entity + 27);
         ScriptingSystem.MKynapseEntity managedEntity = (ScriptingSystem.MKynapseEntity)(ScriptingSystem.MKynapseEntity.s_entities)[nativeId2];
 
         return (managedPathObject.CanLeave(managedEntity) ? (byte)1 : (byte)0);
@@ -287,9 +287,9 @@ internal partial class Module1
 
     internal unsafe static byte SSystemPathObjectCheckAccident(KynapsePathObject* pathObject, CEntity* entity)
     {
-        int nativeId = (int)((*((int*)pathObject + 33)));
+        int nativeId = *((int*)pathObject + 33);
         var managedPathObject = (ScriptingSystem.MKynapsePathObject)(ScriptingSystem.MKynapsePathObject.s_pathObjects[nativeId]);
-        int nativeId2 = (int)((*((int*)entity + 27)));
+        int nativeId2 = *((int*)entity + 27);
         ScriptingSystem.MKynapseEntity managedEntity = (ScriptingSystem.MKynapseEntity)(ScriptingSystem.MKynapseEntity.s_entities)[nativeId2];
 
         return (managedPathObject.CheckAccident(managedEntity) ? (byte)1 : (byte)0);
@@ -297,7 +297,7 @@ internal partial class Module1
 
     internal unsafe static byte SSystemPathObjectUpdateEdgeInGraph(KynapsePathObject* pathObject, CSpatialGraph* graph)
     {
-        int pathObjectNativeId = (int)((*((int*)pathObject + 33)));
+        int pathObjectNativeId = *((int*)pathObject + 33);
         ScriptingSystem.MKynapsePathObject managedPathObject = (ScriptingSystem.MKynapsePathObject)((ScriptingSystem.MKynapsePathObject.s_pathObjects[pathObjectNativeId]));
         return (byte)((managedPathObject.UpdateEdgeInGraph(new ScriptingSystem.MKynapseSpatialGraph(graph)) ? 1 : 0));
     }
@@ -354,19 +354,19 @@ internal partial class Module1
 
     internal unsafe static int gdw(KynapseWorldService* self)
     {
-        return (int)((*((int*)self + 1)));
+        return *((int*)self + 1);
     }
 
     internal unsafe static void SSystemWorldServiceUpdate(KynapseWorldService* service)
     {
-        int nativeId = (int)((*((int*)service + 1)));
+        int nativeId = *((int*)service + 1);
         ((ScriptingSystem.MKynapseWorldService)((ScriptingSystem.MKynapseWorldService.s_services[nativeId]))).Update();
     }
 
     internal unsafe static void SSystemWorldServiceRemove(KynapseWorldService* service)
     {
-        int nativeId = (int)((*((int*)service + 1)));
-        ScriptingSystem.MKynapseWorldService.s_services.Remove((object)nativeId);
+        int nativeId = *((int*)service + 1);
+        ScriptingSystem.MKynapseWorldService.s_services.Remove(nativeId);
     }
 
     internal unsafe static float gdx(CVector* v1, CVector* v2)
@@ -381,7 +381,7 @@ internal partial class Module1
 
     internal unsafe static byte geb(CTeam* self, CData* paramData)
     {
-        if (paramData != null && (sbyte*)hsk((CData*)paramData) != null && (*(sbyte*)hsk((CData*)paramData) == 95))
+        if (paramData != null && hsk(paramData) != null && (*hsk(paramData) == 95))
         {
             return 1;
         }
@@ -433,7 +433,7 @@ internal partial class Module1
     internal unsafe static ob.CIterator* gfu(ob.CIterator* self, ob.CIterator* i)
     {
         *((int*)self + 1) = *((int*)i + 1);
-        return ((ob.CIterator*)self);
+        return self;
     }
 
     internal unsafe static CEntity** gfv(ob.CIterator* self)
@@ -449,21 +449,21 @@ internal partial class Module1
     internal unsafe static byte gfy(pm* self, pm* cls)
     {
         byte result = (byte)(((sbyte*)cls == (sbyte*)self ? 1 : 0));
-        return (byte)((result));
+        return result;
     }
 
     internal unsafe static byte gga(CTimeManager* self, int taskId, CAttackTeam* requester)
     {
-        hxn((CTimeManager*)self, (int)taskId, (CTeam*)requester);
-        if (((uint)hxm((CTimeManager*)self, (int)taskId, (CTeam*)requester)) != 0)
+        hxn(self, taskId, (CTeam*)requester);
+        if (((uint)hxm(self, taskId, (CTeam*)requester)) != 0)
         {
-            hxo((CTimeManager*)self, (int)taskId, (CTeam*)requester);
-            hxp((CTimeManager*)self, (int)taskId, (CTeam*)requester);
+            hxo(self, taskId, (CTeam*)requester);
+            hxp(self, taskId, (CTeam*)requester);
             return 1;
         }
         else
         {
-            hxq((CTimeManager*)self, (int)taskId, (CTeam*)requester);
+            hxq(self, taskId, (CTeam*)requester);
             return 0;
         }
     }
@@ -502,7 +502,7 @@ internal partial class Module1
 
     internal unsafe static byte ComplexCheckForNewSubGoalWith2DTest(CPathFinder* pathFinder)
     {
-        hxw((CPathFinder*)(pathFinder));
+        hxw(pathFinder);
         uint pathFinderCurrentSubGoalIndex = (uint)((*((int*)pathFinder + 78)));
         uint pathFinderNewSubGoalIndex = pathFinderCurrentSubGoalIndex;
         uint nextSubGoalIndex = pathFinderNewSubGoalIndex + 1u;
@@ -550,12 +550,12 @@ internal partial class Module1
 
     internal unsafe static std.asq* ghj(std.asq* self, std.asq* other)
     {
-        return ((std.asq*)self);
+        return self;
     }
 
     internal unsafe static std.ass* ghk(std.ass* self, std.ass* other)
     {
-        return ((std.ass*)self);
+        return self;
     }
 
     internal unsafe static byte ghl(pb* self, pb* cls)
@@ -581,7 +581,7 @@ internal partial class Module1
         }
 
         dlx = 0;
-        return ((rf.CFunctionHolder*)self);
+        return self;
     }
 
     internal unsafe static void gie(rf.CFunctionHolder* self)
@@ -598,7 +598,7 @@ internal partial class Module1
         }
 
         dlr = 0;
-        return ((ri.CFunctionHolder*)self);
+        return self;
     }
 
     internal unsafe static void gig(ri.CFunctionHolder* self)
@@ -615,7 +615,7 @@ internal partial class Module1
         }
 
         dka = 0;
-        return ((rj.CFunctionHolder*)self);
+        return self;
     }
 
     internal unsafe static void gii(rj.CFunctionHolder* self)
@@ -669,17 +669,17 @@ internal partial class Module1
 
     internal unsafe static CEdge* gix(CHideShootTraversal* self)
     {
-        return ((CEdge*)hyf((CPropagationGraphTraversal*)(self), 0));
+        return hyf((CPropagationGraphTraversal*)(self), 0);
     }
 
     internal unsafe static byte gjd(CHideShootTraversal* self, CData* configData)
     {
-        return (byte)(hya((CSmartGraphTraversal*)(self), configData));
+        return hya((CSmartGraphTraversal*)(self), configData);
     }
 
     internal unsafe static byte gje(CHideShootTraversal* self, CData* configData)
     {
-        return (byte)(hyd((CPropagationGraphTraversal*)(self), configData));
+        return hyd((CPropagationGraphTraversal*)(self), configData);
     }
 
     internal unsafe static void gjf(CHideShootTraversal* self)
@@ -780,15 +780,15 @@ internal partial class Module1
         {
             case 0:
             {
-                *((int*)self + 4) = (int)dpx;
+                *((int*)self + 4) = dpx;
                 break;
             }
 
             case 1:
             {
-                if (*((int*)self + 4) != (int)dpx)
+                if (*((int*)self + 4) != dpx)
                 {
-                    *((int*)self + 4) = (int)dpy;
+                    *((int*)self + 4) = dpy;
                 }
 
                 break;
@@ -796,9 +796,9 @@ internal partial class Module1
 
             case 2:
             {
-                if (*((int*)self + 4) != (int)dpx)
+                if (*((int*)self + 4) != dpx)
                 {
-                    *((int*)self + 4) = (int)dqa;
+                    *((int*)self + 4) = dqa;
                 }
 
                 break;
@@ -818,13 +818,13 @@ internal partial class Module1
             result = 1;
         }
 
-        return (byte)((result));
+        return result;
     }
 
     internal unsafe static byte glj(pl* self, pl* cls)
     {
         byte result = (byte)(((sbyte*)cls == (sbyte*)self ? 1 : 0));
-        return (byte)((result));
+        return result;
     }
 
     internal unsafe static byte glm(CPathObject* self, CEntity* entity)
@@ -852,7 +852,7 @@ internal partial class Module1
         *((float*)self) = (float)((double)*((float*)self) - (double)*((float*)v));
         *((float*)self + 1) = (float)((double)*((float*)self + 1) - (double)*((float*)v + 1));
         *((float*)self + 2) = (float)((double)*((float*)self + 2) - (double)*((float*)v + 2));
-        return ((CVector*)self);
+        return self;
     }
 
     internal unsafe static byte gma(CSimpleBlockPathObject* self, CEntity* bot, CVector* from, CVector* to)
@@ -904,27 +904,27 @@ internal partial class Module1
         std.atu* tree = (std.atu*)((sbyte*)self + 4);
         *((int*)result + 1) = *((int*)tree + 1);
         *((int*)result) = (int)tree;
-        return ((std.atu.atw*)result);
+        return result;
     }
 
     internal unsafe static std.atu.atw* gmv(stdext.att* self, std.atu.atw* result, int* _Keyval)
     {
-        gne((stdext.att*)self, (std.atu.atw*)result, (int*)_Keyval);
-        return ((std.atu.atw*)result);
+        gne(self, result, _Keyval);
+        return result;
     }
 
     internal unsafe static std.atq.iterator* gmw(std.atq* self, std.atq.iterator* result)
     {
         *((int*)result + 1) = *((int*)self + 1);
         *((int*)result) = (int)self;
-        return ((std.atq.iterator*)result);
+        return result;
     }
 
     internal unsafe static std.atu.atw* gna(std.atu.atw* self)
     {
         *((int*)self) = 0;
         *((int*)self + 1) = 0;
-        return ((std.atu.atw*)self);
+        return self;
     }
 
     internal unsafe static bool gnc(std.atu.atv* self, std.atu.atv* _Right)
@@ -951,14 +951,14 @@ internal partial class Module1
 
     internal unsafe static bool gnf(std.atz* comparer, int* _Left, int* _Right)
     {
-        return (byte)((*((int*)_Left) < *((int*)_Right) ? 1 : 0)) != 0;
+        return (byte)((*_Left < *_Right ? 1 : 0)) != 0;
     }
 
     internal unsafe static std.atu.atw* gng(std.atu* self, std.atu.atw* result)
     {
         *((int*)result + 1) = *((int*)self + 1);
         *((int*)result) = (int)self;
-        return ((std.atu.atw*)result);
+        return result;
     }
 
     internal unsafe static sbyte* gnh(std.aua._Node* _Pnode)

@@ -290,44 +290,37 @@ internal partial class Module1
 
     internal static float asin(float _X)
     {
-        float result = (float)Math.Asin(_X);
-        return result;
+        return (float)Math.Asin(_X);
     }
 
     internal static float asinf(float _X)
     {
-        float result = (float)Math.Asin(_X);
-        return result;
+        return (float)Math.Asin(_X);
     }
 
     internal static float sin(float _X)
     {
-        float result = (float)Math.Sin(_X);
-        return result;
+        return (float)Math.Sin(_X);
     }
 
     internal static float cos(float _X)
     {
-        float result = (float)Math.Cos(_X);
-        return result;
+        return (float)Math.Cos(_X);
     }
 
     internal static float cosf(float _X)
     {
-        float result = (float)Math.Cos(_X);
-        return result;
+        return (float)Math.Cos(_X);
     }
 
     internal static float sinf(float _X)
     {
-        float result = (float)Math.Sin(_X);
-        return result;
+        return (float)Math.Sin(_X);
     }
 
     internal static float sqrt(float _X)
     {
-        float result = (float)Math.Sqrt(_X);
-        return result;
+        return (float)Math.Sqrt(_X);
     }
 
     //==========================================================================================================================================================================================
@@ -401,7 +394,7 @@ internal partial class Module1
 
     internal static unsafe void ListNodeDeallocate(std.mu* allocator, std.ms._Node* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe void ListNodeDestroy(std.mu* allocator, std.ms._Node* _Ptr)
@@ -499,7 +492,7 @@ internal partial class Module1
         {
             MapEraseSubtree(map, *TreeNodeRight(node));
             node = *TreeNodeLeft(node);
-            delete((void*)_Rootnode);
+            delete(_Rootnode);
             _Rootnode = node;
         }
     }
@@ -541,7 +534,7 @@ internal partial class Module1
 
     internal static unsafe void TreeNodeDeallocate(std.ne* allocator, std.mw._Node* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe void TreeNodeDestroy(std.ne* allocator, std.mw._Node* _Ptr)
@@ -846,9 +839,9 @@ internal partial class Module1
         hmw(X);
         if ((flags & 1u) != 0u)
         {
-            delete((void*)X);
+            delete(X);
         }
-        return (void*)X;
+        return X;
     }
 
     internal static unsafe uint ClientVectorSize(std.no* vec)
@@ -881,7 +874,7 @@ internal partial class Module1
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
     internal static unsafe byte GetActionAttributeType(Kaim.CActionAttribute* X)
     {
-        return (*(byte*)((byte*)X + 4));
+        return *((byte*)X + 4);
     }
 
     internal static unsafe void SetIsButtonHolded(Kaim.CActionAttribute* X)

@@ -159,7 +159,7 @@ internal partial class Module1
     [System.Runtime.CompilerServices.SpecialName]
     internal unsafe static std.zh* fii(std.zh* a, std.zh* b)
     {
-        return (std.zh*)(a);
+        return a;
     }
 
     internal unsafe static uint fij(std.zc* a)
@@ -223,7 +223,7 @@ internal partial class Module1
         NxActor** a2 = fjj((std.zj*)((int)a), _Capacity);
         *(int*)((int)a + 4) = (int)a2;
         *(int*)((int)a + 8) = (int)a2;
-        *(int*)((int)a + 12) = (int)((int)_Capacity * 4 + (int)a2);
+        *(int*)((int)a + 12) = (int)_Capacity * 4 + (int)a2;
         return (true);
     }
 
@@ -255,7 +255,7 @@ internal partial class Module1
 
     internal unsafe static std.zo* fis(std.zo* a, std.zj* _Al)
     {
-        return (std.zo*)(a);
+        return a;
     }
 
     internal unsafe static std.zj* fit(std.zj* a)
@@ -266,7 +266,7 @@ internal partial class Module1
     [System.Runtime.CompilerServices.SpecialName]
     internal unsafe static std.zj* fit(std.zj* a, std.zj* b)
     {
-        return (std.zj*)(a);
+        return a;
     }
 
     internal unsafe static std.zp* fiu(std.zd* a, std.zp* b)
@@ -300,7 +300,7 @@ internal partial class Module1
         CollisionInfo* a2 = fjo((std.zl*)((int)a), _Capacity);
         *(int*)((int)a + 4) = (int)a2;
         *(int*)((int)a + 8) = (int)a2;
-        *(int*)((int)a + 12) = (int)((int)_Capacity * 56 + (int)a2);
+        *(int*)((int)a + 12) = (int)_Capacity * 56 + (int)a2;
         return (true);
     }
 
@@ -319,7 +319,7 @@ internal partial class Module1
 
     internal unsafe static std.zq* fiy(std.zq* a, std.zl* _Al)
     {
-        return (std.zq*)(a);
+        return a;
     }
 
     internal unsafe static std.zl* fiz(std.zl* a)
@@ -330,7 +330,7 @@ internal partial class Module1
     [System.Runtime.CompilerServices.SpecialName]
     internal unsafe static std.zl* fiz(std.zl* a, std.zl* b)
     {
-        return (std.zl*)(a);
+        return a;
     }
 
     internal unsafe static uint fje(std.zc* a)
@@ -473,7 +473,7 @@ internal partial class Module1
         NxActor** _Dest0 = (NxActor**)(_Count * 4 + (int)_Dest);
         if (0 < _Count)
         {
-            memmove_s((void*)_Dest, (uint)(_Count * 4), (void*)_First, (uint)(_Count * 4));
+            memmove_s(_Dest, (uint)(_Count * 4), _First, (uint)(_Count * 4));
         }
         return _Dest0;
     }
@@ -500,7 +500,7 @@ internal partial class Module1
         NxActor** _Dest0 = (NxActor**)((int)_Count * 4 + (int)_Ptr);
         if (0 < _Count)
         {
-            memmove_s((void*)_Ptr, _Count * 4, (void*)_First, _Count * 4);
+            memmove_s(_Ptr, _Count * 4, _First, _Count * 4);
         }
         return _Dest0;
     }
@@ -528,7 +528,7 @@ internal partial class Module1
         _Dest0 = (NxActor**)((int)_Dest - _Count * 4);
         if (0 < _Count)
         {
-            memmove_s((void*)_Dest0, (uint)(_Count * 4), (void*)_First, (uint)(_Count * 4));
+            memmove_s(_Dest0, (uint)(_Count * 4), _First, (uint)(_Count * 4));
         }
         return _Dest0;
     }
@@ -549,8 +549,7 @@ internal partial class Module1
 
     internal unsafe static std._Scalar_ptr_iterator_tag fkp(NxActor*** a, NxActor*** b)
     {
-        std._Scalar_ptr_iterator_tag e = default(std._Scalar_ptr_iterator_tag);
-        return e;
+        return default(std._Scalar_ptr_iterator_tag);
     }
 
     internal unsafe static NxActor** fkq(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.random_access_iterator_tag __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
@@ -561,7 +560,7 @@ internal partial class Module1
         NxActor** _Dest0 = (NxActor**)(_Count * 4 + (int)_Dest);
         if (0 < _Count)
         {
-            memmove_s((void*)_Dest, (uint)(_Count * 4), (void*)_First, (uint)(_Count * 4));
+            memmove_s(_Dest, (uint)(_Count * 4), _First, (uint)(_Count * 4));
         }
         return _Dest0;
     }
@@ -588,7 +587,7 @@ internal partial class Module1
         NxActor** _Dest0 = (NxActor**)((int)_Count * 4 + (int)_Dest);
         if (0 < _Count)
         {
-            memmove_s((void*)_Dest, _Count * 4, (void*)_First, _Count * 4);
+            memmove_s(_Dest, _Count * 4, _First, _Count * 4);
         }
         return _Dest0;
     }
@@ -608,8 +607,7 @@ internal partial class Module1
 
     internal unsafe static std._Undefined_move_tag fku(NxActor*** a)
     {
-        std._Undefined_move_tag b = default(std._Undefined_move_tag);
-        return b;
+        return default(std._Undefined_move_tag);
     }
 
     internal unsafe static NxActor** fkv(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.random_access_iterator_tag _First_dest_cat, std._Undefined_move_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
@@ -621,15 +619,14 @@ internal partial class Module1
         _Dest0 = (NxActor**)((int)_Dest - _Count * 4);
         if (0 < _Count)
         {
-            memmove_s((void*)_Dest0, (uint)(_Count * 4), (void*)_First, (uint)(_Count * 4));
+            memmove_s(_Dest0, (uint)(_Count * 4), _First, (uint)(_Count * 4));
         }
         return _Dest0;
     }
 
     internal unsafe static std._Nonscalar_ptr_iterator_tag fkw(CollisionInfo** a, CollisionInfo** b)
     {
-        std._Nonscalar_ptr_iterator_tag e = default(std._Nonscalar_ptr_iterator_tag);
-        return e;
+        return default(std._Nonscalar_ptr_iterator_tag);
     }
 
     internal unsafe static void fkl(CollisionInfo* _First, CollisionInfo* _Last, std.zl* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
@@ -663,7 +660,7 @@ internal partial class Module1
         NxActor** _Dest0 = (NxActor**)((int)_Count * 4 + (int)_Dest);
         if (0 < _Count)
         {
-            memmove_s((void*)_Dest, _Count * 4, (void*)_First, _Count * 4);
+            memmove_s(_Dest, _Count * 4, _First, _Count * 4);
         }
         return _Dest0;
     }
@@ -677,7 +674,7 @@ internal partial class Module1
         _Dest0 = (NxActor**)((int)_Dest - _Count * 4);
         if (0 < _Count)
         {
-            memmove_s((void*)_Dest0, (uint)(_Count * 4), (void*)_First, (uint)(_Count * 4));
+            memmove_s(_Dest0, (uint)(_Count * 4), _First, (uint)(_Count * 4));
         }
         return _Dest0;
     }
@@ -709,7 +706,7 @@ internal partial class Module1
         NxActor** _Dest0 = (NxActor**)((int)_Count * 4 + (int)_Dest);
         if (0 < _Count)
         {
-            memmove_s((void*)_Dest, _Count * 4, (void*)_First, _Count * 4);
+            memmove_s(_Dest, _Count * 4, _First, _Count * 4);
         }
         return _Dest0;
     }
@@ -736,7 +733,7 @@ internal partial class Module1
         NxActor** _Dest0 = (NxActor**)((int)_Count * 4 + (int)_Dest);
         if (0 < _Count)
         {
-            memmove_s((void*)_Dest, _Count * 4, (void*)_First, _Count * 4);
+            memmove_s(_Dest, _Count * 4, _First, _Count * 4);
         }
         return _Dest0;
     }
@@ -750,14 +747,14 @@ internal partial class Module1
         *(float*)a = nx;
         *(float*)((int)a + 4) = ny;
         *(float*)((int)a + 8) = nz;
-        return (NxVec3*)(a);
+        return a;
     }
 
     internal unsafe static NxSphere* fgg(NxSphere* a, NxVec3* _center, float _radius)
     {
         *(float*)a = *(float*)((NxVec3*)((int)_center));
-        *(float*)((int)a + 4) = *(float*)((float*)((int)_center + 4));
-        *(float*)((int)a + 8) = *(float*)((float*)((int)_center + 8));
+        *(float*)((int)a + 4) = *(float*)((int)_center + 4);
+        *(float*)((int)a + 8) = *(float*)((int)_center + 8);
         *(float*)((int)a + 12) = _radius;
         return (NxSphere*)((int)a);
     }
@@ -771,7 +768,7 @@ internal partial class Module1
     {
         if (paramData != null && hsk(paramData) != null)
         {
-            return (byte)(*hsk(paramData) == 95 ? 1 : (byte)0);
+            return (byte)(*hsk(paramData) == 95 ? 1 : 0);
         }
         return 0;
     }
@@ -834,7 +831,7 @@ internal partial class Module1
     {
         if (paramData != null && hsk(paramData) != null)
         {
-            return (byte)(*hsk(paramData) == 95 ? 1 : (byte)0);
+            return (byte)(*hsk(paramData) == 95 ? 1 : 0);
         }
         return 0;
     }
@@ -863,7 +860,7 @@ internal partial class Module1
     {
         if (paramData != null && hsk(paramData) != null)
         {
-            return (byte)(*hsk(paramData) == 95 ? 1 : (byte)0);
+            return (byte)(*hsk(paramData) == 95 ? 1 : 0);
         }
         return 0;
     }
@@ -969,7 +966,7 @@ internal partial class Module1
 
     internal unsafe static void fow(KynapseAI* a)
     {
-        *(sbyte*)((int)a + 144) = (sbyte)(0);
+        *(sbyte*)((int)a + 144) = 0;
     }
 
     internal unsafe static void foy(KynapseAI* a)
@@ -1048,14 +1045,14 @@ internal partial class Module1
 
     internal unsafe static byte fpy(KynapseBrain* a, Kaim.CData* configdata)
     {
-        return (byte)((hsl((Kaim.CBrain*)a, configdata) != 0 ? 1 : (byte)0));
+        return (byte)((hsl((Kaim.CBrain*)a, configdata) != 0 ? 1 : 0));
     }
 
     internal unsafe static byte fqb(Kaim.CBaseService* a, Kaim.CData* paramData)
     {
         if (paramData != null && hsk(paramData) != null)
         {
-            return (byte)(*hsk(paramData) == 95 ? 1 : (byte)0);
+            return (byte)(*hsk(paramData) == 95 ? 1 : 0);
         }
         return 0;
     }

@@ -533,9 +533,9 @@ internal static unsafe void MatrixSetTranslationZ(Matrix* a, float t)
 
 internal static unsafe void MatrixGetTranslation(Matrix* a, float* x, float* y, float* z)
 {
-	*(float*)x = *((float*)a + 4 * 3);
-	*(float*)y = *((float*)a + 4 * 3 + 1);
-	*(float*)z = *((float*)a + 4 * 3 + 2);
+	*x = *((float*)a + 4 * 3);
+	*y = *((float*)a + 4 * 3 + 1);
+	*z = *((float*)a + 4 * 3 + 2);
 }
 
 internal static unsafe void MatrixSetUniformScale(Matrix* a, float d)
@@ -569,9 +569,9 @@ internal static unsafe void MatrixSetScale(Matrix* a, float x, float y, float z)
 
 internal static unsafe void MatrixGetScale(Matrix* a, float* x, float* y, float* z)
 {
-	*(float*)x = (float)Math.Sqrt((double)(float)((double)*(float*)a * (double)*(float*)a + (double)*((float*)a + 1) * (double)*((float*)a + 1) + (double)*((float*)a + 2) * (double)*((float*)a + 2)));
-	*(float*)y = (float)Math.Sqrt((double)(float)((double)*((float*)a + 4) * (double)*((float*)a + 4) + (double)*((float*)a + 4 + 1) * (double)*((float*)a + 4 + 1) + (double)*((float*)a + 4 + 2) * (double)*((float*)a + 4 + 2)));
-	*(float*)z = (float)Math.Sqrt((double)(float)((double)*((float*)a + 8) * (double)*((float*)a + 8) + (double)*((float*)a + 8 + 1) * (double)*((float*)a + 8 + 1) + (double)*((float*)a + 8 + 2) * (double)*((float*)a + 8 + 2)));
+	*x = (float)Math.Sqrt((double)(float)((double)*(float*)a * (double)*(float*)a + (double)*((float*)a + 1) * (double)*((float*)a + 1) + (double)*((float*)a + 2) * (double)*((float*)a + 2)));
+	*y = (float)Math.Sqrt((double)(float)((double)*((float*)a + 4) * (double)*((float*)a + 4) + (double)*((float*)a + 4 + 1) * (double)*((float*)a + 4 + 1) + (double)*((float*)a + 4 + 2) * (double)*((float*)a + 4 + 2)));
+	*z = (float)Math.Sqrt((double)(float)((double)*((float*)a + 8) * (double)*((float*)a + 8) + (double)*((float*)a + 8 + 1) * (double)*((float*)a + 8 + 1) + (double)*((float*)a + 8 + 2) * (double)*((float*)a + 8 + 2)));
 }
 
 internal static unsafe Matrix* MatrixGetScaleMatrix(Matrix* a, Matrix* b)

@@ -672,7 +672,7 @@ internal unsafe partial class Module1
     }
     internal static unsafe void ffw(std.cw* _Al, int* _Ptr, uint count)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
     internal static unsafe void ffx(std.mi* self, int* _First, int* _Last)
     {
@@ -709,7 +709,7 @@ internal unsafe partial class Module1
         int* buffer = (int*)*((int*)self + 1);
         if (!(buffer == null))
         {
-            delete((void*)buffer);
+            delete(buffer);
         }
         *((int*)self + 1) = 0;
         *((int*)self + 2) = 0;
@@ -720,7 +720,7 @@ internal unsafe partial class Module1
         int* buffer = (int*)*((int*)self + 1);
         if (!(buffer == null))
         {
-            delete((void*)buffer);
+            delete(buffer);
         }
         *((int*)self + 1) = 0;
         *((int*)self + 2) = 0;
@@ -808,7 +808,7 @@ internal unsafe partial class Module1
         {
             do
             {
-                sbyte lower = (sbyte)(tolower(*((sbyte*)gry(s) + index)));
+                sbyte lower = (sbyte)(tolower(*(gry(s) + index)));
                 *gtb(s, (uint)index) = lower;
                 index += 1;
             } while ((uint)index < gtj(s));
@@ -817,13 +817,13 @@ internal unsafe partial class Module1
     internal static unsafe void findandreplace(std.bd* source, std.bd* find, std.bd* replace)
     {
         uint position = grz(source, find, 0);
-        if (!((int)position == *(int*)dtx))
+        if (!((int)position == *dtx))
         {
             do
             {
                 hov(source, position, gtj(find), replace);
                 position = grz(source, find, position + gtj(replace));
-            } while (!((int)position == *(int*)dtx));
+            } while (!((int)position == *dtx));
         }
     }
     internal static unsafe uint countSubStrings(sbyte* data, sbyte* find)
@@ -1055,11 +1055,11 @@ internal unsafe partial class Module1
     // NovodexContactReport::onContactNotify reaches the script's MNxActor by the index CreateNxActor kept in userData
     internal static unsafe void SSystemNxActorContactNotify(int pairIndex, NxActor* actor, NxActor* other, Vector* normalForce)
     {
-        NxActorData* data = (NxActorData*)actor->userData;
+        NxActorData* data = actor->userData;
         MNxActor actorManaged = data != null ? (MNxActor)MNxActor.s_nxActors[data->Index] : null;
         if (actorManaged != null)
         {
-            NxActorData* otherData = other != null ? (NxActorData*)other->userData : null;
+            NxActorData* otherData = other != null ? other->userData : null;
             MNxActor otherManaged = otherData != null ? (MNxActor)MNxActor.s_nxActors[otherData->Index] : null;
             actorManaged.OnContactNotify(pairIndex, otherManaged, new MVector(normalForce->x, normalForce->y, normalForce->z));
         }
