@@ -67,7 +67,7 @@ namespace ScriptingSystem
 
         public string Name
         {
-            get { return new string(Module1.gry(&(m_actor->m_name))); }
+            get { return new string(Module1.StdStringCStr(&(m_actor->m_name))); }
             set { Module1.StdStringAssign(&(m_actor->m_name), value ?? ""); }
         }
 

@@ -659,7 +659,7 @@ unsafe internal partial class Module1
             
             MWorld.s_worlds.Clear();
 
-            Module1.hoq ();
+            Module1.EngineDomainUnloaded ();
             LogicCore.s_logicCore = null;
             ScriptingEngine.s_assembly = null;
             GC.Collect();
@@ -892,7 +892,7 @@ unsafe internal partial class Module1
 
     unsafe internal static void SSystemActorLanded(Actor* actor, Vector* hitVelocity)
     {
-        MActor actorManaged = (MActor)MActor.s_actors[Module1.hju(actor)];
+        MActor actorManaged = (MActor)MActor.s_actors[Module1.ActorGetKey(actor)];
 
         if (actorManaged != null)
         {
@@ -908,7 +908,7 @@ unsafe internal partial class Module1
 
         try
         {
-            actorManaged = (MActor)MActor.s_actors[Module1.hju((Actor*)actor)];
+            actorManaged = (MActor)MActor.s_actors[Module1.ActorGetKey((Actor*)actor)];
 
             // in case the actor is being removed from world, collisions are still being reported
             if (actorManaged != null)
@@ -956,7 +956,7 @@ unsafe internal partial class Module1
 
         try
         {
-            actorManaged = (MActor)MActor.s_actors[Module1.hju((Actor*)actor)];
+            actorManaged = (MActor)MActor.s_actors[Module1.ActorGetKey((Actor*)actor)];
 
             // in case the actor is being removed from world, collisions are still being reported
             if (actorManaged != null)

@@ -14,7 +14,7 @@ internal partial class Module1
         ///configData: Kaim::CData*
         internal unsafe static byte fql(KynapseBrainService* a, Kaim.CData* configData)
         {
-            return htn(((Kaim.CBaseService*)(a)), configData);
+            return BaseServiceInitialize(((Kaim.CBaseService*)(a)), configData);
         }
 
         /// Return Type: bool
@@ -24,8 +24,8 @@ internal partial class Module1
         {
             byte __ret;
             if (((paramData != null) 
-                        && (hsk(paramData) != null) 
-                        && (*(hsk(paramData)) == 95)))
+                        && (DataGetName(paramData) != null) 
+                        && (*(DataGetName(paramData)) == 95)))
             {
                 __ret = 1;
             }
@@ -45,7 +45,7 @@ internal partial class Module1
         /// Return Type: void
         ///a: KynapseEntity*
         ///ManagedIndex: int
-        internal unsafe static void fqs(KynapseEntity* a, int ManagedIndex)
+        internal unsafe static void KynapseEntitySetManagedIndex(KynapseEntity* a, int ManagedIndex)
         {
             *((sbyte*)(((byte*)(a)) + 112)) = 1;
             *((int*)(((byte*)(a)) + 108)) = ManagedIndex;
@@ -54,16 +54,16 @@ internal partial class Module1
         /// Return Type: bool
         ///a: KynapseEntity*
         ///configData: Kaim::CData*
-        internal unsafe static byte fqt(KynapseEntity* a, Kaim.CData* configData)
+        internal unsafe static byte KynapseEntityInitialize(KynapseEntity* a, Kaim.CData* configData)
         {
-            return htr(((Kaim.CEntity*)(a)), configData);
+            return EntityInitialize(((Kaim.CEntity*)(a)), configData);
         }
 
         /// Return Type: void
         ///a: KynapseEntity*
         internal unsafe static void fqu(KynapseEntity* a)
         {
-            hts(((Kaim.CEntity*)(a)));
+            EntityReInit(((Kaim.CEntity*)(a)));
         }
 
         /// Return Type: bool
@@ -91,7 +91,7 @@ internal partial class Module1
         /// Return Type: void
         ///a: KynapsePathObject*
         ///ManagedIndex: int
-        internal unsafe static void fre(KynapsePathObject* a, int ManagedIndex)
+        internal unsafe static void KynapsePathObjectSetManagedIndex(KynapsePathObject* a, int ManagedIndex)
         {
             *((sbyte*)(((byte*)(a)) + 136)) = 1;
             *((int*)(((byte*)(a)) + 132)) = ManagedIndex;
@@ -109,9 +109,9 @@ internal partial class Module1
         ///a: KynapsePathObject*
         ///graph: Kaim::CSpatialGraph*
         ///edge: Kaim::CEdge*
-        internal unsafe static byte frm(KynapsePathObject* a, Kaim.CSpatialGraph* graph, Kaim.CEdge* edge)
+        internal unsafe static byte KynapsePathObjectIsEdgeConcerned(KynapsePathObject* a, Kaim.CSpatialGraph* graph, Kaim.CEdge* edge)
         {
-            return htv(((Kaim.CPathObject*)(a)), graph, edge);
+            return PathObjectIsEdgeConcerned(((Kaim.CPathObject*)(a)), graph, edge);
         }
 
         /// Return Type: void
@@ -123,7 +123,7 @@ internal partial class Module1
         /// Return Type: void
         ///a: KynapseWorldService*
         ///ManagedIndex: int
-        internal unsafe static void frv(KynapseWorldService* a, int ManagedIndex)
+        internal unsafe static void KynapseWorldServiceSetManagedIndex(KynapseWorldService* a, int ManagedIndex)
         {
             *((sbyte*)(((byte*)(a)) + 8)) = 1;
             *((int*)(((byte*)(a)) + 4)) = ManagedIndex;
@@ -134,7 +134,7 @@ internal partial class Module1
         ///configData: Kaim::CData*
         internal unsafe static byte frw(KynapseWorldService* a, Kaim.CData* configData)
         {
-            return htn(((Kaim.CBaseService*)(a)), configData);
+            return BaseServiceInitialize(((Kaim.CBaseService*)(a)), configData);
         }
 
         /// Return Type: bool
@@ -144,8 +144,8 @@ internal partial class Module1
         {
             byte __ret;
             if (((paramData != null) 
-                        && (hsk(paramData) != null) 
-                        && (*(hsk(paramData)) == 95)))
+                        && (DataGetName(paramData) != null) 
+                        && (*(DataGetName(paramData)) == 95)))
             {
                 __ret = 1;
             }
@@ -164,7 +164,7 @@ internal partial class Module1
 
         /// Return Type: void*
         ///a: unsigned int
-        internal unsafe static void* fsa(uint a)
+        internal unsafe static void* KynapseMalloc(uint a)
         {
             return malloc(a);
         }
@@ -172,14 +172,14 @@ internal partial class Module1
         /// Return Type: void*
         ///a: void*
         ///b: unsigned int
-        internal unsafe static void* fsb(void* a, uint b)
+        internal unsafe static void* KynapseRealloc(void* a, uint b)
         {
             return realloc(a, b);
         }
 
         /// Return Type: void
         ///a: void*
-        internal unsafe static void fsc(void* a)
+        internal unsafe static void KynapseFree(void* a)
         {
             free(a);
         }
@@ -274,7 +274,7 @@ internal partial class Module1
         /// Return Type: void*
         ///a: CBigFileDataReader*
         ///data: void*
-        internal unsafe static void* fta(KynapseSkel.CBigFileDataReader* a, void* data)
+        internal unsafe static void* BigFileDataReaderAddRawData(KynapseSkel.CBigFileDataReader* a, void* data)
         {
             KynapseSkel.CBigFileDataReader.RawDataAcc* result;
             uint index = ((uint)(*((int*)(((byte*)(a)) + 1028))));
@@ -484,7 +484,7 @@ internal partial class Module1
 
         /// Return Type: void
         ///world: World*
-        internal unsafe static void ftq(World* world)
+        internal unsafe static void SetCollisionWorld(World* world)
         {
             collisionWorld = world;
         }
@@ -493,7 +493,7 @@ internal partial class Module1
         ///a: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>*
         internal unsafe static std.aby* ftt(std.aby* a)
         {
-            *((int*)(((byte*)(a)) + 4)) = fty(a);
+            *((int*)(((byte*)(a)) + 4)) = FloatListBuyNode(a);
             *((int*)(((byte*)(a)) + 8)) = 0;
             return a;
         }
@@ -502,7 +502,7 @@ internal partial class Module1
         ///a: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>*
         internal unsafe static void ftu(std.aby* a)
         {
-            ftz(a);
+            FloatListTidy(a);
         }
 
         /// Return Type: kysystem::stl::allocator<int>&
@@ -667,24 +667,24 @@ internal partial class Module1
         }
 
         /// Return Type: Kaim::CWorld*
-        internal unsafe static Kaim.CWorld* fuv()
+        internal unsafe static Kaim.CWorld* KynapseGetWorld()
         {
-            return dvi;
+            return aiWorld;
         }
 
         /// Return Type: bool
-        internal unsafe static byte fux()
+        internal unsafe static byte KynapseResetAiMesh()
         {
-            cnd = null;
+            aiMesh = null;
             return 1;
         }
 
         /// Return Type: void
-        internal unsafe static void fuy()
+        internal unsafe static void KynapseClearAiMesh()
         {
-            if ((cnd != null))
+            if ((aiMesh != null))
             {
-                hud(cnd, 0, 0);
+                AiMeshRemoveLocalMaps(aiMesh, 0, 0);
             }
         }
 
@@ -694,65 +694,65 @@ internal partial class Module1
         ///collisionMask: unsigned int
         ///width: float
         ///entity: Kaim::CEntity*
-        internal unsafe static byte fva(Kaim.CPointWrapper* begin, Kaim.CPointWrapper* end, uint collisionMask, float width, Kaim.CEntity* entity)
+        internal unsafe static byte KynapseCanGo(Kaim.CPointWrapper* begin, Kaim.CPointWrapper* end, uint collisionMask, float width, Kaim.CEntity* entity)
         {
             if ((collisionMask == 1u))
             {
-                return fts(begin, end, 1u, width, entity);
+                return EngineCanGo(begin, end, 1u, width, entity);
             }
-            if ((cnd == null))
+            if ((aiMesh == null))
             {
-                return fts(begin, end, collisionMask, width, entity);
+                return EngineCanGo(begin, end, collisionMask, width, entity);
             }
             Kaim.CAiMesh.CLocalMap* dest;
                     Kaim.CVector* beginPosition = ((Kaim.CVector*)(((byte*)(begin)) + 4));
-            dest = hua(cnd, beginPosition);
+            dest = AiMeshGetLocalMap(aiMesh, beginPosition);
             if ((dest != null))
             {
-                if ((hub(cnd, dest, beginPosition, ((Kaim.CVector*)(((byte*)(end)) + 4)), width * 0.5f) == 0))
+                if ((AiMeshCollideInLocalMap(aiMesh, dest, beginPosition, ((Kaim.CVector*)(((byte*)(end)) + 4)), width * 0.5f) == 0))
                 {
                     return 1;
                 }
             }
-            return fts(begin, end, collisionMask, width, entity);
+            return EngineCanGo(begin, end, collisionMask, width, entity);
         }
 
-        internal unsafe static void* fvd(sbyte* fileName, sbyte* mode)
+        internal unsafe static void* KynapseFileOpen(sbyte* fileName, sbyte* mode)
         {
             return fopen(fileName, mode);
         }
 
-        internal unsafe static int fve(void* @file)
+        internal unsafe static int KynapseFileClose(void* @file)
         {
             return fclose(((_iobuf*)(@file)));
         }
 
-        internal unsafe static int fvf(void* @file)
+        internal unsafe static int KynapseFileEof(void* @file)
         {
             return feof(((_iobuf*)(@file)));
         }
 
-        internal unsafe static sbyte* fvg(sbyte* @string, int n, void* @file)
+        internal unsafe static sbyte* KynapseFileReadLine(sbyte* @string, int n, void* @file)
         {
             return fgets(@string, n, ((_iobuf*)(@file)));
         }
 
-        internal unsafe static uint fvh(void* buffer, uint size, uint count, void* @file)
+        internal unsafe static uint KynapseFileWrite(void* buffer, uint size, uint count, void* @file)
         {
             return fwrite(buffer, size, count, ((_iobuf*)(@file)));
         }
 
-        internal unsafe static uint fvi(void* buffer, uint size, uint count, void* @file)
+        internal unsafe static uint KynapseFileRead(void* buffer, uint size, uint count, void* @file)
         {
             return fread(buffer, size, count, ((_iobuf*)(@file)));
         }
 
-        internal unsafe static int fvj(void* @file, int offset, int origin)
+        internal unsafe static int KynapseFileSeek(void* @file, int offset, int origin)
         {
             return fseek(((_iobuf*)(@file)), offset, origin);
         }
 
-        internal unsafe static int fvk(void* @file)
+        internal unsafe static int KynapseFileTell(void* @file)
         {
             return ftell(((_iobuf*)(@file)));
         }
@@ -760,25 +760,25 @@ internal partial class Module1
         internal unsafe static void fvn(Kynapse.CParamBlock* paramBlock)
         {
             *((int*)(((byte*)(paramBlock)) + 4)) = 2000;
-            *((int*)(((byte*)(paramBlock)) + 36)) = ((int)(cpe));
+            *((int*)(((byte*)(paramBlock)) + 36)) = ((int)(freeEntryPoint));
             *((int*)(((byte*)(paramBlock)) + 40)) = ((int)(cpf));
-            *((int*)(((byte*)(paramBlock)) + 8)) = ((int)(cpg));
-            *((int*)(((byte*)(paramBlock)) + 12)) = ((int)(cph));
-            *((int*)(((byte*)(paramBlock)) + 16)) = ((int)(cpi));
-            *((int*)(((byte*)(paramBlock)) + 28)) = ((int)(cpj));
+            *((int*)(((byte*)(paramBlock)) + 8)) = ((int)(getWorldEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 12)) = ((int)(resetAiMeshEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 16)) = ((int)(clearAiMeshEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 28)) = ((int)(canGoEntryPoint));
             *((int*)(((byte*)(paramBlock)) + 32)) = 10;
-            *((int*)(((byte*)(paramBlock)) + 92)) = ((int)(cpk));
-            *((int*)(((byte*)(paramBlock)) + 96)) = ((int)(cpl));
-            *((int*)(((byte*)(paramBlock)) + 100)) = ((int)(cpm));
-            *((int*)(((byte*)(paramBlock)) + 88)) = ((int)(cpn));
-            *((int*)(((byte*)(paramBlock)) + 108)) = ((int)(cpo));
-            *((int*)(((byte*)(paramBlock)) + 112)) = cpp;
-            *((int*)(((byte*)(paramBlock)) + 104)) = ((int)(cpq));
-            *((int*)(((byte*)(paramBlock)) + 116)) = ((int)(cpr));
+            *((int*)(((byte*)(paramBlock)) + 92)) = ((int)(fileOpenEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 96)) = ((int)(fileCloseEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 100)) = ((int)(fileEofEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 88)) = ((int)(fileReadLineEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 108)) = ((int)(fileWriteEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 112)) = fileReadEntryPoint;
+            *((int*)(((byte*)(paramBlock)) + 104)) = ((int)(fileSeekEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 116)) = ((int)(fileTellEntryPoint));
             *((int*)(((byte*)(paramBlock)) + 44)) = ((int)(cps));
-            *((int*)(((byte*)(paramBlock)) + 48)) = ((int)(cpt));
-            *((int*)(((byte*)(paramBlock)) + 80)) = ((int)(cpu));
-            *((int*)(((byte*)(paramBlock)) + 84)) = ((int)(cpv));
+            *((int*)(((byte*)(paramBlock)) + 48)) = ((int)(setPositionInGameEngineEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 80)) = ((int)(setDirectionInGameEngineEntryPoint));
+            *((int*)(((byte*)(paramBlock)) + 84)) = ((int)(isReachableEntryPoint));
             *((int*)(((byte*)(paramBlock)) + 64)) = 0;
             *((int*)(((byte*)(paramBlock)) + 52)) = 0;
             *((int*)(((byte*)(paramBlock)) + 56)) = 0;
@@ -788,8 +788,8 @@ internal partial class Module1
             *((int*)(((byte*)(paramBlock)) + 72)) = 0;
             *((int*)(((byte*)(paramBlock)) + 20)) = 0;
             *((int*)(((byte*)(paramBlock)) + 24)) = 0;
-            *((int*)(((byte*)(paramBlock)) + 120)) = cpc;
-            *((int*)(((byte*)(paramBlock)) + 124)) = ((int)(cpd));
+            *((int*)(((byte*)(paramBlock)) + 120)) = mallocEntryPoint;
+            *((int*)(((byte*)(paramBlock)) + 124)) = ((int)(reallocEntryPoint));
         }
 
         internal unsafe static void fvo()
@@ -831,7 +831,7 @@ internal partial class Module1
             Actor* actor = ((Actor*)((*((int*)(((byte*)(entity)) + 32)))));
 
             MActor mActor;
-            mActor = (MActor)(MActor.s_actors[hju(actor)]);
+            mActor = (MActor)(MActor.s_actors[ActorGetKey(actor)]);
 
             // GetAction
             int index = *((int*)(((byte*)(action)) + 12));
@@ -922,7 +922,7 @@ internal partial class Module1
 
         /// Return Type: Kaim::CVertex*
         ///a: Kaim::CVertex*
-        internal unsafe static Kaim.CVertex* fbv(Kaim.CVertex* a)
+        internal unsafe static Kaim.CVertex* VertexConstruct(Kaim.CVertex* a)
         {
             *((int*)((((byte*)(a))))) = -1;
             *((float*)(((byte*)(a)) + 4)) = 0f;
@@ -935,7 +935,7 @@ internal partial class Module1
 
         /// Return Type: Kaim::CEdge*
         ///a: Kaim::CEdge*
-        internal unsafe static Kaim.CEdge* fbx(Kaim.CEdge* a)
+        internal unsafe static Kaim.CEdge* EdgeConstruct(Kaim.CEdge* a)
         {
             *((int*)((((byte*)(a))))) = -1;
             *((int*)(((byte*)(a)) + 4)) = 0;
@@ -982,14 +982,14 @@ internal partial class Module1
         /// Return Type: bool
         ///a: KynapseAI*
         [return: MarshalAs(UnmanagedType.U1)]
-        internal unsafe static bool fwv(KynapseAI* a)
+        internal unsafe static bool KynapseAIGetShowDebugInfo(KynapseAI* a)
         {
             return *(((byte*)(a)) + 4) != 0;
         }
         /// Return Type: void
         ///a: KynapseAI*
         ///value: bool
-        internal unsafe static void fww(KynapseAI* a, [MarshalAs(UnmanagedType.U1)] bool value)
+        internal unsafe static void KynapseAISetShowDebugInfo(KynapseAI* a, [MarshalAs(UnmanagedType.U1)] bool value)
         {
             *((bool*)(((byte*)(a)) + 4)) = value;
         }
@@ -1108,7 +1108,7 @@ internal partial class Module1
         ///a: oa::CBoolReference*
         ///byte: kyByte*
         ///offset: kyByte
-        internal unsafe static Kaim.oa.CBoolReference* eyv(Kaim.oa.CBoolReference* a, byte* @byte, byte offset)
+        internal unsafe static Kaim.oa.CBoolReference* BoolReferenceConstruct(Kaim.oa.CBoolReference* a, byte* @byte, byte offset)
         {
             *((int*)((((byte*)(a)))))
                 = ((int)(@byte));
@@ -1281,9 +1281,9 @@ internal partial class Module1
         ///entity2: Kaim::CEntity*
         internal unsafe static float fyo(Kaim.oe* a, Kaim.CEntity* entity1, Kaim.CEntity* entity2)
         {
-            uint pairId = fyq(a, entity1, entity2);
-            uint valueIndex = hva(*((int*)(((byte*)(a)) + 100)), pairId);
-            return hvc(*((int*)(((byte*)(a)) + 4)), valueIndex);
+            uint pairId = EntityInfoGetPairId(a, entity1, entity2);
+            uint valueIndex = EntityInfoGetValueIndex(*((int*)(((byte*)(a)) + 100)), pairId);
+            return EntityInfoGetValue(*((int*)(((byte*)(a)) + 4)), valueIndex);
         }
 
         /// Return Type: float
@@ -1292,9 +1292,9 @@ internal partial class Module1
         ///entity2: Kaim::CEntity*
         internal unsafe static float fyt(Kaim.og* a, Kaim.CEntity* entity1, Kaim.CEntity* entity2)
         {
-            uint pairId = fyv(a, entity1, entity2);
-            uint valueIndex = hva(*((int*)(((byte*)(a)) + 108)), pairId);
-            return hvc(*((int*)(((byte*)(a)) + 4)), valueIndex);
+            uint pairId = EntityInfoGetPairId(a, entity1, entity2);
+            uint valueIndex = EntityInfoGetValueIndex(*((int*)(((byte*)(a)) + 108)), pairId);
+            return EntityInfoGetValue(*((int*)(((byte*)(a)) + 4)), valueIndex);
         }
 
         /// Return Type: bool
@@ -1383,8 +1383,8 @@ internal partial class Module1
         ///index: Kaim::kdI_t
         internal unsafe static float fzo(Kaim.qz* a, uint index)
         {
-            uint valueIndex = hva(*((int*)(((byte*)(a)) + 100)), index);
-            return hvc(*((int*)(((byte*)(a)) + 4)), valueIndex);
+            uint valueIndex = EntityInfoGetValueIndex(*((int*)(((byte*)(a)) + 100)), index);
+            return EntityInfoGetValue(*((int*)(((byte*)(a)) + 4)), valueIndex);
         }
 
         /// Return Type: Kaim::CVertex**
@@ -1407,8 +1407,8 @@ internal partial class Module1
         ///index: Kaim::kdI_t
         internal unsafe static float fzt(Kaim.rb* a, uint index)
         {
-            uint valueIndex = hva(*((int*)(((byte*)(a)) + 100)), index);
-            return hvc(*((int*)(((byte*)(a)) + 4)), valueIndex);
+            uint valueIndex = EntityInfoGetValueIndex(*((int*)(((byte*)(a)) + 100)), index);
+            return EntityInfoGetValue(*((int*)(((byte*)(a)) + 4)), valueIndex);
         }
 
         /// Return Type: Kaim::CEntity**
@@ -1431,8 +1431,8 @@ internal partial class Module1
         ///index: Kaim::kdI_t
         internal unsafe static float fzx(Kaim.qw* a, uint index)
         {
-            uint valueIndex = hva(*((int*)(((byte*)(a)) + 100)), index);
-            return hvc(*((int*)(((byte*)(a)) + 4)), valueIndex);
+            uint valueIndex = EntityInfoGetValueIndex(*((int*)(((byte*)(a)) + 100)), index);
+            return EntityInfoGetValue(*((int*)(((byte*)(a)) + 4)), valueIndex);
         }
 
         /// Return Type: float
@@ -1440,13 +1440,13 @@ internal partial class Module1
         ///index: Kaim::kdI_t
         internal unsafe static float fzy(Kaim.qy* a, uint index)
         {
-            uint valueIndex = hva(*((int*)(((byte*)(a)) + 108)), index);
-            return hvc(*((int*)(((byte*)(a)) + 4)), valueIndex);
+            uint valueIndex = EntityInfoGetValueIndex(*((int*)(((byte*)(a)) + 108)), index);
+            return EntityInfoGetValue(*((int*)(((byte*)(a)) + 4)), valueIndex);
         }
 
         /// Return Type: Kaim::rd*
         ///a: Kaim::CGapManager*
-        internal unsafe static Kaim.rd* fzz(Kaim.CGapManager* a)
+        internal unsafe static Kaim.rd* GapManagerGetGaps(Kaim.CGapManager* a)
         {
             return *((Kaim.rd**)(((byte*)(a)) + 4));
         }
@@ -1481,16 +1481,16 @@ internal partial class Module1
         /// Return Type: float
         ///a: Kaim::CVector*
         ///b: Kaim::CVector*
-        internal unsafe static float gak(Kaim.CVector* a, Kaim.CVector* b)
+        internal unsafe static float CVectorDistance(Kaim.CVector* a, Kaim.CVector* b)
         {
-            float squareDistance = flt(a, b);
+            float squareDistance = CVectorSquareDistance(a, b);
 
             return (float)(Math.Sqrt(squareDistance));
         }
 
         /// Return Type: void
         ///a: Kaim::CPath*
-        internal unsafe static void gal(Kaim.CPath* a)
+        internal unsafe static void PathClear(Kaim.CPath* a)
         {
             *((int*)(((byte*)(a)) + 8)) = 0;
             *((float*)(((byte*)(a)) + 36)) = 0f;
@@ -1505,14 +1505,14 @@ internal partial class Module1
 
         /// Return Type: Kaim::CSpatialGraph*
         ///a: Kaim::CVertex*
-        internal unsafe static Kaim.CSpatialGraph* gan(Kaim.CVertex* a)
+        internal unsafe static Kaim.CSpatialGraph* VertexGetGraph(Kaim.CVertex* a)
         {
             return (Kaim.CSpatialGraph*)(*((int*)(((byte*)(a)) + 16)));
         }
 
         /// Return Type: Kaim::CVector*
         ///a: Kaim::CVertex*
-        internal unsafe static Kaim.CVector* gao(Kaim.CVertex* a)
+        internal unsafe static Kaim.CVector* VertexGetPosition(Kaim.CVertex* a)
         {
             return ((Kaim.CVector*)(((byte*)(a)) + 4));
         }

@@ -13,22 +13,22 @@ internal partial class Module1
         return (uint)((*((int*)self + 12)));
     }
 
-    internal unsafe static void gbl(CSpatialGraph* self, CConstraint* constraint)
+    internal unsafe static void SpatialGraphSetConstraint(CSpatialGraph* self, CConstraint* constraint)
     {
         *((int*)self + 21) = (int)constraint;
     }
 
-    internal unsafe static void gbm(CSpatialGraph* self, CHeuristic* heuristic)
+    internal unsafe static void SpatialGraphSetHeuristic(CSpatialGraph* self, CHeuristic* heuristic)
     {
         *((int*)self + 22) = (int)heuristic;
     }
 
-    internal unsafe static CConstraint* gbn(CSpatialGraph* self)
+    internal unsafe static CConstraint* SpatialGraphGetConstraint(CSpatialGraph* self)
     {
         return (CConstraint*)(*((int*)self + 21));
     }
 
-    internal unsafe static CHeuristic* gbo(CSpatialGraph* self)
+    internal unsafe static CHeuristic* SpatialGraphGetHeuristic(CSpatialGraph* self)
     {
         return (CHeuristic*)(*((int*)self + 22));
     }
@@ -43,7 +43,7 @@ internal partial class Module1
         return (byte)(((uint)(*((int*)self + 1))) >> 4 & 1u);
     }
 
-    internal unsafe static byte gbt(CZeroHeuristic* self, CEntity* entity, CVertex* fromVertex, CVertex* toVertex, float* cost)
+    internal unsafe static byte ZeroHeuristicGetCost(CZeroHeuristic* self, CEntity* entity, CVertex* fromVertex, CVertex* toVertex, float* cost)
     {
         *cost = 0.0F;
         return 1;
@@ -155,7 +155,7 @@ internal partial class Module1
         return (byte)(* ((sbyte*)self + 2100));
     }
 
-    internal unsafe static CSpatialGraph* gcv(CMapBuilder* self)
+    internal unsafe static CSpatialGraph* MapBuilderGetSpatialGraph(CMapBuilder* self)
     {
         return ((CSpatialGraph*)((sbyte*)self + 1524));
     }
@@ -381,7 +381,7 @@ internal partial class Module1
 
     internal unsafe static byte geb(CTeam* self, CData* paramData)
     {
-        if (paramData != null && hsk(paramData) != null && (*hsk(paramData) == 95))
+        if (paramData != null && DataGetName(paramData) != null && (*DataGetName(paramData) == 95))
         {
             return 1;
         }
@@ -391,9 +391,9 @@ internal partial class Module1
 
     internal unsafe static float gec()
     {
-        if (dvi != null)
+        if (aiWorld != null)
         {
-            return *((float*)dvi + 3);
+            return *((float*)aiWorld + 3);
         }
         else
         {
@@ -454,21 +454,21 @@ internal partial class Module1
 
     internal unsafe static byte gga(CTimeManager* self, int taskId, CAttackTeam* requester)
     {
-        hxn(self, taskId, (CTeam*)requester);
-        if (((uint)hxm(self, taskId, (CTeam*)requester)) != 0)
+        TimeManagerAskForTask(self, taskId, (CTeam*)requester);
+        if (((uint)TimeManagerCanRunTask(self, taskId, (CTeam*)requester)) != 0)
         {
-            hxo(self, taskId, (CTeam*)requester);
-            hxp(self, taskId, (CTeam*)requester);
+            TimeManagerStartTask(self, taskId, (CTeam*)requester);
+            TimeManagerTaskHasRun(self, taskId, (CTeam*)requester);
             return 1;
         }
         else
         {
-            hxq(self, taskId, (CTeam*)requester);
+            TimeManagerRefuseTask(self, taskId, (CTeam*)requester);
             return 0;
         }
     }
 
-    internal unsafe static float ggc(CVector* self, CVector* other)
+    internal unsafe static float CVectorSquareDistance2D(CVector* self, CVector* other)
     {
         float deltaZ = (float)((double)*((float*)other + 2) - (double)*((float*)self + 2));
         float deltaX = (float)((double)*((float*)other) - (double)*((float*)self));
@@ -497,12 +497,12 @@ internal partial class Module1
 
     internal unsafe static void ggl(CCellFactorPathFinder* self)
     {
-        hxu((CPathFinder*)(self));
+        PathFinderDestroy((CPathFinder*)(self));
     }
 
     internal unsafe static byte ComplexCheckForNewSubGoalWith2DTest(CPathFinder* pathFinder)
     {
-        hxw(pathFinder);
+        PathFinderCheckForNewSubGoal(pathFinder);
         uint pathFinderCurrentSubGoalIndex = (uint)((*((int*)pathFinder + 78)));
         uint pathFinderNewSubGoalIndex = pathFinderCurrentSubGoalIndex;
         uint nextSubGoalIndex = pathFinderNewSubGoalIndex + 1u;
@@ -511,9 +511,9 @@ internal partial class Module1
             CVector* nextWayPoint = (CVector*)((int)(pathFinderCurrentSubGoalIndex * 12u) + *((int*)pathFinder + 33));
             float heightDifference = (float)Math.Abs((double)(float)((double)*((float*)pathFinder + 68) - (double)*((float*)nextWayPoint + 1)));
             float tolerance;
-            if (dvi != null)
+            if (aiWorld != null)
             {
-                tolerance = *((float*)dvi + 3);
+                tolerance = *((float*)aiWorld + 3);
             }
             else
             {
@@ -522,7 +522,7 @@ internal partial class Module1
 
             if (heightDifference < tolerance * 5.0)
             {
-                float distanceSquared = ggc((CVector*)((sbyte*)pathFinder + 268), nextWayPoint);
+                float distanceSquared = CVectorSquareDistance2D((CVector*)((sbyte*)pathFinder + 268), nextWayPoint);
                 double radius = *((float*)pathFinder + 13);
                 if (distanceSquared < radius * radius)
                 {
@@ -545,7 +545,7 @@ internal partial class Module1
 
     internal unsafe static void ghh(CRedBrain* self)
     {
-        fpx((KynapseBrain*)(self));
+        KynapseBrainDestroy((KynapseBrain*)(self));
     }
 
     internal unsafe static std.asq* ghj(std.asq* self, std.asq* other)
@@ -669,24 +669,24 @@ internal partial class Module1
 
     internal unsafe static CEdge* gix(CHideShootTraversal* self)
     {
-        return hyf((CPropagationGraphTraversal*)(self), 0);
+        return PropagationGraphTraversalGetEdge((CPropagationGraphTraversal*)(self), 0);
     }
 
     internal unsafe static byte gjd(CHideShootTraversal* self, CData* configData)
     {
-        return hya((CSmartGraphTraversal*)(self), configData);
+        return SmartGraphTraversalInitialize((CSmartGraphTraversal*)(self), configData);
     }
 
     internal unsafe static byte gje(CHideShootTraversal* self, CData* configData)
     {
-        return hyd((CPropagationGraphTraversal*)(self), configData);
+        return PropagationGraphTraversalInitialize((CPropagationGraphTraversal*)(self), configData);
     }
 
     internal unsafe static void gjf(CHideShootTraversal* self)
     {
         *((int*)self + 15) = 0;
         *((sbyte*)self + 12) = 0;
-        hye((CPropagationGraphTraversal*)(self));
+        PropagationGraphTraversalClear((CPropagationGraphTraversal*)(self));
     }
 
     internal unsafe static byte gjl(pl* self, pl* cls)
@@ -724,7 +724,7 @@ internal partial class Module1
         *((int*)self + 1) = (int)entity;
     }
 
-    internal static float gkc(float angle)
+    internal static float NormalizeAngle(float angle)
     {
         if (angle > 180.0F)
         {
@@ -760,7 +760,7 @@ internal partial class Module1
 
     internal unsafe static byte gks(CHideShootAgent* self)
     {
-        *((int*)self + 8) = (int)gfh((CTeam*)(*((int*)self + 23)), *((int*)self + 24), *((int*)self + 8));
+        *((int*)self + 8) = (int)TeamGetTarget((CTeam*)(*((int*)self + 23)), *((int*)self + 24), *((int*)self + 8));
         return 1;
     }
 
@@ -769,26 +769,26 @@ internal partial class Module1
         float offsetX = (float)(((double)(float)rand() / 32767.0 * 2.0 - 1.0) * (double)*((float*)self + 21));
         float offsetY = (float)(((double)(float)rand() / 32767.0 * 2.0 - 1.0) * (double)*((float*)self + 21));
         float angleY = (float)((double)offsetY + (double)*((float*)gunAngleDir + 1));
-        *((float*)gunAngleDir + 1) = gkc(angleY);
+        *((float*)gunAngleDir + 1) = NormalizeAngle(angleY);
         float angleX = (float)((double)*((float*)gunAngleDir) + (double)offsetX);
-        *((float*)gunAngleDir) = gkc(angleX);
+        *((float*)gunAngleDir) = NormalizeAngle(angleX);
     }
 
-    internal unsafe static void glh(CHideShootAgent* self, int state)
+    internal unsafe static void HideShootAgentSetState(CHideShootAgent* self, int state)
     {
         switch (state)
         {
             case 0:
             {
-                *((int*)self + 4) = dpx;
+                *((int*)self + 4) = hideShootStateHide;
                 break;
             }
 
             case 1:
             {
-                if (*((int*)self + 4) != dpx)
+                if (*((int*)self + 4) != hideShootStateHide)
                 {
-                    *((int*)self + 4) = dpy;
+                    *((int*)self + 4) = hideShootStateShoot;
                 }
 
                 break;
@@ -796,9 +796,9 @@ internal partial class Module1
 
             case 2:
             {
-                if (*((int*)self + 4) != dpx)
+                if (*((int*)self + 4) != hideShootStateHide)
                 {
-                    *((int*)self + 4) = dqa;
+                    *((int*)self + 4) = hideShootStateReload;
                 }
 
                 break;
@@ -834,7 +834,7 @@ internal partial class Module1
 
     internal unsafe static void glt(CElevatorPathObject* self)
     {
-        frd((KynapsePathObject*)(self));
+        KynapsePathObjectDestroy((KynapsePathObject*)(self));
     }
 
     internal unsafe static byte glu(CElevatorPathObject* self, CEntity* entity)
@@ -891,7 +891,7 @@ internal partial class Module1
 
     internal unsafe static void gmj(CSimpleBlockPathObject* self)
     {
-        frd((KynapsePathObject*)(self));
+        KynapsePathObjectDestroy((KynapsePathObject*)(self));
     }
 
     internal unsafe static byte gmt(CSimpleBlockPathObject* self, CEntity* entity)
@@ -909,7 +909,7 @@ internal partial class Module1
 
     internal unsafe static std.atu.atw* gmv(stdext.att* self, std.atu.atw* result, int* _Keyval)
     {
-        gne(self, result, _Keyval);
+        HashMapFind(self, result, _Keyval);
         return result;
     }
 
@@ -954,7 +954,7 @@ internal partial class Module1
         return (byte)((*_Left < *_Right ? 1 : 0)) != 0;
     }
 
-    internal unsafe static std.atu.atw* gng(std.atu* self, std.atu.atw* result)
+    internal unsafe static std.atu.atw* ListEnd(std.atu* self, std.atu.atw* result)
     {
         *((int*)result + 1) = *((int*)self + 1);
         *((int*)result) = (int)self;

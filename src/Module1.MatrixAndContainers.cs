@@ -273,8 +273,8 @@ internal partial class Module1
     //==========================================================================================================================================================================================
     internal static unsafe Matrix* MatrixFastNormalizeWithTranslation(Matrix* X, Matrix* m)
     {
-        dxl(m, X);
-        esi(m);
+        MatrixConstruct(m, X);
+        MatrixNormalize(m);
         return m;
     }
 
@@ -283,7 +283,7 @@ internal partial class Module1
     //==========================================================================================================================================================================================
     internal static unsafe Matrix* MatrixNormalizeWithTranslation(Matrix* X, Matrix* m)
     {
-        dxl(m, X);
+        MatrixConstruct(m, X);
         MatrixNormalize(m);
         return m;
     }
@@ -360,14 +360,14 @@ internal partial class Module1
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
     internal static unsafe std.mk* ListConstruct(std.mk* list)
     {
-        *(int*)((byte*)list + 4) = (int)euo(list);
+        *(int*)((byte*)list + 4) = (int)IntListBuyNode(list);
         *(int*)((byte*)list + 8) = 0;
         return list;
     }
 
     internal static unsafe void ListDestroy(std.mk* list)
     {
-        eup(list);
+        IntListTidy(list);
     }
 
     internal static unsafe std.mk.mm* ListEnd(std.mk* list, std.mk.mm* result)
@@ -562,13 +562,13 @@ internal partial class Module1
 
     internal static unsafe std.mj.iterator* MapIteratorIncrement(std.mj.iterator* it)
     {
-        ewz((std.mj.const_iterator*)it);
+        MapConstIteratorInc((std.mj.const_iterator*)it);
         return it;
     }
 
     internal static unsafe std.mj.iterator* MapIteratorDecrement(std.mj.iterator* it)
     {
-        exi((std.mj.const_iterator*)it);
+        MapConstIteratorDec((std.mj.const_iterator*)it);
         return it;
     }
 
@@ -593,13 +593,13 @@ internal partial class Module1
 
     internal static unsafe std.mj.const_iterator* MapConstIteratorIncrement(std.mj.const_iterator* it)
     {
-        ewz(it);
+        MapConstIteratorInc(it);
         return it;
     }
 
     internal static unsafe std.mj.const_iterator* MapConstIteratorDecrement(std.mj.const_iterator* it)
     {
-        exi(it);
+        MapConstIteratorDec(it);
         return it;
     }
 
@@ -836,7 +836,7 @@ internal partial class Module1
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
     internal static unsafe void* NetworkActorPacketsDeletingDestructor(NetworkActorPackets* X, uint flags)
     {
-        hmw(X);
+        NetworkActorPacketsDestroy(X);
         if ((flags & 1u) != 0u)
         {
             delete(X);
@@ -887,7 +887,7 @@ internal partial class Module1
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
     internal static unsafe Kaim.oa.CBoolReference* BoolReferenceCopy(Kaim.oa.CBoolReference* X, Kaim.oa.CBoolReference* r)
     {
-        eyw(X, r);
+        BoolReferenceConstruct(X, r);
         return X;
     }
 

@@ -81,7 +81,7 @@ internal partial class Module1
     }
 
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static ic* fib(ic* a)
+    internal unsafe static ic* GcRootConstruct(ic* a)
     {
         *(int*)a = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
         return (ic*)((int)a);
@@ -96,7 +96,7 @@ internal partial class Module1
     }
 
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static ic* fid(ic* a, ScriptingSystem.MNxUserTriggerReport t)
+    internal unsafe static ic* GcRootAssign(ic* a, ScriptingSystem.MNxUserTriggerReport t)
     {
         GCHandle b = (GCHandle)new IntPtr(*(int*)a);
         b.Target = t;
@@ -218,9 +218,9 @@ internal partial class Module1
         }
         if (1073741823 < _Capacity)
         {
-            fjh();
+            NxActorVectorXlen();
         }
-        NxActor** a2 = fjj((std.zj*)((int)a), _Capacity);
+        NxActor** a2 = NxActorAllocatorAllocate((std.zj*)((int)a), _Capacity);
         *(int*)((int)a + 4) = (int)a2;
         *(int*)((int)a + 8) = (int)a2;
         *(int*)((int)a + 12) = (int)_Capacity * 4 + (int)a2;
@@ -295,9 +295,9 @@ internal partial class Module1
         }
         if (76695844 < _Capacity)
         {
-            fjm();
+            CollisionInfoVectorXlen();
         }
-        CollisionInfo* a2 = fjo((std.zl*)((int)a), _Capacity);
+        CollisionInfo* a2 = CollisionInfoAllocatorAllocate((std.zl*)((int)a), _Capacity);
         *(int*)((int)a + 4) = (int)a2;
         *(int*)((int)a + 8) = (int)a2;
         *(int*)((int)a + 12) = (int)_Capacity * 56 + (int)a2;
@@ -761,19 +761,19 @@ internal partial class Module1
 
     internal unsafe static void fll(CFBotAction* a)
     {
-        fnd((KynapseAction*)a);
+        KynapseActionDestroy((KynapseAction*)a);
     }
 
     internal unsafe static byte fls(Kaim.CBrain* a, Kaim.CData* paramData)
     {
-        if (paramData != null && hsk(paramData) != null)
+        if (paramData != null && DataGetName(paramData) != null)
         {
-            return (byte)(*hsk(paramData) == 95 ? 1 : 0);
+            return (byte)(*DataGetName(paramData) == 95 ? 1 : 0);
         }
         return 0;
     }
 
-    internal unsafe static float flt(Kaim.CVector* a, Kaim.CVector* b)
+    internal unsafe static float CVectorSquareDistance(Kaim.CVector* a, Kaim.CVector* b)
     {
         float f_dx;
         float f_dy;
@@ -793,45 +793,45 @@ internal partial class Module1
         return (float)((double)f_dz * f_dz + (double)f_dx * f_dx + (double)f_dy * f_dy);
     }
 
-    internal unsafe static void flw(Kaim.CHeuristic* a, Kaim.CSpatialGraph* graph)
+    internal unsafe static void HeuristicSetGraph(Kaim.CHeuristic* a, Kaim.CSpatialGraph* graph)
     {
         *(int*)((int)a + 4) = (int)graph;
     }
 
-    internal unsafe static byte fmb(Kaim.CHeuristicEuclidianDistance* a, Kaim.CEntity* __unnamed000, Kaim.CVertex* start, Kaim.CVertex* goal, float* cost)
+    internal unsafe static byte HeuristicEuclidianDistanceGetCost(Kaim.CHeuristicEuclidianDistance* a, Kaim.CEntity* __unnamed000, Kaim.CVertex* start, Kaim.CVertex* goal, float* cost)
     {
         float distance;
 
-        distance = flt((Kaim.CVector*)((int)goal + 4), (Kaim.CVector*)((int)start + 4));
+        distance = CVectorSquareDistance((Kaim.CVector*)((int)goal + 4), (Kaim.CVector*)((int)start + 4));
         *cost = (float)System.Math.Sqrt(distance);
         return 1;
     }
 
     internal unsafe static void fmg(CFBotBrain* a)
     {
-        fpx((KynapseBrain*)a);
+        KynapseBrainDestroy((KynapseBrain*)a);
     }
 
     internal unsafe static void fmw(CFBotEntity* a)
     {
-        fqr((KynapseEntity*)a);
+        KynapseEntityDestroy((KynapseEntity*)a);
     }
 
     internal unsafe static byte fmx(CFBotEntity* a, Kaim.CData* configData)
     {
-        return (fqt((KynapseEntity*)a, configData));
+        return (KynapseEntityInitialize((KynapseEntity*)a, configData));
     }
 
     internal unsafe static byte fmy(CFBotEntity* a)
     {
-        return (fqv((KynapseEntity*)a));
+        return (KynapseEntityGetInput((KynapseEntity*)a));
     }
 
     internal unsafe static byte fnf(Kaim.CAgent* a, Kaim.CData* paramData)
     {
-        if (paramData != null && hsk(paramData) != null)
+        if (paramData != null && DataGetName(paramData) != null)
         {
-            return (byte)(*hsk(paramData) == 95 ? 1 : 0);
+            return (byte)(*DataGetName(paramData) == 95 ? 1 : 0);
         }
         return 0;
     }
@@ -845,7 +845,7 @@ internal partial class Module1
     internal unsafe static void fni(Kaim.CAgent* a)
     { }
 
-    internal unsafe static void fnm(KynapseAgent* a, int ManagedIndex)
+    internal unsafe static void KynapseAgentSetManagedIndex(KynapseAgent* a, int ManagedIndex)
     {
         *(sbyte*)((int)a + 16) = 1;
         *(int*)((int)a + 12) = ManagedIndex;
@@ -853,14 +853,14 @@ internal partial class Module1
 
     internal unsafe static byte fnn(KynapseAgent* a, Kaim.CData* configData)
     {
-        return (hsv((Kaim.CAgent*)a, configData));
+        return (AgentInitialize((Kaim.CAgent*)a, configData));
     }
 
     internal unsafe static byte fno(KynapseAgent* a, Kaim.CData* paramData)
     {
-        if (paramData != null && hsk(paramData) != null)
+        if (paramData != null && DataGetName(paramData) != null)
         {
-            return (byte)(*hsk(paramData) == 95 ? 1 : 0);
+            return (byte)(*DataGetName(paramData) == 95 ? 1 : 0);
         }
         return 0;
     }
@@ -898,48 +898,48 @@ internal partial class Module1
         uint pData = (uint)(*(int*)a);
         if (pData != 0)
         {
-            htg(pData);
+            AiWorldDestroy(pData);
         }
 
-        hoq();
+        EngineDomainUnloaded();
     }
 
-    internal unsafe static void fom(KynapseAI* a)
+    internal unsafe static void KynapseAIResetWorld(KynapseAI* a)
     {
         uint pData = (uint)(*(int*)a);
         if (pData != 0)
         {
-            htd(pData);
+            AiWorldReset(pData);
         }
     }
 
-    internal unsafe static void fon(KynapseAI* a)
+    internal unsafe static void KynapseAIDestroyWorld(KynapseAI* a)
     {
         uint pData = (uint)(*(int*)a);
         if (pData != 0)
         {
-            htg(pData);
+            AiWorldDestroy(pData);
             *(int*)a = 0;
         }
     }
 
-    internal unsafe static void foo(KynapseAI* a, World* world)
+    internal unsafe static void KynapseAISetWorld(KynapseAI* a, World* world)
     {
-        ftq(world);
+        SetCollisionWorld(world);
     }
 
-    internal unsafe static void fop(KynapseAI* a, Kaim.CEntity* entity)
+    internal unsafe static void KynapseAIAddEntity(KynapseAI* a, Kaim.CEntity* entity)
     {
-        hsy(*(int*)a, entity);
+        AiWorldAddEntity(*(int*)a, entity);
     }
 
-    internal unsafe static void foq(KynapseAI* a, Kaim.CEntity* entity, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool destroy)
+    internal unsafe static void KynapseAIRemoveEntity(KynapseAI* a, Kaim.CEntity* entity, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool destroy)
     {
-        htc(*(int*)a, entity);
+        AiWorldRemoveEntity(*(int*)a, entity);
 
         if (destroy)
         {
-            hsz(entity);
+            EntityDestroy(entity);
         }
     }
 
@@ -947,29 +947,29 @@ internal partial class Module1
     {
         if (*(int*)a != 0)
         {
-            return hte(*(int*)a, gry(definition));
+            return AiWorldGetEntityDefinition(*(int*)a, StdStringCStr(definition));
         }
 
         return null;
     }
 
-    internal unsafe static Kaim.CEntity* fot(KynapseAI* a, std.bd* name, Kaim.CEntityDefinition* EntDef, int EntMask, void* userdata)
+    internal unsafe static Kaim.CEntity* KynapseAICreateEntity(KynapseAI* a, std.bd* name, Kaim.CEntityDefinition* EntDef, int EntMask, void* userdata)
     {
-        return hta(gry((std.bd*)((int)userdata + 516)), EntDef, (uint)EntMask, userdata);
+        return AiWorldCreateEntity(StdStringCStr((std.bd*)((int)userdata + 516)), EntDef, (uint)EntMask, userdata);
     }
 
     internal unsafe static void fov(KynapseAI* a, std.bd* graph_name)
     {
         *(sbyte*)((int)a + 144) = 1;
-        gtd((std.bd*)((int)a + 148), graph_name);
+        StdStringAssign((std.bd*)((int)a + 148), graph_name);
     }
 
-    internal unsafe static void fow(KynapseAI* a)
+    internal unsafe static void KynapseAIHideGraph(KynapseAI* a)
     {
         *(sbyte*)((int)a + 144) = 0;
     }
 
-    internal unsafe static void foy(KynapseAI* a)
+    internal unsafe static void KynapseAIDisplay(KynapseAI* a)
     {
     }
 
@@ -1045,14 +1045,14 @@ internal partial class Module1
 
     internal unsafe static byte fpy(KynapseBrain* a, Kaim.CData* configdata)
     {
-        return (byte)((hsl((Kaim.CBrain*)a, configdata) != 0 ? 1 : 0));
+        return (byte)((BrainInitialize((Kaim.CBrain*)a, configdata) != 0 ? 1 : 0));
     }
 
     internal unsafe static byte fqb(Kaim.CBaseService* a, Kaim.CData* paramData)
     {
-        if (paramData != null && hsk(paramData) != null)
+        if (paramData != null && DataGetName(paramData) != null)
         {
-            return (byte)(*hsk(paramData) == 95 ? 1 : 0);
+            return (byte)(*DataGetName(paramData) == 95 ? 1 : 0);
         }
         return 0;
     }
@@ -1066,7 +1066,7 @@ internal partial class Module1
     internal unsafe static void fqf(Kaim.CBrainService* a)
     { }
 
-    internal unsafe static void fqk(KynapseBrainService* a, int ManagedIndex)
+    internal unsafe static void KynapseBrainServiceSetManagedIndex(KynapseBrainService* a, int ManagedIndex)
     {
         *(sbyte*)((int)a + 12) = 1;
         *(int*)((int)a + 8) = ManagedIndex;

@@ -140,13 +140,13 @@ internal static unsafe Vector* MatrixMultiply(Matrix* a, Vector* b, Vector* v)
 	*(float*)b = 0f;
 	*((float*)b + 1) = 0f;
 	*((float*)b + 2) = 0f;
-	est(a, v, b);
+	MatrixTransformPoint(a, v, b);
 	return b;
 }
 
 internal static unsafe Matrix* MatrixDivide(Matrix* a, Matrix* b, float s)
 {
-	dxl(b, a);
+	MatrixConstruct(b, a);
 	MatrixDivideInPlace(b, s);
 	return b;
 }
@@ -177,7 +177,7 @@ internal static unsafe void VectorMultiplyInPlace(Vector* a, float Scale)
 
 internal static unsafe Matrix* MatrixMultiply(Matrix* a, Matrix* b, float s)
 {
-	dxl(b, a);
+	MatrixConstruct(b, a);
 	MatrixMultiplyInPlace(b, s);
 	return b;
 }
@@ -201,27 +201,27 @@ internal static unsafe Matrix* MatrixMultiplyInPlace(Matrix* a, float s)
 
 internal static unsafe Matrix* MatrixAdd(Matrix* a, Matrix* b, Matrix* mat)
 {
-	dxl(b, *(float*)mat + *(float*)a, *((float*)mat + 1) + *((float*)a + 1), *((float*)mat + 2) + *((float*)a + 2), *((float*)a + 3), *((float*)mat + 4) + *((float*)a + 4), *((float*)mat + 4 + 1) + *((float*)a + 4 + 1), *((float*)mat + 4 + 2) + *((float*)a + 4 + 2), *((float*)a + 4 + 3), *((float*)mat + 8) + *((float*)a + 8), *((float*)mat + 8 + 1) + *((float*)a + 8 + 1), *((float*)mat + 8 + 2) + *((float*)a + 8 + 2), *((float*)a + 8 + 3), *((float*)mat + 12) + *((float*)a + 12), *((float*)mat + 12 + 1) + *((float*)a + 12 + 1), *((float*)mat + 12 + 2) + *((float*)a + 12 + 2), *((float*)a + 12 + 3));
+	MatrixConstruct(b, *(float*)mat + *(float*)a, *((float*)mat + 1) + *((float*)a + 1), *((float*)mat + 2) + *((float*)a + 2), *((float*)a + 3), *((float*)mat + 4) + *((float*)a + 4), *((float*)mat + 4 + 1) + *((float*)a + 4 + 1), *((float*)mat + 4 + 2) + *((float*)a + 4 + 2), *((float*)a + 4 + 3), *((float*)mat + 8) + *((float*)a + 8), *((float*)mat + 8 + 1) + *((float*)a + 8 + 1), *((float*)mat + 8 + 2) + *((float*)a + 8 + 2), *((float*)a + 8 + 3), *((float*)mat + 12) + *((float*)a + 12), *((float*)mat + 12 + 1) + *((float*)a + 12 + 1), *((float*)mat + 12 + 2) + *((float*)a + 12 + 2), *((float*)a + 12 + 3));
 	return b;
 }
 
 internal static unsafe Matrix* MatrixSubtract(Matrix* a, Matrix* b, Matrix* mat)
 {
-	dxl(b, *(float*)a - *(float*)mat, *((float*)a + 1) - *((float*)mat + 1), *((float*)a + 2) - *((float*)mat + 2), *((float*)a + 3), *((float*)a + 4) - *((float*)mat + 4), *((float*)a + 4 + 1) - *((float*)mat + 4 + 1), *((float*)a + 4 + 2) - *((float*)mat + 4 + 2), *((float*)a + 4 + 3), *((float*)a + 8) - *((float*)mat + 8), *((float*)a + 8 + 1) - *((float*)mat + 8 + 1), *((float*)a + 8 + 2) - *((float*)mat + 8 + 2), *((float*)a + 8 + 3), *((float*)a + 12) - *((float*)mat + 12), *((float*)a + 12 + 1) - *((float*)mat + 12 + 1), *((float*)a + 12 + 2) - *((float*)mat + 12 + 2), *((float*)a + 12 + 3));
+	MatrixConstruct(b, *(float*)a - *(float*)mat, *((float*)a + 1) - *((float*)mat + 1), *((float*)a + 2) - *((float*)mat + 2), *((float*)a + 3), *((float*)a + 4) - *((float*)mat + 4), *((float*)a + 4 + 1) - *((float*)mat + 4 + 1), *((float*)a + 4 + 2) - *((float*)mat + 4 + 2), *((float*)a + 4 + 3), *((float*)a + 8) - *((float*)mat + 8), *((float*)a + 8 + 1) - *((float*)mat + 8 + 1), *((float*)a + 8 + 2) - *((float*)mat + 8 + 2), *((float*)a + 8 + 3), *((float*)a + 12) - *((float*)mat + 12), *((float*)a + 12 + 1) - *((float*)mat + 12 + 1), *((float*)a + 12 + 2) - *((float*)mat + 12 + 2), *((float*)a + 12 + 3));
 	return b;
 }
 
 internal static unsafe Matrix* MatrixMultiply(Matrix* a, Matrix* b, Matrix* n)
 {
-	dxl(b);
-	esy(a, n, b);
+	MatrixConstruct(b);
+	MultiplyMatrix(a, n, b);
 	return b;
 }
 
 internal static unsafe Matrix* MatrixInverse(Matrix* a, Matrix* b)
 {
-	dxl(b, a);
-	esj(b);
+	MatrixConstruct(b, a);
+	MatrixInverse(b);
 	return b;
 }
 
@@ -482,13 +482,13 @@ internal static unsafe Vector4* MatrixGetEulerAngles(Matrix* a, Vector4* b)
 	*((float*)b + 1) = 0f;
 	*((float*)b + 2) = 0f;
 	*((float*)b + 3) = 0f;
-	Vector* row1 = epb(a, 1);
-	Vector* row0 = epb(a, 0);
+	Vector* row1 = MatrixGetRow(a, 1);
+	Vector* row0 = MatrixGetRow(a, 0);
 	row1X = *VectorComponentPtr(row1, 0);
 	row0X = *VectorComponentPtr(row0, 0);
 	if ((length = (float)Math.Sqrt((double)(float)((double)row0X * (double)row0X + (double)row1X * (double)row1X))) > 1.9073486328125E-06)
 	{
-		Vector* row2 = epb(a, 2);
+		Vector* row2 = MatrixGetRow(a, 2);
 		*(float*)b = atan2(*VectorComponentPtr(row2, 1), *VectorComponentPtr(row2, 2));
 		*((float*)b + 1) = atan2(-*VectorComponentPtr(row2, 0), length);
 		*((float*)b + 2) = atan2(row1X, row0X);
@@ -496,7 +496,7 @@ internal static unsafe Vector4* MatrixGetEulerAngles(Matrix* a, Vector4* b)
 	else
 	{
 		*(float*)b = atan2(-*VectorComponentPtr(row1, 2), *VectorComponentPtr(row1, 1));
-		*((float*)b + 1) = atan2(-*VectorComponentPtr(epb(a, 2), 0), length);
+		*((float*)b + 1) = atan2(-*VectorComponentPtr(MatrixGetRow(a, 2), 0), length);
 		*((float*)b + 2) = 0f;
 	}
 	*((float*)b + 3) = 0f;
@@ -576,7 +576,7 @@ internal static unsafe void MatrixGetScale(Matrix* a, float* x, float* y, float*
 
 internal static unsafe Matrix* MatrixGetScaleMatrix(Matrix* a, Matrix* b)
 {
-	dxl(b);
+	MatrixConstruct(b);
 	*(float*)b = (float)Math.Sqrt((double)(float)((double)*(float*)a * (double)*(float*)a + (double)*((float*)a + 1) * (double)*((float*)a + 1) + (double)*((float*)a + 2) * (double)*((float*)a + 2)));
 	*((float*)b + 4 + 1) = (float)Math.Sqrt((double)(float)((double)*((float*)a + 4) * (double)*((float*)a + 4) + (double)*((float*)a + 4 + 1) * (double)*((float*)a + 4 + 1) + (double)*((float*)a + 4 + 2) * (double)*((float*)a + 4 + 2)));
 	*((float*)b + 8 + 2) = (float)Math.Sqrt((double)(float)((double)*((float*)a + 8) * (double)*((float*)a + 8) + (double)*((float*)a + 8 + 1) * (double)*((float*)a + 8 + 1) + (double)*((float*)a + 8 + 2) * (double)*((float*)a + 8 + 2)));

@@ -45,7 +45,7 @@ internal unsafe partial class Module1
         Exception exception = null;
         try
         {
-            *(int*)((byte*)hdm() + 48) += ((ScriptingSystem.MWorld)(ScriptingSystem.MWorld.s_worlds[*(int*)((byte*)world + 3028)])).MActors.Count;
+            *(int*)((byte*)EngineGetStatistics() + 48) += ((ScriptingSystem.MWorld)(ScriptingSystem.MWorld.s_worlds[*(int*)((byte*)world + 3028)])).MActors.Count;
             if (ScriptingSystem.LogicCore.s_logicCore != null)
             {
                 ScriptingSystem.LogicCore.s_logicCore.TickWorld((ScriptingSystem.MWorld)(ScriptingSystem.MWorld.s_worlds[*(int*)((byte*)world + 3028)]));
@@ -79,12 +79,12 @@ internal unsafe partial class Module1
             {
                 return ScriptingSystem.LogicCore.s_logicCore.NetworkClientAuthorize(new ScriptingSystem.MNetworkClient(client));
             }
-            hno(client, true);
+            NetworkClientSetAuthorized(client, true);
         }
         catch (Exception exception2)
         {
             ScriptingSystem.Helpers.PrintError(exception2, "Scripting System Exception");
-            hno(client, false);
+            NetworkClientSetAuthorized(client, false);
             return exception2.Message;
         }
         return "";
@@ -316,9 +316,9 @@ internal unsafe partial class Module1
         }
         if (0x3FFFFFFF < _Capacity)
         {
-            fdo();
+            IntVectorXlen();
         }
-        int* buffer = fdk((std.cw*)self, _Capacity);
+        int* buffer = IntAllocatorAllocate((std.cw*)self, _Capacity);
         *((int*)self + 1) = (int)buffer;
         *((int*)self + 2) = (int)buffer;
         *((int*)self + 3) = (int)(buffer + _Capacity);
@@ -750,23 +750,23 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool CompareIgnoreCase(std.bd* s1, std.bd* s2)
     {
-        if (gtj(s1) != gtj(s2))
+        if (StdStringSize(s1) != StdStringSize(s2))
         {
             return false;
         }
         int index = 0;
-        if (0 < gtj(s1))
+        if (0 < StdStringSize(s1))
         {
             do
             {
-                sbyte* c1 = iep(s1, (uint)index);
-                sbyte* c2 = iep(s2, (uint)index);
+                sbyte* c1 = StdStringConstAt(s1, (uint)index);
+                sbyte* c2 = StdStringConstAt(s2, (uint)index);
                 if (tolower(*c1) != tolower(*c2))
                 {
                     return false;
                 }
                 index += 1;
-            } while ((uint)index < gtj(s1));
+            } while ((uint)index < StdStringSize(s1));
         }
         return true;
     }
@@ -804,26 +804,26 @@ internal unsafe partial class Module1
     internal static unsafe void ToLowerCase(std.bd* s)
     {
         int index = 0;
-        if (0 < gtj(s))
+        if (0 < StdStringSize(s))
         {
             do
             {
-                sbyte lower = (sbyte)(tolower(*(gry(s) + index)));
-                *gtb(s, (uint)index) = lower;
+                sbyte lower = (sbyte)(tolower(*(StdStringCStr(s) + index)));
+                *StdStringAt(s, (uint)index) = lower;
                 index += 1;
-            } while ((uint)index < gtj(s));
+            } while ((uint)index < StdStringSize(s));
         }
     }
     internal static unsafe void findandreplace(std.bd* source, std.bd* find, std.bd* replace)
     {
-        uint position = grz(source, find, 0);
-        if (!((int)position == *dtx))
+        uint position = StdStringFind(source, find, 0);
+        if (!((int)position == *stringNpos))
         {
             do
             {
-                hov(source, position, gtj(find), replace);
-                position = grz(source, find, position + gtj(replace));
-            } while (!((int)position == *dtx));
+                StdStringReplace(source, position, StdStringSize(find), replace);
+                position = StdStringFind(source, find, position + StdStringSize(replace));
+            } while (!((int)position == *stringNpos));
         }
     }
     internal static unsafe uint countSubStrings(sbyte* data, sbyte* find)
@@ -861,7 +861,7 @@ internal unsafe partial class Module1
     }
     internal static unsafe sbyte* strstr(sbyte* _Str, sbyte* _SubStr)
     {
-        return ien(_Str, _SubStr);
+        return CrtStrstr(_Str, _SubStr);
     }
     [SpecialName]
     internal static unsafe D3DXFLOAT16* fge(D3DXFLOAT16* target, D3DXFLOAT16* f)
@@ -929,7 +929,7 @@ internal unsafe partial class Module1
     }
     internal static unsafe void fgl(HashKey* key)
     {
-        grx((std.bd*)((byte*)key + 4));
+        StdStringDestroy((std.bd*)((byte*)key + 4));
     }
     [SpecialName]
     internal static unsafe std.bg* fgm(std.bg* target, std.bg* m)
@@ -1033,23 +1033,23 @@ internal unsafe partial class Module1
         *((float*)normal + 2) = *((float*)v + 1) * *(float*)v2 - *((float*)v2 + 1) * *(float*)v;
         return normal;
     }
-    internal static unsafe double fhf(Vector* v)
+    internal static unsafe double VectorGetRoll(Vector* v)
     {
         double x;
         double y = *((float*)v + 1);
         x = *(float*)v;
         return System.Math.Atan((float)System.Math.Sqrt((float)(x * x + y * y))) * 57.2957763671875;
     }
-    internal static unsafe double fhg(Vector* v)
+    internal static unsafe double VectorGetPitch(Vector* v)
     {
         float z = *((float*)v + 2);
         return -(float)System.Math.Asin(z) * 57.2957763671875;
     }
     // NxUserTriggerReportEx::NxUserTriggerReportEx(MNxUserTriggerReport^): the gcroot at +4 holds the report
-    internal static unsafe ScriptingSystem.NxUserTriggerReportEx* fhi(ScriptingSystem.NxUserTriggerReportEx* self, MNxUserTriggerReport report)
+    internal static unsafe ScriptingSystem.NxUserTriggerReportEx* NxUserTriggerReportExConstruct(ScriptingSystem.NxUserTriggerReportEx* self, MNxUserTriggerReport report)
     {
-        fib((ic*)((byte*)self + 4));
-        fid((ic*)((byte*)self + 4), report);
+        GcRootConstruct((ic*)((byte*)self + 4));
+        GcRootAssign((ic*)((byte*)self + 4), report);
         return self;
     }
     // NovodexContactReport::onContactNotify reaches the script's MNxActor by the index CreateNxActor kept in userData
@@ -1064,16 +1064,16 @@ internal unsafe partial class Module1
             actorManaged.OnContactNotify(pairIndex, otherManaged, new MVector(normalForce->x, normalForce->y, normalForce->z));
         }
     }
-    internal static unsafe void fhj(ScriptingSystem.NxUserTriggerReportEx* self, NxShape* triggerShape, NxShape* otherShape, NxShapeFlag status)
+    internal static unsafe void NxUserTriggerReportExOnTrigger(ScriptingSystem.NxUserTriggerReportEx* self, NxShape* triggerShape, NxShape* otherShape, NxShapeFlag status)
     {
         System.IntPtr handlePtr = new IntPtr(*((int*)self + 1));
         System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)handlePtr;
         MNxUserTriggerReport report = (MNxUserTriggerReport)handle.Target;
         report.OnTrigger(new ScriptingSystem.MNxShape(triggerShape), new ScriptingSystem.MNxShape(otherShape), (ScriptingSystem.MNxShapeFlag)status);
     }
-    internal static unsafe void fhn()
+    internal static unsafe void EngineStatisticsRegisterAtExit()
     {
-        _atexit_m(&fho);
+        _atexit_m(&EngineStatisticsFree);
     }
     internal static unsafe std.zc* fhr(std.zc* self)
     {

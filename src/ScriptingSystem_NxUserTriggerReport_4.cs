@@ -8,7 +8,7 @@ using System.Runtime.Versioning;
 namespace ScriptingSystem
 {
     // The native glue class NxUserTriggerReportEx : NxUserTriggerReport (vtable at +0), holding a
-    // gcroot<MNxUserTriggerReport> at +4; built by Module1.fhi, its onTrigger is Module1.fhj.
+    // gcroot<MNxUserTriggerReport> at +4; built by Module1.NxUserTriggerReportExConstruct, its onTrigger is Module1.NxUserTriggerReportExOnTrigger.
     [StructLayout(LayoutKind.Explicit, Size = 8)]
     public struct NxUserTriggerReportEx
     {
@@ -27,7 +27,7 @@ namespace ScriptingSystem
             {
                 if (reportExPtr != null)
                 {
-                    reportExPtr = Module1.fhi(reportExPtr, this);
+                    reportExPtr = Module1.NxUserTriggerReportExConstruct(reportExPtr, this);
                     flag1 = true;
                 }
                 else

@@ -157,7 +157,7 @@ namespace ScriptingSystem
         static void SetDest(CameraHandler* handler, Vector* location, Matrix* rotation, float roll, float fov)
         {
             handler->m_DestLocation = *location;
-            handler->m_DestDirection = *Module1.epb(rotation, 2);
+            handler->m_DestDirection = *Module1.MatrixGetRow(rotation, 2);
             Module1.VectorNormalize(&handler->m_DestDirection);
             handler->m_DestRoll = roll;
             handler->m_DestFov = fov;

@@ -1,5 +1,5 @@
 // Stand-in for the Reality engine core: the native Actor and World objects, the World_* functions,
-// the engine counters (hdm), the script id, and the script-system hooks (hju, hoq).
+// the engine counters (EngineGetStatistics), the script id, and the script-system hooks (ActorGetKey, EngineDomainUnloaded).
 // Actor and World keep what the scripts set on them; the world holds its actors and volumes.
 using System;
 using System.Collections.Generic;
@@ -376,13 +376,13 @@ namespace ScriptingSystem
 internal unsafe partial class Module1
 {
     // The actor's managed key
-    internal static int hju(Actor* actor)
+    internal static int ActorGetKey(Actor* actor)
     {
         return actor->Key;
     }
 
     // The engine's statistics block; +48 counts the script actors ticked
-    internal static void* hdm()
+    internal static void* EngineGetStatistics()
     {
         if (EngineCore.s_stats == null)
             EngineCore.s_stats = (int*)NativeHeap.New(64);
@@ -390,7 +390,7 @@ internal unsafe partial class Module1
     }
 
     // The engine forgets the scripting system's hooks when the domain goes
-    internal static void hoq()
+    internal static void EngineDomainUnloaded()
     {
         StandInEngine.DomainUnloaded();
     }

@@ -485,7 +485,7 @@ public unsafe partial struct NovodexCloth
                     Vector corner = new Vector((c & 1) != 0 ? frame->mesh->bBoxMax.x : frame->mesh->bBoxMin.x,
                         (c & 2) != 0 ? frame->mesh->bBoxMax.y : frame->mesh->bBoxMin.y,
                         (c & 4) != 0 ? frame->mesh->bBoxMax.z : frame->mesh->bBoxMin.z), p;
-                    Module1.est(&frame->CombinedTransformationMatrix, &corner, &p);
+                    Module1.MatrixTransformPoint(&frame->CombinedTransformationMatrix, &corner, &p);
                     corners.Add(p);
                 }
             MeshCorners(frame->frameFirstChild, corners);

@@ -397,7 +397,7 @@ public static unsafe class KynapseEntities
     {
         KynapseEntity* e = (KynapseEntity*)entity;
         if (MKynapseAI.gptheKynapseAI != null && CAi.WorldOf(MKynapseAI.gptheKynapseAI) != null)
-            Module1.htc((int)CAi.WorldOf(MKynapseAI.gptheKynapseAI), entity);
+            Module1.AiWorldRemoveEntity((int)CAi.WorldOf(MKynapseAI.gptheKynapseAI), entity);
         KynapseBrain* b = e->m_brain;
         for (int i = s_agents.Count - 1; i >= 0; i--)
         {
@@ -668,7 +668,7 @@ static unsafe partial class Kyap
     public static void CShootAgent_SetSpeed(CShootAgent* agent, float speed) { agent->m_speed = speed; }
     public static void CHideShootAgent_SetTeam(CHideShootAgent* agent, CTeam* team) { agent->m_team = team; }
     public static CTeam* CHideShootAgent_GetTeam(CHideShootAgent* agent) { return agent->m_team; }
-    public static void CHideShootAgent_SetState(CHideShootAgent* agent, int state) { Module1.glh(agent, state); }
+    public static void CHideShootAgent_SetState(CHideShootAgent* agent, int state) { Module1.HideShootAgentSetState(agent, state); }
 
     public static void CPointLockManager_Unlock(CPointLockManager* manager, CEntity* lockingEntity)
     {
@@ -751,21 +751,21 @@ internal unsafe partial class Module1
     {
         *(float*)((byte*)attribute + 8) = Math.Max(0f, Math.Min(angle, (float)(2 * Math.PI)));
     }
-    internal static CEntityDefinition* hte(int world, sbyte* name) { return KynapseEntities.FindDefinition(name); }
-    internal static CEntity* hta(sbyte* name, CEntityDefinition* definition, uint mask, void* userData) { return KynapseEntities.CreateEntity(definition, mask, userData); }
-    internal static void hsz(CEntity* entity) { KynapseEntities.Destroy(entity); }
+    internal static CEntityDefinition* AiWorldGetEntityDefinition(int world, sbyte* name) { return KynapseEntities.FindDefinition(name); }
+    internal static CEntity* AiWorldCreateEntity(sbyte* name, CEntityDefinition* definition, uint mask, void* userData) { return KynapseEntities.CreateEntity(definition, mask, userData); }
+    internal static void EntityDestroy(CEntity* entity) { KynapseEntities.Destroy(entity); }
     // the glue objects' destructors: the managed side hears of it through the remove callbacks
-    internal static void fqr(KynapseEntity* entity) { KynapseEntities.Destroy((CEntity*)entity); }
-    internal static void frd(KynapsePathObject* pathObject) { KynapseEntities.Destroy((CEntity*)pathObject); }
-    internal static void fpx(KynapseBrain* brain) { if (brain->m_managed != 0) SSystemBrainRemove(brain); brain->m_managed = 0; }
-    internal static void fnd(KynapseAction* action) { if (action->m_managed != 0) SSystemActionRemove(action); action->m_managed = 0; }
+    internal static void KynapseEntityDestroy(KynapseEntity* entity) { KynapseEntities.Destroy((CEntity*)entity); }
+    internal static void KynapsePathObjectDestroy(KynapsePathObject* pathObject) { KynapseEntities.Destroy((CEntity*)pathObject); }
+    internal static void KynapseBrainDestroy(KynapseBrain* brain) { if (brain->m_managed != 0) SSystemBrainRemove(brain); brain->m_managed = 0; }
+    internal static void KynapseActionDestroy(KynapseAction* action) { if (action->m_managed != 0) SSystemActionRemove(action); action->m_managed = 0; }
     // KynapseEntity::GetInput: a registered entity asks its managed side
-    internal static byte fqv(KynapseEntity* entity) { return entity->m_managed != 0 ? SSystemEntityGetInput(entity) : (byte)1; }
+    internal static byte KynapseEntityGetInput(KynapseEntity* entity) { return entity->m_managed != 0 ? SSystemEntityGetInput(entity) : (byte)1; }
     // Initialize(configData) of CEntity, CBrain, CAgent and the services: they need their config block
-    internal static byte htr(CEntity* entity, CData* configData) { return (byte)(configData != null ? 1 : 0); }
-    internal static byte hsl(CBrain* brain, CData* configData) { return (byte)(configData != null ? 1 : 0); }
-    internal static byte hsv(CAgent* agent, CData* configData) { return (byte)(configData != null ? 1 : 0); }
-    internal static byte htn(CBaseService* service, CData* configData) { return (byte)(configData != null ? 1 : 0); }
-    // CHideShootAgent states (glh): hide, shoot, reload
-    internal static int dpx = 0, dpy = 1, dqa = 2;
+    internal static byte EntityInitialize(CEntity* entity, CData* configData) { return (byte)(configData != null ? 1 : 0); }
+    internal static byte BrainInitialize(CBrain* brain, CData* configData) { return (byte)(configData != null ? 1 : 0); }
+    internal static byte AgentInitialize(CAgent* agent, CData* configData) { return (byte)(configData != null ? 1 : 0); }
+    internal static byte BaseServiceInitialize(CBaseService* service, CData* configData) { return (byte)(configData != null ? 1 : 0); }
+    // CHideShootAgent states (HideShootAgentSetState): hide, shoot, reload
+    internal static int hideShootStateHide = 0, hideShootStateShoot = 1, hideShootStateReload = 2;
 }

@@ -1,8 +1,8 @@
-// Stand-in for the remaining natives the shared Module1 files call: the Kynapse glue globals (the AI world dvi,
-// the AI mesh cnd, the clock dwi, the entry points fvn puts in Kynapse's CParamBlock), Kaim's CData name,
+// Stand-in for the remaining natives the shared Module1 files call: the Kynapse glue globals (the AI world aiWorld,
+// the AI mesh aiMesh, the clock dwi, the entry points fvn puts in Kynapse's CParamBlock), Kaim's CData name,
 // KyEndianness, CTimeManager (time slicing of aperiodic tasks), the CPathFinder sub-goal step, the propagation
 // traversal, teams' targets, the entity-info value tables, the base CEntity/CPathObject members, the engine's
-// walk test against the collision world (fts), and the NetworkActorPackets destructor.
+// walk test against the collision world (EngineCanGo), and the NetworkActorPackets destructor.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -74,11 +74,11 @@ internal unsafe partial class Module1
 {
     // ---- globals ----
     // Kaim's world: the AI world of the engine's KynapseAI
-    internal static Kaim.CWorld* dvi { get { return MKynapseAI.gptheKynapseAI != null ? CAi.WorldOf(MKynapseAI.gptheKynapseAI) : null; } }
+    internal static Kaim.CWorld* aiWorld { get { return MKynapseAI.gptheKynapseAI != null ? CAi.WorldOf(MKynapseAI.gptheKynapseAI) : null; } }
     // Kynapse's clock (seconds of AI updates)
     internal static float dwi { get { return KynapseEntities.Time; } }
-    // the AI mesh the walk test asks first (fux clears it)
-    internal static Kaim.CAiMesh* cnd;
+    // the AI mesh the walk test asks first (KynapseResetAiMesh clears it)
+    internal static Kaim.CAiMesh* aiMesh;
     // a native cl_uint global handed back by fvu
     internal static uint dvp;
     // guards of the function holders' static instances (rf, ri, rj): set while one holds a function
@@ -92,29 +92,29 @@ internal unsafe partial class Module1
         *cell = function;
         return (int*)cell;
     }
-    internal static readonly int cpc = (int)EntryPoint((delegate*<uint, void*>)&fsa);
-    internal static readonly int* cpd = EntryPoint((delegate*<void*, uint, void*>)&fsb);
-    internal static readonly int* cpe = EntryPoint((delegate*<void*, void>)&fsc);
+    internal static readonly int mallocEntryPoint = (int)EntryPoint((delegate*<uint, void*>)&KynapseMalloc);
+    internal static readonly int* reallocEntryPoint = EntryPoint((delegate*<void*, uint, void*>)&KynapseRealloc);
+    internal static readonly int* freeEntryPoint = EntryPoint((delegate*<void*, void>)&KynapseFree);
     internal static readonly int* cpf = EntryPoint((delegate*<uint>)&fsd);
-    internal static readonly int* cpg = EntryPoint((delegate*<Kaim.CWorld*>)&fuv);
-    internal static readonly int* cph = EntryPoint((delegate*<byte>)&fux);
-    internal static readonly int* cpi = EntryPoint((delegate*<void>)&fuy);
-    internal static readonly int* cpj = EntryPoint((delegate*<CPointWrapper*, CPointWrapper*, uint, float, CEntity*, byte>)&fva);
-    internal static readonly int* cpk = EntryPoint((delegate*<sbyte*, sbyte*, void*>)&fvd);
-    internal static readonly int* cpl = EntryPoint((delegate*<void*, int>)&fve);
-    internal static readonly int* cpm = EntryPoint((delegate*<void*, int>)&fvf);
-    internal static readonly int* cpn = EntryPoint((delegate*<sbyte*, int, void*, sbyte*>)&fvg);
-    internal static readonly int* cpo = EntryPoint((delegate*<void*, uint, uint, void*, uint>)&fvh);
-    internal static readonly int cpp = (int)EntryPoint((delegate*<void*, uint, uint, void*, uint>)&fvi);
-    internal static readonly int* cpq = EntryPoint((delegate*<void*, int, int, int>)&fvj);
-    internal static readonly int* cpr = EntryPoint((delegate*<void*, int>)&fvk);
+    internal static readonly int* getWorldEntryPoint = EntryPoint((delegate*<Kaim.CWorld*>)&KynapseGetWorld);
+    internal static readonly int* resetAiMeshEntryPoint = EntryPoint((delegate*<byte>)&KynapseResetAiMesh);
+    internal static readonly int* clearAiMeshEntryPoint = EntryPoint((delegate*<void>)&KynapseClearAiMesh);
+    internal static readonly int* canGoEntryPoint = EntryPoint((delegate*<CPointWrapper*, CPointWrapper*, uint, float, CEntity*, byte>)&KynapseCanGo);
+    internal static readonly int* fileOpenEntryPoint = EntryPoint((delegate*<sbyte*, sbyte*, void*>)&KynapseFileOpen);
+    internal static readonly int* fileCloseEntryPoint = EntryPoint((delegate*<void*, int>)&KynapseFileClose);
+    internal static readonly int* fileEofEntryPoint = EntryPoint((delegate*<void*, int>)&KynapseFileEof);
+    internal static readonly int* fileReadLineEntryPoint = EntryPoint((delegate*<sbyte*, int, void*, sbyte*>)&KynapseFileReadLine);
+    internal static readonly int* fileWriteEntryPoint = EntryPoint((delegate*<void*, uint, uint, void*, uint>)&KynapseFileWrite);
+    internal static readonly int fileReadEntryPoint = (int)EntryPoint((delegate*<void*, uint, uint, void*, uint>)&KynapseFileRead);
+    internal static readonly int* fileSeekEntryPoint = EntryPoint((delegate*<void*, int, int, int>)&KynapseFileSeek);
+    internal static readonly int* fileTellEntryPoint = EntryPoint((delegate*<void*, int>)&KynapseFileTell);
     internal static readonly int* cps = EntryPoint((delegate*<void>)&fvo);
-    internal static readonly int* cpt = EntryPoint((delegate*<CEntity*, void>)&KAIM_SetPositionInGameEngine);
-    internal static readonly int* cpu = EntryPoint((delegate*<CEntity*, void>)&KAIM_SetDirectionInGameEngine);
-    internal static readonly int* cpv = EntryPoint((delegate*<CVector*, byte>)&KAIM_IsReachable);
+    internal static readonly int* setPositionInGameEngineEntryPoint = EntryPoint((delegate*<CEntity*, void>)&KAIM_SetPositionInGameEngine);
+    internal static readonly int* setDirectionInGameEngineEntryPoint = EntryPoint((delegate*<CEntity*, void>)&KAIM_SetDirectionInGameEngine);
+    internal static readonly int* isReachableEntryPoint = EntryPoint((delegate*<CVector*, byte>)&KAIM_IsReachable);
 
     // CData::GetName
-    internal static sbyte* hsk(CData* data)
+    internal static sbyte* DataGetName(CData* data)
     {
         return (sbyte*)data->m_name;
     }
@@ -132,14 +132,14 @@ internal unsafe partial class Module1
     }
 
     // the requester asks for the task
-    internal static void hxn(CTimeManager* manager, int taskId, CTeam* requester)
+    internal static void TimeManagerAskForTask(CTimeManager* manager, int taskId, CTeam* requester)
     {
         List<IntPtr> queue = TaskQueue(manager, taskId);
         if (!queue.Contains((IntPtr)requester)) queue.Add((IntPtr)requester);
     }
 
     // may it run now: slicing off, or its turn and the task not yet run this frame
-    internal static byte hxm(CTimeManager* manager, int taskId, CTeam* requester)
+    internal static byte TimeManagerCanRunTask(CTimeManager* manager, int taskId, CTeam* requester)
     {
         if (manager->m_timeSlicing == 0) return 1;
         float date;
@@ -149,19 +149,19 @@ internal unsafe partial class Module1
     }
 
     // the task starts for the requester
-    internal static void hxo(CTimeManager* manager, int taskId, CTeam* requester)
+    internal static void TimeManagerStartTask(CTimeManager* manager, int taskId, CTeam* requester)
     {
         TaskQueue(manager, taskId).Remove((IntPtr)requester);
     }
 
     // the task has run this frame
-    internal static void hxp(CTimeManager* manager, int taskId, CTeam* requester)
+    internal static void TimeManagerTaskHasRun(CTimeManager* manager, int taskId, CTeam* requester)
     {
         s_taskRunDates[((long)(int)manager << 32) | (uint)taskId] = KynapseEntities.Time;
     }
 
     // turned down: the requester goes behind the others
-    internal static void hxq(CTimeManager* manager, int taskId, CTeam* requester)
+    internal static void TimeManagerRefuseTask(CTimeManager* manager, int taskId, CTeam* requester)
     {
         List<IntPtr> queue = TaskQueue(manager, taskId);
         queue.Remove((IntPtr)requester);
@@ -170,18 +170,18 @@ internal unsafe partial class Module1
 
     // ---- CPathFinder
     // CheckForNewSubGoal: within the radius (2D) of its sub goal, the entity goes on to the next way point
-    internal static void hxw(CPathFinder* pathFinder)
+    internal static void PathFinderCheckForNewSubGoal(CPathFinder* pathFinder)
     {
         int next = pathFinder->m_subGoalIndex + 1;
         if (next >= pathFinder->m_wayPointCount) return;
         float radius = pathFinder->m_radius;
-        if (ggc((CVector*)&pathFinder->m_position, (CVector*)&pathFinder->m_subGoal) >= radius * radius) return;
+        if (CVectorSquareDistance2D((CVector*)&pathFinder->m_position, (CVector*)&pathFinder->m_subGoal) >= radius * radius) return;
         pathFinder->m_subGoalIndex = next;
         pathFinder->m_subGoal = ((Vector*)pathFinder->m_wayPoints)[next];
     }
 
     // ~CPathFinder: the way points are freed
-    internal static void hxu(CPathFinder* pathFinder)
+    internal static void PathFinderDestroy(CPathFinder* pathFinder)
     {
         if (pathFinder->m_wayPoints != 0) delete((void*)pathFinder->m_wayPoints);
         pathFinder->m_wayPoints = 0;
@@ -191,46 +191,46 @@ internal unsafe partial class Module1
 
     // ---- traversals
     // CSmartGraphTraversal::Initialize: it needs its config block
-    internal static byte hya(CSmartGraphTraversal* traversal, CData* configData)
+    internal static byte SmartGraphTraversalInitialize(CSmartGraphTraversal* traversal, CData* configData)
     {
         return (byte)(configData != null ? 1 : 0);
     }
 
     // CPropagationGraphTraversal::Initialize: the smart traversal's, then a fresh propagation
-    internal static byte hyd(CPropagationGraphTraversal* traversal, CData* configData)
+    internal static byte PropagationGraphTraversalInitialize(CPropagationGraphTraversal* traversal, CData* configData)
     {
-        if (hya((CSmartGraphTraversal*)traversal, configData) == 0) return 0;
-        hye(traversal);
+        if (SmartGraphTraversalInitialize((CSmartGraphTraversal*)traversal, configData) == 0) return 0;
+        PropagationGraphTraversalClear(traversal);
         return 1;
     }
 
     // Clear: no edge reached, the process starts again
-    internal static void hye(CPropagationGraphTraversal* traversal)
+    internal static void PropagationGraphTraversalClear(CPropagationGraphTraversal* traversal)
     {
         traversal->m_edgeCount = 0;
         traversal->m_processOver = 0;
     }
 
     // the i-th edge the propagation reached (null past the last)
-    internal static CEdge* hyf(CPropagationGraphTraversal* traversal, int i)
+    internal static CEdge* PropagationGraphTraversalGetEdge(CPropagationGraphTraversal* traversal, int i)
     {
         return i >= 0 && i < traversal->m_edgeCount ? (CEdge*)((int*)traversal->m_edges)[i] : null;
     }
 
     // ---- teams: the target a member of the team is given: the attack team's target, else the one it has
-    internal static CEntity* gfh(CTeam* team, int member, int currentTarget)
+    internal static CEntity* TeamGetTarget(CTeam* team, int member, int currentTarget)
     {
         int target = team != null ? *(int*)((byte*)team + 88) : 0;     // the 32-bit slot gfb writes
         return (CEntity*)(target != 0 ? target : currentTarget);
     }
 
     // ---- entity-info value tables: an id goes through the index table (none: the id is the slot) to the float value
-    internal static uint hva(int indexTable, uint id)
+    internal static uint EntityInfoGetValueIndex(int indexTable, uint id)
     {
         return indexTable != 0 ? ((uint*)indexTable)[id] : id;
     }
 
-    internal static float hvc(int values, uint valueIndex)
+    internal static float EntityInfoGetValue(int values, uint valueIndex)
     {
         return ((float*)values)[valueIndex];
     }
@@ -241,12 +241,12 @@ internal unsafe partial class Module1
         return (uint)((entity1->m_entityWorldIndex % 256) * 256 + entity2->m_entityWorldIndex % 256);
     }
 
-    internal static uint fyq(Kaim.oe* table, CEntity* entity1, CEntity* entity2) { return PairId(entity1, entity2); }
-    internal static uint fyv(Kaim.og* table, CEntity* entity1, CEntity* entity2) { return PairId(entity1, entity2); }
+    internal static uint EntityInfoGetPairId(Kaim.oe* table, CEntity* entity1, CEntity* entity2) { return PairId(entity1, entity2); }
+    internal static uint EntityInfoGetPairId(Kaim.og* table, CEntity* entity1, CEntity* entity2) { return PairId(entity1, entity2); }
 
     // ---- base members of the glue objects
     // CEntity::ReInit: the entity stands still and its action starts over
-    internal static void hts(CEntity* entity)
+    internal static void EntityReInit(CEntity* entity)
     {
         KynapseEntity* e = (KynapseEntity*)entity;
         e->m_speed = 0f;
@@ -255,7 +255,7 @@ internal unsafe partial class Module1
     }
 
     // CPathObject: an edge concerns the path object when it is an edge of the graph asked about
-    internal static byte htv(CPathObject* pathObject, CSpatialGraph* graph, CEdge* edge)
+    internal static byte PathObjectIsEdgeConcerned(CPathObject* pathObject, CSpatialGraph* graph, CEdge* edge)
     {
         return (byte)(edge != null && edge->m_graph == (int)graph ? 1 : 0);
     }
@@ -263,7 +263,7 @@ internal unsafe partial class Module1
     // ---- the walk test
     // The engine's test: the way begin -> end, widened by half the width, misses the collision boxes (Location +
     // CollisionBox) of the collision world's actors; the entity's own actor, ghosts and actors ignoring the mask do not block
-    internal static byte fts(CPointWrapper* begin, CPointWrapper* end, uint collisionMask, float width, CEntity* entity)
+    internal static byte EngineCanGo(CPointWrapper* begin, CPointWrapper* end, uint collisionMask, float width, CEntity* entity)
     {
         if (collisionWorld == null) return 1;
         Actor* self = entity != null ? (Actor*)((KynapseEntity*)entity)->m_userData : null;
@@ -299,7 +299,7 @@ internal unsafe partial class Module1
     }
 
     // CAiMesh::GetLocalMap: the local map whose area holds the position (x, z)
-    internal static CAiMesh.CLocalMap* hua(CAiMesh* mesh, CVector* position)
+    internal static CAiMesh.CLocalMap* AiMeshGetLocalMap(CAiMesh* mesh, CVector* position)
     {
         float* p = (float*)position;
         for (int i = 0; i < mesh->m_mapCount; i++)
@@ -311,7 +311,7 @@ internal unsafe partial class Module1
     }
 
     // CAiMesh::CollideInLocalMap: 0 when the way, widened by halfWidth, stays inside the local map's area
-    internal static byte hub(CAiMesh* mesh, CAiMesh.CLocalMap* map, CVector* begin, CVector* end, float halfWidth)
+    internal static byte AiMeshCollideInLocalMap(CAiMesh* mesh, CAiMesh.CLocalMap* map, CVector* begin, CVector* end, float halfWidth)
     {
         float* a = (float*)begin, b = (float*)end;
         float minX = map->m_min.x + halfWidth, maxX = map->m_max.x - halfWidth, minZ = map->m_min.z + halfWidth, maxZ = map->m_max.z - halfWidth;
@@ -320,7 +320,7 @@ internal unsafe partial class Module1
     }
 
     // CAiMesh::RemoveLocalMaps(first, count): count 0 removes all from first; the maps are freed
-    internal static void hud(CAiMesh* mesh, int first, int count)
+    internal static void AiMeshRemoveLocalMaps(CAiMesh* mesh, int first, int count)
     {
         int last = count == 0 ? mesh->m_mapCount : Math.Min(mesh->m_mapCount, first + count);
         for (int i = last - 1; i >= first; i--)
@@ -331,14 +331,14 @@ internal unsafe partial class Module1
     }
 
     // ~NetworkActorPackets
-    internal static void hmw(NetworkActorPackets* packets)
+    internal static void NetworkActorPacketsDestroy(NetworkActorPackets* packets)
     {
         NetworkActorPackets.Destruct(packets);
     }
 
     // oa::CBoolReference copy: the same byte and bit
-    internal static Kaim.oa.CBoolReference* eyw(Kaim.oa.CBoolReference* to, Kaim.oa.CBoolReference* from)
+    internal static Kaim.oa.CBoolReference* BoolReferenceConstruct(Kaim.oa.CBoolReference* to, Kaim.oa.CBoolReference* from)
     {
-        return eyv(to, (byte*)*(int*)from, *((byte*)from + 4));
+        return BoolReferenceConstruct(to, (byte*)*(int*)from, *((byte*)from + 4));
     }
 }

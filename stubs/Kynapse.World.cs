@@ -25,7 +25,7 @@ namespace Kaim
     public unsafe partial struct CVertex
     {
         [FieldOffset(0)] public int m_id;
-        [FieldOffset(4)] public float m_x;   // position (CVector, see Module1.gao)
+        [FieldOffset(4)] public float m_x;   // position (CVector, see Module1.VertexGetPosition)
         [FieldOffset(8)] public float m_y;
         [FieldOffset(12)] public float m_z;
         [FieldOffset(16)] public int m_graph;
@@ -263,15 +263,15 @@ internal static unsafe class KyGraph
         c->m_graph = (int)graph;
         CHeuristic* h = (CHeuristic*)NativeHeap.New((uint)sizeof(CHeuristic));
         h->m_kind = HeuristicEuclidian;
-        Module1.flw(h, graph);
-        Module1.gbl(graph, c);
-        Module1.gbm(graph, h);
+        Module1.HeuristicSetGraph(h, graph);
+        Module1.SpatialGraphSetConstraint(graph, c);
+        Module1.SpatialGraphSetHeuristic(graph, h);
         return graph;
     }
 
     internal static CVertex* AddVertex(CSpatialGraph* graph, float x, float y, float z)
     {
-        CVertex* v = Module1.fbv((CVertex*)NativeHeap.New((uint)sizeof(CVertex)));
+        CVertex* v = Module1.VertexConstruct((CVertex*)NativeHeap.New((uint)sizeof(CVertex)));
         v->m_id = graph->m_nextId++;
         v->m_x = x; v->m_y = y; v->m_z = z;
         v->m_graph = (int)graph;
@@ -286,11 +286,11 @@ internal static unsafe class KyGraph
         bool asked = false;
         foreach (IntPtr o in KynapseEntities.World())
         {
-            if (!KynapseEntities.IsPathObject(o) || Module1.frm((KynapsePathObject*)o, graph, edge) == 0) continue;
-            if (Module1.SSystemPathObjectGetCost((KynapsePathObject*)o, bot, edge, Module1.gbn(graph), cost) == 0) return false;
+            if (!KynapseEntities.IsPathObject(o) || Module1.KynapsePathObjectIsEdgeConcerned((KynapsePathObject*)o, graph, edge) == 0) continue;
+            if (Module1.SSystemPathObjectGetCost((KynapsePathObject*)o, bot, edge, Module1.SpatialGraphGetConstraint(graph), cost) == 0) return false;
             asked = true;
         }
-        return asked || ConstraintCost(Module1.gbn(graph), edge, bot, cost);
+        return asked || ConstraintCost(Module1.SpatialGraphGetConstraint(graph), edge, bot, cost);
     }
 
     // Cost of an edge for the bot under a constraint (none or the shortest path: its length)
@@ -304,7 +304,7 @@ internal static unsafe class KyGraph
             for (int i = 0; i < flee->m_entitiesCount; i++)
             {
                 CVector* p = (CVector*)(((int*)flee->m_entities)[i] + 48);
-                if (Module1.flt(Module1.gao((CVertex*)edge->m_end), p) < Module1.flt(Module1.gao((CVertex*)edge->m_start), p))
+                if (Module1.CVectorSquareDistance(Module1.VertexGetPosition((CVertex*)edge->m_end), p) < Module1.CVectorSquareDistance(Module1.VertexGetPosition((CVertex*)edge->m_start), p))
                     return false;
             }
         }
@@ -314,12 +314,12 @@ internal static unsafe class KyGraph
     internal static float Heuristic(CSpatialGraph* graph, Kaim.CEntity* bot, CVertex* from, CVertex* goal)
     {
         float cost = 0f;
-        CHeuristic* h = Module1.gbo(graph);
+        CHeuristic* h = Module1.SpatialGraphGetHeuristic(graph);
         if (h == null) return 0f;
         if (h->m_kind == HeuristicEuclidian)
-            Module1.fmb((CHeuristicEuclidianDistance*)h, bot, from, goal, &cost);
+            Module1.HeuristicEuclidianDistanceGetCost((CHeuristicEuclidianDistance*)h, bot, from, goal, &cost);
         else
-            Module1.gbt((CZeroHeuristic*)h, (CEntity*)bot, from, goal, &cost);
+            Module1.ZeroHeuristicGetCost((CZeroHeuristic*)h, (CEntity*)bot, from, goal, &cost);
         return cost;
     }
 
@@ -341,7 +341,7 @@ internal unsafe partial class Module1
             return null;
         Kaim.CEdge* edge = GetEdge(graph, start, end);
         if (edge != null) return edge;
-        edge = fbx((Kaim.CEdge*)@new((uint)sizeof(Kaim.CEdge)));
+        edge = EdgeConstruct((Kaim.CEdge*)@new((uint)sizeof(Kaim.CEdge)));
         edge->m_id = graph->m_nextId++;
         edge->m_graph = (int)graph;
         edge->m_start = (int)start;
@@ -425,7 +425,7 @@ internal unsafe partial class Module1
 
     static Kaim.CEdge* NthEdge(Kaim.CVertex* v, uint n, bool outgoing)
     {
-        Kaim.CSpatialGraph* graph = gan(v);
+        Kaim.CSpatialGraph* graph = VertexGetGraph(v);
         for (int i = 0; graph != null && i < graph->m_edgeCount; i++)
         {
             Kaim.CEdge* e = graph->Edge(i);
@@ -436,7 +436,7 @@ internal unsafe partial class Module1
 
     internal static float GetEdgeLength(Kaim.CEdge* edge)
     {
-        return gak(gao((Kaim.CVertex*)edge->m_start), gao((Kaim.CVertex*)edge->m_end));
+        return CVectorDistance(VertexGetPosition((Kaim.CVertex*)edge->m_start), VertexGetPosition((Kaim.CVertex*)edge->m_end));
     }
 
     internal static byte InitAstarMemory(uint size)
@@ -458,7 +458,7 @@ internal unsafe partial class Module1
     // Single query A* from start to dest over the graph's edges, with its constraint and heuristic
     internal static byte Astar(Kaim.CSpatialGraph* graph, Kaim.CPath* path, Kaim.CVertex* start, Kaim.CVertex* dest, Kaim.CEntity* bot)
     {
-        gal(path);
+        PathClear(path);
         path->m_graph = (int)graph;
         path->m_tooShort = 0;
         int n = graph->m_vertexCount, si = KyGraph.IndexOf(graph, start), di = KyGraph.IndexOf(graph, dest);
@@ -524,7 +524,7 @@ internal unsafe partial class Module1
     internal static void Reset(Kaim.CGapManager* manager, float a, float b, float tti)
     {
         if (manager->m_gaps == 0) manager->m_gaps = (int)@new((uint)sizeof(Kaim.rd));
-        fzz(manager)->m_count = 0;
+        GapManagerGetGaps(manager)->m_count = 0;
         manager->m_begin = a;
         manager->m_end = b;
         manager->m_minTTI = tti;
@@ -534,7 +534,7 @@ internal unsafe partial class Module1
     // Adds a copy of the gap when it lies within the bounds and overlaps no gap already listed
     internal static byte AddGap(Kaim.CGapManager* manager, Kaim.CGap* gap)
     {
-        Kaim.rd* gaps = fzz(manager);
+        Kaim.rd* gaps = GapManagerGetGaps(manager);
         if (gaps == null || gap->m_begin >= gap->m_end || gap->m_begin < manager->m_begin || gap->m_end > manager->m_end)
             return 0;
         Kaim.CGap* data = (Kaim.CGap*)gaps->m_data;
@@ -587,13 +587,13 @@ internal unsafe partial class Module1
     }
 
     // CWorld::AddEntity / RemoveEntity
-    internal static void hsy(int world, Kaim.CEntity* entity)
+    internal static void AiWorldAddEntity(int world, Kaim.CEntity* entity)
     {
         Kaim.CWorld* w = (Kaim.CWorld*)world;
         KyGraph.Append(&w->m_objects, &w->m_objectCapacity, &w->m_objectCount, (int)entity);
     }
 
-    internal static void htc(int world, Kaim.CEntity* entity)
+    internal static void AiWorldRemoveEntity(int world, Kaim.CEntity* entity)
     {
         Kaim.CWorld* w = (Kaim.CWorld*)world;
         for (int i = 0; i < w->m_objectCount; i++)
@@ -601,13 +601,13 @@ internal unsafe partial class Module1
     }
 
     // CWorld::Reset: the objects leave the world (the clock restarts in CAi.Reset)
-    internal static void htd(uint world)
+    internal static void AiWorldReset(uint world)
     {
         ((Kaim.CWorld*)world)->m_objectCount = 0;
     }
 
     // CWorld destruction: its services, graphs and registry are freed
-    internal static void htg(uint world)
+    internal static void AiWorldDestroy(uint world)
     {
         Kaim.CWorld* w = (Kaim.CWorld*)world;
         Kaim.CGraphManager* gm = w->GraphManager;
@@ -616,16 +616,16 @@ internal unsafe partial class Module1
         delete((void*)gm->m_traversals);
         delete((void*)gm->m_maps);
         delete(gm);
-        if (fzz(w->GapManager) != null) delete((void*)fzz(w->GapManager)->m_data);
-        delete(fzz(w->GapManager));
+        if (GapManagerGetGaps(w->GapManager) != null) delete((void*)GapManagerGetGaps(w->GapManager)->m_data);
+        delete(GapManagerGetGaps(w->GapManager));
         delete(w->GapManager);
-        Kaim.CSpatialGraph* g = gcv((CMapBuilder*)w->MapBuilder);
+        Kaim.CSpatialGraph* g = MapBuilderGetSpatialGraph((CMapBuilder*)w->MapBuilder);
         for (int i = 0; i < g->m_vertexCount; i++) delete(g->Vertex(i));
         for (int i = 0; i < g->m_edgeCount; i++) delete(g->Edge(i));
         delete((void*)g->m_vertices);
         delete((void*)g->m_edges);
-        delete(gbn(g));
-        delete(gbo(g));
+        delete(SpatialGraphGetConstraint(g));
+        delete(SpatialGraphGetHeuristic(g));
         delete(w->MapBuilder);
         delete((void*)w->m_objects);
         delete(w);
@@ -681,14 +681,14 @@ static unsafe partial class CAi
 
     internal static void Reset(KynapseAI* ai)
     {
-        Module1.fom(ai);
+        Module1.KynapseAIResetWorld(ai);
         ai->m_time = 0f;
         DebugLines.Clear();
     }
 
     internal static void Delete(KynapseAI* ai)
     {
-        Module1.fon(ai);
+        Module1.KynapseAIDestroyWorld(ai);
         DebugLines.Clear();
         if (ai == MKynapseAI.gptheKynapseAI)
         {
@@ -697,25 +697,25 @@ static unsafe partial class CAi
         }
     }
 
-    internal static void AddEntity(KynapseAI* ai, Kaim.CEntity* entity) { Module1.fop(ai, entity); }
+    internal static void AddEntity(KynapseAI* ai, Kaim.CEntity* entity) { Module1.KynapseAIAddEntity(ai, entity); }
 
-    internal static void RemoveEntity(KynapseAI* ai, Kaim.CEntity* entity, bool destroy) { Module1.foq(ai, entity, destroy); }
+    internal static void RemoveEntity(KynapseAI* ai, Kaim.CEntity* entity, bool destroy) { Module1.KynapseAIRemoveEntity(ai, entity, destroy); }
 
     // Debug display: counts the displays made while debug info is shown; drawn paths are consumed
     internal static void Display(KynapseAI* ai)
     {
-        Module1.foy(ai);
-        if (Module1.fwv(ai)) ai->m_displayCount++;
+        Module1.KynapseAIDisplay(ai);
+        if (Module1.KynapseAIGetShowDebugInfo(ai)) ai->m_displayCount++;
         DebugLines.Clear();
     }
 
-    internal static bool ShowDebugInfo(KynapseAI* ai) { return Module1.fwv(ai); }
+    internal static bool ShowDebugInfo(KynapseAI* ai) { return Module1.KynapseAIGetShowDebugInfo(ai); }
 
-    internal static void sShowDebugInfo(KynapseAI* ai, bool value) { Module1.fww(ai, value); }
+    internal static void sShowDebugInfo(KynapseAI* ai, bool value) { Module1.KynapseAISetShowDebugInfo(ai, value); }
 
-    internal static void SetWorld(KynapseAI* ai, World* world) { Module1.foo(ai, world); }
+    internal static void SetWorld(KynapseAI* ai, World* world) { Module1.KynapseAISetWorld(ai, world); }
 
-    internal static void HideGraph(KynapseAI* ai) { Module1.fow(ai); }
+    internal static void HideGraph(KynapseAI* ai) { Module1.KynapseAIHideGraph(ai); }
 }
 
 // Kynapse object construction/destruction the wrappers call (constraints, heuristics, volumes)

@@ -1,6 +1,5 @@
-// Stand-in for the Reality engine's math library (the Matrix/Vector members the scripting layer calls
-// under their short export names: dxl, esy, esj, est, epb, esn, esc, esd, esl, esi, era, eqz, eqw, equ,
-// eql, fhe, fgy, fhh), the D3DX matrix functions (D3DXMatrixLookAtLH/Inverse/Multiply) and the BBox
+// Stand-in for the Reality engine's math library (the Matrix/Vector members the scripting layer calls),
+// the D3DX matrix functions (D3DXMatrixLookAtLH/Inverse/Multiply) and the BBox
 // tests. Matrices are row-major with row vectors (v * M), translation in floats 12..14, as in D3DX.
 // Where the project's own Module1 helpers hold the computation, these call them.
 using System;
@@ -8,21 +7,21 @@ using System;
 internal unsafe partial class Module1
 {
     // Matrix::Matrix(): identity
-    internal static Matrix* dxl(Matrix* m)
+    internal static Matrix* MatrixConstruct(Matrix* m)
     {
         MatrixIdentity(m);
         return m;
     }
 
     // Matrix::Matrix(const Matrix&): copy
-    internal static Matrix* dxl(Matrix* m, Matrix* src)
+    internal static Matrix* MatrixConstruct(Matrix* m, Matrix* src)
     {
         *m = *src;
         return m;
     }
 
     // Matrix::Matrix(16 floats): element-wise, row by row
-    internal static Matrix* dxl(Matrix* m, float m00, float m01, float m02, float m03, float m10, float m11, float m12, float m13,
+    internal static Matrix* MatrixConstruct(Matrix* m, float m00, float m01, float m02, float m03, float m10, float m11, float m12, float m13,
         float m20, float m21, float m22, float m23, float m30, float m31, float m32, float m33)
     {
         float* f = (float*)m;
@@ -33,21 +32,8 @@ internal unsafe partial class Module1
         return m;
     }
 
-    // Matrix product: result = a * b
-    internal static Matrix* esy(Matrix* a, Matrix* b, Matrix* result)
-    {
-        MultiplyMatrix(a, b, result);
-        return result;
-    }
-
-    // Matrix::Invert, in place
-    internal static void esj(Matrix* m)
-    {
-        MatrixInverse(m);
-    }
-
     // Matrix * Vector: transforms the point v into result
-    internal static Vector* est(Matrix* m, Vector* v, Vector* result)
+    internal static Vector* MatrixTransformPoint(Matrix* m, Vector* v, Vector* result)
     {
         Vector tmp;
         TransformPoint(m, v, &tmp);
@@ -56,7 +42,7 @@ internal unsafe partial class Module1
     }
 
     // Matrix::operator[]: row i as a vector
-    internal static Vector* epb(Matrix* m, int i)
+    internal static Vector* MatrixGetRow(Matrix* m, int i)
     {
         return (Vector*)((float*)m + 4 * i);
     }
@@ -72,9 +58,9 @@ internal unsafe partial class Module1
         CrossNoNorm(&x, &helper, &y);
         VectorNormalize(&x);
         CrossNoNorm(&z, &y, &x);
-        *epb(m, 0) = x;
-        *epb(m, 1) = y;
-        *epb(m, 2) = z;
+        *MatrixGetRow(m, 0) = x;
+        *MatrixGetRow(m, 1) = y;
+        *MatrixGetRow(m, 2) = z;
     }
 
     // Matrix::SetRotations (x, y, z in radians), rows renormalized
@@ -93,9 +79,9 @@ internal unsafe partial class Module1
     // Matrix::Orthonormalize (Gram-Schmidt on the three axis rows)
     internal static void esl(Matrix* m)
     {
-        Vector* r0 = epb(m, 0);
-        Vector* r1 = epb(m, 1);
-        Vector* r2 = epb(m, 2);
+        Vector* r0 = MatrixGetRow(m, 0);
+        Vector* r1 = MatrixGetRow(m, 1);
+        Vector* r2 = MatrixGetRow(m, 2);
         Vector part;
         VectorNormalize(r0);
         VectorSubtractInPlace(r1, VectorSetScaled(&part, VectorDot(r1, r0), r0));
@@ -103,12 +89,6 @@ internal unsafe partial class Module1
         VectorSubtractInPlace(r2, VectorSetScaled(&part, VectorDot(r2, r0), r0));
         VectorSubtractInPlace(r2, VectorSetScaled(&part, VectorDot(r2, r1), r1));
         VectorNormalize(r2);
-    }
-
-    // Matrix::FastNormalize: unit axis rows
-    internal static void esi(Matrix* m)
-    {
-        MatrixNormalize(m);
     }
 
     internal static bool era(Vector* a, Vector* b) { return VectorEquals(a, b); }
@@ -140,7 +120,7 @@ internal unsafe partial class Module1
         return acosf(clamp(VectorDot(&to, &d), -1f, 1f)) * 57.2957763671875f;
     }
 
-    // Yaw of a vector in degrees (beside fhg pitch and fhf roll)
+    // Yaw of a vector in degrees (beside VectorGetPitch pitch and VectorGetRoll roll)
     internal static double fhh(Vector* v)
     {
         return System.Math.Atan2(*((float*)v + 1), *(float*)v) * 57.2957763671875;
@@ -200,7 +180,7 @@ internal unsafe partial class Module1
         CrossNoNorm(&x, &z, (Vector*)pUp);
         VectorNormalize(&x);
         CrossNoNorm(&y, &x, &z);
-        dxl((Matrix*)pOut, x.x, y.x, z.x, 0f, x.y, y.y, z.y, 0f, x.z, y.z, z.z, 0f,
+        MatrixConstruct((Matrix*)pOut, x.x, y.x, z.x, 0f, x.y, y.y, z.y, 0f, x.z, y.z, z.z, 0f,
             -VectorDot(&x, eye), -VectorDot(&y, eye), -VectorDot(&z, eye), 1f);
         return pOut;
     }

@@ -119,7 +119,7 @@ public static unsafe class StandInModels
             int cut = path.LastIndexOf('/');
             ModelFrame* f = (ModelFrame*)NativeHeap.New((uint)sizeof(ModelFrame));
             f->Name = NativeHeap.NewString(path.Substring(cut + 1));
-            Module1.dxl(&f->TransformationMatrix);
+            Module1.MatrixConstruct(&f->TransformationMatrix);
             f->mesh = (Mesh*)NativeHeap.New((uint)sizeof(Mesh));
             f->mesh->bBoxMin = new Vector(-0.5f, -0.5f, -0.5f);
             f->mesh->bBoxMax = new Vector(0.5f, 0.5f, 0.5f);
@@ -163,7 +163,7 @@ namespace ScriptingSystem
     {
         public static Model* Model_Create(Model* model)
         {
-            Module1.dxl(&model->m_RootTransform);
+            Module1.MatrixConstruct(&model->m_RootTransform);
             model->m_LODRatio = 1f;
             model->m_VisibleDistRatio = 1f;
             model->m_MaxNumAnimations = 8;
@@ -368,11 +368,11 @@ namespace ScriptingSystem
                         corner = new Vector((c & 1) != 0 ? frame->mesh->bBoxMax.x : frame->mesh->bBoxMin.x,
                             (c & 2) != 0 ? frame->mesh->bBoxMax.y : frame->mesh->bBoxMin.y,
                             (c & 4) != 0 ? frame->mesh->bBoxMax.z : frame->mesh->bBoxMin.z);
-                        Module1.est(&frame->CombinedTransformationMatrix, &corner, &p);
+                        Module1.MatrixTransformPoint(&frame->CombinedTransformationMatrix, &corner, &p);
                         GrowBox(box, empty, &p);
                     }
                 else if (!meshOnly)
-                    GrowBox(box, empty, Module1.epb(&frame->CombinedTransformationMatrix, 3));
+                    GrowBox(box, empty, Module1.MatrixGetRow(&frame->CombinedTransformationMatrix, 3));
                 BoxFrames(frame->frameFirstChild, box, empty, meshOnly);
             }
         }
@@ -385,7 +385,7 @@ namespace ScriptingSystem
             if (root == null)
                 return;
             root->CombinedTransformationMatrix = root->TransformationMatrix;
-            Module1.esy(&root->CombinedTransformationMatrix, &model->m_RootTransform, &root->CombinedTransformationMatrix);
+            Module1.MultiplyMatrix(&root->CombinedTransformationMatrix, &model->m_RootTransform, &root->CombinedTransformationMatrix);
             ModelFrame_UpdateChildrenMatrices(root);
             bool empty = true;
             BoxFrames(root, &model->m_WorldBBox, &empty, model->m_UpdateBBoxMeshOnly);
@@ -400,7 +400,7 @@ namespace ScriptingSystem
             {
                 ModelFrame* f = (ModelFrame*)p;
                 Vector d;
-                Module1.VectorSubtract(Module1.epb(&f->CombinedTransformationMatrix, 3), &d, point);
+                Module1.VectorSubtract(Module1.MatrixGetRow(&f->CombinedTransformationMatrix, 3), &d, point);
                 if (Module1.VectorLength(&d) < bestDistance)
                 {
                     bestDistance = Module1.VectorLength(&d);
@@ -456,11 +456,11 @@ namespace ScriptingSystem
                 Matrix local = c->TransformationMatrix, influenced;
                 if (c->m_InfluenceWeight > 0f)
                 {
-                    Module1.esy(&c->m_Influence, &c->TransformationMatrix, &influenced);
+                    Module1.MultiplyMatrix(&c->m_Influence, &c->TransformationMatrix, &influenced);
                     for (int i = 0; i < 16; i++)
                         ((float*)&local)[i] += (((float*)&influenced)[i] - ((float*)&local)[i]) * c->m_InfluenceWeight;
                 }
-                Module1.esy(&local, &frame->CombinedTransformationMatrix, &c->CombinedTransformationMatrix);
+                Module1.MultiplyMatrix(&local, &frame->CombinedTransformationMatrix, &c->CombinedTransformationMatrix);
                 ModelFrame_UpdateChildrenMatrices(c);
             }
         }

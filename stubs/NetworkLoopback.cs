@@ -334,7 +334,7 @@ public static unsafe class NetworkLoopback
         byte[] bytes = st.For(2, s.Connection);
         st.Out[2].Clear();
         ushort id = a->NetObjectID;
-        string cls = MActor.s_actors[a->Key].GetType().Name, name = new string(Module1.gry(&a->m_name));
+        string cls = MActor.s_actors[a->Key].GetType().Name, name = new string(Module1.StdStringCStr(&a->m_name));
         bool byName = a->NetSpawnByName;
         Count(s.Client, 0, bytes.Length);
         s.Inbox.Enqueue(() => ClientSpawn(s, id, cls, name, byName, bytes));
@@ -345,7 +345,7 @@ public static unsafe class NetworkLoopback
         MNetworkActor replica = s.Replica(id);
         if (replica == null && byName)
             foreach (IntPtr p in EngineCore.ActorsOf(s.World.m_world))
-                if (new string(Module1.gry(&((Actor*)p)->m_name)) == name && IsNetworkActor((Actor*)p))
+                if (new string(Module1.StdStringCStr(&((Actor*)p)->m_name)) == name && IsNetworkActor((Actor*)p))
                     replica = (MNetworkActor)MActor.s_actors[((Actor*)p)->Key];
         if (replica == null)
             replica = StandInEngine.Spawn(s.World, cls, name) as MNetworkActor;
@@ -590,7 +590,7 @@ internal unsafe partial class Module1
     internal static int hmy(int discovery) { return NetworkLoopback.ServerCount(discovery); }
 
     // Authorizes the connection (or takes it back); a waiting client joins at the next network tick
-    internal static void hno(NetworkClient* client, bool authorized) { client->Authorized = authorized; }
+    internal static void NetworkClientSetAuthorized(NetworkClient* client, bool authorized) { client->Authorized = authorized; }
     internal static Actor* hnm(NetworkClient* client) { return client->Avatar; }
     internal static void hnl(NetworkClient* client, Actor* avatar) { client->Avatar = avatar; }
 

@@ -154,7 +154,7 @@ public unsafe partial struct NxMaterial
 }
 
 // The glue's NxUserTriggerReport: the SDK calls onTrigger through the vtable; the only implementation is
-// the project's NxUserTriggerReportEx, whose onTrigger is Module1.fhj.
+// the project's NxUserTriggerReportEx, whose onTrigger is Module1.NxUserTriggerReportExOnTrigger.
 [StructLayout(LayoutKind.Explicit, Size = 4)]
 public unsafe partial struct NxUserTriggerReport
 {
@@ -163,7 +163,7 @@ public unsafe partial struct NxUserTriggerReport
     public void onTrigger(NxShape* triggerShape, NxShape* otherShape, NxShapeFlag status)
     {
         fixed (NxUserTriggerReport* self = &this)
-            Module1.fhj((NxUserTriggerReportEx*)self, triggerShape, otherShape, status);
+            Module1.NxUserTriggerReportExOnTrigger((NxUserTriggerReportEx*)self, triggerShape, otherShape, status);
     }
 }
 

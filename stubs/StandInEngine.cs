@@ -21,7 +21,7 @@ public static unsafe class StandInEngine
     // Starts the scripting system on the game's script folder
     public static bool Start(string scriptFolder)
     {
-        Module1.fhn();
+        Module1.EngineStatisticsRegisterAtExit();
         Frame = 0;
         return Module1.SSystemInitialize(NativeHeap.NewString(Path.GetFullPath(scriptFolder)), NativeHeap.NewString(TempPath));
     }
@@ -194,9 +194,9 @@ public static unsafe class StandInEngine
         Module1.RunAtExit();
     }
 
-    // hoq: the engine drops what it counted for the scripting domain (the scripts ticked)
+    // EngineDomainUnloaded: the engine drops what it counted for the scripting domain (the scripts ticked)
     internal static void DomainUnloaded()
     {
-        *(int*)((byte*)Module1.hdm() + 48) = 0;
+        *(int*)((byte*)Module1.EngineGetStatistics() + 48) = 0;
     }
 }

@@ -20,7 +20,7 @@ namespace std
 internal unsafe partial class Module1
 {
     // std::string::npos
-    internal static int* dtx = NewNpos();
+    internal static int* stringNpos = NewNpos();
 
     static int* NewNpos()
     {
@@ -30,27 +30,27 @@ internal unsafe partial class Module1
     }
 
     // c_str()
-    internal static sbyte* gry(std.bd* s)
+    internal static sbyte* StdStringCStr(std.bd* s)
     {
         return s->_Myres > 15 ? (sbyte*)s->_Ptr : s->_Buf;
     }
 
     // size()
-    internal static uint gtj(std.bd* s)
+    internal static uint StdStringSize(std.bd* s)
     {
         return s->_Mysize;
     }
 
     // operator[] const
-    internal static sbyte* iep(std.bd* s, uint pos)
+    internal static sbyte* StdStringConstAt(std.bd* s, uint pos)
     {
-        return gry(s) + pos;
+        return StdStringCStr(s) + pos;
     }
 
     // operator[]
-    internal static sbyte* gtb(std.bd* s, uint pos)
+    internal static sbyte* StdStringAt(std.bd* s, uint pos)
     {
-        return gry(s) + pos;
+        return StdStringCStr(s) + pos;
     }
 
     // assign(const char*, n)
@@ -64,7 +64,7 @@ internal unsafe partial class Module1
             s->_Ptr = (int)NativeHeap.New(n + 1);
             s->_Myres = n;
         }
-        sbyte* dst = gry(s);
+        sbyte* dst = StdStringCStr(s);
         for (uint i = 0; i < n; i++) dst[i] = copy[i];
         dst[n] = 0;
         s->_Mysize = n;
@@ -80,35 +80,35 @@ internal unsafe partial class Module1
     }
 
     // operator=(const string&)
-    internal static std.bd* gtd(std.bd* s, std.bd* right)
+    internal static std.bd* StdStringAssign(std.bd* s, std.bd* right)
     {
-        return StdStringAssign(s, gry(right), right->_Mysize);
+        return StdStringAssign(s, StdStringCStr(right), right->_Mysize);
     }
 
     // find(const string&, pos)
-    internal static uint grz(std.bd* s, std.bd* what, uint pos)
+    internal static uint StdStringFind(std.bd* s, std.bd* what, uint pos)
     {
-        sbyte* str = gry(s);
-        sbyte* sub = gry(what);
+        sbyte* str = StdStringCStr(s);
+        sbyte* sub = StdStringCStr(what);
         for (uint i = pos; i + what->_Mysize <= s->_Mysize; i++)
         {
             uint k = 0;
             while (k < what->_Mysize && str[i + k] == sub[k]) k++;
             if (k == what->_Mysize) return i;
         }
-        return (uint)*dtx;
+        return (uint)*stringNpos;
     }
 
     // replace(pos, count, const string&)
-    internal static std.bd* hov(std.bd* s, uint pos, uint count, std.bd* with)
+    internal static std.bd* StdStringReplace(std.bd* s, uint pos, uint count, std.bd* with)
     {
-        string text = new string(gry(s), 0, (int)s->_Mysize);
-        text = text.Substring(0, (int)pos) + new string(gry(with), 0, (int)with->_Mysize) + text.Substring((int)(pos + count));
+        string text = new string(StdStringCStr(s), 0, (int)s->_Mysize);
+        text = text.Substring(0, (int)pos) + new string(StdStringCStr(with), 0, (int)with->_Mysize) + text.Substring((int)(pos + count));
         return StdStringAssign(s, text);
     }
 
     // ~basic_string()
-    internal static void grx(std.bd* s)
+    internal static void StdStringDestroy(std.bd* s)
     {
         if (s->_Myres > 15) NativeHeap.Delete((void*)s->_Ptr);
         s->_Myres = 15;
@@ -117,42 +117,42 @@ internal unsafe partial class Module1
     }
 
     // vector::_Xlen: the requested length is too long
-    internal static void fdo()
+    internal static void IntVectorXlen()
     {
         throw new System.InvalidOperationException("vector<T> too long");
     }
 
     // allocator<int>::allocate
-    internal static int* fdk(std.cw* al, uint count)
+    internal static int* IntAllocatorAllocate(std.cw* al, uint count)
     {
         return (int*)NativeHeap.New(count * 4);
     }
 
     // The module's atexit destructor: frees the engine statistics block
-    internal static void fho()
+    internal static void EngineStatisticsFree()
     {
         NativeHeap.Delete(EngineCore.s_stats);
         EngineCore.s_stats = null;
     }
 
     // vector<NxActor*> / vector<CollisionInfo>::_Xlen: the requested length is too long
-    internal static void fjh()
+    internal static void NxActorVectorXlen()
     {
-        fdo();
+        IntVectorXlen();
     }
 
-    internal static void fjm()
+    internal static void CollisionInfoVectorXlen()
     {
-        fdo();
+        IntVectorXlen();
     }
 
     // allocator<NxActor*>::allocate / allocator<CollisionInfo>::allocate (56 bytes each)
-    internal static NxActor** fjj(std.zj* al, uint count)
+    internal static NxActor** NxActorAllocatorAllocate(std.zj* al, uint count)
     {
         return (NxActor**)NativeHeap.New(count * 4);
     }
 
-    internal static CollisionInfo* fjo(std.zl* al, uint count)
+    internal static CollisionInfo* CollisionInfoAllocatorAllocate(std.zl* al, uint count)
     {
         return (CollisionInfo*)NativeHeap.New(count * (uint)sizeof(CollisionInfo));
     }
@@ -183,13 +183,13 @@ internal unsafe partial class Module1
     }
 
     // list<int> and list<float>: head node, destructor
-    internal static std.ms._Node* euo(std.mk* list) { return (std.ms._Node*)ListHead(); }
-    internal static void eup(std.mk* list) { ListTidy(list); }
-    internal static int fty(std.aby* list) { return ListHead(); }
-    internal static void ftz(std.aby* list) { ListTidy(list); }
+    internal static std.ms._Node* IntListBuyNode(std.mk* list) { return (std.ms._Node*)ListHead(); }
+    internal static void IntListTidy(std.mk* list) { ListTidy(list); }
+    internal static int FloatListBuyNode(std.aby* list) { return ListHead(); }
+    internal static void FloatListTidy(std.aby* list) { ListTidy(list); }
 
     // map<float, int>::const_iterator ++: the next node in key order (end stays end)
-    internal static void ewz(std.mj.const_iterator* it)
+    internal static void MapConstIteratorInc(std.mj.const_iterator* it)
     {
         std.mw._Node* node = *(std.mw._Node**)((byte*)it + 4);
         if (*TreeNodeIsNil(node) != 0) return;
@@ -208,7 +208,7 @@ internal unsafe partial class Module1
     }
 
     // map<float, int>::const_iterator --: the previous node (end goes to the last one)
-    internal static void exi(std.mj.const_iterator* it)
+    internal static void MapConstIteratorDec(std.mj.const_iterator* it)
     {
         std.mw._Node* node = *(std.mw._Node**)((byte*)it + 4);
         if (*TreeNodeIsNil(node) != 0) node = *TreeNodeRight(node);
@@ -227,7 +227,7 @@ internal unsafe partial class Module1
     }
 
     // hash_map<int, ...>::find: the list (+4) node whose key is the one asked, else end()
-    internal static std.atu.atw* gne(stdext.att* map, std.atu.atw* result, int* key)
+    internal static std.atu.atw* HashMapFind(stdext.att* map, std.atu.atw* result, int* key)
     {
         std.atu* list = (std.atu*)((byte*)map + 4);
         int head = *(int*)((byte*)list + 4);
@@ -238,6 +238,6 @@ internal unsafe partial class Module1
             *((int*)result + 1) = node;
             return result;
         }
-        return gng(list, result);
+        return ListEnd(list, result);
     }
 }

@@ -231,9 +231,9 @@ public unsafe class AIWorldTests
         // 128 raw data accessors of 8 bytes (kind, data) from +4; the next free one's index at +1028
         KynapseSkel.CBigFileDataReader* reader = (KynapseSkel.CBigFileDataReader*)NativeHeap.New(1032);
         for (int i = 0; i < 128; i++)
-            Assert.Equal((IntPtr)((int*)reader + 1 + 2 * i), (IntPtr)Module1.fta(reader, (void*)(i + 100)));
+            Assert.Equal((IntPtr)((int*)reader + 1 + 2 * i), (IntPtr)Module1.BigFileDataReaderAddRawData(reader, (void*)(i + 100)));
         Assert.Equal(new[] { 1, 227 }, new[] { ((int*)reader)[255], ((int*)reader)[256] });
-        Assert.True(Module1.fta(reader, (void*)1) == null);
+        Assert.True(Module1.BigFileDataReaderAddRawData(reader, (void*)1) == null);
     }
 
     [Fact]

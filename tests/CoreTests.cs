@@ -231,7 +231,7 @@ public class CoreTests
         Module1.StdStringAssign(with, "..");
         IntPtr p = (IntPtr)s, f = (IntPtr)find, w = (IntPtr)with;
         Assert.True(System.Threading.Tasks.Task.Run(() => Module1.findandreplace((std.bd*)p, (std.bd*)f, (std.bd*)w)).Wait(5000));
-        Assert.Equal("a..b..c", new string(Module1.gry(s)));
+        Assert.Equal("a..b..c", new string(Module1.StdStringCStr(s)));
     }
 
     [Fact]

@@ -143,7 +143,7 @@ namespace ScriptingSystem
 
         unsafe public virtual string NetworkClientAuthorize(MNetworkClient client)
         {
-            Module1.hno(client.m_networkClient, true);
+            Module1.NetworkClientSetAuthorized(client.m_networkClient, true);
             return "";
         }
 

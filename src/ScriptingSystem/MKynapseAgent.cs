@@ -30,7 +30,7 @@ namespace ScriptingSystem
             this.m_kyAgent = agent;
             this.m_Brain = brain;
             this.m_Action = new MKynapseAction(this);
-            Module1.fnm((KynapseAgent*)this.m_kyAgent, s_agentsKey);
+            Module1.KynapseAgentSetManagedIndex((KynapseAgent*)this.m_kyAgent, s_agentsKey);
             s_agents.Add(s_agentsKey, this);
             s_agentsKey = s_agentsKey + 1;
         }

@@ -28,7 +28,7 @@ namespace ScriptingSystem
         {
             this.m_Brain = brain;
             this.m_kyService = service;
-            Module1.fqk((KynapseBrainService*)this.m_kyService, s_servicesKey);
+            Module1.KynapseBrainServiceSetManagedIndex((KynapseBrainService*)this.m_kyService, s_servicesKey);
             s_services.Add(s_servicesKey, this);
             s_servicesKey = s_servicesKey + 1;
         }

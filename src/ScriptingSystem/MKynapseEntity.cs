@@ -16,8 +16,8 @@ namespace ScriptingSystem
         public unsafe MKynapseEntity(MKynapseEntityDefinition entityDef, MActor actor, uint mask)
         {
             this.m_host = actor;
-            this.m_kyEntity = (KynapseEntity*)Module1.fot(null, null, entityDef.m_entitydef, (int)mask, actor.m_actor);
-            Module1.fqs(this.m_kyEntity, s_entitiesKey);
+            this.m_kyEntity = (KynapseEntity*)Module1.KynapseAICreateEntity(null, null, entityDef.m_entitydef, (int)mask, actor.m_actor);
+            Module1.KynapseEntitySetManagedIndex(this.m_kyEntity, s_entitiesKey);
             s_entities.Add(s_entitiesKey, this);
             s_entitiesKey = s_entitiesKey + 1;
             this.m_Action = new MKynapseAction((Kaim.CAction*)*(int*)(*(byte**)((byte*)this.m_kyEntity + 24) + 24));

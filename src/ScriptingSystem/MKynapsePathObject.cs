@@ -19,8 +19,8 @@ namespace ScriptingSystem
         public unsafe MKynapsePathObject(MKynapseEntityDefinition entityDef, MActor actor, uint mask)
         {
             this.m_host = actor;
-            this.m_PathObject = (KynapsePathObject*)Module1.fot(null, null, entityDef.m_entitydef, (int)mask, actor.m_actor);
-            Module1.fre(this.m_PathObject, s_pathObjectsKey);
+            this.m_PathObject = (KynapsePathObject*)Module1.KynapseAICreateEntity(null, null, entityDef.m_entitydef, (int)mask, actor.m_actor);
+            Module1.KynapsePathObjectSetManagedIndex(this.m_PathObject, s_pathObjectsKey);
             s_pathObjects.Add(s_pathObjectsKey, this);
             s_pathObjectsKey = s_pathObjectsKey + 1;
         }

@@ -25,7 +25,7 @@ namespace ScriptingSystem
         internal unsafe MKynapseWorldService(Kaim.CWorldService* service)
         {
             this.m_kyService = service;
-            Module1.frv((KynapseWorldService*)this.m_kyService, s_servicesKey);
+            Module1.KynapseWorldServiceSetManagedIndex((KynapseWorldService*)this.m_kyService, s_servicesKey);
             s_services.Add(s_servicesKey, this);
             s_servicesKey = s_servicesKey + 1;
         }

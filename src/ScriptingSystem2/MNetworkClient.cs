@@ -48,7 +48,7 @@ namespace ScriptingSystem
 
         public unsafe void Authorize([MarshalAs(UnmanagedType.U1)] bool authorized)
         {
-            Module1.hno(this.m_networkClient, authorized);
+            Module1.NetworkClientSetAuthorized(this.m_networkClient, authorized);
         }
 
         public static unsafe MNetworkClient ServerNetworkClient

@@ -23,7 +23,7 @@ namespace ScriptingSystem
 			{
 				if (matrix2 != null)
 				{
-					matrix3 = Module1.dxl(matrix2, matrix.m_matrix);
+					matrix3 = Module1.MatrixConstruct(matrix2, matrix.m_matrix);
 					flag = true;
 				}
 				else
@@ -56,7 +56,7 @@ namespace ScriptingSystem
 			{
 				if (matrix != null)
 				{
-					matrix2 = Module1.dxl(matrix);
+					matrix2 = Module1.MatrixConstruct(matrix);
 					flag = true;
 				}
 				else
@@ -89,7 +89,7 @@ namespace ScriptingSystem
 			{
 				if (matrix2 != null)
 				{
-					matrix3 = Module1.dxl(matrix2, &matrix);
+					matrix3 = Module1.MatrixConstruct(matrix2, &matrix);
 					flag = true;
 				}
 				else
@@ -254,7 +254,7 @@ namespace ScriptingSystem
 
 		public unsafe MVector GetDir()
 		{
-			return new MVector(*Module1.epb(this.m_matrix, 2));
+			return new MVector(*Module1.MatrixGetRow(this.m_matrix, 2));
 		}
 
 		public unsafe static MMatrix LookAt(MVector FromPoint, MVector ToPoint, MVector UpVec)

@@ -337,12 +337,12 @@ namespace ScriptingSystem
 
 		public unsafe double Pitch()
 		{
-			return Module1.fhg(this.m_vector);
+			return Module1.VectorGetPitch(this.m_vector);
 		}
 
 		public unsafe double Roll()
 		{
-			return Module1.fhf(this.m_vector);
+			return Module1.VectorGetRoll(this.m_vector);
 		}
 
 		public unsafe void Zero()
