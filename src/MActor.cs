@@ -484,12 +484,12 @@ namespace ScriptingSystem
             }
 
             MActor t;
-            int num = 0;
+            int index = 0;
             if (0 < world.MActors.Count)
             {
                 do
                 {
-                    t = (MActor)(world.MActors[num]);
+                    t = (MActor)(world.MActors[index]);
                     if ((t.GuidData1 == data1) &&
                         (t.GuidData2 == data2) &&
                         (t.GuidData3 == data3))
@@ -497,9 +497,9 @@ namespace ScriptingSystem
                         return t;
                     }
 
-                    num++;
+                    index++;
                 }
-                while (num < world.MActors.Count);
+                while (index < world.MActors.Count);
             }
 
             return null;

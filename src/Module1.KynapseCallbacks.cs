@@ -491,7 +491,7 @@ internal partial class Module1
 
         /// Return Type: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>&
         ///a: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>*
-        internal unsafe static std.aby* ftt(std.aby* a)
+        internal unsafe static std.FloatList* ftt(std.FloatList* a)
         {
             *((int*)(((byte*)(a)) + 4)) = FloatListBuyNode(a);
             *((int*)(((byte*)(a)) + 8)) = 0;
@@ -500,14 +500,14 @@ internal partial class Module1
 
         /// Return Type: void
         ///a: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>*
-        internal unsafe static void ftu(std.aby* a)
+        internal unsafe static void ftu(std.FloatList* a)
         {
             FloatListTidy(a);
         }
 
         /// Return Type: kysystem::stl::allocator<int>&
         ///a: kysystem::stl::allocator<int>*
-        internal unsafe static std.jx* ftw(std.jx* a)
+        internal unsafe static std.FloatAllocator* ftw(std.FloatAllocator* a)
         {
             return a;
         }
@@ -515,7 +515,7 @@ internal partial class Module1
         /// Return Type: kysystem::stl::allocator<int>&
         ///a: kysystem::stl::allocator<int>*
         ///b: kysystem::stl::allocator<int>*
-        internal unsafe static std.jx* ftw(std.jx* a, std.jx* b)
+        internal unsafe static std.FloatAllocator* ftw(std.FloatAllocator* a, std.FloatAllocator* b)
         {
             return a;
         }
@@ -523,7 +523,7 @@ internal partial class Module1
         /// Return Type: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>&
         ///a: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>*
         ///_Al: kysystem::stl::allocator<int>*
-        internal unsafe static std.afg* fua(std.afg* a, std.jx* _Al)
+        internal unsafe static std.afg* fua(std.afg* a, std.FloatAllocator* _Al)
         {
             return a;
         }
@@ -531,7 +531,7 @@ internal partial class Module1
         /// Return Type: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>&
         ///a: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>*
         ///_Al: kysystem::stl::allocator<int>*
-        internal unsafe static std.afh* fud(std.afh* a, std.jx* _Al)
+        internal unsafe static std.afh* fud(std.afh* a, std.FloatAllocator* _Al)
         {
             return a;
         }
@@ -540,7 +540,7 @@ internal partial class Module1
         ///a: allocator<kysystem::stl::__node>*
         ///_Ptr: kysystem::stl::__node*
         ///__unnamed001: unsigned int
-        internal unsafe static void fue(std.afi* a, std.acf._Node* _Ptr, uint __unnamed001)
+        internal unsafe static void fue(std.FloatListNodeAllocator* a, std.FloatListNod._Node* _Ptr, uint __unnamed001)
         {
             delete(_Ptr);
         }
@@ -549,7 +549,7 @@ internal partial class Module1
         ///a: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>*
         ///_Ptr: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>**
         ///_Val: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>**
-        internal unsafe static void fug(std.afj* a, std.acf._Node** _Ptr, std.acf._Node** _Val)
+        internal unsafe static void fug(std.FloatListNodePointerAllocator* a, std.FloatListNod._Node** _Ptr, std.FloatListNod._Node** _Val)
         {
             if ((_Ptr != null))
             {
@@ -561,22 +561,22 @@ internal partial class Module1
         /// Return Type: void
         ///a: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>*
         ///_Ptr: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>**
-        internal unsafe static void fuh(std.afj* a, std.acf._Node** _Ptr)
+        internal unsafe static void fuh(std.FloatListNodePointerAllocator* a, std.FloatListNod._Node** _Ptr)
         {
         }
 
         /// Return Type: kysystem::stl::__node*
         ///a: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>::_Rep*
-        internal unsafe static std.acf._Node* fui(std.aby.abz* a)
+        internal unsafe static std.FloatListNod._Node* fui(std.FloatList.const_iterator* a)
         {
-            return *((std.acf._Node**)(((byte*)(a)) + 4));
+            return *((std.FloatListNod._Node**)(((byte*)(a)) + 4));
         }
 
         /// Return Type: void
         ///a: kysystem::stl::allocator<int>*
         ///_Ptr: float*
         ///_Val: float*
-        internal unsafe static void fuj(std.jx* a, float* _Ptr, float* _Val)
+        internal unsafe static void fuj(std.FloatAllocator* a, float* _Ptr, float* _Val)
         {
             if ((_Ptr != null))
             {
@@ -587,7 +587,7 @@ internal partial class Module1
 
         /// Return Type: unsigned int
         ///a: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>*
-        internal unsafe static uint fuk(std.aby* a)
+        internal unsafe static uint fuk(std.FloatList* a)
         {
             return 1073741823;
         }
@@ -595,7 +595,7 @@ internal partial class Module1
         /// Return Type: allocator<kysystem::stl::__node>&
         ///a: allocator<kysystem::stl::__node>*
         ///_Al: kysystem::stl::allocator<int>*
-        internal unsafe static std.acf* ful(std.acf* a, std.jx* _Al)
+        internal unsafe static std.FloatListNod* ful(std.FloatListNod* a, std.FloatAllocator* _Al)
         {
             return a;
         }
@@ -603,13 +603,13 @@ internal partial class Module1
         /// Return Type: void
         ///a: allocator<kysystem::stl::__node>*
         ///_Ptr: kysystem::stl::__node*
-        internal unsafe static void fum(std.afi* a, std.acf._Node* _Ptr)
+        internal unsafe static void fum(std.FloatListNodeAllocator* a, std.FloatListNod._Node* _Ptr)
         {
         }
 
         /// Return Type: unsigned int
         ///a: kysystem::stl::allocator<int>*
-        internal unsafe static uint fun(std.jx* a)
+        internal unsafe static uint fun(std.FloatAllocator* a)
         {
             return 1073741823;
         }
@@ -617,7 +617,7 @@ internal partial class Module1
         /// Return Type: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>&
         ///a: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>*
         ///b: kysystem::stl::allocator<int>*
-        internal unsafe static std.afj* fuo(std.afj* a, std.jx* b)
+        internal unsafe static std.FloatListNodePointerAllocator* fuo(std.FloatListNodePointerAllocator* a, std.FloatAllocator* b)
         {
             return a;
         }
@@ -625,7 +625,7 @@ internal partial class Module1
         /// Return Type: void
         ///_Ptr: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>**
         ///_Val: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>**
-        internal unsafe static void fuq(std.acf._Node** _Ptr, std.acf._Node** _Val)
+        internal unsafe static void fuq(std.FloatListNod._Node** _Ptr, std.FloatListNod._Node** _Val)
         {
             if ((_Ptr != null))
             {
@@ -636,7 +636,7 @@ internal partial class Module1
 
         /// Return Type: void
         ///_Ptr: kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>**
-        internal unsafe static void fur(std.acf._Node** _Ptr)
+        internal unsafe static void fur(std.FloatListNod._Node** _Ptr)
         {
         }
 
@@ -655,14 +655,14 @@ internal partial class Module1
         /// Return Type: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>&
         ///a: allocator<kysystem::stl::basic_string<char, kysystem::stl::char_traits<char>, LowLevelAllocator>>*
         ///b: kysystem::stl::allocator<int>*
-        internal unsafe static std.afi* fut(std.afi* a, std.jx* b)
+        internal unsafe static std.FloatListNodeAllocator* fut(std.FloatListNodeAllocator* a, std.FloatAllocator* b)
         {
             return a;
         }
 
         /// Return Type: void
         ///_Ptr: kysystem::stl::__node*
-        internal unsafe static void fuu(std.acf._Node* _Ptr)
+        internal unsafe static void fuu(std.FloatListNod._Node* _Ptr)
         {
         }
 
@@ -1104,11 +1104,11 @@ internal partial class Module1
             MKynapseEntity.s_entities.Remove(index);
         }
 
-        /// Return Type: oa::CBoolReference*
-        ///a: oa::CBoolReference*
+        /// Return Type: BoolTable::CBoolReference*
+        ///a: BoolTable::CBoolReference*
         ///byte: kyByte*
         ///offset: kyByte
-        internal unsafe static Kaim.oa.CBoolReference* BoolReferenceConstruct(Kaim.oa.CBoolReference* a, byte* @byte, byte offset)
+        internal unsafe static Kaim.BoolTable.CBoolReference* BoolReferenceConstruct(Kaim.BoolTable.CBoolReference* a, byte* @byte, byte offset)
         {
             *((int*)((((byte*)(a)))))
                 = ((int)(@byte));
@@ -1117,11 +1117,11 @@ internal partial class Module1
             return a;
         }
 
-        /// Return Type: oa::CBoolReference
-        ///a: oa*
-        ///b: oa::CBoolReference*
+        /// Return Type: BoolTable::CBoolReference
+        ///a: BoolTable*
+        ///b: BoolTable::CBoolReference*
         ///i: cl_uint
-        internal unsafe static Kaim.oa.CBoolReference* fxq(Kaim.oa* a, Kaim.oa.CBoolReference* b, uint i)
+        internal unsafe static Kaim.BoolTable.CBoolReference* fxq(Kaim.BoolTable* a, Kaim.BoolTable.CBoolReference* b, uint i)
         {
             *((int*)(((byte*)(b)))) = (((Int32)((i >> 3)))
                             + (*((int*)(((byte*)(a)) + 4))));
@@ -1163,11 +1163,11 @@ internal partial class Module1
             return ((uint)(*((int*)(((byte*)(a)) + 168))));
         }
 
-        /// Return Type: ob*
+        /// Return Type: CEntityPointerList*
         ///a: Kaim::CEntityProfile*
-        internal unsafe static Kaim.ob* fxx(Kaim.CEntityProfile* a)
+        internal unsafe static Kaim.CEntityPointerList* fxx(Kaim.CEntityProfile* a)
         {
-            return *((Kaim.ob**)(((byte*)(a)) + 8));
+            return *((Kaim.CEntityPointerList**)(((byte*)(a)) + 8));
         }
 
         /// Return Type: cl_uint
@@ -1333,47 +1333,47 @@ internal partial class Module1
             return __ret;
         }
         /// Return Type: cl_uint
-        ///a: Kaim::ob*
-        ///cell: Kaim::ob::CIterator*
-        internal unsafe static uint fze(Kaim.ob* a, Kaim.ob.CIterator* cell)
+        ///a: Kaim::CEntityPointerList*
+        ///cell: Kaim::CEntityPointerList::CIterator*
+        internal unsafe static uint fze(Kaim.CEntityPointerList* a, Kaim.CEntityPointerList.CIterator* cell)
         {
             return (((uint)((*((int*)(((byte*)(cell)) + 4))) - (*((int*)(((byte*)(a)) + 4))))) / 20u);
         }
 
         /// Return Type: Kaim::CEntityProfile**
-        ///a: Kaim::oc*
+        ///a: Kaim::CEntityProfilePointerArray*
         ///i: cl_uint
-        internal unsafe static Kaim.CEntityProfile** fzf(Kaim.oc* a, uint i)
+        internal unsafe static Kaim.CEntityProfile** fzf(Kaim.CEntityProfilePointerArray* a, uint i)
         {
             return ((Kaim.CEntityProfile**)(((int)((i * 4))) + (*((int*)(((byte*)(a)) + 4)))));
         }
 
         /// Return Type: Kaim::CEntityProfile**
-        ///a: Kaim::oc*
+        ///a: Kaim::CEntityProfilePointerArray*
         ///i: cl_uint
-        internal unsafe static Kaim.CEntityProfile** ieo(Kaim.oc* a, uint i)
+        internal unsafe static Kaim.CEntityProfile** ieo(Kaim.CEntityProfilePointerArray* a, uint i)
         {
             return ((Kaim.CEntityProfile**)(((int)((i * 4))) + (*((int*)(((byte*)(a)) + 4)))));
         }
 
         /// Return Type: cl_uint
-        ///a: Kaim::oc*
-        internal unsafe static uint fzg(Kaim.oc* a)
+        ///a: Kaim::CEntityProfilePointerArray*
+        internal unsafe static uint fzg(Kaim.CEntityProfilePointerArray* a)
         {
             return ((uint)(*((int*)(((byte*)(a)) + 12))));
         }
 
         /// Return Type: float*
-        ///a: Kaim::qx*
+        ///a: Kaim::FloatArray*
         ///i: cl_uint
-        internal unsafe static float* fzj(Kaim.qx* a, uint i)
+        internal unsafe static float* fzj(Kaim.FloatArray* a, uint i)
         {
             return ((float*)(((int)((i * 4))) + (*((int*)(((byte*)(a)) + 4)))));
         }
 
         /// Return Type: cl_uint
-        ///a: Kaim::qx*
-        internal unsafe static uint fzk(Kaim.qx* a)
+        ///a: Kaim::FloatArray*
+        internal unsafe static uint fzk(Kaim.FloatArray* a)
         {
             return ((uint)(*((int*)(((byte*)(a)) + 12))));
         }
@@ -1388,16 +1388,16 @@ internal partial class Module1
         }
 
         /// Return Type: Kaim::CVertex**
-        ///a: Kaim::ra*
+        ///a: Kaim::CVertexPointerArray*
         ///i: cl_uint
-        internal unsafe static Kaim.CVertex** fzq(Kaim.ra* a, uint i)
+        internal unsafe static Kaim.CVertex** fzq(Kaim.CVertexPointerArray* a, uint i)
         {
             return ((Kaim.CVertex**)(((int)((i * 4))) + (*((int*)(((byte*)(a)) + 4)))));
         }
 
         /// Return Type: cl_uint
-        ///a: Kaim::ra*
-        internal unsafe static uint fzr(Kaim.ra* a)
+        ///a: Kaim::CVertexPointerArray*
+        internal unsafe static uint fzr(Kaim.CVertexPointerArray* a)
         {
             return ((uint)(*((int*)(((byte*)(a)) + 12))));
         }
@@ -1412,16 +1412,16 @@ internal partial class Module1
         }
 
         /// Return Type: Kaim::CEntity**
-        ///a: Kaim::rc*
+        ///a: Kaim::CEntityPointerArray*
         ///i: cl_uint
-        internal unsafe static Kaim.CEntity** fzv(Kaim.rc* a, uint i)
+        internal unsafe static Kaim.CEntity** fzv(Kaim.CEntityPointerArray* a, uint i)
         {
             return ((Kaim.CEntity**)(((int)((i * 4))) + (*((int*)(((byte*)(a)) + 4)))));
         }
 
         /// Return Type: cl_uint
-        ///a: Kaim::rc*
-        internal unsafe static uint fzw(Kaim.rc* a)
+        ///a: Kaim::CEntityPointerArray*
+        internal unsafe static uint fzw(Kaim.CEntityPointerArray* a)
         {
             return ((uint)(*((int*)(((byte*)(a)) + 12))));
         }
@@ -1444,11 +1444,11 @@ internal partial class Module1
             return EntityInfoGetValue(*((int*)(((byte*)(a)) + 4)), valueIndex);
         }
 
-        /// Return Type: Kaim::rd*
+        /// Return Type: Kaim::CGapArray*
         ///a: Kaim::CGapManager*
-        internal unsafe static Kaim.rd* GapManagerGetGaps(Kaim.CGapManager* a)
+        internal unsafe static Kaim.CGapArray* GapManagerGetGaps(Kaim.CGapManager* a)
         {
-            return *((Kaim.rd**)(((byte*)(a)) + 4));
+            return *((Kaim.CGapArray**)(((byte*)(a)) + 4));
         }
 
         /// Return Type: float

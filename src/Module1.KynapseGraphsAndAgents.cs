@@ -420,28 +420,28 @@ internal partial class Module1
         *((int*)self + 22) = (int)entity;
     }
 
-    internal unsafe static uint gfs(ob* self)
+    internal unsafe static uint gfs(CEntityPointerList* self)
     {
         return (uint)((*((int*)self + 5)));
     }
 
-    internal unsafe static uint gft(ob* self)
+    internal unsafe static uint gft(CEntityPointerList* self)
     {
         return (uint)((*((int*)self + 6)));
     }
 
-    internal unsafe static ob.CIterator* gfu(ob.CIterator* self, ob.CIterator* i)
+    internal unsafe static CEntityPointerList.CIterator* gfu(CEntityPointerList.CIterator* self, CEntityPointerList.CIterator* i)
     {
         *((int*)self + 1) = *((int*)i + 1);
         return self;
     }
 
-    internal unsafe static CEntity** gfv(ob.CIterator* self)
+    internal unsafe static CEntity** gfv(CEntityPointerList.CIterator* self)
     {
         return (CEntity**)(*((int*)self + 1) + 4);
     }
 
-    internal unsafe static bool gfw(ob.CIterator* self)
+    internal unsafe static bool gfw(CEntityPointerList.CIterator* self)
     {
         return (byte)((*((int*)self + 1) != 0 ? 1 : 0)) != 0;
     }
@@ -899,35 +899,35 @@ internal partial class Module1
         return 1;
     }
 
-    internal unsafe static std.atu.atw* gmu(stdext.att* self, std.atu.atw* result)
+    internal unsafe static std.IntKeyPairList.iterator* gmu(stdext.IntKeyHashMap* self, std.IntKeyPairList.iterator* result)
     {
-        std.atu* tree = (std.atu*)((sbyte*)self + 4);
+        std.IntKeyPairList* tree = (std.IntKeyPairList*)((sbyte*)self + 4);
         *((int*)result + 1) = *((int*)tree + 1);
         *((int*)result) = (int)tree;
         return result;
     }
 
-    internal unsafe static std.atu.atw* gmv(stdext.att* self, std.atu.atw* result, int* _Keyval)
+    internal unsafe static std.IntKeyPairList.iterator* gmv(stdext.IntKeyHashMap* self, std.IntKeyPairList.iterator* result, int* _Keyval)
     {
         HashMapFind(self, result, _Keyval);
         return result;
     }
 
-    internal unsafe static std.atq.iterator* gmw(std.atq* self, std.atq.iterator* result)
+    internal unsafe static std.IntSet.iterator* gmw(std.IntSet* self, std.IntSet.iterator* result)
     {
         *((int*)result + 1) = *((int*)self + 1);
         *((int*)result) = (int)self;
         return result;
     }
 
-    internal unsafe static std.atu.atw* gna(std.atu.atw* self)
+    internal unsafe static std.IntKeyPairList.iterator* gna(std.IntKeyPairList.iterator* self)
     {
         *((int*)self) = 0;
         *((int*)self + 1) = 0;
         return self;
     }
 
-    internal unsafe static bool gnc(std.atu.atv* self, std.atu.atv* _Right)
+    internal unsafe static bool gnc(std.IntKeyPairList.const_iterator* self, std.IntKeyPairList.const_iterator* _Right)
     {
         uint _Mycont = (uint)((*((int*)self)));
         if (_Mycont == 0u || (int)_Mycont != *((int*)_Right))
@@ -938,7 +938,7 @@ internal partial class Module1
         return (byte)(((byte)((*((int*)self + 1) == *((int*)_Right + 1) ? 1 : 0)) == 0 ? 1 : 0)) != 0;
     }
 
-    internal unsafe static bool gnd(std.atq.const_iterator* self, std.atq.const_iterator* _Right)
+    internal unsafe static bool gnd(std.IntSet.const_iterator* self, std.IntSet.const_iterator* _Right)
     {
         uint _Mycont = (uint)((*((int*)self)));
         if (_Mycont == 0u || (int)_Mycont != *((int*)_Right))
@@ -949,35 +949,35 @@ internal partial class Module1
         return (byte)(((byte)((*((int*)self + 1) == *((int*)_Right + 1) ? 1 : 0)) == 0 ? 1 : 0)) != 0;
     }
 
-    internal unsafe static bool gnf(std.atz* comparer, int* _Left, int* _Right)
+    internal unsafe static bool gnf(std.IntLess* comparer, int* _Left, int* _Right)
     {
         return (byte)((*_Left < *_Right ? 1 : 0)) != 0;
     }
 
-    internal unsafe static std.atu.atw* ListEnd(std.atu* self, std.atu.atw* result)
+    internal unsafe static std.IntKeyPairList.iterator* ListEnd(std.IntKeyPairList* self, std.IntKeyPairList.iterator* result)
     {
         *((int*)result + 1) = *((int*)self + 1);
         *((int*)result) = (int)self;
         return result;
     }
 
-    internal unsafe static sbyte* gnh(std.aua._Node* _Pnode)
+    internal unsafe static sbyte* gnh(std.IntTreeNod._Node* _Pnode)
     {
         return ((sbyte*)_Pnode + 17);
     }
 
-    internal unsafe static int* gni(std.aua._Node* _Pnode)
+    internal unsafe static int* gni(std.IntTreeNod._Node* _Pnode)
     {
         return ((int*)_Pnode + 3);
     }
 
-    internal unsafe static std.aua._Node** gnj(std.aua._Node* _Pnode)
+    internal unsafe static std.IntTreeNod._Node** gnj(std.IntTreeNod._Node* _Pnode)
     {
-        return (std.aua._Node**)_Pnode;
+        return (std.IntTreeNod._Node**)_Pnode;
     }
 
-    internal unsafe static std.aua._Node** gnk(std.aua._Node* _Pnode)
+    internal unsafe static std.IntTreeNod._Node** gnk(std.IntTreeNod._Node* _Pnode)
     {
-        return (std.aua._Node**)((sbyte*)_Pnode + 8);
+        return (std.IntTreeNod._Node**)((sbyte*)_Pnode + 8);
     }
 }

@@ -358,55 +358,55 @@ internal partial class Module1
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
     // List of int
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
-    internal static unsafe std.mk* ListConstruct(std.mk* list)
+    internal static unsafe std.IntList* ListConstruct(std.IntList* list)
     {
         *(int*)((byte*)list + 4) = (int)IntListBuyNode(list);
         *(int*)((byte*)list + 8) = 0;
         return list;
     }
 
-    internal static unsafe void ListDestroy(std.mk* list)
+    internal static unsafe void ListDestroy(std.IntList* list)
     {
         IntListTidy(list);
     }
 
-    internal static unsafe std.mk.mm* ListEnd(std.mk* list, std.mk.mm* result)
+    internal static unsafe std.IntList.iterator* ListEnd(std.IntList* list, std.IntList.iterator* result)
     {
         *(int*)((byte*)result + 4) = *(int*)((byte*)list + 4);
         *(int*)result = (int)list;
         return result;
     }
 
-    internal static unsafe std.ms._Node** ListNodeNext(std.ms._Node* _Pnode)
+    internal static unsafe std.IntListNod._Node** ListNodeNext(std.IntListNod._Node* _Pnode)
     {
-        return (std.ms._Node**)_Pnode;
+        return (std.IntListNod._Node**)_Pnode;
     }
 
-    internal static unsafe std.ms._Node** ListNodePrev(std.ms._Node* _Pnode)
+    internal static unsafe std.IntListNod._Node** ListNodePrev(std.IntListNod._Node* _Pnode)
     {
-        return (std.ms._Node**)((byte*)_Pnode + 4);
+        return (std.IntListNod._Node**)((byte*)_Pnode + 4);
     }
 
-    internal static unsafe int* ListNodeValue(std.ms._Node* _Pnode)
+    internal static unsafe int* ListNodeValue(std.IntListNod._Node* _Pnode)
     {
         return (int*)((byte*)_Pnode + 8);
     }
 
-    internal static unsafe void ListNodeDeallocate(std.mu* allocator, std.ms._Node* _Ptr, uint count)
+    internal static unsafe void ListNodeDeallocate(std.IntListNodeAllocator* allocator, std.IntListNod._Node* _Ptr, uint count)
     {
         delete(_Ptr);
     }
 
-    internal static unsafe void ListNodeDestroy(std.mu* allocator, std.ms._Node* _Ptr)
+    internal static unsafe void ListNodeDestroy(std.IntListNodeAllocator* allocator, std.IntListNod._Node* _Ptr)
     {
     }
 
-    internal static unsafe uint ListMaxSize(std.mk* list)
+    internal static unsafe uint ListMaxSize(std.IntList* list)
     {
         return 1073741823u;
     }
 
-    internal static unsafe std.mk.mm* ListIteratorConstruct(std.mk.mm* it, std.ms._Node* _Pnode, std.mk* _Plist)
+    internal static unsafe std.IntList.iterator* ListIteratorConstruct(std.IntList.iterator* it, std.IntListNod._Node* _Pnode, std.IntList* _Plist)
     {
         *(int*)it = 0;
         *(int*)((byte*)it + 4) = (int)_Pnode;
@@ -418,7 +418,7 @@ internal partial class Module1
         return it;
     }
 
-    internal static unsafe std.mk.ml* ListConstIteratorConstruct(std.mk.ml* it, std.ms._Node* _Pnode, std.mk* _Plist)
+    internal static unsafe std.IntList.const_iterator* ListConstIteratorConstruct(std.IntList.const_iterator* it, std.IntListNod._Node* _Pnode, std.IntList* _Plist)
     {
         *(int*)it = 0;
         *(int*)((byte*)it + 4) = (int)_Pnode;
@@ -430,12 +430,12 @@ internal partial class Module1
         return it;
     }
 
-    internal static unsafe std.ms._Node* ListConstIteratorNode(std.mk.ml* it)
+    internal static unsafe std.IntListNod._Node* ListConstIteratorNode(std.IntList.const_iterator* it)
     {
-        return (std.ms._Node*)(*(int*)((byte*)it + 4));
+        return (std.IntListNod._Node*)(*(int*)((byte*)it + 4));
     }
 
-    internal static unsafe bool ListConstIteratorEqual(std.mk.ml* it, std.mk.ml* _Right)
+    internal static unsafe bool ListConstIteratorEqual(std.IntList.const_iterator* it, std.IntList.const_iterator* _Right)
     {
         uint container = *(uint*)it;
         if (container == 0u || container != *(uint*)_Right)
@@ -448,46 +448,46 @@ internal partial class Module1
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
     // Map of float to int
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
-    internal static unsafe std.mj.iterator* MapEnd(std.mj* map, std.mj.iterator* result)
+    internal static unsafe std.FloatIntMap.iterator* MapEnd(std.FloatIntMap* map, std.FloatIntMap.iterator* result)
     {
         *(int*)((byte*)result + 4) = *(int*)((byte*)map + 4);
         *(int*)result = (int)map;
         return result;
     }
 
-    internal static unsafe bool MapEmpty(std.mj* map)
+    internal static unsafe bool MapEmpty(std.FloatIntMap* map)
     {
         return *(int*)((byte*)map + 8) == 0;
     }
 
-    internal static unsafe uint MapSize(std.mj* map)
+    internal static unsafe uint MapSize(std.FloatIntMap* map)
     {
         return (uint)(*(int*)((byte*)map + 8));
     }
 
-    internal static unsafe uint MapMaxSize(std.mj* map)
+    internal static unsafe uint MapMaxSize(std.FloatIntMap* map)
     {
         return 536870911u;
     }
 
-    internal static unsafe std.mw._Node** MapLeftmost(std.mj* map)
+    internal static unsafe std.FloatIntTreeNod._Node** MapLeftmost(std.FloatIntMap* map)
     {
-        return (std.mw._Node**)(*(int*)((byte*)map + 4));
+        return (std.FloatIntTreeNod._Node**)(*(int*)((byte*)map + 4));
     }
 
-    internal static unsafe std.mw._Node** MapRightmost(std.mj* map)
+    internal static unsafe std.FloatIntTreeNod._Node** MapRightmost(std.FloatIntMap* map)
     {
-        return (std.mw._Node**)(*(int*)((byte*)map + 4) + 8);
+        return (std.FloatIntTreeNod._Node**)(*(int*)((byte*)map + 4) + 8);
     }
 
-    internal static unsafe std.mw._Node** MapRoot(std.mj* map)
+    internal static unsafe std.FloatIntTreeNod._Node** MapRoot(std.FloatIntMap* map)
     {
-        return (std.mw._Node**)(*(int*)((byte*)map + 4) + 4);
+        return (std.FloatIntTreeNod._Node**)(*(int*)((byte*)map + 4) + 4);
     }
 
-    internal static unsafe void MapEraseSubtree(std.mj* map, std.mw._Node* _Rootnode)
+    internal static unsafe void MapEraseSubtree(std.FloatIntMap* map, std.FloatIntTreeNod._Node* _Rootnode)
     {
-        std.mw._Node* node = _Rootnode;
+        std.FloatIntTreeNod._Node* node = _Rootnode;
         while (*TreeNodeIsNil(node) == 0)
         {
             MapEraseSubtree(map, *TreeNodeRight(node));
@@ -497,58 +497,58 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe sbyte* TreeNodeColor(std.mw._Node* _Pnode)
+    internal static unsafe sbyte* TreeNodeColor(std.FloatIntTreeNod._Node* _Pnode)
     {
         return (sbyte*)((byte*)_Pnode + 20);
     }
 
-    internal static unsafe sbyte* TreeNodeIsNil(std.mw._Node* _Pnode)
+    internal static unsafe sbyte* TreeNodeIsNil(std.FloatIntTreeNod._Node* _Pnode)
     {
         return (sbyte*)((byte*)_Pnode + 21);
     }
 
-    internal static unsafe std.mw._Node** TreeNodeLeft(std.mw._Node* _Pnode)
+    internal static unsafe std.FloatIntTreeNod._Node** TreeNodeLeft(std.FloatIntTreeNod._Node* _Pnode)
     {
-        return (std.mw._Node**)_Pnode;
+        return (std.FloatIntTreeNod._Node**)_Pnode;
     }
 
-    internal static unsafe std.mw._Node** TreeNodeParent(std.mw._Node* _Pnode)
+    internal static unsafe std.FloatIntTreeNod._Node** TreeNodeParent(std.FloatIntTreeNod._Node* _Pnode)
     {
-        return (std.mw._Node**)((byte*)_Pnode + 4);
+        return (std.FloatIntTreeNod._Node**)((byte*)_Pnode + 4);
     }
 
-    internal static unsafe std.mw._Node** TreeNodeRight(std.mw._Node* _Pnode)
+    internal static unsafe std.FloatIntTreeNod._Node** TreeNodeRight(std.FloatIntTreeNod._Node* _Pnode)
     {
-        return (std.mw._Node**)((byte*)_Pnode + 8);
+        return (std.FloatIntTreeNod._Node**)((byte*)_Pnode + 8);
     }
 
-    internal static unsafe float* TreeNodeKey(std.mw._Node* _Pnode)
+    internal static unsafe float* TreeNodeKey(std.FloatIntTreeNod._Node* _Pnode)
     {
         return (float*)((byte*)_Pnode + 12);
     }
 
-    internal static unsafe std.mq* TreeNodeValue(std.mw._Node* _Pnode)
+    internal static unsafe std.ConstFloatIntPair* TreeNodeValue(std.FloatIntTreeNod._Node* _Pnode)
     {
-        return (std.mq*)((byte*)_Pnode + 12);
+        return (std.ConstFloatIntPair*)((byte*)_Pnode + 12);
     }
 
-    internal static unsafe void TreeNodeDeallocate(std.ne* allocator, std.mw._Node* _Ptr, uint count)
+    internal static unsafe void TreeNodeDeallocate(std.FloatIntTreeNodeAllocator* allocator, std.FloatIntTreeNod._Node* _Ptr, uint count)
     {
         delete(_Ptr);
     }
 
-    internal static unsafe void TreeNodeDestroy(std.ne* allocator, std.mw._Node* _Ptr)
+    internal static unsafe void TreeNodeDestroy(std.FloatIntTreeNodeAllocator* allocator, std.FloatIntTreeNod._Node* _Ptr)
     {
     }
 
-    internal static unsafe std.mj.iterator* MapIteratorConstruct(std.mj.iterator* it)
+    internal static unsafe std.FloatIntMap.iterator* MapIteratorConstruct(std.FloatIntMap.iterator* it)
     {
         *(int*)it = 0;
         *(int*)((byte*)it + 4) = 0;
         return it;
     }
 
-    internal static unsafe std.mj.iterator* MapIteratorConstruct(std.mj.iterator* it, std.mw._Node* _Pnode, std.mj* _Plist)
+    internal static unsafe std.FloatIntMap.iterator* MapIteratorConstruct(std.FloatIntMap.iterator* it, std.FloatIntTreeNod._Node* _Pnode, std.FloatIntMap* _Plist)
     {
         *(int*)it = 0;
         *(int*)((byte*)it + 4) = (int)_Pnode;
@@ -560,26 +560,26 @@ internal partial class Module1
         return it;
     }
 
-    internal static unsafe std.mj.iterator* MapIteratorIncrement(std.mj.iterator* it)
+    internal static unsafe std.FloatIntMap.iterator* MapIteratorIncrement(std.FloatIntMap.iterator* it)
     {
-        MapConstIteratorInc((std.mj.const_iterator*)it);
+        MapConstIteratorInc((std.FloatIntMap.const_iterator*)it);
         return it;
     }
 
-    internal static unsafe std.mj.iterator* MapIteratorDecrement(std.mj.iterator* it)
+    internal static unsafe std.FloatIntMap.iterator* MapIteratorDecrement(std.FloatIntMap.iterator* it)
     {
-        MapConstIteratorDec((std.mj.const_iterator*)it);
+        MapConstIteratorDec((std.FloatIntMap.const_iterator*)it);
         return it;
     }
 
-    internal static unsafe std.mj.const_iterator* MapConstIteratorConstruct(std.mj.const_iterator* it)
+    internal static unsafe std.FloatIntMap.const_iterator* MapConstIteratorConstruct(std.FloatIntMap.const_iterator* it)
     {
         *(int*)it = 0;
         *(int*)((byte*)it + 4) = 0;
         return it;
     }
 
-    internal static unsafe std.mj.const_iterator* MapConstIteratorConstruct(std.mj.const_iterator* it, std.mw._Node* _Pnode, std.mj* _Plist)
+    internal static unsafe std.FloatIntMap.const_iterator* MapConstIteratorConstruct(std.FloatIntMap.const_iterator* it, std.FloatIntTreeNod._Node* _Pnode, std.FloatIntMap* _Plist)
     {
         *(int*)it = 0;
         *(int*)((byte*)it + 4) = (int)_Pnode;
@@ -591,19 +591,19 @@ internal partial class Module1
         return it;
     }
 
-    internal static unsafe std.mj.const_iterator* MapConstIteratorIncrement(std.mj.const_iterator* it)
+    internal static unsafe std.FloatIntMap.const_iterator* MapConstIteratorIncrement(std.FloatIntMap.const_iterator* it)
     {
         MapConstIteratorInc(it);
         return it;
     }
 
-    internal static unsafe std.mj.const_iterator* MapConstIteratorDecrement(std.mj.const_iterator* it)
+    internal static unsafe std.FloatIntMap.const_iterator* MapConstIteratorDecrement(std.FloatIntMap.const_iterator* it)
     {
         MapConstIteratorDec(it);
         return it;
     }
 
-    internal static unsafe bool MapConstIteratorEqual(std.mj.const_iterator* it, std.mj.const_iterator* _Right)
+    internal static unsafe bool MapConstIteratorEqual(std.FloatIntMap.const_iterator* it, std.FloatIntMap.const_iterator* _Right)
     {
         uint container = *(uint*)it;
         if (container == 0u || container != *(uint*)_Right)
@@ -613,7 +613,7 @@ internal partial class Module1
         return *(int*)((byte*)it + 4) == *(int*)((byte*)_Right + 4);
     }
 
-    internal static unsafe bool MapConstIteratorNotEqual(std.mj.const_iterator* it, std.mj.const_iterator* _Right)
+    internal static unsafe bool MapConstIteratorNotEqual(std.FloatIntMap.const_iterator* it, std.FloatIntMap.const_iterator* _Right)
     {
         uint container = *(uint*)it;
         if (container == 0u || container != *(uint*)_Right)
@@ -623,29 +623,29 @@ internal partial class Module1
         return *(int*)((byte*)it + 4) != *(int*)((byte*)_Right + 4);
     }
 
-    internal static unsafe std.mw._Node* MapConstIteratorNode(std.mj.const_iterator* it)
+    internal static unsafe std.FloatIntTreeNod._Node* MapConstIteratorNode(std.FloatIntMap.const_iterator* it)
     {
-        return (std.mw._Node*)(*(int*)((byte*)it + 4));
+        return (std.FloatIntTreeNod._Node*)(*(int*)((byte*)it + 4));
     }
 
-    internal static unsafe bool FloatLess(std.mn* comparator, float* _Left, float* _Right)
+    internal static unsafe bool FloatLess(std.FloatLess* comparator, float* _Left, float* _Right)
     {
         return *_Left < *_Right;
     }
 
-    internal static unsafe float* PairKey(std.mq* _Val)
+    internal static unsafe float* PairKey(std.ConstFloatIntPair* _Val)
     {
         return (float*)_Val;
     }
 
-    internal static unsafe std.mr* FloatIntPairConstruct(std.mr* pair, float* _Val1, int* _Val2)
+    internal static unsafe std.FloatIntPair* FloatIntPairConstruct(std.FloatIntPair* pair, float* _Val1, int* _Val2)
     {
         *(float*)pair = *_Val1;
         *(int*)((byte*)pair + 4) = *_Val2;
         return pair;
     }
 
-    internal static unsafe std.mq* KeyValuePairConstruct(std.mq* pair, std.mr* _Right)
+    internal static unsafe std.ConstFloatIntPair* KeyValuePairConstruct(std.ConstFloatIntPair* pair, std.FloatIntPair* _Right)
     {
         *(float*)pair = *(float*)_Right;
         *(int*)((byte*)pair + 4) = *(int*)((byte*)_Right + 4);
@@ -655,87 +655,87 @@ internal partial class Module1
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
     // Allocators and construction helpers
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
-    internal static unsafe std.cw* IntAllocatorConstruct(std.cw* allocator)
+    internal static unsafe std.IntAllocator* IntAllocatorConstruct(std.IntAllocator* allocator)
     {
         return allocator;
     }
 
-    internal static unsafe std.cw* IntAllocatorConstruct(std.cw* allocator, std.cw* other)
+    internal static unsafe std.IntAllocator* IntAllocatorConstruct(std.IntAllocator* allocator, std.IntAllocator* other)
     {
         return allocator;
     }
 
-    internal static unsafe uint IntAllocatorMaxSize(std.cw* allocator)
+    internal static unsafe uint IntAllocatorMaxSize(std.IntAllocator* allocator)
     {
         return 1073741823u;
     }
 
-    internal static unsafe std.mx* TreeAllocatorConstruct(std.mx* allocator)
+    internal static unsafe std.ConstFloatIntPairAllocator* TreeAllocatorConstruct(std.ConstFloatIntPairAllocator* allocator)
     {
         return allocator;
     }
 
-    internal static unsafe std.mx* TreeAllocatorConstruct(std.mx* allocator, std.mx* other)
+    internal static unsafe std.ConstFloatIntPairAllocator* TreeAllocatorConstruct(std.ConstFloatIntPairAllocator* allocator, std.ConstFloatIntPairAllocator* other)
     {
         return allocator;
     }
 
-    internal static unsafe uint TreeAllocatorMaxSize(std.mx* allocator)
+    internal static unsafe uint TreeAllocatorMaxSize(std.ConstFloatIntPairAllocator* allocator)
     {
         return 536870911u;
     }
 
-    internal static unsafe std.mt* ConstructWithAllocator(std.mt* target, std.cw* _Al)
+    internal static unsafe std.mt* ConstructWithAllocator(std.mt* target, std.IntAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.ng* ConstructWithAllocator(std.ng* target, std.cw* _Al)
+    internal static unsafe std.ng* ConstructWithAllocator(std.ng* target, std.IntAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.ms* ConstructWithAllocator(std.ms* target, std.cw* _Al)
+    internal static unsafe std.IntListNod* ConstructWithAllocator(std.IntListNod* target, std.IntAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.nh* ConstructWithAllocator(std.nh* target, std.cw* _Al)
+    internal static unsafe std.IntListNodePointerAllocator* ConstructWithAllocator(std.IntListNodePointerAllocator* target, std.IntAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.mu* ConstructWithAllocator(std.mu* target, std.cw* _Al)
+    internal static unsafe std.IntListNodeAllocator* ConstructWithAllocator(std.IntListNodeAllocator* target, std.IntAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.nk* ConstructWithAllocator(std.nk* target, std.mx* _Al)
+    internal static unsafe std.FloatIntTreeNodePointerAllocator* ConstructWithAllocator(std.FloatIntTreeNodePointerAllocator* target, std.ConstFloatIntPairAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.ne* ConstructWithAllocator(std.ne* target, std.mx* _Al)
+    internal static unsafe std.FloatIntTreeNodeAllocator* ConstructWithAllocator(std.FloatIntTreeNodeAllocator* target, std.ConstFloatIntPairAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.ni* ConstructWithComparator(std.ni* target, std.mn* _Parg, std.mx* _Al)
+    internal static unsafe std.ni* ConstructWithComparator(std.ni* target, std.FloatLess* _Parg, std.ConstFloatIntPairAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.nl* ConstructWithComparator(std.nl* target, std.mn* _Parg, std.mx* _Al)
+    internal static unsafe std.nl* ConstructWithComparator(std.nl* target, std.FloatLess* _Parg, std.ConstFloatIntPairAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.mw* ConstructWithComparator(std.mw* target, std.mn* _Parg, std.mx* _Al)
+    internal static unsafe std.FloatIntTreeNod* ConstructWithComparator(std.FloatIntTreeNod* target, std.FloatLess* _Parg, std.ConstFloatIntPairAllocator* _Al)
     {
         return target;
     }
 
-    internal static unsafe std.nj* ConstructWithComparator(std.nj* target, std.mn _Parg)
+    internal static unsafe std.FloatIntMapTraits* ConstructWithComparator(std.FloatIntMapTraits* target, std.FloatLess _Parg)
     {
         return target;
     }
@@ -752,7 +752,7 @@ internal partial class Module1
         return target;
     }
 
-    internal static unsafe void NodePointerConstruct(std.nh* allocator, std.ms._Node** _Ptr, std.ms._Node** _Val)
+    internal static unsafe void NodePointerConstruct(std.IntListNodePointerAllocator* allocator, std.IntListNod._Node** _Ptr, std.IntListNod._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -760,11 +760,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void NodePointerDestroy(std.nh* allocator, std.ms._Node** _Ptr)
+    internal static unsafe void NodePointerDestroy(std.IntListNodePointerAllocator* allocator, std.IntListNod._Node** _Ptr)
     {
     }
 
-    internal static unsafe void NodePointerConstruct(std.nk* allocator, std.mw._Node** _Ptr, std.mw._Node** _Val)
+    internal static unsafe void NodePointerConstruct(std.FloatIntTreeNodePointerAllocator* allocator, std.FloatIntTreeNod._Node** _Ptr, std.FloatIntTreeNod._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -772,11 +772,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void NodePointerDestroy(std.nk* allocator, std.mw._Node** _Ptr)
+    internal static unsafe void NodePointerDestroy(std.FloatIntTreeNodePointerAllocator* allocator, std.FloatIntTreeNod._Node** _Ptr)
     {
     }
 
-    internal static unsafe void IntConstruct(std.cw* allocator, int* _Ptr, int* _Val)
+    internal static unsafe void IntConstruct(std.IntAllocator* allocator, int* _Ptr, int* _Val)
     {
         if (_Ptr != null)
         {
@@ -791,15 +791,15 @@ internal partial class Module1
         *_Right = temp;
     }
 
-    internal static unsafe void Destroy(std.ms._Node* _Ptr)
+    internal static unsafe void Destroy(std.IntListNod._Node* _Ptr)
     {
     }
 
-    internal static unsafe void Destroy(std.mw._Node* _Ptr)
+    internal static unsafe void Destroy(std.FloatIntTreeNod._Node* _Ptr)
     {
     }
 
-    internal static unsafe void Construct(std.ms._Node** _Ptr, std.ms._Node** _Val)
+    internal static unsafe void Construct(std.IntListNod._Node** _Ptr, std.IntListNod._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -807,11 +807,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void Destroy(std.ms._Node** _Ptr)
+    internal static unsafe void Destroy(std.IntListNod._Node** _Ptr)
     {
     }
 
-    internal static unsafe void Destroy(std.mw._Node** _Ptr)
+    internal static unsafe void Destroy(std.FloatIntTreeNod._Node** _Ptr)
     {
     }
 
@@ -823,7 +823,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void Construct(std.mw._Node** _Ptr, std.mw._Node** _Val)
+    internal static unsafe void Construct(std.FloatIntTreeNod._Node** _Ptr, std.FloatIntTreeNod._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -844,7 +844,7 @@ internal partial class Module1
         return X;
     }
 
-    internal static unsafe uint ClientVectorSize(std.no* vec)
+    internal static unsafe uint ClientVectorSize(std.NetworkClientPointerVector* vec)
     {
         int first = *(int*)((byte*)vec + 4);
         if (first == 0)
@@ -854,7 +854,7 @@ internal partial class Module1
         return (uint)((*(int*)((byte*)vec + 8) - first) >> 2);
     }
 
-    internal static unsafe NetworkClient** ClientVectorAt(std.no* vec, uint _Pos)
+    internal static unsafe NetworkClient** ClientVectorAt(std.NetworkClientPointerVector* vec, uint _Pos)
     {
         int first = *(int*)((byte*)vec + 4);
         if (first == 0 || _Pos >= (uint)((*(int*)((byte*)vec + 8) - first) >> 2))
@@ -885,18 +885,18 @@ internal partial class Module1
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
     // Bool property table
     //------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------------
-    internal static unsafe Kaim.oa.CBoolReference* BoolReferenceCopy(Kaim.oa.CBoolReference* X, Kaim.oa.CBoolReference* r)
+    internal static unsafe Kaim.BoolTable.CBoolReference* BoolReferenceCopy(Kaim.BoolTable.CBoolReference* X, Kaim.BoolTable.CBoolReference* r)
     {
         BoolReferenceConstruct(X, r);
         return X;
     }
 
-    internal static unsafe uint BoolTableGetCount(Kaim.oa* X)
+    internal static unsafe uint BoolTableGetCount(Kaim.BoolTable* X)
     {
         return (uint)(*(int*)((byte*)X + 12));
     }
 
-    internal static unsafe void BoolTableReset(Kaim.oa* X)
+    internal static unsafe void BoolTableReset(Kaim.BoolTable* X)
     {
         *(int*)((byte*)X + 12) = 0;
         *(int*)((byte*)X + 16) = 0;

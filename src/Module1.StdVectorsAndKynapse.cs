@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    internal unsafe static void fhs(std.zc* a)
+    internal unsafe static void fhs(std.NxActorPointerVector* a)
     {
         uint _Left_size;
         _Left_size = (uint)(*(int*)((int)a + 4));
@@ -16,7 +16,7 @@ internal partial class Module1
         *(int*)((int)a + 12) = 0;
     }
 
-    internal unsafe static uint fht(std.zc* a)
+    internal unsafe static uint fht(std.NxActorPointerVector* a)
     {
         uint _Left_size;
         int _Count;
@@ -48,7 +48,7 @@ internal partial class Module1
         return (uint)(_Count);
     }
 
-    internal unsafe static uint fhz(std.ze* a)
+    internal unsafe static uint fhz(std.HistoryLineVector* a)
     {
         uint _Left_size;
         int _Count;
@@ -64,7 +64,7 @@ internal partial class Module1
         return (uint)(_Count);
     }
 
-    internal unsafe static GUIConsole.historyLine* fia(std.ze* a, uint _Pos)
+    internal unsafe static GUIConsole.historyLine* fia(std.HistoryLineVector* a, uint _Pos)
     {
         uint _Left_size;
         int _Count = 0;
@@ -81,14 +81,14 @@ internal partial class Module1
     }
 
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static ic* GcRootConstruct(ic* a)
+    internal unsafe static MNxUserTriggerReportGcRoot* GcRootConstruct(MNxUserTriggerReportGcRoot* a)
     {
         *(int*)a = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
-        return (ic*)((int)a);
+        return (MNxUserTriggerReportGcRoot*)((int)a);
     }
 
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static void fic(ic* a)
+    internal unsafe static void fic(MNxUserTriggerReportGcRoot* a)
     {
         GCHandle b = (GCHandle)new IntPtr(*(int*)a);
         b.Free();
@@ -96,22 +96,22 @@ internal partial class Module1
     }
 
     [System.Diagnostics.DebuggerStepThrough]
-    internal unsafe static ic* GcRootAssign(ic* a, ScriptingSystem.MNxUserTriggerReport t)
+    internal unsafe static MNxUserTriggerReportGcRoot* GcRootAssign(MNxUserTriggerReportGcRoot* a, ScriptingSystem.MNxUserTriggerReport t)
     {
         GCHandle b = (GCHandle)new IntPtr(*(int*)a);
         b.Target = t;
-        return (ic*)((int)a);
+        return (MNxUserTriggerReportGcRoot*)((int)a);
     }
 
-    internal unsafe static std.zg* fie(std.zg* a)
+    internal unsafe static std.CollisionInfoVector* fie(std.CollisionInfoVector* a)
     {
         *(int*)((int)a + 4) = 0;
         *(int*)((int)a + 8) = 0;
         *(int*)((int)a + 12) = 0;
-        return (std.zg*)((int)a);
+        return (std.CollisionInfoVector*)((int)a);
     }
 
-    internal unsafe static void fif(std.zg* a)
+    internal unsafe static void fif(std.CollisionInfoVector* a)
     {
         uint _Left_size;
         _Left_size = (uint)(*(int*)((int)a + 4));
@@ -124,7 +124,7 @@ internal partial class Module1
         *(int*)((int)a + 12) = 0;
     }
 
-    internal unsafe static uint fig(std.zg* a)
+    internal unsafe static uint fig(std.CollisionInfoVector* a)
     {
         uint _Left_size;
         int _Count;
@@ -140,7 +140,7 @@ internal partial class Module1
         return (uint)(_Count);
     }
 
-    internal unsafe static CollisionInfo* fih(std.zg* a, uint _Pos)
+    internal unsafe static CollisionInfo* fih(std.CollisionInfoVector* a, uint _Pos)
     {
         uint _Left_size;
         int _Count = 0;
@@ -162,7 +162,7 @@ internal partial class Module1
         return a;
     }
 
-    internal unsafe static uint fij(std.zc* a)
+    internal unsafe static uint fij(std.NxActorPointerVector* a)
     {
         uint _Left_size;
         int _Count;
@@ -178,7 +178,7 @@ internal partial class Module1
         return (uint)(_Count);
     }
 
-    internal unsafe static std.yz* fik(std.zc* a, std.yz* b)
+    internal unsafe static std.NxActorPointerVectorIterator* fik(std.NxActorPointerVector* a, std.NxActorPointerVectorIterator* b)
     {
         NxActor** _Mylast;
         _Mylast = (NxActor**)*(int*)((int)a + 4);
@@ -189,10 +189,10 @@ internal partial class Module1
         }
         *(int*)b = (int)a;
         *(int*)((int)b + 4) = (int)_Mylast;
-        return (std.yz*)((int)b);
+        return (std.NxActorPointerVectorIterator*)((int)b);
     }
 
-    internal unsafe static std.yz* fil(std.zc* a, std.yz* b)
+    internal unsafe static std.NxActorPointerVectorIterator* fil(std.NxActorPointerVector* a, std.NxActorPointerVectorIterator* b)
     {
         NxActor** _Myend;
         _Myend = (NxActor**)*(int*)((int)a + 8);
@@ -203,11 +203,11 @@ internal partial class Module1
         }
         *(int*)b = (int)a;
         *(int*)((int)b + 4) = (int)_Myend;
-        return (std.yz*)((int)b);
+        return (std.NxActorPointerVectorIterator*)((int)b);
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool fio(std.zc* a, uint _Capacity)
+    internal unsafe static bool fio(std.NxActorPointerVector* a, uint _Capacity)
     {
         *(int*)((int)a + 4) = 0;
         *(int*)((int)a + 8) = 0;
@@ -220,14 +220,14 @@ internal partial class Module1
         {
             NxActorVectorXlen();
         }
-        NxActor** a2 = NxActorAllocatorAllocate((std.zj*)((int)a), _Capacity);
+        NxActor** a2 = NxActorAllocatorAllocate((std.NxActorPointerAllocator*)((int)a), _Capacity);
         *(int*)((int)a + 4) = (int)a2;
         *(int*)((int)a + 8) = (int)a2;
         *(int*)((int)a + 12) = (int)_Capacity * 4 + (int)a2;
         return (true);
     }
 
-    internal unsafe static void fip(std.zc* a)
+    internal unsafe static void fip(std.NxActorPointerVector* a)
     {
         uint _Left_size;
         _Left_size = (uint)(*(int*)((int)a + 4));
@@ -240,7 +240,7 @@ internal partial class Module1
         *(int*)((int)a + 12) = 0;
     }
 
-    internal unsafe static NxActor** fiq(std.zc* a, NxActor** _Ptr, uint _Count, NxActor** _Val)
+    internal unsafe static NxActor** fiq(std.NxActorPointerVector* a, NxActor** _Ptr, uint _Count, NxActor** _Val)
     {
         NxActor** _Cur;
         uint _Count0;
@@ -253,18 +253,18 @@ internal partial class Module1
         return (NxActor**)((int)_Count0 * 4 + (int)_Ptr);
     }
 
-    internal unsafe static std.zo* fis(std.zo* a, std.zj* _Al)
+    internal unsafe static std.NxActorPointerVectorVal* fis(std.NxActorPointerVectorVal* a, std.NxActorPointerAllocator* _Al)
     {
         return a;
     }
 
-    internal unsafe static std.zj* fit(std.zj* a)
+    internal unsafe static std.NxActorPointerAllocator* fit(std.NxActorPointerAllocator* a)
     {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal unsafe static std.zj* fit(std.zj* a, std.zj* b)
+    internal unsafe static std.NxActorPointerAllocator* fit(std.NxActorPointerAllocator* a, std.NxActorPointerAllocator* b)
     {
         return a;
     }
@@ -284,7 +284,7 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool fiw(std.zg* a, uint _Capacity)
+    internal unsafe static bool fiw(std.CollisionInfoVector* a, uint _Capacity)
     {
         *(int*)((int)a + 4) = 0;
         *(int*)((int)a + 8) = 0;
@@ -297,14 +297,14 @@ internal partial class Module1
         {
             CollisionInfoVectorXlen();
         }
-        CollisionInfo* a2 = CollisionInfoAllocatorAllocate((std.zl*)((int)a), _Capacity);
+        CollisionInfo* a2 = CollisionInfoAllocatorAllocate((std.CollisionInfoAllocator*)((int)a), _Capacity);
         *(int*)((int)a + 4) = (int)a2;
         *(int*)((int)a + 8) = (int)a2;
         *(int*)((int)a + 12) = (int)_Capacity * 56 + (int)a2;
         return (true);
     }
 
-    internal unsafe static void fix(std.zg* a)
+    internal unsafe static void fix(std.CollisionInfoVector* a)
     {
         uint _Left_size;
         _Left_size = (uint)(*(int*)((int)a + 4));
@@ -317,51 +317,51 @@ internal partial class Module1
         *(int*)((int)a + 12) = 0;
     }
 
-    internal unsafe static std.zq* fiy(std.zq* a, std.zl* _Al)
+    internal unsafe static std.CollisionInfoVectorVal* fiy(std.CollisionInfoVectorVal* a, std.CollisionInfoAllocator* _Al)
     {
         return a;
     }
 
-    internal unsafe static std.zl* fiz(std.zl* a)
+    internal unsafe static std.CollisionInfoAllocator* fiz(std.CollisionInfoAllocator* a)
     {
         return a;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal unsafe static std.zl* fiz(std.zl* a, std.zl* b)
+    internal unsafe static std.CollisionInfoAllocator* fiz(std.CollisionInfoAllocator* a, std.CollisionInfoAllocator* b)
     {
         return a;
     }
 
-    internal unsafe static uint fje(std.zc* a)
+    internal unsafe static uint fje(std.NxActorPointerVector* a)
     {
         return (1073741823);
     }
 
-    internal unsafe static void fjf(std.zc* a, NxActor** _First, NxActor** _Last)
+    internal unsafe static void fjf(std.NxActorPointerVector* a, NxActor** _First, NxActor** _Last)
     {
     }
 
-    internal unsafe static void fji(std.zj* a, NxActor** _Ptr, uint __unnamed001)
+    internal unsafe static void fji(std.NxActorPointerAllocator* a, NxActor** _Ptr, uint __unnamed001)
     {
         delete(_Ptr);
     }
 
-    internal unsafe static uint fjk(std.zg* a)
+    internal unsafe static uint fjk(std.CollisionInfoVector* a)
     {
         return (76695844);
     }
 
-    internal unsafe static void fjl(std.zg* a, CollisionInfo* _First, CollisionInfo* _Last)
+    internal unsafe static void fjl(std.CollisionInfoVector* a, CollisionInfo* _First, CollisionInfo* _Last)
     {
     }
 
-    internal unsafe static void fjn(std.zl* a, CollisionInfo* _Ptr, uint __unnamed001)
+    internal unsafe static void fjn(std.CollisionInfoAllocator* a, CollisionInfo* _Ptr, uint __unnamed001)
     {
         delete(_Ptr);
     }
 
-    internal unsafe static std.yz* fjp(std.yz* a, NxActor** _Ptr, std._Container_base* _Pvector)
+    internal unsafe static std.NxActorPointerVectorIterator* fjp(std.NxActorPointerVectorIterator* a, NxActor** _Ptr, std._Container_base* _Pvector)
     {
         *(int*)a = 0;
         if (_Pvector == null || (NxActor**)*(int*)((int)_Pvector + 4) > _Ptr || _Ptr > (NxActor**)*(int*)((int)_Pvector + 8))
@@ -370,10 +370,10 @@ internal partial class Module1
         }
         *(int*)a = (int)_Pvector;
         *(int*)((int)a + 4) = (int)_Ptr;
-        return (std.yz*)((int)a);
+        return (std.NxActorPointerVectorIterator*)((int)a);
     }
 
-    internal unsafe static int fjr(std.yz* a, std.zt* _Right)
+    internal unsafe static int fjr(std.NxActorPointerVectorIterator* a, std.NxActorPointerVectorConstIterator* _Right)
     {
         int _Cont;
         _Cont = *(int*)a;
@@ -385,7 +385,7 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool fjt(std.zt* a, std.zt* _Right)
+    internal unsafe static bool fjt(std.NxActorPointerVectorConstIterator* a, std.NxActorPointerVectorConstIterator* _Right)
     {
         int _Cont;
         _Cont = *(int*)a;
@@ -414,17 +414,17 @@ internal partial class Module1
         return (std.zu*)((int)a);
     }
 
-    internal unsafe static uint fjx(std.zj* a)
+    internal unsafe static uint fjx(std.NxActorPointerAllocator* a)
     {
         return (1073741823);
     }
 
-    internal unsafe static uint fjy(std.zl* a)
+    internal unsafe static uint fjy(std.CollisionInfoAllocator* a)
     {
         return (76695844);
     }
 
-    internal unsafe static std.zt* fjz(std.zt* a, NxActor** _Ptr, std._Container_base* _Pvector)
+    internal unsafe static std.NxActorPointerVectorConstIterator* fjz(std.NxActorPointerVectorConstIterator* a, NxActor** _Ptr, std._Container_base* _Pvector)
     {
         *(int*)a = 0;
         if (_Pvector == null || (NxActor**)*(int*)((int)_Pvector + 4) > _Ptr || _Ptr > (NxActor**)*(int*)((int)_Pvector + 8))
@@ -433,10 +433,10 @@ internal partial class Module1
         }
         *(int*)a = (int)_Pvector;
         *(int*)((int)a + 4) = (int)_Ptr;
-        return (std.zt*)((int)a);
+        return (std.NxActorPointerVectorConstIterator*)((int)a);
     }
 
-    internal unsafe static int fkb(std.zt* a, std.zt* _Right)
+    internal unsafe static int fkb(std.NxActorPointerVectorConstIterator* a, std.NxActorPointerVectorConstIterator* _Right)
     {
         int _Cont;
         _Cont = *(int*)a;
@@ -448,7 +448,7 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool fkc(std.zt* a, std.zt* _Right)
+    internal unsafe static bool fkc(std.NxActorPointerVectorConstIterator* a, std.NxActorPointerVectorConstIterator* _Right)
     {
         int _Cont;
         _Cont = *(int*)a;
@@ -478,7 +478,7 @@ internal partial class Module1
         return _Dest0;
     }
 
-    internal unsafe static void fkf(NxActor** _First, uint _Count, NxActor** _Val, std.zj* _Al)
+    internal unsafe static void fkf(NxActor** _First, uint _Count, NxActor** _Val, std.NxActorPointerAllocator* _Al)
     {
         NxActor** _Next;
 
@@ -488,11 +488,11 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void fkg(NxActor** _First, NxActor** _Last, std.zj* _Al)
+    internal unsafe static void fkg(NxActor** _First, NxActor** _Last, std.NxActorPointerAllocator* _Al)
     {
     }
 
-    internal unsafe static NxActor** fkh(std.zc* a, NxActor** _First, NxActor** _Last, NxActor** _Ptr)
+    internal unsafe static NxActor** fkh(std.NxActorPointerVector* a, NxActor** _First, NxActor** _Last, NxActor** _Ptr)
     {
         uint _Count;
 
@@ -533,7 +533,7 @@ internal partial class Module1
         return _Dest0;
     }
 
-    internal unsafe static void fkl(CollisionInfo* _First, CollisionInfo* _Last, std.zl* _Al)
+    internal unsafe static void fkl(CollisionInfo* _First, CollisionInfo* _Last, std.CollisionInfoAllocator* _Al)
     {
     }
 
@@ -565,7 +565,7 @@ internal partial class Module1
         return _Dest0;
     }
 
-    internal unsafe static void fkr(NxActor** _First, uint _Count, NxActor** _Val, std.zj* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal unsafe static void fkr(NxActor** _First, uint _Count, NxActor** _Val, std.NxActorPointerAllocator* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
     {
         NxActor** _Next;
 
@@ -575,11 +575,11 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void fkg(NxActor** _First, NxActor** _Last, std.zj* _Al, std._Scalar_ptr_iterator_tag __unnamed003)
+    internal unsafe static void fkg(NxActor** _First, NxActor** _Last, std.NxActorPointerAllocator* _Al, std._Scalar_ptr_iterator_tag __unnamed003)
     {
     }
 
-    internal unsafe static NxActor** fks(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.zj* _Al)
+    internal unsafe static NxActor** fks(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.NxActorPointerAllocator* _Al)
     {
         uint _Count;
 
@@ -629,11 +629,11 @@ internal partial class Module1
         return default(std._Nonscalar_ptr_iterator_tag);
     }
 
-    internal unsafe static void fkl(CollisionInfo* _First, CollisionInfo* _Last, std.zl* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+    internal unsafe static void fkl(CollisionInfo* _First, CollisionInfo* _Last, std.CollisionInfoAllocator* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
     {
     }
 
-    internal unsafe static void fkx(std.zl* a, CollisionInfo* _Ptr)
+    internal unsafe static void fkx(std.CollisionInfoAllocator* a, CollisionInfo* _Ptr)
     {
     }
 
@@ -652,7 +652,7 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static NxActor** fkz(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.zj* _Al, std._Undefined_move_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal unsafe static NxActor** fkz(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.NxActorPointerAllocator* _Al, std._Undefined_move_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
     {
         uint _Count;
 
@@ -698,7 +698,7 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static NxActor** fle(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.zj* _Al)
+    internal unsafe static NxActor** fle(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.NxActorPointerAllocator* _Al)
     {
         uint _Count;
 
@@ -725,7 +725,7 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static NxActor** flf(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.zj* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal unsafe static NxActor** flf(NxActor** _First, NxActor** _Last, NxActor** _Dest, std.NxActorPointerAllocator* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
     {
         uint _Count;
 
@@ -943,7 +943,7 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static Kaim.CEntityDefinition* fos(KynapseAI* a, std.bd* definition)
+    internal unsafe static Kaim.CEntityDefinition* fos(KynapseAI* a, std.basic_string* definition)
     {
         if (*(int*)a != 0)
         {
@@ -953,15 +953,15 @@ internal partial class Module1
         return null;
     }
 
-    internal unsafe static Kaim.CEntity* KynapseAICreateEntity(KynapseAI* a, std.bd* name, Kaim.CEntityDefinition* EntDef, int EntMask, void* userdata)
+    internal unsafe static Kaim.CEntity* KynapseAICreateEntity(KynapseAI* a, std.basic_string* name, Kaim.CEntityDefinition* EntDef, int EntMask, void* userdata)
     {
-        return AiWorldCreateEntity(StdStringCStr((std.bd*)((int)userdata + 516)), EntDef, (uint)EntMask, userdata);
+        return AiWorldCreateEntity(StdStringCStr((std.basic_string*)((int)userdata + 516)), EntDef, (uint)EntMask, userdata);
     }
 
-    internal unsafe static void fov(KynapseAI* a, std.bd* graph_name)
+    internal unsafe static void fov(KynapseAI* a, std.basic_string* graph_name)
     {
         *(sbyte*)((int)a + 144) = 1;
-        StdStringAssign((std.bd*)((int)a + 148), graph_name);
+        StdStringAssign((std.basic_string*)((int)a + 148), graph_name);
     }
 
     internal unsafe static void KynapseAIHideGraph(KynapseAI* a)
@@ -974,24 +974,24 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool fpb(std.aby* a)
+    internal unsafe static bool fpb(std.FloatList* a)
     {
         return ((byte)(*(int*)((int)a + 8) == 0 ? 1 : 0) != 0);
     }
 
-    internal unsafe static std.aby.aca* fpf(std.aby* a, std.aby.aca* b)
+    internal unsafe static std.FloatList.iterator* fpf(std.FloatList* a, std.FloatList.iterator* b)
     {
         *(int*)((int)b + 4) = *(int*)((int)a + 4);
         *(int*)b = (int)a;
-        return (std.aby.aca*)((int)b);
+        return (std.FloatList.iterator*)((int)b);
     }
 
-    internal unsafe static std.acf._Node** fpj(std.acf._Node* _Pnode)
+    internal unsafe static std.FloatListNod._Node** fpj(std.FloatListNod._Node* _Pnode)
     {
-        return ((std.acf._Node**)((int)_Pnode));
+        return ((std.FloatListNod._Node**)((int)_Pnode));
     }
 
-    internal unsafe static std.aby.aca* fpk(std.aby.aca* a, std.acf._Node* _Pnode, std.aby* _Plist)
+    internal unsafe static std.FloatList.iterator* fpk(std.FloatList.iterator* a, std.FloatListNod._Node* _Pnode, std.FloatList* _Plist)
     {
         *(int*)a = 0;
         *(int*)((int)a + 4) = (int)_Pnode;
@@ -1000,20 +1000,20 @@ internal partial class Module1
             _invalid_parameter_noinfo();
         }
         *(int*)a = (int)_Plist;
-        return ((std.aby.aca*)((int)a));
+        return ((std.FloatList.iterator*)((int)a));
     }
 
-    internal unsafe static std.acf._Node** fpn(std.acf._Node* _Pnode)
+    internal unsafe static std.FloatListNod._Node** fpn(std.FloatListNod._Node* _Pnode)
     {
-        return ((std.acf._Node**)((int)_Pnode + 4));
+        return ((std.FloatListNod._Node**)((int)_Pnode + 4));
     }
 
-    internal unsafe static float* fpo(std.acf._Node* _Pnode)
+    internal unsafe static float* fpo(std.FloatListNod._Node* _Pnode)
     {
         return ((float*)((int)_Pnode + 8));
     }
 
-    internal unsafe static std.aby.abz* fpp(std.aby.abz* a, std.acf._Node* _Pnode, std.aby* _Plist)
+    internal unsafe static std.FloatList.const_iterator* fpp(std.FloatList.const_iterator* a, std.FloatListNod._Node* _Pnode, std.FloatList* _Plist)
     {
         *(int*)a = 0;
         *(int*)((int)a + 4) = (int)_Pnode;
@@ -1022,7 +1022,7 @@ internal partial class Module1
             _invalid_parameter_noinfo();
         }
         *(int*)a = (int)_Plist;
-        return ((std.aby.abz*)((int)a));
+        return ((std.FloatList.const_iterator*)((int)a));
     }
 
     internal unsafe static std.acg* fpq(std.acg* a)
@@ -1032,7 +1032,7 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal unsafe static bool fpu(std.aby.abz* a, std.aby.abz* _Right)
+    internal unsafe static bool fpu(std.FloatList.const_iterator* a, std.FloatList.const_iterator* _Right)
     {
         int _Cont;
         _Cont = *(int*)a;

@@ -10,7 +10,6 @@ internal unsafe partial class Module1
 {
     internal static unsafe void SSystemActorsMotionBlurRender(void* world, void* camera)
     {
-        Exception exception = null;
         try
         {
             if (ScriptingSystem.LogicCore.s_logicCore != null)
@@ -18,15 +17,13 @@ internal unsafe partial class Module1
                 ScriptingSystem.LogicCore.s_logicCore.MotionBlurRender((MWorld)(MWorld.s_worlds[*(int*)((byte*)world + 3028)]), new ScriptingSystem.MCamera((Camera*)camera));
             }
         }
-        catch (Exception exception2)
+        catch (Exception exception)
         {
-            exception = exception2;
             ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
         }
     }
     internal static unsafe void SSystemActorsPostRender(void* world, void* camera)
     {
-        Exception exception = null;
         try
         {
             if (ScriptingSystem.LogicCore.s_logicCore != null)
@@ -34,15 +31,13 @@ internal unsafe partial class Module1
                 ScriptingSystem.LogicCore.s_logicCore.PostRender((ScriptingSystem.MWorld)(ScriptingSystem.MWorld.s_worlds[*(int*)((byte*)world + 3028)]), new ScriptingSystem.MCamera((Camera*)camera));
             }
         }
-        catch (Exception exception2)
+        catch (Exception exception)
         {
-            exception = exception2;
             ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
         }
     }
     internal static unsafe void SSystemScriptsTickAll(void* world)
     {
-        Exception exception = null;
         try
         {
             *(int*)((byte*)EngineGetStatistics() + 48) += ((ScriptingSystem.MWorld)(ScriptingSystem.MWorld.s_worlds[*(int*)((byte*)world + 3028)])).MActors.Count;
@@ -51,22 +46,19 @@ internal unsafe partial class Module1
                 ScriptingSystem.LogicCore.s_logicCore.TickWorld((ScriptingSystem.MWorld)(ScriptingSystem.MWorld.s_worlds[*(int*)((byte*)world + 3028)]));
             }
         }
-        catch (Exception exception2)
+        catch (Exception exception)
         {
-            exception = exception2;
             ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
         }
     }
     internal static unsafe void SSystemNetworkClientJoined(NetworkClient* client)
     {
-        Exception exception = null;
         try
         {
             ScriptingSystem.LogicCore.s_logicCore.NetworkClientJoined(new ScriptingSystem.MNetworkClient(client));
         }
-        catch (Exception exception2)
+        catch (Exception exception)
         {
-            exception = exception2;
             ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
         }
     }
@@ -81,11 +73,11 @@ internal unsafe partial class Module1
             }
             NetworkClientSetAuthorized(client, true);
         }
-        catch (Exception exception2)
+        catch (Exception exception)
         {
-            ScriptingSystem.Helpers.PrintError(exception2, "Scripting System Exception");
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
             NetworkClientSetAuthorized(client, false);
-            return exception2.Message;
+            return exception.Message;
         }
         return "";
     }
@@ -98,27 +90,24 @@ internal unsafe partial class Module1
                 ScriptingSystem.LogicCore.s_logicCore.Client_ConnectedToServer(new string(hostAddress));
             }
         }
-        catch (Exception exception2)
+        catch (Exception exception)
         {
-            ScriptingSystem.Helpers.PrintError(exception2, "Scripting System Exception");
+            ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
         }
     }
     internal static void SSystemClientLostServer()
     {
-        Exception exception = null;
         try
         {
             ScriptingSystem.LogicCore.s_logicCore.Client_LostServer();
         }
-        catch (Exception exception2)
+        catch (Exception exception)
         {
-            exception = exception2;
             ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
         }
     }
     internal static unsafe void SSystemNetworkClientLeft(NetworkClient* client)
     {
-        Exception exception = null;
         try
         {
             if (ScriptingSystem.LogicCore.s_logicCore != null)
@@ -126,9 +115,8 @@ internal unsafe partial class Module1
                 ScriptingSystem.LogicCore.s_logicCore.NetworkClientLeft(new ScriptingSystem.MNetworkClient(client));
             }
         }
-        catch (Exception exception2)
+        catch (Exception exception)
         {
-            exception = exception2;
             ScriptingSystem.Helpers.PrintError(exception, "Scripting System Exception");
         }
     }
@@ -228,14 +216,14 @@ internal unsafe partial class Module1
         }
         return -1;
     }
-    internal static unsafe std.mi* fcq(std.mi* self)
+    internal static unsafe std.IntVector* fcq(std.IntVector* self)
     {
         *((int*)self + 1) = 0;
         *((int*)self + 2) = 0;
         *((int*)self + 3) = 0;
         return self;
     }
-    internal static unsafe uint fcr(std.mi* self)
+    internal static unsafe uint fcr(std.IntVector* self)
     {
         int first = *((int*)self + 1);
         int retVal;
@@ -249,7 +237,7 @@ internal unsafe partial class Module1
         }
         return (uint)retVal;
     }
-    internal static unsafe int* fcs(std.mi* self, uint _Pos)
+    internal static unsafe int* fcs(std.IntVector* self, uint _Pos)
     {
         int first = *((int*)self + 1);
         bool inRange = false;
@@ -264,7 +252,7 @@ internal unsafe partial class Module1
         }
         return (int*)((int)(_Pos * 4) + *((int*)self + 1));
     }
-    internal static unsafe uint fcv(std.ok* self)
+    internal static unsafe uint fcv(std.GuidPairVector* self)
     {
         int first = *((int*)self + 1);
         int retVal;
@@ -278,7 +266,7 @@ internal unsafe partial class Module1
         }
         return (uint)retVal;
     }
-    internal static unsafe uint fcy(std.mi* self)
+    internal static unsafe uint fcy(std.IntVector* self)
     {
         int first = *((int*)self + 1);
         int retVal;
@@ -292,7 +280,7 @@ internal unsafe partial class Module1
         }
         return (uint)retVal;
     }
-    internal static unsafe std.nv* fcz(std.mi* self, std.nv* result)
+    internal static unsafe std.IntVectorIterator* fcz(std.IntVector* self, std.IntVectorIterator* result)
     {
         int* last = (int*)*((int*)self + 2);
         *((int*)result + 0) = 0;
@@ -305,7 +293,7 @@ internal unsafe partial class Module1
         return result;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool fdb(std.mi* self, uint _Capacity)
+    internal static unsafe bool fdb(std.IntVector* self, uint _Capacity)
     {
         *((int*)self + 1) = 0;
         *((int*)self + 2) = 0;
@@ -318,13 +306,13 @@ internal unsafe partial class Module1
         {
             IntVectorXlen();
         }
-        int* buffer = IntAllocatorAllocate((std.cw*)self, _Capacity);
+        int* buffer = IntAllocatorAllocate((std.IntAllocator*)self, _Capacity);
         *((int*)self + 1) = (int)buffer;
         *((int*)self + 2) = (int)buffer;
         *((int*)self + 3) = (int)(buffer + _Capacity);
         return true;
     }
-    internal static unsafe int* fdc(std.mi* self, int* _Ptr, uint _Count, int* _Val)
+    internal static unsafe int* fdc(std.IntVector* self, int* _Ptr, uint _Count, int* _Val)
     {
         int* current;
         uint remaining = _Count;
@@ -340,11 +328,11 @@ internal unsafe partial class Module1
         }
         return _Ptr + _Count;
     }
-    internal static unsafe std.ol* fdd(std.ol* result, std.cw* _Al)
+    internal static unsafe std.IntVectorVal* fdd(std.IntVectorVal* result, std.IntAllocator* _Al)
     {
         return result;
     }
-    internal static unsafe std.om* fdf(std.ok* self, std.om* result)
+    internal static unsafe std.GuidPairVectorIterator* fdf(std.GuidPairVector* self, std.GuidPairVectorIterator* result)
     {
         GUID_PAIR* first = (GUID_PAIR*)*((int*)self + 1);
         *((int*)result + 0) = 0;
@@ -356,7 +344,7 @@ internal unsafe partial class Module1
         *((int*)result + 1) = (int)first;
         return result;
     }
-    internal static unsafe std.nv* fdl(std.mi* self, std.nv* result)
+    internal static unsafe std.IntVectorIterator* fdl(std.IntVector* self, std.IntVectorIterator* result)
     {
         int* first = (int*)*((int*)self + 1);
         *((int*)result + 0) = 0;
@@ -368,11 +356,11 @@ internal unsafe partial class Module1
         *((int*)result + 1) = (int)first;
         return result;
     }
-    internal static unsafe uint fdm(std.mi* self)
+    internal static unsafe uint fdm(std.IntVector* self)
     {
         return 0x3FFFFFFF;
     }
-    internal static unsafe std.nv* fdp(std.nv* result, int* _Ptr, std._Container_base* _Pvector)
+    internal static unsafe std.IntVectorIterator* fdp(std.IntVectorIterator* result, int* _Ptr, std._Container_base* _Pvector)
     {
         *((int*)result + 0) = 0;
         if ((_Pvector == null) || ((uint)(*((int*)_Pvector + 1)) > (uint)_Ptr) || !((uint)_Ptr <= (uint)(*((int*)_Pvector + 2))))
@@ -383,7 +371,7 @@ internal unsafe partial class Module1
         *((int*)result + 1) = (int)_Ptr;
         return result;
     }
-    internal static unsafe int fdr(std.nv* self, std.oo* _Right)
+    internal static unsafe int fdr(std.IntVectorIterator* self, std.IntVectorConstIterator* _Right)
     {
         int owner = *((int*)self + 0);
         if ((owner == 0) || (owner != *((int*)_Right + 0)))
@@ -392,7 +380,7 @@ internal unsafe partial class Module1
         }
         return (*((int*)self + 1) - *((int*)_Right + 1)) / 4;
     }
-    internal static unsafe std.om* fds(std.om* result, GUID_PAIR* _Ptr, std._Container_base* _Pvector)
+    internal static unsafe std.GuidPairVectorIterator* fds(std.GuidPairVectorIterator* result, GUID_PAIR* _Ptr, std._Container_base* _Pvector)
     {
         *((int*)result + 0) = 0;
         if ((_Pvector == null) || ((uint)(*((int*)_Pvector + 1)) > (uint)_Ptr) || !((uint)_Ptr <= (uint)(*((int*)_Pvector + 2))))
@@ -403,7 +391,7 @@ internal unsafe partial class Module1
         *((int*)result + 1) = (int)_Ptr;
         return result;
     }
-    internal static unsafe std.oo* fdw(std.oo* result, int* _Ptr, std._Container_base* _Pvector)
+    internal static unsafe std.IntVectorConstIterator* fdw(std.IntVectorConstIterator* result, int* _Ptr, std._Container_base* _Pvector)
     {
         *((int*)result + 0) = 0;
         if ((_Pvector == null) || ((uint)(*((int*)_Pvector + 1)) > (uint)_Ptr) || !((uint)_Ptr <= (uint)(*((int*)_Pvector + 2))))
@@ -414,7 +402,7 @@ internal unsafe partial class Module1
         *((int*)result + 1) = (int)_Ptr;
         return result;
     }
-    internal static unsafe int fdx(std.oo* self, std.oo* _Right)
+    internal static unsafe int fdx(std.IntVectorConstIterator* self, std.IntVectorConstIterator* _Right)
     {
         int owner = *((int*)self + 0);
         if ((owner == 0) || (owner != *((int*)_Right + 0)))
@@ -423,7 +411,7 @@ internal unsafe partial class Module1
         }
         return (*((int*)self + 1) - *((int*)_Right + 1)) / 4;
     }
-    internal static unsafe std.op* fdy(std.op* result, GUID_PAIR* _Ptr, std._Container_base* _Pvector)
+    internal static unsafe std.GuidPairVectorConstIterator* fdy(std.GuidPairVectorConstIterator* result, GUID_PAIR* _Ptr, std._Container_base* _Pvector)
     {
         *((int*)result + 0) = 0;
         if ((_Pvector == null) || ((uint)(*((int*)_Pvector + 1)) > (uint)_Ptr) || !((uint)_Ptr <= (uint)(*((int*)_Pvector + 2))))
@@ -448,10 +436,10 @@ internal unsafe partial class Module1
     {
         return default(std._Scalar_ptr_iterator_tag);
     }
-    internal static unsafe void fef(int* _First, int* _Last, std.cw* _Al, std._Scalar_ptr_iterator_tag tag)
+    internal static unsafe void fef(int* _First, int* _Last, std.IntAllocator* _Al, std._Scalar_ptr_iterator_tag tag)
     {
     }
-    internal static unsafe void fek(int* _First, uint _Count, int* _Val, std.cw* _Al)
+    internal static unsafe void fek(int* _First, uint _Count, int* _Val, std.IntAllocator* _Al)
     {
         int* current;
         uint remaining = _Count;
@@ -466,7 +454,7 @@ internal unsafe partial class Module1
             } while (0 < remaining);
         }
     }
-    internal static unsafe int* fem(std.mi* self, int* _First, int* _Last, int* _Ptr)
+    internal static unsafe int* fem(std.IntVector* self, int* _First, int* _Last, int* _Ptr)
     {
         uint count = (uint)(_Last - _First);
         int byteCount = (int)count * 4;
@@ -500,15 +488,15 @@ internal unsafe partial class Module1
         }
         return start;
     }
-    internal static unsafe std.bd* ffb(std.am* _It)
+    internal static unsafe std.basic_string* ffb(std.StringVectorIterator* _It)
     {
-        return (std.bd*)*((int*)_It + 1);
+        return (std.basic_string*)*((int*)_It + 1);
     }
-    internal static unsafe std._Nonscalar_ptr_iterator_tag ffc(std.am* _It, std.bd** _Pfirst)
+    internal static unsafe std._Nonscalar_ptr_iterator_tag ffc(std.StringVectorIterator* _It, std.basic_string** _Pfirst)
     {
         return default(std._Nonscalar_ptr_iterator_tag);
     }
-    internal static unsafe void ffe(int* _First, uint _Count, int* _Val, std.cw* _Al, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
+    internal static unsafe void ffe(int* _First, uint _Count, int* _Val, std.IntAllocator* _Al, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
     {
         int* current;
         uint remaining = _Count;
@@ -523,7 +511,7 @@ internal unsafe partial class Module1
             } while (0 < remaining);
         }
     }
-    internal static unsafe int* fff(int* _First, int* _Last, int* _Dest, std.cw* _Al)
+    internal static unsafe int* fff(int* _First, int* _Last, int* _Dest, std.IntAllocator* _Al)
     {
         uint count = (uint)(_Last - _First);
         int byteCount = (int)count * 4;
@@ -568,9 +556,9 @@ internal unsafe partial class Module1
         }
         return start;
     }
-    internal static unsafe std.bd* ffn(std.am* _It, std._Different_checked_iterator_base_type_tag tag)
+    internal static unsafe std.basic_string* ffn(std.StringVectorIterator* _It, std._Different_checked_iterator_base_type_tag tag)
     {
-        return (std.bd*)*((int*)_It + 1);
+        return (std.basic_string*)*((int*)_It + 1);
     }
     internal static unsafe void ffo(int* _First, uint _Count, int* _Val)
     {
@@ -587,7 +575,7 @@ internal unsafe partial class Module1
             } while (0 < remaining);
         }
     }
-    internal static unsafe int* ffp(int* _First, int* _Last, int* _Dest, std.cw* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
+    internal static unsafe int* ffp(int* _First, int* _Last, int* _Dest, std.IntAllocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
     {
         uint count = (uint)(_Last - _First);
         int byteCount = (int)count * 4;
@@ -613,9 +601,9 @@ internal unsafe partial class Module1
         }
         return start;
     }
-    internal static unsafe std.bd* ffr(std.am* _Iter)
+    internal static unsafe std.basic_string* ffr(std.StringVectorIterator* _Iter)
     {
-        return (std.bd*)*((int*)_Iter + 1);
+        return (std.basic_string*)*((int*)_Iter + 1);
     }
     internal static unsafe std.random_access_iterator_tag* ffs(std.random_access_iterator_tag* result, int** _First_iterator)
     {
@@ -636,7 +624,7 @@ internal unsafe partial class Module1
             } while (0 < remaining);
         }
     }
-    internal static unsafe int* ffu(int* _First, int* _Last, int* _Dest, std.cw* _Al)
+    internal static unsafe int* ffu(int* _First, int* _Last, int* _Dest, std.IntAllocator* _Al)
     {
         uint count = (uint)(_Last - _First);
         int byteCount = (int)count * 4;
@@ -659,7 +647,7 @@ internal unsafe partial class Module1
             } while (0 < _Count);
         }
     }
-    internal static unsafe int* ffv(int* _First, int* _Last, int* _Dest, std.cw* _Al, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
+    internal static unsafe int* ffv(int* _First, int* _Last, int* _Dest, std.IntAllocator* _Al, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
     {
         uint count = (uint)(_Last - _First);
         int byteCount = (int)count * 4;
@@ -670,19 +658,19 @@ internal unsafe partial class Module1
         }
         return end;
     }
-    internal static unsafe void ffw(std.cw* _Al, int* _Ptr, uint count)
+    internal static unsafe void ffw(std.IntAllocator* _Al, int* _Ptr, uint count)
     {
         delete(_Ptr);
     }
-    internal static unsafe void ffx(std.mi* self, int* _First, int* _Last)
+    internal static unsafe void ffx(std.IntVector* self, int* _First, int* _Last)
     {
     }
-    internal static unsafe void fef(int* _First, int* _Last, std.cw* _Al)
+    internal static unsafe void fef(int* _First, int* _Last, std.IntAllocator* _Al)
     {
     }
-    internal static unsafe std.am* eaj(std.fx* self, std.am* result)
+    internal static unsafe std.StringVectorIterator* eaj(std.StringVector* self, std.StringVectorIterator* result)
     {
-        std.bd* last = (std.bd*)*((int*)self + 2);
+        std.basic_string* last = (std.basic_string*)*((int*)self + 2);
         *((int*)result + 0) = 0;
         if (!((uint)(*((int*)self + 1)) <= (uint)last))
         {
@@ -692,9 +680,9 @@ internal unsafe partial class Module1
         *((int*)result + 1) = (int)last;
         return result;
     }
-    internal static unsafe std.am* dzx(std.fx* self, std.am* result)
+    internal static unsafe std.StringVectorIterator* dzx(std.StringVector* self, std.StringVectorIterator* result)
     {
-        std.bd* first = (std.bd*)*((int*)self + 1);
+        std.basic_string* first = (std.basic_string*)*((int*)self + 1);
         *((int*)result + 0) = 0;
         if (!((uint)first <= (uint)(*((int*)self + 2))))
         {
@@ -704,7 +692,7 @@ internal unsafe partial class Module1
         *((int*)result + 1) = (int)first;
         return result;
     }
-    internal static unsafe void ffz(std.mi* self)
+    internal static unsafe void ffz(std.IntVector* self)
     {
         int* buffer = (int*)*((int*)self + 1);
         if (!(buffer == null))
@@ -715,7 +703,7 @@ internal unsafe partial class Module1
         *((int*)self + 2) = 0;
         *((int*)self + 3) = 0;
     }
-    internal static unsafe void fga(std.mi* self)
+    internal static unsafe void fga(std.IntVector* self)
     {
         int* buffer = (int*)*((int*)self + 1);
         if (!(buffer == null))
@@ -748,7 +736,7 @@ internal unsafe partial class Module1
         return result;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool CompareIgnoreCase(std.bd* s1, std.bd* s2)
+    internal static unsafe bool CompareIgnoreCase(std.basic_string* s1, std.basic_string* s2)
     {
         if (StdStringSize(s1) != StdStringSize(s2))
         {
@@ -801,7 +789,7 @@ internal unsafe partial class Module1
         }
         *write = 0;
     }
-    internal static unsafe void ToLowerCase(std.bd* s)
+    internal static unsafe void ToLowerCase(std.basic_string* s)
     {
         int index = 0;
         if (0 < StdStringSize(s))
@@ -814,7 +802,7 @@ internal unsafe partial class Module1
             } while ((uint)index < StdStringSize(s));
         }
     }
-    internal static unsafe void findandreplace(std.bd* source, std.bd* find, std.bd* replace)
+    internal static unsafe void findandreplace(std.basic_string* source, std.basic_string* find, std.basic_string* replace)
     {
         uint position = StdStringFind(source, find, 0);
         if (!((int)position == *stringNpos))
@@ -929,7 +917,7 @@ internal unsafe partial class Module1
     }
     internal static unsafe void fgl(HashKey* key)
     {
-        StdStringDestroy((std.bd*)((byte*)key + 4));
+        StdStringDestroy((std.basic_string*)((byte*)key + 4));
     }
     [SpecialName]
     internal static unsafe std.bg* fgm(std.bg* target, std.bg* m)
@@ -1048,8 +1036,8 @@ internal unsafe partial class Module1
     // NxUserTriggerReportEx::NxUserTriggerReportEx(MNxUserTriggerReport^): the gcroot at +4 holds the report
     internal static unsafe ScriptingSystem.NxUserTriggerReportEx* NxUserTriggerReportExConstruct(ScriptingSystem.NxUserTriggerReportEx* self, MNxUserTriggerReport report)
     {
-        GcRootConstruct((ic*)((byte*)self + 4));
-        GcRootAssign((ic*)((byte*)self + 4), report);
+        GcRootConstruct((MNxUserTriggerReportGcRoot*)((byte*)self + 4));
+        GcRootAssign((MNxUserTriggerReportGcRoot*)((byte*)self + 4), report);
         return self;
     }
     // NovodexContactReport::onContactNotify reaches the script's MNxActor by the index CreateNxActor kept in userData
@@ -1075,7 +1063,7 @@ internal unsafe partial class Module1
     {
         _atexit_m(&EngineStatisticsFree);
     }
-    internal static unsafe std.zc* fhr(std.zc* self)
+    internal static unsafe std.NxActorPointerVector* fhr(std.NxActorPointerVector* self)
     {
         *((int*)self + 1) = 0;
         *((int*)self + 2) = 0;

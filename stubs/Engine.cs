@@ -123,7 +123,7 @@ public unsafe partial struct Actor
     [FieldOffset(283)] public bool IsOutside;
     [FieldOffset(284)] public bool AcceptsDecals;
     // the actor's name, a std::string (the AI reads it at +516)
-    [FieldOffset(516)] public std.bd m_name;
+    [FieldOffset(516)] public std.basic_string m_name;
     // +800..+1008 the prefab's fields, +1052..+2106 the network actor's, +2048..+2300 a light's
     [FieldOffset(2400)] public HandleList ExclusionList;
     [FieldOffset(2660)] public HandleList DropShadowPartners;

@@ -336,8 +336,8 @@ internal unsafe partial class Module1
         NetworkActorPackets.Destruct(packets);
     }
 
-    // oa::CBoolReference copy: the same byte and bit
-    internal static Kaim.oa.CBoolReference* BoolReferenceConstruct(Kaim.oa.CBoolReference* to, Kaim.oa.CBoolReference* from)
+    // BoolTable::CBoolReference copy: the same byte and bit
+    internal static Kaim.BoolTable.CBoolReference* BoolReferenceConstruct(Kaim.BoolTable.CBoolReference* to, Kaim.BoolTable.CBoolReference* from)
     {
         return BoolReferenceConstruct(to, (byte*)*(int*)from, *((byte*)from + 4));
     }

@@ -112,7 +112,7 @@ namespace Kaim
 
     // The gap manager's list of gaps (data +4, capacity +8, count +12)
     [StructLayout(LayoutKind.Explicit, Size = 16)]
-    public unsafe partial struct rd
+    public unsafe partial struct CGapArray
     {
         [FieldOffset(4)] public int m_data;
         [FieldOffset(8)] public int m_capacity;
@@ -523,7 +523,7 @@ internal unsafe partial class Module1
     // Empties the gap list; gaps may then be added within [a, b]; TTI bounds restart at tti
     internal static void Reset(Kaim.CGapManager* manager, float a, float b, float tti)
     {
-        if (manager->m_gaps == 0) manager->m_gaps = (int)@new((uint)sizeof(Kaim.rd));
+        if (manager->m_gaps == 0) manager->m_gaps = (int)@new((uint)sizeof(Kaim.CGapArray));
         GapManagerGetGaps(manager)->m_count = 0;
         manager->m_begin = a;
         manager->m_end = b;
@@ -534,7 +534,7 @@ internal unsafe partial class Module1
     // Adds a copy of the gap when it lies within the bounds and overlaps no gap already listed
     internal static byte AddGap(Kaim.CGapManager* manager, Kaim.CGap* gap)
     {
-        Kaim.rd* gaps = GapManagerGetGaps(manager);
+        Kaim.CGapArray* gaps = GapManagerGetGaps(manager);
         if (gaps == null || gap->m_begin >= gap->m_end || gap->m_begin < manager->m_begin || gap->m_end > manager->m_end)
             return 0;
         Kaim.CGap* data = (Kaim.CGap*)gaps->m_data;

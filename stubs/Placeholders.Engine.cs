@@ -28,7 +28,7 @@ public partial struct ModelFrame {
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Explicit, Size = 4096)]
 public partial struct World {
 }
-public partial struct ic {
+public partial struct MNxUserTriggerReportGcRoot {
 }
 public partial struct pb {
 }
@@ -63,13 +63,13 @@ namespace std {
     }
     public partial struct _Undefined_move_tag {
     }
-    public partial struct aby {
-        public partial struct abz {
+    public partial struct FloatList {
+        public partial struct const_iterator {
         }
-        public partial struct aca {
+        public partial struct iterator {
         }
     }
-    public partial struct acf {
+    public partial struct FloatListNod {
         public partial struct _Node {
         }
     }
@@ -79,31 +79,31 @@ namespace std {
     }
     public partial struct afh {
     }
-    public partial struct afi {
+    public partial struct FloatListNodeAllocator {
     }
-    public partial struct afj {
+    public partial struct FloatListNodePointerAllocator {
     }
-    public partial struct am {
+    public partial struct StringVectorIterator {
     }
     public partial struct asq {
     }
     public partial struct ass {
     }
-    public partial struct atq {
+    public partial struct IntSet {
         public partial struct const_iterator {
         }
         public partial struct iterator {
         }
     }
-    public partial struct atu {
-        public partial struct atv {
+    public partial struct IntKeyPairList {
+        public partial struct const_iterator {
         }
-        public partial struct atw {
+        public partial struct iterator {
         }
     }
-    public partial struct atz {
+    public partial struct IntLess {
     }
-    public partial struct aua {
+    public partial struct IntTreeNod {
         public partial struct _Node {
         }
     }
@@ -123,7 +123,7 @@ namespace std {
     }
     public partial struct cs {
     }
-    public partial struct cw {
+    public partial struct IntAllocator {
     }
     public partial struct de {
     }
@@ -135,75 +135,75 @@ namespace std {
     }
     public partial struct ew {
     }
-    public partial struct fx {
+    public partial struct StringVector {
     }
-    public partial struct jx {
+    public partial struct FloatAllocator {
     }
-    public partial struct mi {
+    public partial struct IntVector {
     }
-    public partial struct mj {
+    public partial struct FloatIntMap {
         public partial struct const_iterator {
         }
         public partial struct iterator {
         }
     }
-    public partial struct mk {
-        public partial struct ml {
+    public partial struct IntList {
+        public partial struct const_iterator {
         }
-        public partial struct mm {
+        public partial struct iterator {
         }
     }
-    public partial struct mn {
+    public partial struct FloatLess {
     }
-    public partial struct mq {
+    public partial struct ConstFloatIntPair {
     }
-    public partial struct mr {
+    public partial struct FloatIntPair {
     }
-    public partial struct ms {
+    public partial struct IntListNod {
         public partial struct _Node {
         }
     }
     public partial struct mt {
     }
-    public partial struct mu {
+    public partial struct IntListNodeAllocator {
     }
-    public partial struct mw {
+    public partial struct FloatIntTreeNod {
         public partial struct _Node {
         }
     }
-    public partial struct mx {
+    public partial struct ConstFloatIntPairAllocator {
     }
-    public partial struct ne {
+    public partial struct FloatIntTreeNodeAllocator {
     }
     public partial struct nf {
     }
     public partial struct ng {
     }
-    public partial struct nh {
+    public partial struct IntListNodePointerAllocator {
     }
     public partial struct ni {
     }
-    public partial struct nj {
+    public partial struct FloatIntMapTraits {
     }
-    public partial struct nk {
+    public partial struct FloatIntTreeNodePointerAllocator {
     }
     public partial struct nl {
     }
     public partial struct nm {
     }
-    public partial struct no {
+    public partial struct NetworkClientPointerVector {
     }
-    public partial struct nv {
+    public partial struct IntVectorIterator {
     }
-    public partial struct ok {
+    public partial struct GuidPairVector {
     }
-    public partial struct ol {
+    public partial struct IntVectorVal {
     }
-    public partial struct om {
+    public partial struct GuidPairVectorIterator {
     }
-    public partial struct oo {
+    public partial struct IntVectorConstIterator {
     }
-    public partial struct op {
+    public partial struct GuidPairVectorConstIterator {
     }
     public partial struct oq {
     }
@@ -211,29 +211,29 @@ namespace std {
     }
     public partial struct random_access_iterator_tag {
     }
-    public partial struct yz {
+    public partial struct NxActorPointerVectorIterator {
     }
-    public partial struct zc {
+    public partial struct NxActorPointerVector {
     }
     public partial struct zd {
     }
-    public partial struct ze {
+    public partial struct HistoryLineVector {
     }
-    public partial struct zg {
+    public partial struct CollisionInfoVector {
     }
     public partial struct zh {
     }
-    public partial struct zj {
+    public partial struct NxActorPointerAllocator {
     }
-    public partial struct zl {
+    public partial struct CollisionInfoAllocator {
     }
-    public partial struct zo {
+    public partial struct NxActorPointerVectorVal {
     }
     public partial struct zp {
     }
-    public partial struct zq {
+    public partial struct CollisionInfoVectorVal {
     }
-    public partial struct zt {
+    public partial struct NxActorPointerVectorConstIterator {
     }
     public partial struct zu {
     }
@@ -241,6 +241,6 @@ namespace std {
     }
 }
 namespace stdext {
-    public partial struct att {
+    public partial struct IntKeyHashMap {
     }
 }

@@ -209,15 +209,15 @@ namespace Kaim {
     }
     public partial struct CWorldService {
     }
-    public partial struct oa {
+    public partial struct BoolTable {
         public partial struct CBoolReference {
         }
     }
-    public partial struct ob {
+    public partial struct CEntityPointerList {
         public partial struct CIterator {
         }
     }
-    public partial struct oc {
+    public partial struct CEntityProfilePointerArray {
     }
     public partial struct oe {
     }
@@ -229,19 +229,19 @@ namespace Kaim {
     }
     public partial struct qw {
     }
-    public partial struct qx {
+    public partial struct FloatArray {
     }
     public partial struct qy {
     }
     public partial struct qz {
     }
-    public partial struct ra {
+    public partial struct CVertexPointerArray {
     }
     public partial struct rb {
     }
-    public partial struct rc {
+    public partial struct CEntityPointerArray {
     }
-    public partial struct rd {
+    public partial struct CGapArray {
     }
 }
 public partial struct KyEndianness {

@@ -140,7 +140,7 @@ public static unsafe class StandInEngine
         dst->Key = key;
         dst->RefHandle = handle;
         dst->UniqueID = guid;
-        dst->m_name = default(std.bd);
+        dst->m_name = default(std.basic_string);
         copy.Name = name;
         Module1.SSystemActorClone(source.s_actorKey, copy.s_actorKey);
         return copy;

@@ -1,4 +1,4 @@
-// Stand-in for MSVC's std::string and the vector helpers (std.bd in the decompiled code): +4 the characters (inline up to 15,
+// Stand-in for MSVC's std::string and the vector helpers (std.basic_string): +4 the characters (inline up to 15,
 // else a heap pointer), +20 the length, +24 the capacity; and the members the code calls. Also the list, map and
 // hash_map helpers: a list keeps +4 its head node, +8 its size (node: +0 next, +4 prev, +8 value); a map's head
 // node is +4 (tree node: +0 left, +4 parent, +8 right, +21 is-nil); an iterator is +0 container, +4 node.
@@ -8,7 +8,7 @@ using ScriptingSystem;
 namespace std
 {
     [StructLayout(LayoutKind.Explicit, Size = 28)]
-    public unsafe partial struct bd
+    public unsafe partial struct basic_string
     {
         [FieldOffset(4)] public fixed sbyte _Buf[16];
         [FieldOffset(4)] public int _Ptr;
@@ -30,31 +30,31 @@ internal unsafe partial class Module1
     }
 
     // c_str()
-    internal static sbyte* StdStringCStr(std.bd* s)
+    internal static sbyte* StdStringCStr(std.basic_string* s)
     {
         return s->_Myres > 15 ? (sbyte*)s->_Ptr : s->_Buf;
     }
 
     // size()
-    internal static uint StdStringSize(std.bd* s)
+    internal static uint StdStringSize(std.basic_string* s)
     {
         return s->_Mysize;
     }
 
     // operator[] const
-    internal static sbyte* StdStringConstAt(std.bd* s, uint pos)
+    internal static sbyte* StdStringConstAt(std.basic_string* s, uint pos)
     {
         return StdStringCStr(s) + pos;
     }
 
     // operator[]
-    internal static sbyte* StdStringAt(std.bd* s, uint pos)
+    internal static sbyte* StdStringAt(std.basic_string* s, uint pos)
     {
         return StdStringCStr(s) + pos;
     }
 
     // assign(const char*, n)
-    internal static std.bd* StdStringAssign(std.bd* s, sbyte* chars, uint n)
+    internal static std.basic_string* StdStringAssign(std.basic_string* s, sbyte* chars, uint n)
     {
         sbyte[] copy = new sbyte[n];
         for (uint i = 0; i < n; i++) copy[i] = chars[i];
@@ -71,7 +71,7 @@ internal unsafe partial class Module1
         return s;
     }
 
-    internal static std.bd* StdStringAssign(std.bd* s, string text)
+    internal static std.basic_string* StdStringAssign(std.basic_string* s, string text)
     {
         sbyte* tmp = NativeHeap.NewString(text);
         StdStringAssign(s, tmp, (uint)text.Length);
@@ -80,13 +80,13 @@ internal unsafe partial class Module1
     }
 
     // operator=(const string&)
-    internal static std.bd* StdStringAssign(std.bd* s, std.bd* right)
+    internal static std.basic_string* StdStringAssign(std.basic_string* s, std.basic_string* right)
     {
         return StdStringAssign(s, StdStringCStr(right), right->_Mysize);
     }
 
     // find(const string&, pos)
-    internal static uint StdStringFind(std.bd* s, std.bd* what, uint pos)
+    internal static uint StdStringFind(std.basic_string* s, std.basic_string* what, uint pos)
     {
         sbyte* str = StdStringCStr(s);
         sbyte* sub = StdStringCStr(what);
@@ -100,7 +100,7 @@ internal unsafe partial class Module1
     }
 
     // replace(pos, count, const string&)
-    internal static std.bd* StdStringReplace(std.bd* s, uint pos, uint count, std.bd* with)
+    internal static std.basic_string* StdStringReplace(std.basic_string* s, uint pos, uint count, std.basic_string* with)
     {
         string text = new string(StdStringCStr(s), 0, (int)s->_Mysize);
         text = text.Substring(0, (int)pos) + new string(StdStringCStr(with), 0, (int)with->_Mysize) + text.Substring((int)(pos + count));
@@ -108,7 +108,7 @@ internal unsafe partial class Module1
     }
 
     // ~basic_string()
-    internal static void StdStringDestroy(std.bd* s)
+    internal static void StdStringDestroy(std.basic_string* s)
     {
         if (s->_Myres > 15) NativeHeap.Delete((void*)s->_Ptr);
         s->_Myres = 15;
@@ -123,7 +123,7 @@ internal unsafe partial class Module1
     }
 
     // allocator<int>::allocate
-    internal static int* IntAllocatorAllocate(std.cw* al, uint count)
+    internal static int* IntAllocatorAllocate(std.IntAllocator* al, uint count)
     {
         return (int*)NativeHeap.New(count * 4);
     }
@@ -147,12 +147,12 @@ internal unsafe partial class Module1
     }
 
     // allocator<NxActor*>::allocate / allocator<CollisionInfo>::allocate (56 bytes each)
-    internal static NxActor** NxActorAllocatorAllocate(std.zj* al, uint count)
+    internal static NxActor** NxActorAllocatorAllocate(std.NxActorPointerAllocator* al, uint count)
     {
         return (NxActor**)NativeHeap.New(count * 4);
     }
 
-    internal static CollisionInfo* CollisionInfoAllocatorAllocate(std.zl* al, uint count)
+    internal static CollisionInfo* CollisionInfoAllocatorAllocate(std.CollisionInfoAllocator* al, uint count)
     {
         return (CollisionInfo*)NativeHeap.New(count * (uint)sizeof(CollisionInfo));
     }
@@ -183,15 +183,15 @@ internal unsafe partial class Module1
     }
 
     // list<int> and list<float>: head node, destructor
-    internal static std.ms._Node* IntListBuyNode(std.mk* list) { return (std.ms._Node*)ListHead(); }
-    internal static void IntListTidy(std.mk* list) { ListTidy(list); }
-    internal static int FloatListBuyNode(std.aby* list) { return ListHead(); }
-    internal static void FloatListTidy(std.aby* list) { ListTidy(list); }
+    internal static std.IntListNod._Node* IntListBuyNode(std.IntList* list) { return (std.IntListNod._Node*)ListHead(); }
+    internal static void IntListTidy(std.IntList* list) { ListTidy(list); }
+    internal static int FloatListBuyNode(std.FloatList* list) { return ListHead(); }
+    internal static void FloatListTidy(std.FloatList* list) { ListTidy(list); }
 
     // map<float, int>::const_iterator ++: the next node in key order (end stays end)
-    internal static void MapConstIteratorInc(std.mj.const_iterator* it)
+    internal static void MapConstIteratorInc(std.FloatIntMap.const_iterator* it)
     {
-        std.mw._Node* node = *(std.mw._Node**)((byte*)it + 4);
+        std.FloatIntTreeNod._Node* node = *(std.FloatIntTreeNod._Node**)((byte*)it + 4);
         if (*TreeNodeIsNil(node) != 0) return;
         if (*TreeNodeIsNil(*TreeNodeRight(node)) == 0)
         {
@@ -200,7 +200,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            std.mw._Node* parent;
+            std.FloatIntTreeNod._Node* parent;
             while (*TreeNodeIsNil(parent = *TreeNodeParent(node)) == 0 && node == *TreeNodeRight(parent)) node = parent;
             node = parent;
         }
@@ -208,9 +208,9 @@ internal unsafe partial class Module1
     }
 
     // map<float, int>::const_iterator --: the previous node (end goes to the last one)
-    internal static void MapConstIteratorDec(std.mj.const_iterator* it)
+    internal static void MapConstIteratorDec(std.FloatIntMap.const_iterator* it)
     {
-        std.mw._Node* node = *(std.mw._Node**)((byte*)it + 4);
+        std.FloatIntTreeNod._Node* node = *(std.FloatIntTreeNod._Node**)((byte*)it + 4);
         if (*TreeNodeIsNil(node) != 0) node = *TreeNodeRight(node);
         else if (*TreeNodeIsNil(*TreeNodeLeft(node)) == 0)
         {
@@ -219,7 +219,7 @@ internal unsafe partial class Module1
         }
         else
         {
-            std.mw._Node* parent;
+            std.FloatIntTreeNod._Node* parent;
             while (*TreeNodeIsNil(parent = *TreeNodeParent(node)) == 0 && node == *TreeNodeLeft(parent)) node = parent;
             if (*TreeNodeIsNil(node) == 0) node = parent;
         }
@@ -227,9 +227,9 @@ internal unsafe partial class Module1
     }
 
     // hash_map<int, ...>::find: the list (+4) node whose key is the one asked, else end()
-    internal static std.atu.atw* HashMapFind(stdext.att* map, std.atu.atw* result, int* key)
+    internal static std.IntKeyPairList.iterator* HashMapFind(stdext.IntKeyHashMap* map, std.IntKeyPairList.iterator* result, int* key)
     {
-        std.atu* list = (std.atu*)((byte*)map + 4);
+        std.IntKeyPairList* list = (std.IntKeyPairList*)((byte*)map + 4);
         int head = *(int*)((byte*)list + 4);
         for (int node = *(int*)head; node != head; node = *(int*)node)
         {

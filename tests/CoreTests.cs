@@ -225,12 +225,12 @@ public class CoreTests
     [Fact]
     public unsafe void FindAndReplaceReplacesEachMatchOnce()
     {
-        std.bd* s = (std.bd*)NativeHeap.New(28), find = (std.bd*)NativeHeap.New(28), with = (std.bd*)NativeHeap.New(28);
+        std.basic_string* s = (std.basic_string*)NativeHeap.New(28), find = (std.basic_string*)NativeHeap.New(28), with = (std.basic_string*)NativeHeap.New(28);
         Module1.StdStringAssign(s, "a.b.c");
         Module1.StdStringAssign(find, ".");
         Module1.StdStringAssign(with, "..");
         IntPtr p = (IntPtr)s, f = (IntPtr)find, w = (IntPtr)with;
-        Assert.True(System.Threading.Tasks.Task.Run(() => Module1.findandreplace((std.bd*)p, (std.bd*)f, (std.bd*)w)).Wait(5000));
+        Assert.True(System.Threading.Tasks.Task.Run(() => Module1.findandreplace((std.basic_string*)p, (std.basic_string*)f, (std.basic_string*)w)).Wait(5000));
         Assert.Equal("a..b..c", new string(Module1.StdStringCStr(s)));
     }
 
