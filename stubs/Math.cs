@@ -48,7 +48,7 @@ internal unsafe partial class Module1
     }
 
     // Matrix::FromNormal: a basis whose up axis (row 1) is the normal; translation kept
-    internal static void esn(Matrix* m, Vector* normal)
+    internal static void MatrixFromNormal(Matrix* m, Vector* normal)
     {
         Vector y = *normal, helper, x, z;
         VectorNormalize(&y);
@@ -64,20 +64,20 @@ internal unsafe partial class Module1
     }
 
     // Matrix::SetRotations (x, y, z in radians), rows renormalized
-    internal static void esc(Matrix* m, float x, float y, float z)
+    internal static void MatrixSetRotations(Matrix* m, float x, float y, float z)
     {
         Rotate(m, x, y, z);
         MatrixNormalize(m);
     }
 
     // Matrix::SetRotationsFast: the same rotation without the renormalization
-    internal static void esd(Matrix* m, float x, float y, float z)
+    internal static void MatrixSetRotationsFast(Matrix* m, float x, float y, float z)
     {
         Rotate(m, x, y, z);
     }
 
     // Matrix::Orthonormalize (Gram-Schmidt on the three axis rows)
-    internal static void esl(Matrix* m)
+    internal static void MatrixOrthonormalize(Matrix* m)
     {
         Vector* r0 = MatrixGetRow(m, 0);
         Vector* r1 = MatrixGetRow(m, 1);
@@ -91,14 +91,8 @@ internal unsafe partial class Module1
         VectorNormalize(r2);
     }
 
-    internal static bool era(Vector* a, Vector* b) { return VectorEquals(a, b); }
-    internal static bool eqz(Vector* a, Vector* b) { return VectorNotEquals(a, b); }
-    internal static int eqw(Vector* a) { return VectorIsNearlyZero(a); }
-    internal static bool equ(Vector* a) { return VectorNormalize(a); }
-    internal static float eql(Vector* a, Vector* onto) { return VectorProjectLength(a, onto); }
-
     // Distance of p to the line through p0 and p1 (to p0 when they coincide)
-    internal static float fhe(Vector* p, Vector* p0, Vector* p1)
+    internal static float VectorDistanceToLine(Vector* p, Vector* p0, Vector* p1)
     {
         Vector d, w, c;
         VectorSubtract(p1, &d, p0);
@@ -111,7 +105,7 @@ internal unsafe partial class Module1
     }
 
     // Angle in degrees between the direction dir and the way from pos to target
-    internal static float fgy(Vector* pos, Vector* dir, Vector* target)
+    internal static float VectorCalcAngle(Vector* pos, Vector* dir, Vector* target)
     {
         Vector to, d = *dir;
         VectorSubtract(target, &to, pos);
@@ -120,8 +114,8 @@ internal unsafe partial class Module1
         return acosf(clamp(VectorDot(&to, &d), -1f, 1f)) * 57.2957763671875f;
     }
 
-    // Yaw of a vector in degrees (beside VectorGetPitch pitch and VectorGetRoll roll)
-    internal static double fhh(Vector* v)
+    // Yaw of a vector in degrees (beside VectorGetPitch and VectorGetRoll)
+    internal static double VectorGetYaw(Vector* v)
     {
         return System.Math.Atan2(*((float*)v + 1), *(float*)v) * 57.2957763671875;
     }

@@ -2,7 +2,7 @@ using System;
 using ScriptingSystem;
 using Xunit;
 
-// Jobs 4 (math and scene values), 5 (camera) and 6 (models): a script actor computing, moving the camera
+// Math and scene values, the camera and models: a script actor computing, moving the camera
 // and animating its model through the stand-in engine; then the math rules and the wrappers' branches.
 [Collection("LogicCore")]
 public unsafe class MathTests

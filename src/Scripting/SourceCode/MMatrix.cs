@@ -36,7 +36,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)matrix2);
+					Module1.delete(matrix2);
 				}
 			}
 			this.m_matrix = matrix3;
@@ -69,7 +69,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)matrix);
+					Module1.delete(matrix);
 				}
 			}
 			this.m_matrix = matrix2;
@@ -102,7 +102,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)matrix2);
+					Module1.delete(matrix2);
 				}
 			}
 			this.m_matrix = matrix3;
@@ -138,7 +138,7 @@ namespace ScriptingSystem
 				Matrix* matrix = this.m_matrix;
 				if (matrix != null)
 				{
-					Module1.delete((void*)matrix);
+					Module1.delete(matrix);
 				}
 			}
 		}
@@ -234,22 +234,22 @@ namespace ScriptingSystem
 
 		public unsafe void FromNormal(MVector v)
 		{
-			Module1.esn(this.m_matrix, v.m_vector);
+			Module1.MatrixFromNormal(this.m_matrix, v.m_vector);
 		}
 
 		public unsafe void SetRotations(float x, float y, float z)
 		{
-			Module1.esc(this.m_matrix, x, y, z);
+			Module1.MatrixSetRotations(this.m_matrix, x, y, z);
 		}
 
 		public unsafe void SetRotationsFast(float x, float y, float z)
 		{
-			Module1.esd(this.m_matrix, x, y, z);
+			Module1.MatrixSetRotationsFast(this.m_matrix, x, y, z);
 		}
 
 		public unsafe void Orthonormalize()
 		{
-			Module1.esl(this.m_matrix);
+			Module1.MatrixOrthonormalize(this.m_matrix);
 		}
 
 		public unsafe MVector GetDir()

@@ -33,7 +33,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)vector);
+					Module1.delete(vector);
 				}
 			}
 			this.m_vector = ptr;
@@ -66,7 +66,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)vector);
+					Module1.delete(vector);
 				}
 			}
 			this.m_vector = ptr;
@@ -85,11 +85,11 @@ namespace ScriptingSystem
 					float xValue = *(float*)vector;
 					float yValue = *(float*)((byte*)vector + 4);
 					float zValue = *(float*)((byte*)vector + 8);
-					float value = *(float*)((byte*)vector + 12);
+					float wValue = *(float*)((byte*)vector + 12);
 					*(float*)vector2 = xValue;
 					*(float*)((int)vector2 + 4) = yValue;
 					*(float*)((int)vector2 + 8) = zValue;
-					*(float*)((int)vector2 + 12) = value;
+					*(float*)((int)vector2 + 12) = wValue;
 					ptr = vector2;
 					flag = true;
 				}
@@ -103,7 +103,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)vector2);
+					Module1.delete(vector2);
 				}
 			}
 			this.m_vector = ptr;
@@ -122,20 +122,20 @@ namespace ScriptingSystem
 				Vector4* vector = this.m_vector;
 				if (vector != null)
 				{
-					Module1.delete((void*)vector);
+					Module1.delete(vector);
 				}
 			}
 		}
 
 		public unsafe void SetAngleAxis(float angle, float x, float y, float z)
 		{
-			float num = angle * 0.5f;
-			float num2 = (float)Math.Sin((double)num);
-			*(float*)((int)this.m_vector + 12) = (float)Math.Cos((double)num);
+			float halfAngle = angle * 0.5f;
+			float sinHalf = (float)Math.Sin(halfAngle);
+			*(float*)((int)this.m_vector + 12) = (float)Math.Cos(halfAngle);
 			Vector4* vector = this.m_vector;
-			*(float*)vector = (float)((double)num2 * (double)x);
-			*(float*)((int)vector + 4) = (float)((double)num2 * (double)y);
-			*(float*)((int)this.m_vector + 8) = (float)((double)num2 * (double)z);
+			*(float*)vector = (float)((double)sinHalf * (double)x);
+			*(float*)((int)vector + 4) = (float)((double)sinHalf * (double)y);
+			*(float*)((int)this.m_vector + 8) = (float)((double)sinHalf * (double)z);
 		}
 
 		public unsafe float x

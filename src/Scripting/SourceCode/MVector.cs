@@ -35,7 +35,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)vector);
+					Module1.delete(vector);
 				}
 			}
 			this.m_vector = ptr;
@@ -67,7 +67,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)vector);
+					Module1.delete(vector);
 				}
 			}
 			this.m_vector = ptr;
@@ -105,7 +105,7 @@ namespace ScriptingSystem
 				Vector* vector = this.m_vector;
 				if (vector != null)
 				{
-					Module1.delete((void*)vector);
+					Module1.delete(vector);
 					this.m_vector = null;
 				}
 			}
@@ -206,7 +206,7 @@ namespace ScriptingSystem
 			{
 				return false;
 			}
-			return Module1.era(first.m_vector, second.m_vector);
+			return Module1.VectorEquals(first.m_vector, second.m_vector);
 		}
 
 		public unsafe static bool operator !=(MVector first, MVector second)
@@ -223,7 +223,7 @@ namespace ScriptingSystem
 			{
 				return true;
 			}
-			return Module1.eqz(first.m_vector, second.m_vector);
+			return Module1.VectorNotEquals(first.m_vector, second.m_vector);
 		}
 
 		public unsafe void GetAngles(ref float Yaw, ref float Pitch)
@@ -247,7 +247,7 @@ namespace ScriptingSystem
 		public unsafe bool IsNearlyZero()
 		{
 			byte value;
-			if (Module1.eqw(this.m_vector) == 0)
+			if (Module1.VectorIsNearlyZero(this.m_vector) == 0)
 			{
 				value = 0;
 			}
@@ -255,8 +255,7 @@ namespace ScriptingSystem
 			{
 				value = 1;
 			}
-			byte result = value;
-			return result != 0;
+			return value != 0;
 		}
 
 		public unsafe bool IsZero()
@@ -276,7 +275,7 @@ namespace ScriptingSystem
 
 		public unsafe bool Normalize()
 		{
-			return Module1.equ(this.m_vector);
+			return Module1.VectorNormalize(this.m_vector);
 		}
 
 		public unsafe void Set(float x, float y, float z)
@@ -332,7 +331,7 @@ namespace ScriptingSystem
 
 		public unsafe double Yaw()
 		{
-			return Module1.fhh(this.m_vector);
+			return Module1.VectorGetYaw(this.m_vector);
 		}
 
 		public unsafe double Pitch()
@@ -371,7 +370,7 @@ namespace ScriptingSystem
 
 		public unsafe float ScalarProjectionOntoVector(MVector v)
 		{
-			return Module1.eql(this.m_vector, v.m_vector);
+			return Module1.VectorProjectLength(this.m_vector, v.m_vector);
 		}
 
 		public unsafe float RadAngle(MVector v1)
@@ -390,7 +389,7 @@ namespace ScriptingSystem
 
 		public unsafe float DistanceToLine(MVector p0, MVector p1)
 		{
-			return Module1.fhe(this.m_vector, p0.m_vector, p1.m_vector);
+			return Module1.VectorDistanceToLine(this.m_vector, p0.m_vector, p1.m_vector);
 		}
 
 		public unsafe float Average()
@@ -401,7 +400,7 @@ namespace ScriptingSystem
 
 		public unsafe float CalcAngle(MVector dir, MVector target)
 		{
-			return Module1.fgy(this.m_vector, dir.m_vector, target.m_vector);
+			return Module1.VectorCalcAngle(this.m_vector, dir.m_vector, target.m_vector);
 		}
 
 		public override unsafe bool Equals(object obj)

@@ -31,7 +31,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)vector);
+					Module1.delete(vector);
 				}
 			}
 			this.m_vector = ptr;
@@ -64,7 +64,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)vector);
+					Module1.delete(vector);
 				}
 			}
 			this.m_vector = ptr;
@@ -84,11 +84,11 @@ namespace ScriptingSystem
 					float xValue = *(float*)source;
 					float yValue = *(float*)((byte*)source + 4);
 					float zValue = *(float*)((byte*)source + 8);
-					float value = *(float*)((byte*)source + 12);
+					float wValue = *(float*)((byte*)source + 12);
 					*(float*)vector2 = xValue;
 					*(float*)((int)vector2 + 4) = yValue;
 					*(float*)((int)vector2 + 8) = zValue;
-					*(float*)((int)vector2 + 12) = value;
+					*(float*)((int)vector2 + 12) = wValue;
 					ptr = vector2;
 					flag = true;
 				}
@@ -102,7 +102,7 @@ namespace ScriptingSystem
 			{
 				if (!flag)
 				{
-					Module1.delete((void*)vector2);
+					Module1.delete(vector2);
 				}
 			}
 			this.m_vector = ptr;
@@ -127,7 +127,7 @@ namespace ScriptingSystem
 				Vector4* vector = this.m_vector;
 				if (vector != null)
 				{
-					Module1.delete((void*)vector);
+					Module1.delete(vector);
 				}
 			}
 		}

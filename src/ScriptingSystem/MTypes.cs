@@ -10,10 +10,10 @@ namespace ScriptingSystem
         public unsafe MFloatColor(uint color) {
             m_color = (FloatColor*)OperatorNew((uint)sizeof(FloatColor));
 
-            m_color->r = (float)((color >> 16) & 255) / 255.0F;
-            m_color->g = (float)((color >> 8) & 255) / 255.0F;
-            m_color->b = (float)((color >> 0) & 255) / 255.0F;
-            m_color->a = (float)((color >> 24) & 255) / 255.0F;
+            m_color->r = ((color >> 16) & 255) / 255.0F;
+            m_color->g = ((color >> 8) & 255) / 255.0F;
+            m_color->b = ((color >> 0) & 255) / 255.0F;
+            m_color->a = ((color >> 24) & 255) / 255.0F;
             needToDelete = true;
         }
         public unsafe MFloatColor(float r, float g, float b, float a) {
@@ -33,10 +33,10 @@ namespace ScriptingSystem
 
 
         public unsafe void Set(uint color) {
-            m_color->r = (float)((color >> 16) & 255) / 255.0F;
-            m_color->g = (float)((color >> 8) & 255) / 255.0F;
-            m_color->b = (float)((color >> 0) & 255) / 255.0F;
-            m_color->a = (float)((color >> 24) & 255) / 255.0F;
+            m_color->r = ((color >> 16) & 255) / 255.0F;
+            m_color->g = ((color >> 8) & 255) / 255.0F;
+            m_color->b = ((color >> 0) & 255) / 255.0F;
+            m_color->a = ((color >> 24) & 255) / 255.0F;
         }
         public unsafe void Set(float red, float green, float blue, float alpha) {
             m_color->r = red; m_color->g = green; m_color->b = blue; m_color->a = alpha;
