@@ -267,7 +267,7 @@ public static unsafe class RenderStandIn
     // it is loaded when first used or preloaded. A video file plays for videoSeconds.
     public static MTexture LoadTexture(string file, float videoSeconds)
     {
-        Texture* t = NativeMethods.Texture_Constructor_0((Texture*)NativeHeap.New((uint)sizeof(Texture)));
+        Texture* t = NativeMethods.Texture_Constructor((Texture*)NativeHeap.New((uint)sizeof(Texture)));
         NativeMethods.Texture_Load(t, NativeHeap.NewString(file), videoSeconds);
         MTexture texture = new MTexture(t);
         texture.needToDelete = true;
@@ -375,7 +375,7 @@ namespace ScriptingSystem
     public static unsafe partial class NativeMethods
     {
         // ---- Textures ----
-        public static Texture* Texture_Constructor_0(Texture* t)
+        public static Texture* Texture_Constructor(Texture* t)
         {
             t->uTile = 1f;
             t->vTile = 1f;
@@ -422,7 +422,7 @@ namespace ScriptingSystem
             t->videoTime = 0;
         }
 
-        public static void Texture_Destructor_0(Texture* t)
+        public static void Texture_Destructor(Texture* t)
         {
             Texture_Destroy(t);
             NativeHeap.Delete(t->fileName);

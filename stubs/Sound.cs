@@ -95,7 +95,7 @@ namespace ScriptingSystem
             NativeHeap.Delete(bank);
         }
 
-        public static SoundEmitter* SoundEmitter_Constructor_0(SoundEmitter* e)
+        public static SoundEmitter* SoundEmitter_Constructor(SoundEmitter* e)
         {
             e->Front = new Vector(0, 0, 1);
             e->Volume = 1f;
@@ -105,7 +105,7 @@ namespace ScriptingSystem
             return e;
         }
 
-        public static void SoundEmitter_Destructor_0(SoundEmitter* e)
+        public static void SoundEmitter_Destructor(SoundEmitter* e)
         {
             SoundStandIn.Emitters.Remove((IntPtr)e);
         }

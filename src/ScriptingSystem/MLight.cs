@@ -183,12 +183,12 @@ namespace ScriptingSystem
 
         public void AddExclusionListHandle(MActor handle)
 		{
-			unsafe { Light_AddExcludeListMember( ((Light*)m_actor), (Actor*)handle.m_actor ); }
+			unsafe { Light_AddExcludeListMember( ((Light*)m_actor), handle.m_actor); }
         }
 
         public void RemoveExclusionListHandle(MActor handle)
 		{
-			unsafe { Light_RemoveExcludeListMember(((Light*)m_actor), (Actor*)handle.m_actor); }
+			unsafe { Light_RemoveExcludeListMember(((Light*)m_actor), handle.m_actor); }
         }
 
         public void ClearExclusionListHandles()

@@ -17,7 +17,7 @@ namespace ScriptingSystem
             {
                 if (memory != null)
                 {
-                    emitter = SoundEmitter_Constructor_0(memory);
+                    emitter = SoundEmitter_Constructor(memory);
                     constructed = true;
                 }
                 else
@@ -44,7 +44,7 @@ namespace ScriptingSystem
                 SoundEmitter* emitter = m_soundemitter;
                 if (emitter != null)
                 {
-                    SoundEmitter_Destructor_0(emitter);
+                    SoundEmitter_Destructor(emitter);
                     delete(emitter);
                 }
             }

@@ -206,7 +206,7 @@ namespace ScriptingSystem
 				Texture* texture = m_texture;
 				if (texture != null)
 				{
-					Texture_Destructor_0(texture);
+					Texture_Destructor(texture);
 					delete(texture);
 				}
 			}
@@ -258,7 +258,7 @@ namespace ScriptingSystem
             try
             {
                 if (memory != null)
-                    texture = Texture_Constructor_0(memory);
+                    texture = Texture_Constructor(memory);
                 else
                     texture = null;
                 constructed = true;

@@ -17,8 +17,7 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                PostProcessManager* postprocessmanager = GetPostProcessManager();
-                return PostProcessManager_MotionBlurUsed(postprocessmanager);
+                return PostProcessManager_MotionBlurUsed(GetPostProcessManager());
             }
         }
 
@@ -27,21 +26,18 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                PostProcessManager* postprocessmanager = GetPostProcessManager();
-                return *((byte*)postprocessmanager + 1) != 0;
+                return *((byte*)GetPostProcessManager() + 1) != 0;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                PostProcessManager* postprocessmanager = GetPostProcessManager();
-                *((bool*)postprocessmanager + 1) = value;
+                *((bool*)GetPostProcessManager() + 1) = value;
             }
         }
 
         unsafe public static void RenderEffects()
         {
-            PostProcessManager* postprocessmanager = GetPostProcessManager();
-            PostProcessManager_RenderEffects(postprocessmanager);
+            PostProcessManager_RenderEffects(GetPostProcessManager());
         }
 
         #endregion
@@ -57,7 +53,7 @@ namespace ScriptingSystem
             }
         }
 
-        private void Dispose_ImmediateMode()
+        private void InternalDisposeUnmanaged()
         {
             CleanUp(false);
             disposed = true;
@@ -79,7 +75,7 @@ namespace ScriptingSystem
             }
             else
             {
-                Dispose_ImmediateMode();
+                InternalDisposeUnmanaged();
             }
         }
 

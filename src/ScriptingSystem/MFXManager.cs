@@ -309,8 +309,7 @@ namespace ScriptingSystem
                 {
                     foreach (MTexture tex in Textures)
                     {
-                        Texture* texture = tex.m_texture;
-                        NativeMethods.ParticleTrail_AddTexture(trail, texture);
+                        NativeMethods.ParticleTrail_AddTexture(trail, tex.m_texture);
                     }
                 }
             }
@@ -335,8 +334,7 @@ namespace ScriptingSystem
                 {
                     foreach (MMaterial mat in Materials)
                     {
-                        Material* material = mat.m_material;
-                        NativeMethods.ParticleTrail_AddMaterial(trail, material);
+                        NativeMethods.ParticleTrail_AddMaterial(trail, mat.m_material);
                     }
                 }
             }

@@ -23,7 +23,7 @@ namespace ScriptingSystem
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                *((bool*)RenderWrap_GetWrap() + 1609) = (bool)value;
+                *((bool*)RenderWrap_GetWrap() + 1609) = value;
             }
         }
 
@@ -37,7 +37,7 @@ namespace ScriptingSystem
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                *((bool*)RenderWrap_GetWrap() + 1620) = (bool)value;
+                *((bool*)RenderWrap_GetWrap() + 1620) = value;
             }
         }
 
@@ -51,7 +51,7 @@ namespace ScriptingSystem
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                *((bool*)CRender_GetCurrent() + 10020) = (bool)value;
+                *((bool*)CRender_GetCurrent() + 10020) = value;
             }
         }
 
@@ -65,7 +65,7 @@ namespace ScriptingSystem
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                *((bool*)CRender_GetCurrent() + 10021) = (bool)value;
+                *((bool*)CRender_GetCurrent() + 10021) = value;
             }
         }
 
@@ -85,11 +85,11 @@ namespace ScriptingSystem
         {
             set
             {
-                *(float*)CRender_GetVisibleRange() = value;
+                *CRender_GetVisibleRange() = value;
             }
             get
             {
-                return *(float*)CRender_GetVisibleRange();
+                return *CRender_GetVisibleRange();
             }
         }
 
@@ -103,7 +103,7 @@ namespace ScriptingSystem
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                *RenderWrap_bRenderWater = (bool)value;
+                *RenderWrap_bRenderWater = value;
             }
         }
 
