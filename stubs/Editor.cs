@@ -104,7 +104,7 @@ internal unsafe partial class Module1
     }
 
     internal static bool REGizmoHasFocus(Gizmo* gizmo) { return gizmo->focus != 0; }
-    internal static void REEGizmoKillFocus(Gizmo* gizmo) { gizmo->focus = 0; }
+    internal static void REGizmoKillFocus(Gizmo* gizmo) { gizmo->focus = 0; }
     internal static void RERender(Gizmo* gizmo) { gizmo->renders++; }
     internal static void REDrawAxisIcon(Gizmo* gizmo, Camera* camera) { gizmo->axisIcons++; }
 }

@@ -215,8 +215,8 @@ namespace ScriptingSystem
             {
                 s_engine = (RealityEngine*)NativeHeap.New((uint)sizeof(RealityEngine));
                 s_engine->hWnd = NativeHeap.New(16);
-                s_engine->mainConfig = ConfigFile_Constructor_0((ConfigFile*)NativeHeap.New(96));
-                s_engine->moduleConfig = ConfigFile_Constructor_0((ConfigFile*)NativeHeap.New(96));
+                s_engine->mainConfig = ConfigFile_Constructor((ConfigFile*)NativeHeap.New(96));
+                s_engine->moduleConfig = ConfigFile_Constructor((ConfigFile*)NativeHeap.New(96));
             }
             return s_engine;
         }
@@ -309,14 +309,14 @@ namespace ScriptingSystem
         public static void PRECACHE_SetLoadingWorld(World* world) { s_loadingWorld = world; }
 
         // A config file: named values, kept beside the 96-byte native object
-        public static ConfigFile* ConfigFile_Constructor_0(ConfigFile* config)
+        public static ConfigFile* ConfigFile_Constructor(ConfigFile* config)
         {
             config->valid = 1;
             s_configs[(IntPtr)config] = new Dictionary<string, string>();
             return config;
         }
 
-        public static void ConfigFile_Destructor_0(ConfigFile* config)
+        public static void ConfigFile_Destructor(ConfigFile* config)
         {
             config->valid = 0;
             s_configs.Remove((IntPtr)config);

@@ -35,7 +35,7 @@ namespace ScriptingSystem
             {
                 if (memory != null)
                 {
-                    configFile = ConfigFile_Constructor_0(memory);
+                    configFile = ConfigFile_Constructor(memory);
                     constructed = true;
                 }
                 else
@@ -62,7 +62,7 @@ namespace ScriptingSystem
                 ConfigFile* configFile = m_configfile;
                 if (configFile != null)
                 {
-                    ConfigFile_Destructor_0(configFile);
+                    ConfigFile_Destructor(configFile);
                     delete(configFile);
                 }
             }

@@ -42,17 +42,17 @@ namespace ScriptingSystem
             int maxValue = 100;
             int minValue = 0;
 
-            SliderRange colorValue;
+            SliderRange range;
             if (0 < context.PropertyDescriptor.Attributes.Count)
             {
                 for (c = 0; c < context.PropertyDescriptor.Attributes.Count; c++)
                 {
                     if (context.PropertyDescriptor.Attributes[c].GetType() == typeof(SliderRange))
                     {
-                        colorValue = (SliderRange)context.PropertyDescriptor.Attributes[c];
-                        minValue = colorValue.MinValue;
-                        maxValue = ((SliderRange)context.PropertyDescriptor.Attributes[c]).MaxValue;
-                        factor = (int)((colorValue).Factor);
+                        range = (SliderRange)context.PropertyDescriptor.Attributes[c];
+                        minValue = range.MinValue;
+                        maxValue = range.MaxValue;
+                        factor = range.Factor;
                         break;
                     }
                 }
@@ -89,11 +89,11 @@ namespace ScriptingSystem
 
                 if (value.GetType() == typeof(Single))
                 {
-                    uctlSlider.trackBar1.Value = Convert.ToInt32(((Single)value * (Single)factor));
+                    uctlSlider.trackBar1.Value = Convert.ToInt32(((Single)value * factor));
                 }
                 else if (value.GetType() == typeof(Double))
                 {
-                  uctlSlider.trackBar1.Value = Convert.ToInt32(((Double)value * (Double)factor));
+                  uctlSlider.trackBar1.Value = Convert.ToInt32(((Double)value * factor));
                 }
                 else if (value.GetType() == typeof(int))
                 {
@@ -117,12 +117,12 @@ namespace ScriptingSystem
                 if (value.GetType() == typeof(Double))
                 {
                     
-                    return ((((double)uctlSlider.trackBar1.Value) / (double)factor));
+                    return uctlSlider.trackBar1.Value / (double)factor;
                 }
                 else if (value.GetType() == typeof(Single))
                 {
                  
-                    return (float)(((float)uctlSlider.trackBar1.Value) / (float)factor);
+                    return uctlSlider.trackBar1.Value / (float)factor;
                 }
                 else if (value.GetType() == typeof(int))
                 {
@@ -153,9 +153,9 @@ namespace ScriptingSystem
             Type type = context.PropertyDescriptor.PropertyType;
 
             if (type == typeof(Double))
-                pendingValue = ((double)trackBar.Value) / (double)factor;
+                pendingValue = trackBar.Value / (double)factor;
             else if (type == typeof(Single))
-                pendingValue = ((float)trackBar.Value) / (float)factor;
+                pendingValue = trackBar.Value / (float)factor;
             else
                 pendingValue = trackBar.Value / factor;
             pendingContext = context;
@@ -248,11 +248,8 @@ namespace ScriptingSystem
             if (fd.ShowDialog() == DialogResult.OK)
             {
            
-                string file1;
-                file1 = fd.FileName;
-
-                filename = file1;
-                context.PropertyDescriptor.SetValue(context.Instance,file1);
+                filename = fd.FileName;
+                context.PropertyDescriptor.SetValue(context.Instance,filename);
                 int c;
 
                 if (0 < context.PropertyDescriptor.Attributes.Count)

@@ -15,7 +15,7 @@ namespace ScriptingSystem
 
         private unsafe void InternalDisposeUnmanaged()
         {
-            Module1.delete((void*)m_gizmo);
+            Module1.delete(m_gizmo);
         }
         public static unsafe MGizmoMode CurrentMode
         {
@@ -43,7 +43,7 @@ namespace ScriptingSystem
 
         public static unsafe void EGizmoKillFocus()
         {
-            Module1.REEGizmoKillFocus((Gizmo*)((byte*)Module1.REGetModelModeHandler() + 1072));
+            Module1.REGizmoKillFocus((Gizmo*)((byte*)Module1.REGetModelModeHandler() + 1072));
         }
 
         public unsafe MGizmo() 
@@ -68,7 +68,7 @@ namespace ScriptingSystem
 		    {
 			    if (!constructed)
 			    {
-				    Module1.delete((void*)memory);
+				    Module1.delete(memory);
 			    }
 		    }
 		    m_gizmo = gizmo;

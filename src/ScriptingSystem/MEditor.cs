@@ -66,7 +66,7 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return((sbyte)(Editor_GetVisible(Editor_GetEditor()) && *((sbyte*)Editor_GetEditor() + 2032) != 0 ? 1 : 0)) != 0;
+                return Editor_GetVisible(Editor_GetEditor()) && *((sbyte*)Editor_GetEditor() + 2032) != 0;
             }
         }
 
@@ -80,7 +80,7 @@ namespace ScriptingSystem
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                *((bool*)Editor_GetEditor() + 2052) = (bool)value;
+                *((bool*)Editor_GetEditor() + 2052) = value;
             }
         }
 
@@ -103,7 +103,7 @@ namespace ScriptingSystem
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                *((bool*)Editor_GetEditor() + 2076) = (bool)value;
+                *((bool*)Editor_GetEditor() + 2076) = value;
             }
         }
         #endregion
