@@ -22,7 +22,7 @@ namespace ScriptingSystem
             m_driveDesc = (NxJointDriveDesc*)Module1.@new(0x10);
             *((float*)((byte*)m_driveDesc + 4)) = 0f;
             *((float*)((byte*)m_driveDesc + 8)) = 0f;
-            *((int*)((byte*)m_driveDesc + 12)) = 0x7f7fffff;
+            *((float*)((byte*)m_driveDesc + 12)) = float.MaxValue;
             *((float*)(m_driveDesc)) = 0f;
         }
         public unsafe float Spring

@@ -73,11 +73,11 @@ namespace ScriptingSystem
         {
             set
             {
-                float* ptr = (float*)value.m_vector;
-                float* num = (float*)((byte*)m_material + 20);
-                *(num) = *(ptr);
-                *(num + 1) = *(ptr + 1);
-                *(num + 2) = *(ptr + 2);
+                float* vector = (float*)value.m_vector;
+                float* direction = (float*)((byte*)m_material + 20);
+                *(direction) = *(vector);
+                *(direction + 1) = *(vector + 1);
+                *(direction + 2) = *(vector + 2);
             }
         }
         public unsafe MNxMaterialFlag Flags
@@ -117,7 +117,7 @@ namespace ScriptingSystem
                 {
                     return false;
                 }
-                if ((*((int*)((byte*)d + 0x20)) & 1) != 0)
+                if ((*((int*)((byte*)d + 0x20)) & (int)MNxMaterialFlag.NX_MF_ANISOTROPIC) != 0)
                 {
                     double x = *((float*)((byte*)d + 20));
                     double y = *((float*)((byte*)d + 20 + 4));
@@ -136,7 +136,7 @@ namespace ScriptingSystem
                         return false;
                     }
                 }
-                return (*((int*)((byte*)d + 0x24)) < 4) && (*((int*)((byte*)d + 40)) < 4);
+                return (*((int*)((byte*)d + 0x24)) < (int)MNxCombineMode.NX_CM_N_VALUES) && (*((int*)((byte*)d + 40)) < (int)MNxCombineMode.NX_CM_N_VALUES);
             }
         }
         /// <summary>

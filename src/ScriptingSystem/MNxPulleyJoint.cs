@@ -19,22 +19,22 @@ namespace ScriptingSystem
         {
             set
             {
-                float* ptr = (float*)value.m_vector;
-                float* num = (float*)((byte*)m_jointDesc + 0x6c);
-                *(num) = *(ptr);
-                *(num + 1) = *(ptr + 1);
-                *(num + 2) = *(ptr + 2);
+                float* vector = (float*)value.m_vector;
+                float* pulley = (float*)((byte*)m_jointDesc + 0x6c);
+                *(pulley) = *(vector);
+                *(pulley + 1) = *(vector + 1);
+                *(pulley + 2) = *(vector + 2);
             }
         }
         public unsafe MVector Pulley2
         {
             set
             {
-                float* ptr = (float*)value.m_vector;
-                float* num = (float*)((byte*)m_jointDesc + 120);
-                *(num) = *(ptr);
-                *(num + 1) = *(ptr + 1);
-                *(num + 2) = *(ptr + 2);
+                float* vector = (float*)value.m_vector;
+                float* pulley = (float*)((byte*)m_jointDesc + 120);
+                *(pulley) = *(vector);
+                *(pulley + 1) = *(vector + 1);
+                *(pulley + 2) = *(vector + 2);
             }
         }
         public unsafe float Distance

@@ -10,13 +10,13 @@ namespace ScriptingSystem
         {
             set
             {
-                float* A = (float*)value.m_vector;
-                NxVec3* C;
+                float* vector = (float*)value.m_vector;
+                NxVec3* dimensions;
 
-                C = (NxVec3*)(((byte*)m_shapeDesc) + 104);
-                *((float*)C) = *(A);
-                *((float*)C + 1) = *(A + 1);
-                *((float*)C + 2) = *(A + 2);
+                dimensions = (NxVec3*)(((byte*)m_shapeDesc) + 104);
+                *((float*)dimensions) = *(vector);
+                *((float*)dimensions + 1) = *(vector + 1);
+                *((float*)dimensions + 2) = *(vector + 2);
             }
         }
     }

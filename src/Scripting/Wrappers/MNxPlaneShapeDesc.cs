@@ -16,13 +16,13 @@ namespace ScriptingSystem
         {
             set
             {
-                float* A = (float*)value.m_vector;
-                NxVec3* C;
+                float* vector = (float*)value.m_vector;
+                NxVec3* normal;
 
-                C = (NxVec3*)(((byte*)m_shapeDesc) + 104);
-                *((float*)C) = *(A);
-                *((float*)C + 1) = *(A + 1);
-                *((float*)C + 2) = *(A + 2);
+                normal = (NxVec3*)(((byte*)m_shapeDesc) + 104);
+                *((float*)normal) = *(vector);
+                *((float*)normal + 1) = *(vector + 1);
+                *((float*)normal + 2) = *(vector + 2);
             }
         }
     }

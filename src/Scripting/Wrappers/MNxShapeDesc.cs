@@ -37,22 +37,22 @@ namespace ScriptingSystem
         {
             set
             {
-                float* A = (float*)value.m_matrix;
-                NxMat34* C;
+                float* matrix = (float*)value.m_matrix;
+                NxMat34* pose;
 
-                C = (NxMat34*)(((byte*)m_shapeDesc) + 8);
-                *((float*)C) = *(A);
-                *((float*)C + 1) = *(A + 4);
-                *((float*)C + 2) = *(A + 8);
-                *((float*)C + 3) = *(A + 1);
-                *((float*)C + 4) = *(A + 5);
-                *((float*)C + 5) = *(A + 9);
-                *((float*)C + 6) = *(A + 2);
-                *((float*)C + 7) = *(A + 6);
-                *((float*)C + 8) = *(A + 10);
-                *((float*)C + 9) = *(A + 12);
-                *((float*)C + 10) = *(A + 13);
-                *((float*)C + 11) = *(A + 14);
+                pose = (NxMat34*)(((byte*)m_shapeDesc) + 8);
+                *((float*)pose) = *(matrix);
+                *((float*)pose + 1) = *(matrix + 4);
+                *((float*)pose + 2) = *(matrix + 8);
+                *((float*)pose + 3) = *(matrix + 1);
+                *((float*)pose + 4) = *(matrix + 5);
+                *((float*)pose + 5) = *(matrix + 9);
+                *((float*)pose + 6) = *(matrix + 2);
+                *((float*)pose + 7) = *(matrix + 6);
+                *((float*)pose + 8) = *(matrix + 10);
+                *((float*)pose + 9) = *(matrix + 12);
+                *((float*)pose + 10) = *(matrix + 13);
+                *((float*)pose + 11) = *(matrix + 14);
             }
         }
         public unsafe ushort ShapeFlags

@@ -21,7 +21,7 @@ namespace ScriptingSystem
             *((uint*)((byte*)m_particles + 12)) = maxParticles; // as initial data, the buffer seeds all its positions
             ParticlePos = new MVector((Vector*)*((int*)((byte*)m_particles + 4)));
         }
-        private unsafe void ibr()
+        private unsafe void FreeParticles()
         {
             if (m_particles != null)
             {
@@ -47,7 +47,7 @@ namespace ScriptingSystem
         {
             if (disposing == false)
             {
-                ibr();
+                FreeParticles();
             }
         }
     }

@@ -107,10 +107,9 @@ namespace ScriptingSystem
         }
 
 
-        // BEGIN DISPOSE BLOCK
-        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
+        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (a)
+            if (disposing)
             {
                 NovodexCloth.DestroyNovodexCloth(novodexCloth);
             }
@@ -121,7 +120,6 @@ namespace ScriptingSystem
             Dispose(true);
             GC.SuppressFinalize(this);
         }
-        // END DISPOSE BLOCK
 
     }
 

@@ -32,9 +32,9 @@ namespace ScriptingSystem
       pose[8] = 1.0f;
 
       desc->frameShape = null;
-      desc->type = 1;
+      desc->type = (int)MNxEmitterType.NX_FE_CONSTANT_PRESSURE;
       desc->maxParticles = 0;
-      desc->shape = 1;
+      desc->shape = (int)MNxEmitterShape.NX_FE_RECTANGULAR;
       desc->dimensionX = 1.0f;
       desc->dimensionY = 1.0f;
       desc->randomPos.z = 0.0f;
@@ -49,7 +49,7 @@ namespace ScriptingSystem
       desc->name = null;
     }
 
-    private unsafe void FluidEmitterDescLDestructor()
+    private unsafe void FreeFluidEmitterDesc()
     {
       if (m_fluidemitterdesc != null)
       {
@@ -259,7 +259,7 @@ namespace ScriptingSystem
       {
           return false;
       }
-      if (((uint)_this->flags & (uint)NxFluidEmitterFlag.NX_FEF_BROKEN_ACTOR_REF) != 0)
+      if ((_this->flags & (uint)NxFluidEmitterFlag.NX_FEF_BROKEN_ACTOR_REF) != 0)
       {
           return false;
       }
@@ -304,7 +304,7 @@ namespace ScriptingSystem
       {
         unsafe
         {
-          FluidEmitterDescLDestructor();
+          FreeFluidEmitterDesc();
         }
       }
     }

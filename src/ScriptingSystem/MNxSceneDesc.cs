@@ -23,8 +23,7 @@ namespace ScriptingSystem
         {
             get
             {
-                MVector mVector = new MVector((Vector*)&sceneDesc->gravity);
-                return mVector;
+                return new MVector((Vector*)&sceneDesc->gravity);
             }
         }
 

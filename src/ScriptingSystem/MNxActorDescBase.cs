@@ -29,10 +29,10 @@ namespace ScriptingSystem
                 {
                     byte* raw = (byte*) ptr1;
                     Module1.memset(raw + 0x30, 0, 76 - 0x30);
-                    byte* ptr2 = raw + 0x24;
-                    *(((float*)(ptr2 + 8))) = (float) 0;
-                    *(((float*)(ptr2 + 4))) = (float) 0;
-                    *((float*) ptr2) = (float) 0;
+                    byte* translation = raw + 0x24;
+                    *(((float*)(translation + 8))) = (float) 0;
+                    *(((float*)(translation + 4))) = (float) 0;
+                    *((float*) translation) = (float) 0;
                     *((float*) raw) = (float) 1;
                     *(((float*)(raw + 4))) = (float) 0;
                     *(((float*)(raw + 8))) = (float) 0;
@@ -84,10 +84,10 @@ namespace ScriptingSystem
         {
             get
             {
-                uint num1 = (uint) (*((int*)((byte*) m_actorDesc + 0x30)));
-                if (num1 != 0)
+                uint bodyAddress = (uint) (*((int*)((byte*) m_actorDesc + 0x30)));
+                if (bodyAddress != 0)
                 {
-                    return new MNxBodyDesc((NxBodyDesc*) num1);
+                    return new MNxBodyDesc((NxBodyDesc*) bodyAddress);
                 }
                 return null;
             }
@@ -149,7 +149,7 @@ namespace ScriptingSystem
                 uint bodyAddress = (uint) (*((int*)(desc + 0x30)));
                 if (bodyAddress != 0)
                 {
-                    byte* body = (byte*) (NxBodyDesc*) bodyAddress;
+                    byte* body = (byte*) bodyAddress;
                     if (*((float*)(body + 60)) < 0f
                         || *((float*)(body + 0x58)) < 0f
                         || *((float*)(body + 0x5c)) < 0f

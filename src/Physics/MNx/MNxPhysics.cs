@@ -63,11 +63,11 @@ namespace ScriptingSystem
 
         public static unsafe MNxActor CreateNxActor(MNxActorDescBase nxActorDesc, MActor Parent, int AdditionScene)
         {
-            NxActor* ptr0 = Instance->CreateNxActor(Instance->GetScene(AdditionScene), 
+            NxActor* nativeActor = Instance->CreateNxActor(Instance->GetScene(AdditionScene), 
                         nxActorDesc.m_actorDesc, MNxActor.s_nxActorsIndex);
-            if ( ptr0 != null)
+            if ( nativeActor != null)
             { 
-                MNxActor actor = new MNxActor(ptr0);
+                MNxActor actor = new MNxActor(nativeActor);
                 actor.Parent = Parent;
                 MNxActor.s_nxActors.Add(MNxActor.s_nxActorsIndex, actor);
                 MNxActor.s_nxActorsIndex++;
@@ -78,10 +78,10 @@ namespace ScriptingSystem
 
         public static unsafe MNxActor CreateNxActor(MNxActorDescBase nxActorDesc, MActor Parent)
         {
-            NxActor* ptr0 = Instance->CreateNxActor(Instance->GetScene(), nxActorDesc.m_actorDesc, MNxActor.s_nxActorsIndex);
-            if ( ptr0 != null)
+            NxActor* nativeActor = Instance->CreateNxActor(Instance->GetScene(), nxActorDesc.m_actorDesc, MNxActor.s_nxActorsIndex);
+            if ( nativeActor != null)
             { 
-                MNxActor actor = new MNxActor(ptr0);
+                MNxActor actor = new MNxActor(nativeActor);
                 actor.Parent = Parent;
                 MNxActor.s_nxActors.Add(MNxActor.s_nxActorsIndex, actor);
                 MNxActor.s_nxActorsIndex++;
@@ -92,10 +92,10 @@ namespace ScriptingSystem
 
         public static unsafe MNxActor CreateNxActor(MNxActorDescBase nxActorDesc)
         {
-            NxActor* ptr0 = Instance->CreateNxActor(Instance->GetScene(), nxActorDesc.m_actorDesc, MNxActor.s_nxActorsIndex);
-            if ( ptr0 != null)
+            NxActor* nativeActor = Instance->CreateNxActor(Instance->GetScene(), nxActorDesc.m_actorDesc, MNxActor.s_nxActorsIndex);
+            if ( nativeActor != null)
             { 
-                MNxActor actor = new MNxActor(ptr0);
+                MNxActor actor = new MNxActor(nativeActor);
                 MNxActor.s_nxActors.Add(MNxActor.s_nxActorsIndex, actor);
                 MNxActor.s_nxActorsIndex++;
                 return actor;
@@ -125,11 +125,11 @@ namespace ScriptingSystem
 
         public static unsafe MNxActor CreateNxActorFx(MNxActorDescBase nxActorDesc, MActor Parent)
         {
-            NxActor* ptr0 = Instance->CreateNxActor(Instance->GetFxScene(), 
+            NxActor* nativeActor = Instance->CreateNxActor(Instance->GetFxScene(), 
                         nxActorDesc.m_actorDesc, MNxActor.s_nxActorsIndex);
-            if ( ptr0 != null)
+            if ( nativeActor != null)
             { 
-                MNxActor actor = new MNxActor(ptr0);
+                MNxActor actor = new MNxActor(nativeActor);
                 actor.Parent = Parent;
                 MNxActor.s_nxActors.Add(MNxActor.s_nxActorsIndex, actor);
                 MNxActor.s_nxActorsIndex++;
@@ -140,11 +140,11 @@ namespace ScriptingSystem
 
         public static unsafe MNxActor CreateNxActorFx(MNxActorDescBase nxActorDesc)
         {
-            NxActor* ptr0 = Instance->CreateNxActor(Instance->GetFxScene(), 
+            NxActor* nativeActor = Instance->CreateNxActor(Instance->GetFxScene(), 
                         nxActorDesc.m_actorDesc, MNxActor.s_nxActorsIndex);
-            if ( ptr0 != null)
+            if ( nativeActor != null)
             { 
-                MNxActor actor = new MNxActor(ptr0);
+                MNxActor actor = new MNxActor(nativeActor);
                 MNxActor.s_nxActors.Add(MNxActor.s_nxActorsIndex, actor);
                 MNxActor.s_nxActorsIndex++;
                 return actor;
@@ -174,21 +174,21 @@ namespace ScriptingSystem
 
         public static unsafe MNxSpringAndDamperEffector CreateSpringAndDamperEffector(MNxSpringAndDamperEffectorDesc desc)
         {
-            NxSpringAndDamperEffector* ptr0 = Instance->CreateSpringAndDamperEffector(desc.m_sadeDesc);
-            return ptr0 != null ? new MNxSpringAndDamperEffector(ptr0) : null;
+            NxSpringAndDamperEffector* effector = Instance->CreateSpringAndDamperEffector(desc.m_sadeDesc);
+            return effector != null ? new MNxSpringAndDamperEffector(effector) : null;
         }
 
         public static unsafe void DestroyNxActor(MNxActor nxActor)
         {
-            NxActor* ptr0 = nxActor.m_actor;
-            if (ptr0 != null)
+            NxActor* nativeActor = nxActor.m_actor;
+            if (nativeActor != null)
             {
-                NxActorData* ptr1 = (NxActorData*)ptr0->userData;
-                if (ptr1 != null)
+                NxActorData* actorData = nativeActor->userData;
+                if (actorData != null)
                 {
-                    if ( MNxActor.s_nxActors.Contains(ptr1->Index))
+                    if ( MNxActor.s_nxActors.Contains(actorData->Index))
                     {
-                         MNxActor.s_nxActors.Remove(ptr1->Index);
+                         MNxActor.s_nxActors.Remove(actorData->Index);
                     }
                 }
                 nxActor.UserObject = null;
@@ -273,10 +273,10 @@ namespace ScriptingSystem
 
         public static unsafe MNxShape ContactGetShape(int PairIndex)
         {
-            NxShape* ptr0 = ContactReport->ContactGetShape(PairIndex);
-            if (ptr0 != null)
+            NxShape* shape = ContactReport->ContactGetShape(PairIndex);
+            if (shape != null)
             {
-                return new MNxShape(ptr0);
+                return new MNxShape(shape);
             }
             else
             {

@@ -28,7 +28,7 @@ namespace ScriptingSystem
       m_fluiddesc->emitters.pushBack(emitter.m_fluidemitterdesc);
     }
 
-    private unsafe void FluidDescLDestructor()
+    private unsafe void FreeFluidDesc()
     {
       if (m_fluiddesc != null)
       {
@@ -67,7 +67,7 @@ namespace ScriptingSystem
       desc->staticCollisionAdhesion = 0.05f;
       desc->dynamicCollisionRestitution = 1.0f;
       desc->dynamicCollisionAdhesion = 0.5f;
-      desc->simulationMethod = 1;
+      desc->simulationMethod = (int)MNxFluidSimulationMethod.NX_F_SPH;
       desc->collisionMethod = 3;
 
       desc->initialParticleData = default(NxParticleData);
@@ -382,7 +382,7 @@ namespace ScriptingSystem
       {
         unsafe
         {
-          FluidDescLDestructor();
+          FreeFluidDesc();
         }
       }
 

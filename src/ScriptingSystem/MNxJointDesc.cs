@@ -49,7 +49,7 @@ namespace ScriptingSystem
                     onrun = true;
                 }
                 else
-                    m_sadeDesc = (NxSpringAndDamperEffectorDesc *)null;
+                    m_sadeDesc = null;
             }
             finally
             {
@@ -228,7 +228,7 @@ namespace ScriptingSystem
                 if (b != 0)
                     return new MNxActor((NxActor*)b);
                 else
-                    return (MNxActor)null;
+                    return null;
 			}
 
 			set
@@ -250,7 +250,7 @@ namespace ScriptingSystem
 				if (actor != 0)
 					return new MNxActor((NxActor*)actor);
 				else
-					return (MNxActor)null;
+					return null;
 			}
 
 			set
@@ -328,7 +328,7 @@ namespace ScriptingSystem
 			d->jointFlags = 2U; // NX_JF_VISUALIZATION
 			m_jointDesc = d;
 		}
-		private unsafe void ibg()
+		private unsafe void FreeDescriptor()
 		{
 			Module1.delete((void*)m_jointDesc);
 			m_jointDesc = null;
@@ -345,7 +345,7 @@ namespace ScriptingSystem
 				if (actor != 0)
 					return new MNxActor((NxActor*)actor);
 				else
-					return (MNxActor)null;
+					return null;
 			}
 
 			set
@@ -367,7 +367,7 @@ namespace ScriptingSystem
 				if (actor != 0)
 					return new MNxActor((NxActor*)actor);
 				else
-					return (MNxActor)null;
+					return null;
 			}
 
 			set
@@ -517,7 +517,7 @@ namespace ScriptingSystem
 		{
 			if (!(disposing))
 			{
-                this.ibg();
+                this.FreeDescriptor();
 			}
 		}
     }
@@ -541,14 +541,14 @@ namespace ScriptingSystem
 
                 if (v != null)
                 {
-                    v->spring = (float)spring;
-                    v->damper = (float)damper;
-                    v->targetValue = (float)targetValue;
+                    v->spring = spring;
+                    v->damper = damper;
+                    v->targetValue = targetValue;
                     this.m_springDesc = v;  // take value after all inits...
                     onrun = true;
                 }
                 else
-                    this.m_springDesc = (NxSpringDesc*)null;
+                    this.m_springDesc = null;
             }
             finally
             {
@@ -574,7 +574,7 @@ namespace ScriptingSystem
                     onrun = true;
                 }
                 else
-                    this.m_springDesc = (NxSpringDesc*)null;
+                    this.m_springDesc = null;
             }
             finally
             {
@@ -702,14 +702,14 @@ namespace ScriptingSystem
                 if (v != null)
                 {
 
-                    v->velTarget = (float)velTarget;
-                    v->maxForce = (float)maxForce;
+                    v->velTarget = velTarget;
+                    v->maxForce = maxForce;
                     v->freeSpin = freeSpin ? 1U : 0U;
                     m_motorDesc = v;
                     onrun = true;
                 }
                 else
-                    m_motorDesc = (NxMotorDesc*)null;
+                    m_motorDesc = null;
             }
             finally
             {
@@ -729,14 +729,14 @@ namespace ScriptingSystem
                 if (v != null)
                 {
 
-                    v->velTarget = (float)float.MaxValue;
+                    v->velTarget = float.MaxValue;
                     v->maxForce = (float)0.0;
                     v->freeSpin = 0U;
                     m_motorDesc = v;
                     onrun = true;
                 }
                 else
-                    m_motorDesc = (NxMotorDesc*)null;
+                    m_motorDesc = null;
             }
             finally
             {
@@ -791,11 +791,11 @@ namespace ScriptingSystem
 				byte t;
                 NxMotorDesc *v;
                 v = m_motorDesc;
-				if ((uint)v->freeSpin == 0)
-					t = (byte)0;
+				if (v->freeSpin == 0)
+					t = 0;
 				else
-					t = (byte)1;
-				return (byte)t == 1;
+					t = 1;
+				return t == 1;
 			}
 
 			[param: MarshalAs(UnmanagedType.U1)]
@@ -879,7 +879,7 @@ namespace ScriptingSystem
                     onrun = true;
                 }
                 else
-                    m_limitDesc = (NxJointLimitDesc*)null;
+                    m_limitDesc = null;
             }
             finally
             {
@@ -1020,7 +1020,7 @@ namespace ScriptingSystem
                     onrun = true;
                 }
                 else
-                    m_limitDesc = (NxJointLimitSoftDesc*)null;
+                    m_limitDesc = null;
             }
             finally
             {
@@ -1183,7 +1183,7 @@ namespace ScriptingSystem
                     onrun = true;
                 }
                 else
-                    m_limitPairDesc = (NxJointLimitSoftPairDesc*)null;
+                    m_limitPairDesc = null;
             }
             finally
             {
@@ -1293,7 +1293,7 @@ namespace ScriptingSystem
                     onrun = true;
                 }
                 else
-                    this.m_limitPairDesc = (NxJointLimitPairDesc*)null;
+                    this.m_limitPairDesc = null;
             }
             finally
             {

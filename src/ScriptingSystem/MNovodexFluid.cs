@@ -81,13 +81,12 @@ namespace ScriptingSystem
         {
             get
             {
-                MNxFluidEmitter[] m = new MNxFluidEmitter[m_fluid->mFluidEmitters.size()];
+                MNxFluidEmitter[] emitters = new MNxFluidEmitter[m_fluid->mFluidEmitters.size()];
                 for (int i = 0; i < m_fluid->mFluidEmitters.size(); i++)
                 {
-                    MNxFluidEmitter mEmitter = new MNxFluidEmitter(m_fluid->mFluidEmitters[i]);
-                    m[i] = mEmitter;
+                    emitters[i] = new MNxFluidEmitter(m_fluid->mFluidEmitters[i]);
                 }
-                return m;
+                return emitters;
             }
         }
         private void DisposeUnmanaged()

@@ -18,7 +18,7 @@ namespace ScriptingSystem
     {
       get
       {
-        return (uint)(((((uint)(m_FluidSpriteLayer->spriteAlpha * 255d)) << 8 |(uint)(m_FluidSpriteLayer->spriteRed * 255d)) << 8 |(uint)(m_FluidSpriteLayer->spriteGreen * 255d)) << 8 | (uint)(m_FluidSpriteLayer->spriteBlue * 255d));
+        return ((((uint)(m_FluidSpriteLayer->spriteAlpha * 255d)) << 8 |(uint)(m_FluidSpriteLayer->spriteRed * 255d)) << 8 |(uint)(m_FluidSpriteLayer->spriteGreen * 255d)) << 8 | (uint)(m_FluidSpriteLayer->spriteBlue * 255d);
       }
     }
 

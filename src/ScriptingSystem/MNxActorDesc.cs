@@ -27,7 +27,7 @@ namespace ScriptingSystem
         }
         public unsafe void SetToDefault()
         {
-            byte* desc = (byte*) (NxActorDesc*) m_actorDesc;
+            byte* desc = (byte*) m_actorDesc;
             *((int*)(desc + 0x30)) = 0;
             *((float*)(desc + 0x34)) = 0f;
             *((float*) desc) = 1f;

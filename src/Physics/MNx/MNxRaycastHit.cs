@@ -92,14 +92,12 @@ namespace ScriptingSystem
             }
         }
 
-        // BEGIN DISPOSE BLOCK
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (!a)
+            if (!disposing)
             {
                 Destructor();
             }
         }
-        // END DISPOSE BLOCK
     }
 }

@@ -92,19 +92,17 @@ namespace ScriptingSystem
             }
         }
 
-        // BEGIN DISPOSE BLOCK
         ~MNxGroupsMask()
         {
             Dispose(false);
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (!a)
+            if (!disposing)
             {
                 Destructor();
             }
         }
-        // END DISPOSE BLOCK
     }
 }
