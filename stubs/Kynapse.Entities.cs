@@ -498,7 +498,7 @@ public static unsafe class KynapseEntities
         }
         Apply(e, b->m_action, dt);
         if (b->m_action->m_managed != 0 && e->m_userData != 0) Module1.SSystemActionApplyEntityAction(b->m_action, (CEntity*)e);
-        Module1.hos((CAction*)b->m_action);
+        Module1.ActionReset((CAction*)b->m_action);
     }
 
     static void UpdateInfos(IntPtr[] world)
@@ -740,14 +740,14 @@ static unsafe partial class Kyap
 internal unsafe partial class Module1
 {
     // CAction::Reset: the attributes are no longer up to date
-    internal static void hos(CAction* action)
+    internal static void ActionReset(CAction* action)
     {
         KynapseAction* a = (KynapseAction*)action;
         a->m_speed->m_upToDate = 0; a->m_rotate->m_upToDate = 0; a->m_shoot->m_upToDate = 0; a->m_verticalSpeed->m_upToDate = 0;
         a->m_shoot->m_on = 0;
     }
     // CEntityVisualAcuteness::SetVisibilityAngle, kept within a full turn
-    internal static void hot(CEntityVisualAcuteness* attribute, float angle)
+    internal static void EntityVisualAcutenessSetAngle(CEntityVisualAcuteness* attribute, float angle)
     {
         *(float*)((byte*)attribute + 8) = Math.Max(0f, Math.Min(angle, (float)(2 * Math.PI)));
     }

@@ -251,7 +251,7 @@ internal unsafe partial class Module1
         KynapseEntity* e = (KynapseEntity*)entity;
         e->m_speed = 0f;
         int brain = *(int*)((byte*)e + 24), action = brain != 0 ? *(int*)(brain + 24) : 0;   // 32-bit slots
-        if (action != 0) hos((CAction*)action);
+        if (action != 0) ActionReset((CAction*)action);
     }
 
     // CPathObject: an edge concerns the path object when it is an edge of the graph asked about

@@ -711,7 +711,7 @@ static unsafe partial class CAi
 
     internal static bool ShowDebugInfo(KynapseAI* ai) { return Module1.KynapseAIGetShowDebugInfo(ai); }
 
-    internal static void sShowDebugInfo(KynapseAI* ai, bool value) { Module1.KynapseAISetShowDebugInfo(ai, value); }
+    internal static void SetShowDebugInfo(KynapseAI* ai, bool value) { Module1.KynapseAISetShowDebugInfo(ai, value); }
 
     internal static void SetWorld(KynapseAI* ai, World* world) { Module1.KynapseAISetWorld(ai, world); }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ScriptingSystem;
 using Xunit;
 
-// Jobs 18 and 19: AI entities with attributes, brains, actions, agents, path finding, services, teams,
+// AI entities with attributes, brains, actions, agents, path finding, services, teams,
 // point locks, entity infos and removal, as a game script uses them; the AI update is MKynapseAI.Update.
 public unsafe class AIEntitiesTests
 {

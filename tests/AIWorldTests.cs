@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 using ScriptingSystem;
 using Xunit;
 
-// Job 17: the AI world, its graphs (map builder working graph, vertices, edges), A*, gaps, graph
+// The AI world, its graphs (map builder working graph, vertices, edges), A*, gaps, graph
 // manager and traversals, and the MapPath grid, through the MKynapse* wrappers on the Kynapse stand-in.
 public unsafe class AIWorldTests
 {

@@ -34,7 +34,7 @@ namespace ScriptingSystem
 		}
 		unsafe public bool IsManaged(MKynapseEntity entity)
 		{
-			return (bool)(entity.m_kyEntity->m_eventReactionId==
+			return (entity.m_kyEntity->m_eventReactionId==
 				(((CNearestSeenEnemyEntityInfo*)m_EntityInfo))->m_eventReactionId);
 		}
 	    unsafe public void SetMaxLoopCount(uint count)
@@ -61,8 +61,7 @@ namespace ScriptingSystem
 			KynapseEntity *working  = workingEntity.m_kyEntity;
 			uint index = Kyap.CSightEntityInfo_GetIndex(info,(CEntity*)working,(CEntity*)observed);
 			uint cell  = Kyap.CWorldEntityInfo_Get2dCellIndexFromIndex(info->m_usedList,index);
-			float date = Kyap.CEntityInfoManager_GetDate(info->m_owner, cell);
-			return date;
+			return Kyap.CEntityInfoManager_GetDate(info->m_owner, cell);
 		}
 		unsafe public bool IsManaged(MKynapseEntity workingEntity,MKynapseEntity observedEntity)
 		{
@@ -105,8 +104,7 @@ namespace ScriptingSystem
 			KynapseEntity *working  = workingEntity.m_kyEntity;
 			uint index = Kyap.CVisibilityEntityInfo_GetIndex(info,(CEntity*)working,(CEntity*)observed);
 			uint cell  = Kyap.CWorldEntityInfo_Get2dCellIndexFromIndex(info->m_usedList,index);
-			float date = Kyap.CEntityInfoManager_GetDate(info->m_owner,cell);
-			return date;
+			return Kyap.CEntityInfoManager_GetDate(info->m_owner,cell);
 		}
 		unsafe public bool IsManaged(MKynapseEntity workingEntity,MKynapseEntity observedEntity)
 		{
@@ -137,7 +135,7 @@ namespace ScriptingSystem
 		}
 		unsafe public bool IsManaged(MKynapseEntity entity)
 		{
-			return (bool)(entity.m_kyEntity->m_eventReactionId==
+			return (entity.m_kyEntity->m_eventReactionId==
 				(((CNearestReachableVertexEntityInfo*)m_EntityInfo))->m_eventReactionId);
 		}
 	}
@@ -156,8 +154,7 @@ namespace ScriptingSystem
 			KynapseEntity *working=workingEntity.m_kyEntity;
 			uint index= Kyap.CDistanceEntityInfo_GetIndex(info,(CEntity*)working,(CEntity*)observed);
 			uint cell= Kyap.CWorldEntityInfo_Get2dCellIndexFromIndex(info->m_usedList,index);
-			float date= Kyap.CEntityInfoManager_GetDate(info->m_owner,cell);
-			return date;
+			return Kyap.CEntityInfoManager_GetDate(info->m_owner,cell);
 		}
 		unsafe public bool IsManaged(MKynapseEntity workingEntity,MKynapseEntity observedEntity)
 		{
@@ -204,8 +201,7 @@ namespace ScriptingSystem
 			KynapseEntity *working=workingEntity.m_kyEntity;
 			uint index= Kyap.CHostilityEntityInfo_GetIndex(info,(CEntity*)working,(CEntity*)observed);
 			uint cell= Kyap.CWorldEntityInfo_Get2dCellIndexFromIndex(info->m_usedList,index);
-			float date= Kyap.CEntityInfoManager_GetDate(info->m_owner,cell);
-			return date;
+			return Kyap.CEntityInfoManager_GetDate(info->m_owner,cell);
 		}
 		unsafe public bool IsManaged(MKynapseEntity workingEntity,MKynapseEntity observedEntity)
 		{
@@ -236,7 +232,7 @@ namespace ScriptingSystem
 		}
 		unsafe public bool IsManaged(MKynapseEntity entity)
 		{
-			return (bool)(entity.m_kyEntity->m_eventReactionId==
+			return (entity.m_kyEntity->m_eventReactionId==
 				(((CNearestEntityEntityInfo*)m_EntityInfo))->m_eventReactionId);
 		}
 	    unsafe public void SetMaxLoopCount(uint count)
@@ -263,7 +259,7 @@ namespace ScriptingSystem
 		}
 		unsafe public bool IsManaged(MKynapseEntity entity)
 		{
-			return (bool)(entity.m_kyEntity->m_eventReactionId==
+			return (entity.m_kyEntity->m_eventReactionId==
 				(((CNearestEnemyEntityInfo*)m_EntityInfo))->m_eventReactionId);
 		}
 	    unsafe public void SetMaxLoopCount(uint count)
@@ -290,7 +286,7 @@ namespace ScriptingSystem
 		}
 		unsafe public bool IsManaged(MKynapseEntity entity)
 		{
-			return (bool)(entity.m_kyEntity->m_eventReactionId==
+			return (entity.m_kyEntity->m_eventReactionId==
 				(((CNearestVisibleEntityEntityInfo*)m_EntityInfo))->m_eventReactionId);
 		}
 	    unsafe public void SetMaxLoopCount(uint count)
@@ -317,7 +313,7 @@ namespace ScriptingSystem
 		}
 		unsafe public bool IsManaged(MKynapseEntity entity)
 		{
-			return (bool)(entity.m_kyEntity->m_eventReactionId==
+			return (entity.m_kyEntity->m_eventReactionId==
 				(((CNearestVisibleEnemyEntityInfo*)m_EntityInfo))->m_eventReactionId);
 		}
 	    unsafe public void SetMaxLoopCount(uint count)
@@ -344,7 +340,7 @@ namespace ScriptingSystem
 		}
 		unsafe public bool IsManaged(MKynapseEntity entity)
 		{
-			return (bool)(entity.m_kyEntity->m_eventReactionId==
+			return (entity.m_kyEntity->m_eventReactionId==
 				(((CNearestSeenEntityEntityInfo*)m_EntityInfo))->m_eventReactionId);
 		}
 	    unsafe public void SetMaxLoopCount(uint count)

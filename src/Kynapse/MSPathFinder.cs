@@ -31,7 +31,7 @@ namespace ScriptingSystem
 		}
 		public unsafe MKynapseSpatialGraph GetGraph()
 		{
-			return new MKynapseSpatialGraph((int)((IPathFinder*)this.m_kyService)->m_graphAndBank);
+			return new MKynapseSpatialGraph(((IPathFinder*)this.m_kyService)->m_graphAndBank);
 		}
 		public unsafe MKynapsePath GetPath()
 		{

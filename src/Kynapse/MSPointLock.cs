@@ -22,8 +22,7 @@ namespace ScriptingSystem
 		}
 		public unsafe float GetExpirationDate()
 		{
-			float date=m_PointLock->m_expirationDate;
-			return date;
+			return m_PointLock->m_expirationDate;
 		}
 	}
 }

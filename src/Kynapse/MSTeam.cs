@@ -24,7 +24,7 @@ namespace ScriptingSystem
 
 	   unsafe public bool IsTeamValid()
 		{
-			return (byte)((m_Team==null)?0:1)!=0;
+			return ((m_Team==null)?0:1)!=0;
 		}
 
 	   unsafe public uint GetIndex()
@@ -59,7 +59,7 @@ namespace ScriptingSystem
 			KynapseEntity *entity=((CAttackTeam*)m_Team)->m_target;
 			if(entity!=null)
 			{
-				int index=(int)entity->m_entityWorldIndex;
+				int index=entity->m_entityWorldIndex;
 				return (MKynapseEntity)(MKynapseEntity.s_entities[index]);
 			}
 			return null;

@@ -104,7 +104,7 @@ public partial class MKynapseAI
 	public static unsafe bool ShowDebugInfo
 	{
         get { return CAi.ShowDebugInfo(IA()); }
-        set { CAi.sShowDebugInfo(IA(), value); }
+        set { CAi.SetShowDebugInfo(IA(), value); }
 	}
 
 	/// <summary>

@@ -26,11 +26,11 @@ namespace ScriptingSystem
         {
             KynapseAction* action = (KynapseAction*)*(int*)((byte*)brain.GetUnmanagedBrain() + 24);
             this.m_action = (Kaim.CAction*) action;
-            int num = s_actionsKey;
-            *(int*)((byte*)action + 12) = num;
+            int key = s_actionsKey;
+            *(int*)((byte*)action + 12) = key;
             *(sbyte*)((byte*)action + 16) = 1;
             s_actions.Add(s_actionsKey, this);
-            s_actionsKey = num + 1;
+            s_actionsKey = key + 1;
         }
 
         public unsafe MKynapseAction(MKynapseAgent agent)
@@ -39,17 +39,17 @@ namespace ScriptingSystem
         }
 
         // the attributes the native action holds, by MActionAttribute kind
-        public MKynapseActionRotate Rotate { get { return new MKynapseActionRotate(Kyap.CAction_GetAttribute(this.m_action, 0)); } }
-        public MKynapseActionSpeed Speed { get { return new MKynapseActionSpeed(Kyap.CAction_GetAttribute(this.m_action, 1)); } }
-        public MKynapseActionShoot Shoot { get { return new MKynapseActionShoot(Kyap.CAction_GetAttribute(this.m_action, 2)); } }
-        public MKynapseActionTorsoRotate TorsoRotate { get { return new MKynapseActionTorsoRotate(Kyap.CAction_GetAttribute(this.m_action, 3)); } }
-        public MKynapseActionAcceleration Acceleration { get { return new MKynapseActionAcceleration(Kyap.CAction_GetAttribute(this.m_action, 4)); } }
-        public MKynapseActionActive Active { get { return new MKynapseActionActive(Kyap.CAction_GetAttribute(this.m_action, 5)); } }
-        public MKynapseActionCrouch Crouch { get { return new MKynapseActionCrouch(Kyap.CAction_GetAttribute(this.m_action, 6)); } }
-        public MKynapseActionHeadRotate HeadRotate { get { return new MKynapseActionHeadRotate(Kyap.CAction_GetAttribute(this.m_action, 7)); } }
-        public MKynapseActionJump Jump { get { return new MKynapseActionJump(Kyap.CAction_GetAttribute(this.m_action, 8)); } }
-        public MKynapseActionSteering Steering { get { return new MKynapseActionSteering(Kyap.CAction_GetAttribute(this.m_action, 9)); } }
-        public MKynapseActionVerticalSpeed VerticalSpeed { get { return new MKynapseActionVerticalSpeed(Kyap.CAction_GetAttribute(this.m_action, 10)); } }
+        public MKynapseActionRotate Rotate { get { return new MKynapseActionRotate(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.Rotate)); } }
+        public MKynapseActionSpeed Speed { get { return new MKynapseActionSpeed(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.Speed)); } }
+        public MKynapseActionShoot Shoot { get { return new MKynapseActionShoot(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.Shoot)); } }
+        public MKynapseActionTorsoRotate TorsoRotate { get { return new MKynapseActionTorsoRotate(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.TorsoRotate)); } }
+        public MKynapseActionAcceleration Acceleration { get { return new MKynapseActionAcceleration(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.Acceleration)); } }
+        public MKynapseActionActive Active { get { return new MKynapseActionActive(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.Active)); } }
+        public MKynapseActionCrouch Crouch { get { return new MKynapseActionCrouch(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.Crouch)); } }
+        public MKynapseActionHeadRotate HeadRotate { get { return new MKynapseActionHeadRotate(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.HeadRotate)); } }
+        public MKynapseActionJump Jump { get { return new MKynapseActionJump(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.Jump)); } }
+        public MKynapseActionSteering Steering { get { return new MKynapseActionSteering(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.Steering)); } }
+        public MKynapseActionVerticalSpeed VerticalSpeed { get { return new MKynapseActionVerticalSpeed(Kyap.CAction_GetAttribute(this.m_action, (int)MActionAttribute.VerticalSpeed)); } }
 
         public virtual void ApplyEntityAction(MActor actor)
         {
@@ -57,7 +57,7 @@ namespace ScriptingSystem
 
         public unsafe void Reset()
         {
-            Module1.hos(this.m_action);
+            Module1.ActionReset(this.m_action);
         }
     }
 }

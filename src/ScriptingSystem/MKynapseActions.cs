@@ -92,8 +92,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.AsRotate() + 8);
-                return num;
+                return *(float*)((byte*)this.AsRotate() + 8);
             }
             set
             {
@@ -114,8 +113,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.AsSpeed() + 8);
-                return num;
+                return *(float*)((byte*)this.AsSpeed() + 8);
 
             }
             set
@@ -161,8 +159,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.AsTorsoRotate() + 12);
-                return num;
+                return *(float*)((byte*)this.AsTorsoRotate() + 12);
             }
             set
             {
@@ -184,8 +181,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.AsAcceleration() + 8);
-                return num;
+                return *(float*)((byte*)this.AsAcceleration() + 8);
             }
             set
             {
@@ -252,8 +248,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.AsHeadRotate() + 12);
-                return num;
+                return *(float*)((byte*)this.AsHeadRotate() + 12);
             }
             set
             {
@@ -266,8 +261,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.AsHeadRotate() + 8);
-                return num;
+                return *(float*)((byte*)this.AsHeadRotate() + 8);
             }
             set
             {
@@ -310,8 +304,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.AsSteering() + 8);
-                return num;
+                return *(float*)((byte*)this.AsSteering() + 8);
             }
             set
             {
@@ -331,8 +324,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.AsVerticalSpeed() + 8);
-                return num;
+                return *(float*)((byte*)this.AsVerticalSpeed() + 8);
             }
             set
             {

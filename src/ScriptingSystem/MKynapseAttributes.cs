@@ -24,8 +24,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.m_attribute + 4);
-                return num;
+                return *(float*)((byte*)this.m_attribute + 4);
             }
             set
             {
@@ -65,8 +64,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.m_attribute + 4);
-                return num;
+                return *(float*)((byte*)this.m_attribute + 4);
             }
             set
             {
@@ -78,12 +76,11 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.m_attribute + 8);
-                return num;
+                return *(float*)((byte*)this.m_attribute + 8);
             }
             set
             {
-                Module1.hot((CEntityVisualAcuteness*)this.m_attribute, value);
+                Module1.EntityVisualAcutenessSetAngle((CEntityVisualAcuteness*)this.m_attribute, value);
             }
         }
     }
@@ -98,8 +95,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.m_attribute + 4);
-                return num;
+                return *(float*)((byte*)this.m_attribute + 4);
             }
             set
             {
@@ -171,8 +167,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.m_attribute + 4);
-                return num;
+                return *(float*)((byte*)this.m_attribute + 4);
             }
             set
             {
@@ -191,8 +186,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.m_attribute + 4);
-                return num;
+                return *(float*)((byte*)this.m_attribute + 4);
             }
             set
             {
@@ -211,8 +205,7 @@ namespace ScriptingSystem
         {
             get
             {
-                float num = *(float*)((byte*)this.m_attribute + 4);
-                return num;
+                return *(float*)((byte*)this.m_attribute + 4);
             }
             set
             {

@@ -21,11 +21,11 @@ namespace ScriptingSystem
             this.m_action = entity.m_Action;
             this.m_kyBrain = *(Kaim.CBrain**)((byte*)entity.m_kyEntity + 24);
             Kaim.CBrain* brainPtr1 = this.m_kyBrain;
-            int num =  s_brainsKey;
-            *(int*)((byte*)brainPtr1 + 28) = num;
+            int key =  s_brainsKey;
+            *(int*)((byte*)brainPtr1 + 28) = key;
             *(sbyte*)((byte*)brainPtr1 + 32) = 1;
             s_brains.Add(s_brainsKey, this);
-            s_brainsKey = num + 1;
+            s_brainsKey = key + 1;
         }
 
         public unsafe Kaim.CBrain* GetUnmanagedBrain()

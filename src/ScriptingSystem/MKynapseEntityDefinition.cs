@@ -16,12 +16,12 @@ namespace ScriptingSystem
         {
             if (!disposing)
             {
-                this.idu();
+                this.ReleaseDefinition();
             }
         }
 
         // the definition belongs to the AI world: the wrapper only lets go of it
-        private unsafe void idu()
+        private unsafe void ReleaseDefinition()
         {
             this.m_entitydef = null;
         }

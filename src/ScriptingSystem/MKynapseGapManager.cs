@@ -31,8 +31,7 @@ public class MKynapseGap
 	// Output : float
 	public unsafe float GetBegin()
 	{
-		float _fRet = *(float*)((IntPtr)m_Gap + 4);
-		return _fRet;
+		return *(float*)((IntPtr)m_Gap + 4);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -42,8 +41,7 @@ public class MKynapseGap
 	// Output : float
 	public unsafe float GetEnd()
 	{
-		float _fRet = *(float*)((IntPtr)m_Gap + 8);
-		return _fRet;
+		return *(float*)((IntPtr)m_Gap + 8);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -53,8 +51,7 @@ public class MKynapseGap
 	// Output : float
 	public unsafe float GetTTI()
 	{
-		float _fRet = *(float*)((IntPtr)m_Gap + 12);
-		return _fRet;
+		return *(float*)((IntPtr)m_Gap + 12);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -125,8 +122,7 @@ public class MKynapseGapManager : MKynapseWorldService
 	// Output : float
 	public unsafe float GetMinTTI()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 16);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 16);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -136,8 +132,7 @@ public class MKynapseGapManager : MKynapseWorldService
 	// Output : float
 	public unsafe float GetMaxTTI()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 20);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 20);
 	}
 	#endregion
 }

@@ -3,7 +3,7 @@ using System;
 namespace ScriptingSystem
 {
 /// <summary>
-/// CLASS: MKynapsePath FINISHED
+/// CLASS: MKynapsePath
 /// </summary>
 public class MKynapsePath
 {

@@ -17,9 +17,9 @@ public class MKynapseGraphMap
     // Input  :
     //		graphMap: Unmanaged Kynapse MKynapseGraphMap pointer
     // Output : ¯
-    internal unsafe MKynapseGraphMap(Kaim.CGraphManager.CGraphMap* m_Map)
+    internal unsafe MKynapseGraphMap(Kaim.CGraphManager.CGraphMap* graphMap)
     {
-        m_GraphMap = m_Map;
+        m_GraphMap = graphMap;
     }
     #endregion
 

@@ -18,9 +18,9 @@ public class MKynapseSmartGraphTraversal
 	// Input  :
 	//		graph: Unmanaged Kynapse CSmartGraphTraversal pointer
 	// Output : ¯
-	internal unsafe MKynapseSmartGraphTraversal(Kaim.CSmartGraphTraversal* m_Graph)
+	internal unsafe MKynapseSmartGraphTraversal(Kaim.CSmartGraphTraversal* graph)
 	{
-		m_SmartGraph = m_Graph;
+		m_SmartGraph = graph;
 	}
 	#endregion
 

@@ -19,14 +19,10 @@ public class MKynapseSpatialGraph
     // Input  :
     //		graph: Unmanaged Kynapse SpatialGraph pointer
     // Output : ¯
-    internal unsafe MKynapseSpatialGraph(Kaim.CSpatialGraph* m_Graph)
+    internal unsafe MKynapseSpatialGraph(Kaim.CSpatialGraph* graph)
     {
-        m_SpatialGraph = m_Graph;
+        m_SpatialGraph = graph;
         bDelete = false;
-    }
-
-    internal unsafe MKynapseSpatialGraph(int m_Graph) : this((Kaim.CSpatialGraph*)m_Graph)
-    {
     }
     #endregion
 

@@ -3,7 +3,7 @@ using System;
 namespace ScriptingSystem
 {
 /// <summary>
-/// CLASS: MKynapseVertex FINISHED
+/// CLASS: MKynapseVertex
 /// </summary>
 public class MKynapseVertex
 {

@@ -5,7 +5,7 @@ namespace ScriptingSystem
 #region Volume
 
 /// <summary>
-/// CLASS: MKynapseVolume FINISHED
+/// CLASS: MKynapseVolume
 /// </summary>
 public class MKynapseVolume
 {
@@ -23,7 +23,7 @@ public class MKynapseVolume
 #region Volume
 
 /// <summary>
-/// CLASS: MKynapseCylinder FINISHED
+/// CLASS: MKynapseCylinder
 /// </summary>
 public class MKynapseCylinder : MKynapseVolume
 {
@@ -75,7 +75,7 @@ public class MKynapseCylinder : MKynapseVolume
 #region Volume
 
 /// <summary>
-/// CLASS: MKynapseSphere FINISHED
+/// CLASS: MKynapseSphere
 /// </summary>
 public class MKynapseSphere : MKynapseVolume
 {
@@ -114,7 +114,7 @@ public class MKynapseSphere : MKynapseVolume
 #region Volume
 
 /// <summary>
-/// CLASS: MKynapseBox FINISHED
+/// CLASS: MKynapseBox
 /// </summary>
 public class MKynapseBox : MKynapseVolume
 {
@@ -232,7 +232,7 @@ public class MKynapseBox : MKynapseVolume
 #region Volume
 
 /// <summary>
-/// CLASS: MKynapseAABox FINISHED
+/// CLASS: MKynapseAABox
 /// </summary>
 public class MKynapseAABox : MKynapseVolume
 {
@@ -305,8 +305,7 @@ public class MKynapseMapBuilder : MKynapseWorldService
 	// Output : float
 	public unsafe float GetCoveredArea()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 1856);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 1856);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -327,8 +326,7 @@ public class MKynapseMapBuilder : MKynapseWorldService
 	// Output : float
 	public unsafe float GetPreProcessCollisionWorldProgress()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 1876);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 1876);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -349,8 +347,7 @@ public class MKynapseMapBuilder : MKynapseWorldService
 	// Output : float
 	public unsafe float GetPaintingProgress()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 1840);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 1840);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -371,8 +368,7 @@ public class MKynapseMapBuilder : MKynapseWorldService
 	// Output : float
 	public unsafe float GetObstaclesProgress()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 1848);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 1848);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -393,8 +389,7 @@ public class MKynapseMapBuilder : MKynapseWorldService
 	// Output : float
 	public unsafe float GetGraphArea()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 1860);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 1860);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -404,8 +399,7 @@ public class MKynapseMapBuilder : MKynapseWorldService
 	// Output : float
 	public unsafe float GetGraphConnectionRate()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 1872);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 1872);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -415,8 +409,7 @@ public class MKynapseMapBuilder : MKynapseWorldService
 	// Output : float
 	public unsafe float GetVertexCompression()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 1864);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 1864);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
@@ -426,8 +419,7 @@ public class MKynapseMapBuilder : MKynapseWorldService
 	// Output : float
 	public unsafe float GetEdgeCompression()
 	{
-		float _fRet = *(float*)((IntPtr)m_kyService + 1868);
-		return _fRet;
+		return *(float*)((IntPtr)m_kyService + 1868);
 	}
 
 	////////////////////////////////////////////////////////////////////////////////
