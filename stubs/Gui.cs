@@ -208,7 +208,7 @@ public partial struct CREListBox
 
 // Tab header of a page
 [StructLayout(LayoutKind.Explicit, Size = 16)]
-public partial struct CREab
+public partial struct CRETab
 {
     [FieldOffset(0)] public int Page;
 }
@@ -217,12 +217,12 @@ public partial struct CREab
 public unsafe partial struct REPage
 {
     [FieldOffset(0)] public int TabPtr;
-    public CREab* Tab { get { return (CREab*)TabPtr; } }
+    public CRETab* Tab { get { return (CRETab*)TabPtr; } }
     public int PageSize { get { fixed (REPage* self = &this) return CRuntimeEngine.List(self).Count; } }
     public CREControl* GetControl(int index) { fixed (REPage* self = &this) return (CREControl*)CRuntimeEngine.List(self)[index]; }
     public void Constructor()
     {
-        CREab* tab = (CREab*)NativeHeap.New(16);
+        CRETab* tab = (CRETab*)NativeHeap.New(16);
         fixed (REPage* self = &this) tab->Page = (int)self;
         TabPtr = (int)tab;
     }
@@ -244,7 +244,7 @@ public unsafe partial struct CRETabPages
     {
         return index >= 0 && index < Pages.Count ? (REPage*)Pages[index] : null;
     }
-    public bool IsSelected(CREab* tab)
+    public bool IsSelected(CRETab* tab)
     {
         REPage* page = GetCurrentTabPage(CurrentTab);
         return page != null && page->Tab == tab;
@@ -560,80 +560,79 @@ internal unsafe partial class Module1
 {
     static void* s_guiManager;
     // The GUI window manager: +0 the message-box window; its window z-order list (last = top)
-    internal static void* gvp() { return s_guiManager != null ? s_guiManager : (s_guiManager = NativeHeap.New(16)); }
-    internal static void guh(void* manager, CGUIWindow* window) { *(int*)manager = (int)window; }
-    internal static void gug(void* manager, CGUIWindow* window)
+    internal static void* GetGUIManager() { return s_guiManager != null ? s_guiManager : (s_guiManager = NativeHeap.New(16)); }
+    internal static void GUIManagerSetMessageBoxWindow(void* manager, CGUIWindow* window) { *(int*)manager = (int)window; }
+    internal static void GUIManagerBringToTop(void* manager, CGUIWindow* window)
     {
         CRuntimeEngine.List(manager).Remove((IntPtr)window);
         CRuntimeEngine.List(manager).Add((IntPtr)window);
     }
 
     // CREDialog
-    internal static CREDialog* gvi(CREDialog* d)
+    internal static CREDialog* DialogConstructor(CREDialog* d)
     {
         CGUIWindow* w = (CGUIWindow*)NativeHeap.New(16);
         w->Enabled = true; w->Focusable = true;
         d->Window = (int)w;
         d->DrawBackground = true; d->CaptionHeight = 18; d->TextColor = 0xFFFFFFFF;
-        gug(gvp(), w);
+        GUIManagerBringToTop(GetGUIManager(), w);
         return d;
     }
-    internal static void gtv(CREDialog* d)
+    internal static void DialogDestructor(CREDialog* d)
     {
         CRuntimeEngine.RemoveAllControls(d);
         CRuntimeEngine.Forget(d);
-        CRuntimeEngine.List(gvp()).Remove((IntPtr)d->Window);
+        CRuntimeEngine.List(GetGUIManager()).Remove((IntPtr)d->Window);
         NativeHeap.Delete((void*)d->Window);
         d->Window = 0;
     }
-    internal static CGUIWindow* gvh(CREDialog* d) { return (CGUIWindow*)d->Window; }
-    internal static void gvg(CREDialog* d, DialogEventHandler* handler) { d->EventHandler = (int)handler; }
-    internal static uint gvf(CREDialog* d) { return d->TextFont; }
-    internal static void gve(CREDialog* d, uint v) { d->TextFont = v; }
-    internal static int gvd(CREDialog* d) { return d->UserData; }
-    internal static void gvc(CREDialog* d, int v) { d->UserData = v; }
-    internal static uint gvb(CREDialog* d) { return d->TextColor; }
-    internal static void gva(CREDialog* d, uint v) { d->TextColor = v; }
-    internal static bool gup(CREDialog* d) { return d->Minimized; }
-    internal static void guq(CREDialog* d, bool v) { d->Minimized = v && d->EnableMinimize; }
-    internal static int gur(CREDialog* d) { return d->CaptionHeight; }
-    internal static void gus(CREDialog* d, int v) { d->CaptionHeight = v; }
-    internal static int guv(CREDialog* d) { return d->X; }
-    internal static int guu(CREDialog* d) { return d->Y; }
-    internal static void gut(CREDialog* d, int x, int y) { d->X = x; d->Y = y; }
-    internal static int guy(CREDialog* d) { return d->Width; }
-    internal static int gux(CREDialog* d) { return d->Height; }
-    internal static void guw(CREDialog* d, int w, int h) { d->Width = w; d->Height = h; }
-    internal static bool guo(CREDialog* d) { return d->EnableMinimize; }
-    internal static void gun(CREDialog* d, bool v) { d->EnableMinimize = v; if (!v) d->Minimized = false; }
-    internal static bool gum(CREDialog* d) { return d->EnableCaption; }
-    internal static void gul(CREDialog* d, bool v) { d->EnableCaption = v; }
-    internal static void guk(CREDialog* d, float elapsed)
+    internal static CGUIWindow* DialogGetWindow(CREDialog* d) { return (CGUIWindow*)d->Window; }
+    internal static void DialogSetEventHandler(CREDialog* d, DialogEventHandler* handler) { d->EventHandler = (int)handler; }
+    internal static uint DialogGetTextFont(CREDialog* d) { return d->TextFont; }
+    internal static void DialogSetTextFont(CREDialog* d, uint v) { d->TextFont = v; }
+    internal static int DialogGetUserData(CREDialog* d) { return d->UserData; }
+    internal static void DialogSetUserData(CREDialog* d, int v) { d->UserData = v; }
+    internal static uint DialogGetTextColor(CREDialog* d) { return d->TextColor; }
+    internal static void DialogSetTextColor(CREDialog* d, uint v) { d->TextColor = v; }
+    internal static bool DialogGetMinimized(CREDialog* d) { return d->Minimized; }
+    internal static void DialogSetMinimized(CREDialog* d, bool v) { d->Minimized = v && d->EnableMinimize; }
+    internal static int DialogGetCaptionHeight(CREDialog* d) { return d->CaptionHeight; }
+    internal static void DialogSetCaptionHeight(CREDialog* d, int v) { d->CaptionHeight = v; }
+    internal static int DialogGetX(CREDialog* d) { return d->X; }
+    internal static int DialogGetY(CREDialog* d) { return d->Y; }
+    internal static void DialogSetLocation(CREDialog* d, int x, int y) { d->X = x; d->Y = y; }
+    internal static int DialogGetWidth(CREDialog* d) { return d->Width; }
+    internal static int DialogGetHeight(CREDialog* d) { return d->Height; }
+    internal static void DialogSetSize(CREDialog* d, int w, int h) { d->Width = w; d->Height = h; }
+    internal static bool DialogGetEnableMinimize(CREDialog* d) { return d->EnableMinimize; }
+    internal static void DialogSetEnableMinimize(CREDialog* d, bool v) { d->EnableMinimize = v; if (!v) d->Minimized = false; }
+    internal static bool DialogGetEnableCaption(CREDialog* d) { return d->EnableCaption; }
+    internal static void DialogSetEnableCaption(CREDialog* d, bool v) { d->EnableCaption = v; }
+    internal static void DialogRender(CREDialog* d, float elapsed)
     {
         if (!((CGUIWindow*)d->Window)->Visible) return;
         d->RenderCount++;
         d->RenderTime += elapsed;
     }
-    internal static CREControl* guj(CREDialog* d, int id) { return CRuntimeEngine.FindControl(d, id); }
-    internal static int gui(CREControl* c) { return c->Type; }
+    internal static int ControlGetType(CREControl* c) { return c->Type; }
 
     // CGUIWindow
-    internal static bool gvm(CGUIWindow* w) { return w->Visible; }
-    internal static void gvl(CGUIWindow* w, bool v) { w->Visible = v; }
-    internal static bool gvo(CGUIWindow* w) { return w->Enabled; }
-    internal static void gvn(CGUIWindow* w, bool v) { w->Enabled = v; }
-    internal static bool gvk(CGUIWindow* w) { return w->Focusable; }
-    internal static void gvj(CGUIWindow* w, bool v) { w->Focusable = v; }
+    internal static bool WindowGetVisible(CGUIWindow* w) { return w->Visible; }
+    internal static void WindowSetVisible(CGUIWindow* w, bool v) { w->Visible = v; }
+    internal static bool WindowGetEnabled(CGUIWindow* w) { return w->Enabled; }
+    internal static void WindowSetEnabled(CGUIWindow* w, bool v) { w->Enabled = v; }
+    internal static bool WindowGetFocusable(CGUIWindow* w) { return w->Focusable; }
+    internal static void WindowSetFocusable(CGUIWindow* w, bool v) { w->Focusable = v; }
 
     // CRENumericEdit
-    internal static CREEditBox* guf(CRENumericEdit* n) { return (CREEditBox*)n->EditBox; }
-    internal static CREButton* gue(CRENumericEdit* n) { return (CREButton*)n->UpButton; }
-    internal static CREButton* gud(CRENumericEdit* n) { return (CREButton*)n->DownButton; }
-    internal static int guc(CRENumericEdit* n) { return n->ButtonWidth; }
-    internal static void gub(CRENumericEdit* n, int v) { n->ButtonWidth = v; }
-    internal static int gua(CRENumericEdit* n) { return n->LabelWidth; }
-    internal static void gtz(CRENumericEdit* n, int v) { n->LabelWidth = v; }
-    internal static void gty(CRENumericEdit* n, float v) { n->FUnitScale = v; }
+    internal static CREEditBox* NumericEditGetEditBox(CRENumericEdit* n) { return (CREEditBox*)n->EditBox; }
+    internal static CREButton* NumericEditGetUpButton(CRENumericEdit* n) { return (CREButton*)n->UpButton; }
+    internal static CREButton* NumericEditGetDownButton(CRENumericEdit* n) { return (CREButton*)n->DownButton; }
+    internal static int NumericEditGetButtonWidth(CRENumericEdit* n) { return n->ButtonWidth; }
+    internal static void NumericEditSetButtonWidth(CRENumericEdit* n, int v) { n->ButtonWidth = v; }
+    internal static int NumericEditGetLabelWidth(CRENumericEdit* n) { return n->LabelWidth; }
+    internal static void NumericEditSetLabelWidth(CRENumericEdit* n, int v) { n->LabelWidth = v; }
+    internal static void NumericEditSetFloatUnitScale(CRENumericEdit* n, float v) { n->FUnitScale = v; }
 }
 
 namespace ScriptingSystem

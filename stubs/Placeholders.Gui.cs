@@ -34,7 +34,7 @@ public partial struct CREStatic {
 }
 public partial struct CRETabPages {
 }
-public partial struct CREab {
+public partial struct CRETab {
 }
 public partial struct DialogEventHandler {
 }

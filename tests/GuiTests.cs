@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ScriptingSystem;
 using Xunit;
 
-// Jobs 20 (GUI) and 21 (console): dialogs and controls made as a script makes them, the events the
+// The GUI and the console: dialogs and controls made as a script makes them, the events the
 // stand-in engine raises going through Module1.SSystemGUIDialogEvent to MGUIDialog.OnEvent, and console
 // commands going through Module1.SSystemProcess*ConsoleCommand to LogicCore.
 [Collection("LogicCore")]

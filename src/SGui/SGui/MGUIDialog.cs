@@ -28,12 +28,12 @@ namespace ScriptingSystem
             CREDialog* dialog = (CREDialog*)Module1.@new(64);
             if (dialog != null)
             {
-                dialog = Module1.gvi(dialog);
+                dialog = Module1.DialogConstructor(dialog);
             }
             m_guiDialog = dialog;
             needToDelete = true;
             m_controlsList = new MGUIControlsList(dialog);
-            m_Window = new MGUIWindow(Module1.gvh(dialog));
+            m_Window = new MGUIWindow(Module1.DialogGetWindow(dialog));
             myIndex = ScriptingEngine.s_dialogIndex;
             ScriptingEngine.s_dialogIndex++;
             ScriptingEngine.s_dialogs.Add(myIndex, this);
@@ -41,7 +41,7 @@ namespace ScriptingSystem
             DialogEventHandler* handler = (DialogEventHandler*)Module1.@new(4);
             handler->DialogIndex = myIndex;
             m_eventHandler = handler;
-            Module1.gvg(dialog, handler);
+            Module1.DialogSetEventHandler(dialog, handler);
         }
 		#endregion
 
@@ -86,11 +86,11 @@ namespace ScriptingSystem
         {
             get
             {
-                return Module1.gvf(m_guiDialog);
+                return Module1.DialogGetTextFont(m_guiDialog);
             }
             set
             {
-                Module1.gve(m_guiDialog, value);
+                Module1.DialogSetTextFont(m_guiDialog, value);
             }
         }
 
@@ -98,11 +98,11 @@ namespace ScriptingSystem
         {
             get
             {
-                return Module1.gvd(m_guiDialog);
+                return Module1.DialogGetUserData(m_guiDialog);
             }
             set
             {
-                Module1.gvc(m_guiDialog, value);
+                Module1.DialogSetUserData(m_guiDialog, value);
             }
         }
 
@@ -110,11 +110,11 @@ namespace ScriptingSystem
         {
             get
             {
-                return Module1.gvb(m_guiDialog);
+                return Module1.DialogGetTextColor(m_guiDialog);
             }
             set
             {
-                Module1.gva(m_guiDialog, value);
+                Module1.DialogSetTextColor(m_guiDialog, value);
             }
         }
 
@@ -130,18 +130,18 @@ namespace ScriptingSystem
 		#region Visibility
         public virtual unsafe void MakeVisible()
         {
-            Module1.gvl(m_Window.m_guiWindow, true);
+            Module1.WindowSetVisible(m_Window.m_guiWindow, true);
             this.BringToTop();
         }
 
         public virtual unsafe void MakeHidden()
         {
-            Module1.gvl(m_Window.m_guiWindow, false);
+            Module1.WindowSetVisible(m_Window.m_guiWindow, false);
         }
 
         public unsafe void BringToTop()
         {
-            Module1.gug(Module1.gvp(), m_Window.m_guiWindow);
+            Module1.GUIManagerBringToTop(Module1.GetGUIManager(), m_Window.m_guiWindow);
         }
 		#endregion
 
@@ -151,12 +151,12 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.gvo(m_Window.m_guiWindow);
+                return Module1.WindowGetEnabled(m_Window.m_guiWindow);
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.gvn(m_Window.m_guiWindow, value);
+                Module1.WindowSetEnabled(m_Window.m_guiWindow, value);
             }
         }
 
@@ -165,12 +165,12 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.gvm(m_Window.m_guiWindow);
+                return Module1.WindowGetVisible(m_Window.m_guiWindow);
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.gvl(m_Window.m_guiWindow, value);
+                Module1.WindowSetVisible(m_Window.m_guiWindow, value);
             }
         }
 
@@ -179,12 +179,12 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.gvk(m_Window.m_guiWindow);
+                return Module1.WindowGetFocusable(m_Window.m_guiWindow);
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.gvj(m_Window.m_guiWindow, value);
+                Module1.WindowSetFocusable(m_Window.m_guiWindow, value);
             }
         }
 		#endregion
@@ -194,12 +194,12 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.gup(m_guiDialog);
+                return Module1.DialogGetMinimized(m_guiDialog);
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.guq(m_guiDialog, value);
+                Module1.DialogSetMinimized(m_guiDialog, value);
             }
         }
 
@@ -207,11 +207,11 @@ namespace ScriptingSystem
         {
             get
             {
-                return Module1.gur(m_guiDialog);
+                return Module1.DialogGetCaptionHeight(m_guiDialog);
             }
             set
             {
-                Module1.gus(m_guiDialog, value);
+                Module1.DialogSetCaptionHeight(m_guiDialog, value);
             }
         }
 
@@ -219,14 +219,14 @@ namespace ScriptingSystem
         {
             get
             {
-                return new MVector((float)Module1.guv(m_guiDialog), (float)Module1.guu(m_guiDialog), 0f); ;
+                return new MVector(Module1.DialogGetX(m_guiDialog), Module1.DialogGetY(m_guiDialog), 0f);
             }
             set
             {
                 Vector* vector = value.m_vector;
                 float y = *(float*)((int)vector + 4);
                 float x = *(float*)vector;
-                Module1.gut(m_guiDialog, (int)(double)x, (int)(double)y);
+                Module1.DialogSetLocation(m_guiDialog, (int)x, (int)y);
             }
         }
 
@@ -262,14 +262,14 @@ namespace ScriptingSystem
         {
             get
             {
-                return new MVector((float)Module1.guy(m_guiDialog), (float)Module1.gux(m_guiDialog), 0f);; ;
+                return new MVector(Module1.DialogGetWidth(m_guiDialog), Module1.DialogGetHeight(m_guiDialog), 0f);
             }
             set
             {
                 Vector* vector = value.m_vector;
                 float y = *(float*)((int)vector + 4);
                 float x = *(float*)vector;
-                Module1.guw(m_guiDialog, (int)(double)x, (int)(double)y);
+                Module1.DialogSetSize(m_guiDialog, (int)x, (int)y);
             }
         }
 
@@ -278,12 +278,12 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.guo(m_guiDialog);
+                return Module1.DialogGetEnableMinimize(m_guiDialog);
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.gun(m_guiDialog, value);
+                Module1.DialogSetEnableMinimize(m_guiDialog, value);
             }
         }
 
@@ -292,12 +292,12 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.gum(m_guiDialog);
+                return Module1.DialogGetEnableCaption(m_guiDialog);
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.gul(m_guiDialog, value);
+                Module1.DialogSetEnableCaption(m_guiDialog, value);
             }
         }
         public bool EnableMouseInput
@@ -312,7 +312,7 @@ namespace ScriptingSystem
 		#region Functions
         public unsafe void Render(float elapsedTime)
         {
-            Module1.guk(m_guiDialog, elapsedTime);
+            Module1.DialogRender(m_guiDialog, elapsedTime);
         }
 
         public virtual void OnRender()
@@ -320,7 +320,7 @@ namespace ScriptingSystem
         }
         public unsafe MGUIControl GetControl(int ControlID)
         {
-            CREControl* nativeControl = Module1.guj(m_guiDialog, ControlID);
+            CREControl* nativeControl = CRuntimeEngine.FindControl(m_guiDialog, ControlID);
             MGUIControl control = null;
             if (nativeControl != null && ScriptingEngine.s_controls.Contains(*(int*)((int)nativeControl + 4)))
             {
@@ -328,7 +328,7 @@ namespace ScriptingSystem
             }
             else if (nativeControl != null)
             {
-                switch (Module1.gui(nativeControl))
+                switch (Module1.ControlGetType(nativeControl))
                 {
                     case 0:
                         {
@@ -401,7 +401,7 @@ namespace ScriptingSystem
             {
                 if (ScriptingEngine.s_controls.Contains(*(int*)((int)pControl + 4)))
                     control = (MGUIControl)ScriptingEngine.s_controls[*(int*)((int)pControl + 4)];
-                else switch (Module1.gui(pControl))
+                else switch (Module1.ControlGetType(pControl))
                 {
                     case 0:
                         {
@@ -474,7 +474,7 @@ namespace ScriptingSystem
                 if (controlIndex != -1 && ScriptingEngine.s_controls.Contains(controlIndex))
                 {
                     control = (MGUIControl)ScriptingEngine.s_controls[*(int*)((int)pControl + 4)];
-                    switch (Module1.gui(pControl))
+                    switch (Module1.ControlGetType(pControl))
                     {
                         case 0:
                             {
@@ -599,8 +599,8 @@ namespace ScriptingSystem
                     CREDialog* dialog = m_guiDialog;
                     if (dialog != null)
                     {
-                        Module1.gtv(dialog);
-                        Module1.delete((void*)dialog);
+                        Module1.DialogDestructor(dialog);
+                        Module1.delete(dialog);
                         m_guiDialog = null;
                     }
                 }

@@ -21,21 +21,21 @@ namespace ScriptingSystem
         {
             get
             {
-                return new MGUIEditBox(Module1.guf((CRENumericEdit*)m_guiControl));
+                return new MGUIEditBox(Module1.NumericEditGetEditBox((CRENumericEdit*)m_guiControl));
             }
         }
         public unsafe MGUIButton control_UpButton
         {
             get
             {
-                return new MGUIButton(Module1.gue((CRENumericEdit*)m_guiControl));
+                return new MGUIButton(Module1.NumericEditGetUpButton((CRENumericEdit*)m_guiControl));
             }
         }
         public unsafe MGUIButton control_DownButton
         {
             get
             {
-                return new MGUIButton(Module1.gud((CRENumericEdit*)m_guiControl));
+                return new MGUIButton(Module1.NumericEditGetDownButton((CRENumericEdit*)m_guiControl));
             }
         }
         public unsafe int UnitScale
@@ -82,22 +82,22 @@ namespace ScriptingSystem
         {
             get
             {
-                return Module1.guc((CRENumericEdit*)m_guiControl);
+                return Module1.NumericEditGetButtonWidth((CRENumericEdit*)m_guiControl);
             }
             set
             {
-                Module1.gub((CRENumericEdit*)m_guiControl, value);
+                Module1.NumericEditSetButtonWidth((CRENumericEdit*)m_guiControl, value);
             }
         }
         public unsafe int LabelWidth
         {
             get
             {
-                return Module1.gua((CRENumericEdit*)m_guiControl);
+                return Module1.NumericEditGetLabelWidth((CRENumericEdit*)m_guiControl);
             }
             set
             {
-                Module1.gtz((CRENumericEdit*)m_guiControl, value);
+                Module1.NumericEditSetLabelWidth((CRENumericEdit*)m_guiControl, value);
             }
         }
         public unsafe bool bMouseTrackingArrows

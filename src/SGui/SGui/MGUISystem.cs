@@ -5,7 +5,7 @@ namespace ScriptingSystem
 		#region Properties and Functions
         public static unsafe void SetMessageBoxWindow(MGUIWindow window)
         {
-            Module1.guh(Module1.gvp(), window.m_guiWindow);
+            Module1.GUIManagerSetMessageBoxWindow(Module1.GetGUIManager(), window.m_guiWindow);
         }
 		#endregion
     }

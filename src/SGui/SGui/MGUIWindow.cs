@@ -11,16 +11,16 @@ namespace ScriptingSystem
         internal bool needToDelete;
         internal unsafe MGUIWindow(CGUIWindow* guiWindow)
         {
-            bool flag = false;
+            bool constructed = false;
             try
             {
                 m_guiWindow = guiWindow;
                 needToDelete = false;
-                flag = true;
+                constructed = true;
             }
             finally
             {
-                if (!flag)
+                if (!constructed)
                 {
                     base.Dispose(true);
                 }
@@ -35,7 +35,7 @@ namespace ScriptingSystem
                 CGUIWindow* window = m_guiWindow;
                 if (window != null)
                 {
-                    Module1.delete((void*)window);
+                    Module1.delete(window);
                     m_guiWindow = null;
                 }
             }
@@ -46,12 +46,12 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.gvo(m_guiWindow);
+                return Module1.WindowGetEnabled(m_guiWindow);
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.gvn(m_guiWindow, value);
+                Module1.WindowSetEnabled(m_guiWindow, value);
             }
         }
 
@@ -60,12 +60,12 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.gvm(m_guiWindow);
+                return Module1.WindowGetVisible(m_guiWindow);
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.gvl(m_guiWindow, value);
+                Module1.WindowSetVisible(m_guiWindow, value);
             }
         }
 
@@ -74,12 +74,12 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.gvk(m_guiWindow);
+                return Module1.WindowGetFocusable(m_guiWindow);
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {
-                Module1.gvj(m_guiWindow, value);
+                Module1.WindowSetFocusable(m_guiWindow, value);
             }
         }
 

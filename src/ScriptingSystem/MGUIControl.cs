@@ -40,7 +40,6 @@ namespace ScriptingSystem
             ScriptingEngine.s_controls.Remove(myIndex);
         }
 
-        // BEGIN DISPOSE BLOCK
         protected virtual void Dispose(bool a)
         {
             if (!a)
@@ -48,7 +47,6 @@ namespace ScriptingSystem
                 Destructor();
             }
         }
-        // END DISPOSE BLOCK
     }
 
     #endregion

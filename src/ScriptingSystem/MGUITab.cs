@@ -2,9 +2,9 @@ namespace ScriptingSystem
 {
     public class MGUITab
     {
-        internal unsafe CREab* m_tab;
+        internal unsafe CRETab* m_tab;
 
-        internal unsafe MGUITab(CREab* tab)
+        internal unsafe MGUITab(CRETab* tab)
         {
             m_tab = tab;
         }
