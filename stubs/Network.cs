@@ -1,4 +1,4 @@
-// Stand-in for the engine's RakNet network layer: the server and client objects (hnn/hnq), the
+// Stand-in for the engine's RakNet network layer: the server and client objects (GetServerObject, GetClientObject), the
 // connections (NetworkClient), the NetworkActor part of the actor (+1052..+2105), its packets
 // (NetworkActorPackets, MessagePacket, ReadPacketBuffer), LAN discovery, the interpolation helper, the
 // DM client that forwards keys and mouse to the server, and RakNet's statistics. It is a loopback in one

@@ -362,7 +362,7 @@ public static unsafe class NetworkLoopback
     // The actor's tick for one client: as often as its tick rate, scaled by adaptive degradation
     static void TickFor(Actor* a, ActorState st, Session s)
     {
-        NetworkActorPackets* packets = (NetworkActorPackets*)Module1.hnj(s.Client, (NetworkActor*)a);
+        NetworkActorPackets* packets = Module1.NetworkClientGetOrCreateNetworkActorPackets(s.Client, (NetworkActor*)a);
         List<byte> outgoing = new List<byte>(st.For(0, s.Connection));
         outgoing.AddRange(st.For(1, s.Connection));
         if (Time < packets->NextSendTime)
@@ -574,36 +574,36 @@ public static unsafe class NetworkLoopback
 
 internal unsafe partial class Module1
 {
-    internal static void* hnn() { return NetworkLoopback.ServerObject; }
-    internal static void* hnq() { return NetworkLoopback.ClientObject; }
-    internal static void* hht() { return NetworkLoopback.GameObject; }
+    internal static void* GetServerObject() { return NetworkLoopback.ServerObject; }
+    internal static void* GetClientObject() { return NetworkLoopback.ClientObject; }
+    internal static void* GetGameObject() { return NetworkLoopback.GameObject; }
 
-    internal static bool hnh(int discovery, bool blocking) { return NetworkLoopback.ServerListen(discovery); }
-    internal static bool hng(int discovery) { return NetworkLoopback.IsBroadcasting(discovery); }
-    internal static bool hnf(int discovery) { return NetworkLoopback.StopBroadcasting(discovery); }
-    internal static bool hne(int discovery, ushort port, uint timeoutMs) { return NetworkLoopback.SetupBroadcasting(discovery, port, timeoutMs); }
-    internal static bool hnd(int discovery) { return NetworkLoopback.TalkToServers(discovery); }
-    internal static bool hnc(int discovery, bool blocking, uint maxLength) { return NetworkLoopback.ListenForServers(discovery, maxLength); }
-    internal static bool hnb(int discovery) { return NetworkLoopback.IsBroadcasting(discovery); }
-    internal static bool hna(int discovery) { return NetworkLoopback.StopBroadcasting(discovery); }
-    internal static void hmz(int discovery) { NetworkLoopback.ClearServers(discovery); }
-    internal static int hmy(int discovery) { return NetworkLoopback.ServerCount(discovery); }
+    internal static bool ServerDiscoveryListenForClient(int discovery, bool blocking) { return NetworkLoopback.ServerListen(discovery); }
+    internal static bool ServerDiscoveryIsBroadcasting(int discovery) { return NetworkLoopback.IsBroadcasting(discovery); }
+    internal static bool ServerDiscoveryStopBroadcasting(int discovery) { return NetworkLoopback.StopBroadcasting(discovery); }
+    internal static bool ClientDiscoverySetupBroadcasting(int discovery, ushort port, uint timeoutMs) { return NetworkLoopback.SetupBroadcasting(discovery, port, timeoutMs); }
+    internal static bool ClientDiscoveryTalkToServers(int discovery) { return NetworkLoopback.TalkToServers(discovery); }
+    internal static bool ClientDiscoveryListenForServers(int discovery, bool blocking, uint maxLength) { return NetworkLoopback.ListenForServers(discovery, maxLength); }
+    internal static bool ClientDiscoveryIsBroadcasting(int discovery) { return NetworkLoopback.IsBroadcasting(discovery); }
+    internal static bool ClientDiscoveryStopBroadcasting(int discovery) { return NetworkLoopback.StopBroadcasting(discovery); }
+    internal static void ClientDiscoveryClearServerList(int discovery) { NetworkLoopback.ClearServers(discovery); }
+    internal static int ClientDiscoveryGetNumServers(int discovery) { return NetworkLoopback.ServerCount(discovery); }
 
     // Authorizes the connection (or takes it back); a waiting client joins at the next network tick
     internal static void NetworkClientSetAuthorized(NetworkClient* client, bool authorized) { client->Authorized = authorized; }
-    internal static Actor* hnm(NetworkClient* client) { return client->Avatar; }
-    internal static void hnl(NetworkClient* client, Actor* avatar) { client->Avatar = avatar; }
+    internal static Actor* NetworkClientGetAvatar(NetworkClient* client) { return client->Avatar; }
+    internal static void NetworkClientSetAvatar(NetworkClient* client, Actor* avatar) { client->Avatar = avatar; }
 
-    // The actor's packets for the client, if the server keeps them; hnj makes them when it does not
-    internal static NetworkActorPackets* hnk(NetworkClient* client, NetworkActor* actor)
+    // The actor's packets for the client, if the server keeps them; NetworkClientGetOrCreateNetworkActorPackets makes them when it does not
+    internal static NetworkActorPackets* NetworkClientGetNetworkActorPackets(NetworkClient* client, NetworkActor* actor)
     {
         IntPtr p;
         return NetworkLoopback.State((Actor*)actor).Packets.TryGetValue((IntPtr)client, out p) ? (NetworkActorPackets*)p : null;
     }
 
-    internal static NetworkActorPackets* hnj(NetworkClient* client, NetworkActor* actor)
+    internal static NetworkActorPackets* NetworkClientGetOrCreateNetworkActorPackets(NetworkClient* client, NetworkActor* actor)
     {
-        NetworkActorPackets* p = hnk(client, actor);
+        NetworkActorPackets* p = NetworkClientGetNetworkActorPackets(client, actor);
         if (p == null)
         {
             p = NetworkActorPackets.New(client, (Actor*)actor);

@@ -375,7 +375,7 @@ namespace ScriptingSystem
         // The client's interpolation helper: its interpolation factor is MClient.InterpolationFactor
         internal static void* GetInterpolationHelper()
         {
-            return Module1.hnq();
+            return Module1.GetClientObject();
         }
 
         public float GetInterpolationFactor()

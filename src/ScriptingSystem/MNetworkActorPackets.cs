@@ -71,7 +71,7 @@ namespace ScriptingSystem
             get { return (MNetworkActor)MActor.GetFromActor((Actor*)(*(int*)((int)m_networkActorPackets))); }
         }
 
-        private void idd()
+        private void FreeNativePackets()
         {
             if (needToDelete == true)
             {
@@ -79,7 +79,7 @@ namespace ScriptingSystem
                 if (ptr != null)
                 {
                     NetworkActorPackets.Destruct(ptr);
-                    NetworkActorPackets.delete((NetworkActorPackets*)ptr);
+                    NetworkActorPackets.delete(ptr);
                 }
             }
         }
@@ -88,7 +88,7 @@ namespace ScriptingSystem
         {
             if (disp == false)
             {
-                idd();
+                FreeNativePackets();
             }
         }
     }

@@ -243,11 +243,11 @@ namespace ScriptingSystem
             get { return (uint)(*(int*)((byte*)m_rakNetStats + 192)); }
         }
 
-        private void idc()
+        private void FreeNativeStatistics()
         {
             if (m_rakNetStats != null)
             {
-                RakNetStatisticsStruct.delete((RakNetStatisticsStruct*)m_rakNetStats);
+                RakNetStatisticsStruct.delete(m_rakNetStats);
                 m_rakNetStats = null;
             }
         }
@@ -256,7 +256,7 @@ namespace ScriptingSystem
         {
             if (disp == false)
             {
-                idc();
+                FreeNativeStatistics();
             }
         }
     }

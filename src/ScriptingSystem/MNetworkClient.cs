@@ -55,9 +55,9 @@ namespace ScriptingSystem
         {
             get
             {
-                if (*(int*)((byte*)Module1.hnn() + 120) != 0)
+                if (*(int*)((byte*)Module1.GetServerObject() + 120) != 0)
                 {
-                    return new MNetworkClient(*(NetworkClient**)((byte*)Module1.hnn() + 120));
+                    return new MNetworkClient(*(NetworkClient**)((byte*)Module1.GetServerObject() + 120));
                 }
                 return null;
             }
@@ -88,7 +88,7 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return *(byte*)((byte*)this.m_networkClient + 34) != 0;
+                return *((byte*)this.m_networkClient + 34) != 0;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
@@ -101,18 +101,17 @@ namespace ScriptingSystem
         {
             get
             {
-                MActor fromActor = MActor.GetFromActor(Module1.hnm(this.m_networkClient));
-                return fromActor;
+                return MActor.GetFromActor(Module1.NetworkClientGetAvatar(this.m_networkClient));
             }
             set
             {
                 if (value != null)
                 {
-                    Module1.hnl(this.m_networkClient, value.m_actor);
+                    Module1.NetworkClientSetAvatar(this.m_networkClient, value.m_actor);
                 }
                 else
                 {
-                    Module1.hnl(this.m_networkClient, null);
+                    Module1.NetworkClientSetAvatar(this.m_networkClient, null);
                 }
             }
         }
@@ -122,7 +121,7 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return *(byte*)((byte*)this.m_networkClient + 33) != 0;
+                return *((byte*)this.m_networkClient + 33) != 0;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
@@ -136,7 +135,7 @@ namespace ScriptingSystem
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return *(byte*)((byte*)this.m_networkClient + 32) != 0;
+                return *((byte*)this.m_networkClient + 32) != 0;
             }
             [param: MarshalAs(UnmanagedType.U1)]
             set
@@ -147,7 +146,7 @@ namespace ScriptingSystem
 
         public unsafe MNetworkActorPackets GetNetworkActorPackets(MNetworkActor forNetworkActor)
         {
-            return new MNetworkActorPackets(Module1.hnk(this.m_networkClient, (NetworkActor*)forNetworkActor.m_actor));
+            return new MNetworkActorPackets(Module1.NetworkClientGetNetworkActorPackets(this.m_networkClient, (NetworkActor*)forNetworkActor.m_actor));
         }
 
 
@@ -163,7 +162,7 @@ namespace ScriptingSystem
 
         public unsafe MNetworkActorPackets GetOrCreateNetworkActorPackets(MNetworkActor forNetworkActor)
         {
-            return new MNetworkActorPackets(Module1.hnj(this.m_networkClient, (NetworkActor*)forNetworkActor.m_actor));
+            return new MNetworkActorPackets(Module1.NetworkClientGetOrCreateNetworkActorPackets(this.m_networkClient, (NetworkActor*)forNetworkActor.m_actor));
         }
 
     }
