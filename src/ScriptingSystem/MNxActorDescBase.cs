@@ -15,7 +15,7 @@ namespace ScriptingSystem
             NxActorDescBase* d_actorDesc = m_actorDesc;
             if (d_actorDesc != null)
             {
-                Module1.delete((void*) d_actorDesc);
+                Module1.delete(d_actorDesc);
             }
         }
         public unsafe MNxActorDescBase()
@@ -55,7 +55,7 @@ namespace ScriptingSystem
             {
                 if (!flag1)
                 {
-                    Module1.delete((void*) ptr1);
+                    Module1.delete(ptr1);
                 }
             }
             m_actorDesc = result;

@@ -72,7 +72,7 @@ namespace ScriptingSystem
             {
                 if (!flag1)
                 {
-                    Module1.delete((void*) ptr1);
+                    Module1.delete(ptr1);
                 }
             }
             m_bodyDesc = result;
@@ -90,7 +90,7 @@ namespace ScriptingSystem
                 NxBodyDesc* d_bodyDesc = m_bodyDesc;
                 if (d_bodyDesc != null)
                 {
-                    Module1.delete((void*) d_bodyDesc);
+                    Module1.delete(d_bodyDesc);
                 }
             }
         }

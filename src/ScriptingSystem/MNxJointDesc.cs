@@ -330,7 +330,7 @@ namespace ScriptingSystem
 		}
 		private unsafe void FreeDescriptor()
 		{
-			Module1.delete((void*)m_jointDesc);
+			Module1.delete(m_jointDesc);
 			m_jointDesc = null;
 		}
 
@@ -553,7 +553,7 @@ namespace ScriptingSystem
             finally
             {
                 if(!onrun)
-                    Module1.delete((void*)v);
+                    Module1.delete(v);
             }
             
 		}
@@ -579,7 +579,7 @@ namespace ScriptingSystem
             finally
             {
                 if (!onrun)
-                    Module1.delete((void*)v);
+                    Module1.delete(v);
             }
             
 		}
@@ -670,7 +670,7 @@ namespace ScriptingSystem
 			if (!needToDelete)
 				return;
             NxSpringDesc *v  = m_springDesc;
-			Module1.delete((void*)v);
+			Module1.delete(v);
 		}
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
 		{
@@ -714,7 +714,7 @@ namespace ScriptingSystem
             finally
             {
                 if (!onrun)
-                    Module1.delete((void*)v);
+                    Module1.delete(v);
             }
             
 		}
@@ -741,7 +741,7 @@ namespace ScriptingSystem
             finally
             {
                 if (!onrun)
-                    Module1.delete((void*)v);
+                    Module1.delete(v);
             }
             
 		}
@@ -837,7 +837,7 @@ namespace ScriptingSystem
 			if (!needToDelete)
 				return;
             NxMotorDesc *v = m_motorDesc;
-			Module1.delete((void*)v);
+			Module1.delete(v);
 		}
 		~MNxMotorDesc()
 		{
@@ -884,7 +884,7 @@ namespace ScriptingSystem
             finally
             {
                 if (!onrun)
-                    Module1.delete((void*)v);
+                    Module1.delete(v);
             }
             
 		}
@@ -976,7 +976,7 @@ namespace ScriptingSystem
 			if (!needToDelete)
 				return;
 			
-				Module1.delete((void*)m_limitDesc);
+				Module1.delete(m_limitDesc);
 		}
 		~MNxJointLimitDesc()
 		{
@@ -1025,7 +1025,7 @@ namespace ScriptingSystem
             finally
             {
                 if (!onrun)
-                    Module1.delete((void*)v);
+                    Module1.delete(v);
             }
             
 		}
@@ -1133,7 +1133,7 @@ namespace ScriptingSystem
 		{
 			if (!needToDelete)
 				return;
-			Module1.delete((void*)m_limitDesc);
+			Module1.delete(m_limitDesc);
 		}
 		~MNxJointLimitSoftDesc()
 		{
@@ -1188,7 +1188,7 @@ namespace ScriptingSystem
             finally
             {
                 if (!onrun)
-                    Module1.delete((void*)v);
+                    Module1.delete(v);
             }
             
 		}
@@ -1244,7 +1244,7 @@ namespace ScriptingSystem
 		{
 			if (!needToDelete)
 				return;
-			Module1.delete((void*)m_limitPairDesc);
+			Module1.delete(m_limitPairDesc);
 		}
 		~MNxJointLimitSoftPairDesc()
 		{
@@ -1298,7 +1298,7 @@ namespace ScriptingSystem
             finally
             {
                 if (!onrun)
-                    Module1.delete((void*)v);
+                    Module1.delete(v);
             }
             
 		}
@@ -1359,7 +1359,7 @@ namespace ScriptingSystem
 		{
 			if (!needToDelete)
 				return;			
-			Module1.delete((void*)m_limitPairDesc);
+			Module1.delete(m_limitPairDesc);
 		}
 		~MNxJointLimitPairDesc()
 		{

@@ -12,7 +12,7 @@ namespace ScriptingSystem
         internal unsafe NxJointDriveDesc* m_driveDesc;
         private unsafe void ReleaseNative()
         {
-            Module1.delete((void*)m_driveDesc);
+            Module1.delete(m_driveDesc);
         }
         /// <summary>
         /// Default Constructor

@@ -41,7 +41,7 @@ namespace ScriptingSystem
         {
             if (needToDelete)
             {
-                Module1.delete((void*)m_material);
+                Module1.delete(m_material);
             }
         }
         public unsafe float DynamicFriction

@@ -26,7 +26,7 @@ namespace ScriptingSystem
             if (m_particles != null)
             {
                 Module1.delete((void*)*((int*)((byte*)m_particles + 4)));
-                Module1.delete((void*)m_particles);
+                Module1.delete(m_particles);
                 m_particles = null;
             }
         }

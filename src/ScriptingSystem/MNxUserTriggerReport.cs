@@ -40,14 +40,14 @@ namespace ScriptingSystem
             {
                 if (!flag1)
                 {
-                    Module1.delete((void*) reportExPtr);
+                    Module1.delete(reportExPtr);
                 }
             }
             triggerReport = (NxUserTriggerReport*) reportExPtr;
         }
         private unsafe void FreeTriggerReport()
         {
-            Module1.delete((void*) triggerReport);
+            Module1.delete(triggerReport);
         }
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {

@@ -26,7 +26,7 @@ namespace ScriptingSystem
         {
             if (m_shapeDesc != null)
             {
-                Module1.delete((void*)m_shapeDesc);
+                Module1.delete(m_shapeDesc);
                 m_shapeDesc = null;
             }
         }
